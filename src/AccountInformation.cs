@@ -4,9 +4,7 @@ using System.Collections;
 
 using UnityEngine;
 
-using libx;
 
-using ClientDataModel;
 
 /// <summary>
 /// 账户信息

@@ -204,7 +204,7 @@ public class ArenaFightLogic : FightLogic
     virtual protected void UIBtnClickCb(FightCommonUI.ButtonFlag flag)
     {
         //点击白旗
-        if (flag == FightCommonUI.ButtonFlag.retreat)
+        if (flag == FightCommonUI.ButtonFlag.reutrnhome)
         {
             this.ReqEndFight();
         }

@@ -32,7 +32,7 @@ public class ArmyMenu : MonoBehaviour
         {
             // The panel is created lazily on first open and then reused, so later opens only
             // reactivate it.
-            menuTransform = UIManager.GetOrCreateUI(UIName.StretchPanel, UIArmyMenu.NAME_ARMY_MENU, UIArmyMenu.ARMY_MENU_PREFAB);
+            menuTransform = UIManager.GetOrCreateUI(UIHierarchy.PATH_STRETCH_PANEL, UIArmyMenu.NAME_ARMY_MENU, UIArmyMenu.ARMY_MENU_PREFAB);
         }
         menuTransform.gameObject.SetActive(true);
         // Snaps back to the resting position, since a previous close may have left the panel
@@ -102,7 +102,7 @@ public class ArmyMenu : MonoBehaviour
     /// </summary>
     public static void OnBtnWaitCommand(object args)
     {
-        Dictionary<string, int> stateMap = SetSelectedState(SoldierCommandState.WaitCommand);
+        Dictionary<string, int> stateMap = SetSelectedState(SoldierCommandState.Null);
         C2SSetArmyState(stateMap);
 
         ShowSetStateMsg("待命状态，部队原位置小范围内防御并反击。");
@@ -176,7 +176,7 @@ public class ArmyMenu : MonoBehaviour
 public class UIArmyMenu
 {
     public const string NAME_ARMY_MENU = "ArmyMenu";
-    public const string PATH_ARMY_MENU = UIName.StretchPanel + "/" + NAME_ARMY_MENU;
+    public const string PATH_ARMY_MENU = UIHierarchy.PATH_STRETCH_PANEL + "/" + NAME_ARMY_MENU;
     public const string ARMY_MENU_PREFAB = "UI/Panels/" + NAME_ARMY_MENU;
 
     public const string NAME_WAIT_COMMAND = "Btn1/Btn_1_WaitCmd";

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameHelper;
 
 /// <summary>
 /// Static lookup table of damage multipliers keyed first by attacker type, then by target type.

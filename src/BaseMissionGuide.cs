@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using proto;
 
 // 基础任务引导类
 public class BaseMissionGuide
@@ -273,7 +272,7 @@ public class BaseMissionGuide
     {}
 
     // 辅助接口
-    public static bool ShouldClickResponse(Transform trans)
+    public static bool ShouldClickResponse(Transform trans = null)
     {
         if (!ForceGuide)
         {

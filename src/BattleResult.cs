@@ -63,10 +63,10 @@ public class BattleResult : MonoBehaviour {
 		UILabel winL = battleResultTr.FindChild("IsWin").GetComponent<UILabel>();
 		UILabel failL = battleResultTr.FindChild("IsFail").GetComponent<UILabel>();
 		UILabel destoryL = battleResultTr.FindChild("Destroy").GetComponent<UILabel>();
-        SCNumScrollIconShaker crystalNum = battleResultTr.FindChild("Crystal").GetComponent<SCNumScrollIconShaker>();
-        SCNumScrollIconShaker darkmatterNum = battleResultTr.FindChild("DarkMatter").GetComponent<SCNumScrollIconShaker>();
-        SCNumScrollIconShaker gasNum = battleResultTr.FindChild("Gas").GetComponent<SCNumScrollIconShaker>();
-        SCNumScrollIconShaker junGongNum = battleResultTr.FindChild("Jungong").GetComponent<SCNumScrollIconShaker>();
+        NumScrollingIconShaking crystalNum = battleResultTr.FindChild("Crystal").GetComponent<NumScrollingIconShaking>();
+        NumScrollingIconShaking darkmatterNum = battleResultTr.FindChild("DarkMatter").GetComponent<NumScrollingIconShaking>();
+        NumScrollingIconShaking gasNum = battleResultTr.FindChild("Gas").GetComponent<NumScrollingIconShaking>();
+        NumScrollingIconShaking junGongNum = battleResultTr.FindChild("Jungong").GetComponent<NumScrollingIconShaking>();
 		if(_bean.IsWin)
 		{
 			winL.gameObject.SetActive(true);

@@ -214,7 +214,7 @@ public class BattleResult2 : MonoBehaviour
 			// switched on.
 			destryTransform.gameObject.GetComponent<UIPanel>().alpha = 0;
 			destryTransform.gameObject.SetActive(true);
-			SCNumScrollIconShaker jungongsc = battleResultTr.FindChild("Destroy/Jungong").GetComponent<SCNumScrollIconShaker>();
+			NumScrollingIconShaking jungongsc = battleResultTr.FindChild("Destroy/Jungong").GetComponent<NumScrollingIconShaking>();
 			jungongsc.Amount = _bean.JunGong;
 			// Zero merit counts as a loss and is shown red like a negative value; only positive
 			// values are green.
@@ -231,9 +231,9 @@ public class BattleResult2 : MonoBehaviour
 			Transform detailTransform = battleResultTr.Find("Detail");
 			detailTransform.gameObject.GetComponent<UIPanel>().alpha = 0;
 			detailTransform.gameObject.SetActive(true);
-			SCNumScrollIconShaker crystalSC = battleResultTr.FindChild("Detail/Crystal").GetComponent<SCNumScrollIconShaker>();
-			SCNumScrollIconShaker darkMatterSC = battleResultTr.FindChild("Detail/DarkMatter").GetComponent<SCNumScrollIconShaker>();
-			SCNumScrollIconShaker gasSC = battleResultTr.FindChild("Detail/Gas").GetComponent<SCNumScrollIconShaker>();
+			NumScrollingIconShaking crystalSC = battleResultTr.FindChild("Detail/Crystal").GetComponent<NumScrollingIconShaking>();
+			NumScrollingIconShaking darkMatterSC = battleResultTr.FindChild("Detail/DarkMatter").GetComponent<NumScrollingIconShaking>();
+			NumScrollingIconShaking gasSC = battleResultTr.FindChild("Detail/Gas").GetComponent<NumScrollingIconShaking>();
 			crystalSC.Amount = _bean.Crystal;
 			darkMatterSC.Amount = _bean.DarkMatter;
 			gasSC.Amount = _bean.Gas;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 public partial class BuildingData: UnityEngine.ScriptableObject 
 {
-	private static Dictionary<object,object> data;
-
 	public static Dictionary<object,object> GetData()
 	{
 	return data;

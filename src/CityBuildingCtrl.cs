@@ -106,7 +106,7 @@ public class CityBuildingCtrl : MonoBehaviour
 			_instance.unconfirmedBuilding.CostGold
 		};
 
-		TcpRpc.Call(RpcDefines.C2SBuildStart, list);
+		TcpRpc.Call(RpcDispatch.RPC_SERVER_CREATE_BUILDING, list);
 
 		AudioManager.PlayFirstLevelBtnAudio();
 		
@@ -473,7 +473,7 @@ public class CityBuildingCtrl : MonoBehaviour
             BuildingHud.Init();                                          //初始化Preset
             BuildingMenu.Init();                                         //初始化菜单面板
 
-            TcpRpc.Call(RpcDefines.C2SBuildingInfo, null);
+            TcpRpc.Call(RpcDispatch.RPC_SERVER_UPDATE_HOME, null);
 
             ArenaBuilding = Instance.PurchaseArenaBuilding();  //竞技场建筑
         }
@@ -526,7 +526,7 @@ public class CityBuildingCtrl : MonoBehaviour
         //集市界面会覆盖主界面，等一帧再关闭摄像机交互功能
         yield return null;
 
-        string buildingType = BuildShopInfo.GetBuildType(goodsId);
+        string buildingType = BuildGoodInfo.GetBuildType(goodsId);
         // Placement space is sized from the level 1 entry of the type, since new buildings always
         // start at level 1.
         int size = BuildingInfo.GetSize(UtilString.GetIdFromTypeLevel(buildingType, 1));

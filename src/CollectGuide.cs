@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using proto;
 
 // 采集指导类
 

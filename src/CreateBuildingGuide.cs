@@ -68,7 +68,7 @@ public class CreateBuildingGuide : BaseMissionGuide
     {
         UtilLog.LogWarning("ExecShopCategory");
 
-        int category = BuildShopInfo.GetGoodTypeKey(BuildGoodInfo.GetBuildGoodId(buildingType));
+        int category = BuildGoodInfo.GetGoodTypeKey(BuildGoodInfo.GetBuildGoodId(buildingType));
         string  uiPath = string.Empty;
         // Only categories 1 to 3 map to a tab; any other value leaves the path empty, which then
         // fails to resolve and ends or retries the guide.

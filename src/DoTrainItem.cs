@@ -149,7 +149,7 @@ public class DoTrainItem : MonoBehaviour
     private void OnLessRes()
     {
         AudioManager.PlayLessGasAudio();
-        AlertDialog.ShowDialog(new AlertDialog.Control(this.OnGotoShop), null, "提示", "你的天然气不足！",
+        AlertDialog.ShowDialog(new AlertDialog.Control(OnGotoShop), null, "提示", "你的天然气不足！",
                                new string[] { "去商城", "取消" },
                                AlertDialog.Style.Error);
         if (BaseMissionGuide.Instance != null)

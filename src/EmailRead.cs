@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Immortal.TagConst;
-using Immortal.Tools;
-using Immortal.MsgActionHandler;
-using GameConstants;
-using ConfigData;
 
 public class EmailRead : MonoBehaviour {
 	public UILabel titleL;					// 邮件标题

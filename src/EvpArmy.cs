@@ -62,7 +62,7 @@ public class EvpArmy  : MonoBehaviour{
 		}
 		
 		//这里判断，受方不可选
-		if(soldier.side == Side.Defend)
+		if(soldier.side == Side.defenseSide)
 		{
 			return false;
 		}

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using com.u3d.bases.debug;
-using Assets.Scripts.UI.Utils;
 
 /// <summary>
 /// Static menu for commanding the selected soldiers; one shared panel instance is created lazily
@@ -66,7 +64,7 @@ public class EvpArmyMenu : MonoBehaviour
         List<Soldier> list = EvpArmy.GetSelectedSoldiers();
         foreach (Soldier soldier in list)
         {
-            soldier.SetCommandState(SoldierCommandState.WaitCommand);
+            soldier.SetCommandState(SoldierCommandState.Null);
         }
     }
 

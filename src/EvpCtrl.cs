@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.u3d.bases.localserver;
 
 public class EvpCtrl : MonoBehaviour {
 

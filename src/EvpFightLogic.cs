@@ -177,8 +177,8 @@ public class EvpFightLogic : FightLogic
 	
 	protected override void OnDeploySoldier( Soldier soldier, bool isHelp = false )
 	{
-		EffectManager.Play("e050", null, soldier.transform.position + new Vector3(0,0.1f,0), Quaternion.identity);
-		if (soldier.side == Side.left) attackSoldierAmount++;
+		EffectManager.Play("e050", null, soldier.transform.position + new Vector3(0,0.1f,0), Quaternion.identity, Vector3.one);
+		if (soldier.side == Side.attackSide) attackSoldierAmount++;
 		fightSync.AddDeployEvent( soldier.ServerId );
 		CheckFirstDeploy();
 	}
@@ -223,7 +223,7 @@ public class EvpFightLogic : FightLogic
 		soldier.ReplayState = ReplayState.Dead;
 		KeyState(null, soldier);
 		
-		if (soldier.side == Side.left) attackSoldierAmount--;
+		if (soldier.side == Side.attackSide) attackSoldierAmount--;
 		
 		// The fight ends only when the deploy pool is empty and no deployed attacker is alive.
 		if (deployManager.HasNoMoreSoldier() && attackSoldierAmount <= 0) {

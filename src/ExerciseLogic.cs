@@ -116,7 +116,7 @@ public class ExerciseLogic : FightLogic
 
 	protected override void UIBtnClickCb(FightCommonUI.ButtonFlag flag)
 	{
-		if (flag == FightCommonUI.ButtonFlag.gohome) {
+		if (flag == FightCommonUI.ButtonFlag.reutrnhome) {
 			FightCtrl.StaticExitFight();
 		}else if ( flag == FightCommonUI.ButtonFlag.autoai ){
 			FightCtrl.instance.ReverseAutoAI();

@@ -1,4 +1,3 @@
-using Logic;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -526,7 +525,7 @@ public class FightLogic
 
 	public virtual bool IsFighting()
 	{
-		return this.stage != FightStage.No && this.stage != FightStage.end;
+		return this.stage != FightStage.none && this.stage != FightStage.end;
 	}
 
 	public virtual void AddRobCash(int cash)
@@ -837,7 +836,7 @@ public class FightLogic
 	{
 		UtilLog.LogNormal("UIBtnClickCb:~~~~~~~"+flag);
 		// Exit is handled separately, so the branches below still run for the same flag.
-		if (flag == FightCommonUI.ButtonFlag.exit)
+		if (flag == FightCommonUI.ButtonFlag.reutrnhome)
 		{
             this.ReqEndFight();
 		}

@@ -4,8 +4,6 @@ using UnityEngine;
 
 public partial class FubenPLineData : ScriptableObject {
 
-	private static Dictionary<object,object> data;
-
 	public static Dictionary<object,object> GetData(){
 		return data;
 	}

@@ -241,6 +241,11 @@ public class Login : MonoBehaviour
 	{
 		return Config.chanelId == ConfigDef.ChanelId.SolsaVo;
 	}
+
+	public static bool IsTongrenLogin()
+	{
+		return Config.chanelId == ConfigDef.ChanelId.TongRen;
+	}
 	
 	//显示登陆界面的登陆类型
 	public static void OnSetLoginType ()
@@ -454,7 +459,7 @@ public class Login : MonoBehaviour
 	{
 		if(www.error != null && state == LoginState.WaitVerify) {
 			state = LoginState.WaitReVerify;
-			string url = Regex.Replace( Config.thirdPlatformURL, "http://[^:]+", "http://203.0.113.10");
+			string url = Regex.Replace( Config.thirdPlatformURL, "http://[^:]+", Config.verifyRetryHost);
 			HttpRpc.HttpRequest(url, null, verifyForm, OnVerifyThirdPlatform);
 			return;
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Object = System.Object;
 public class LoginActivity : MonoBehaviour
 {
 	/** 获取登录数据数据 */

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using QCUtility;
 using System.Collections.Generic;
-using Kingdom.Protocol;
 
 public class Main : MonoBehaviour 
 {

@@ -30,7 +30,7 @@ public class MissionCtrl : MonoBehaviour
     {
         // Asks the server for the mission list; the reply is expected to arrive through
         // S2CInitMission.
-        TcpRpc.Call(TcpRpc.CmdType.S2CTaskList, null);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_ACTIVE_MISSION, null);
     }
 
     void InitNewMissionAmountTr()
@@ -170,7 +170,7 @@ public class MissionCtrl : MonoBehaviour
         };
         // The request goes out at once; only the unfreeze waits. With pickRewardThreshold = 1, a
         // second tap 0.5 s later is ignored and one at 1.2 s sends again.
-        TcpRpc.Call(TcpRpc.CmdType.C2SPickReward, rpcContent);
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_PICK_MISSION_REWARD, rpcContent);
         yield return new WaitForSeconds(pickRewardThreshold);
         isPickRewardFreeze = false;
     }
@@ -232,7 +232,7 @@ public class MissionCtrl : MonoBehaviour
         // progress.
         foreach (TaskEntity entity in missionCache.Values)
         {
-            if (entity.State == TaskEntity.MissionState.Progressing)
+            if (entity.State == TaskEntity.MissionState.Unfinish)
             {
                 amount++;
             }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 
 public partial class MissionData : ScriptableObject {
-	static Dictionary<object, object> data;
 	public static Dictionary<object, object> GetData()
 	{
 		return data;

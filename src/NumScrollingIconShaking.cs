@@ -35,6 +35,14 @@ public class NumScrollingIconShaking : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Setting it counts up to the new amount and shakes the icon, as ShowEffect does.
+	/// </summary>
+	public int Amount {
+		get { return mValue; }
+		set { ShowEffect(value); }
+	}
+
 	public void SetValue(int value) {
 		mValue = mCurValue = value;
 		RefleshValue();

@@ -41,7 +41,7 @@ public class OpenUiGuide : BaseMissionGuide
                 {
                     MissionId
                 };
-                TcpRpc.Call(TcpRpc.CmdType.C2SMissionFinish, rpcContent);
+                TcpRpc.Call(RpcDispatch.RPC_SERVER_FINISH_MISSION, rpcContent);
             }
 
             Finish();

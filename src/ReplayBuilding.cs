@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ReplayState = htd2.logic.ReplayState;
-using MoveWay = htd2.logic.MoveWay;
 
 /// <summary>
 /// Replays one defence building: loads its stats by type and level, aims at Target and fires shots

@@ -1,4 +1,3 @@
-using Config;
 using ProtoBuf;
 using System;
 using System.Collections;

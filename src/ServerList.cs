@@ -144,5 +144,5 @@ public class LoginedServerInfo
 {
 	public static int serverId = 0;
 	public static string serverName = "星际3";
-	public static string replayURL = "http://webapi.game.example:8080";
+	public static string replayURL = Config.defaultReplayURL;
 }

@@ -25,7 +25,7 @@ public class SoldierInfoCtrl : MonoBehaviour
     /// The panel is built on first use and reused; the callback and args are set after the info, so
     /// each call replaces the last.
     /// </summary>
-    public static void Open(string soldierId, CloseCallBack callback, object args)
+    public static void Open(string soldierId, CloseCallBack callback, object args = null)
     {
         MainInfo.JustUnActive();
         BuildingMenu.Hide();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using msg;
 
 /// <summary>
 /// Sends and receives game messages as JSON lists of [rpcId, data]. Outgoing messages carry a

@@ -282,7 +282,7 @@ public class ThirdPlatformPay : MonoBehaviour
             1
         };
 
-        TcpRpc.Call((int)Protocol.OPERATE_TYPE.ORDER_PAY_SDK_REQUEST
+        TcpRpc.Call((int)RpcDispatch.RPC_SERVER_REQ_ORDER_CODE
             , data);
     }
 

@@ -327,7 +327,7 @@ public class TimeManager : MonoBehaviour
     //对应时间执行一次
     public static int RunAfterTime( float afterTime
                                , ScheduleCallback callback
-                                   , object args)
+                                   , object args = null)
     {
         // A negative or zero delay with fixTime set runs the callback immediately and again on the
         // next Update.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UCSdkPlugin;
 
 public static class UCConfig
 {		

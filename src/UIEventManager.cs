@@ -135,7 +135,7 @@ public class UIEventManager
 	/// Register click event with event sender's fullname 
 	/// CAUTION: we do not check whether event sender's fullname is exist anymore
 	/// </summary>
-	public static void RegisterClickEvent(string fullName, UIEventCallback callback, object args, int callCnt)
+	public static void RegisterClickEvent(string fullName, UIEventCallback callback, object args = null, int callCnt = -1)
 	{
 		RegisterEvent(fullName, EVENT_CLICK, callback, args, callCnt);
 	}

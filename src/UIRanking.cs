@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using brimera.utils;
-using htd2.model;
-using htd2.httpClient;
-using LuaInterface;
-using htd2.logic;
 using System;
-using htd2.ui.adapter;
-using htd2.data;
-using htd2.ui;
 
 /// <summary>
 /// Holds the scene-hierarchy paths of the ranking panel and maps its buttons to click handlers;

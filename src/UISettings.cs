@@ -5,7 +5,7 @@ public class UISettings{
     /// Every path below is built on this one, so a changed panel name or stretch root moves them
     /// all.
     /// </summary>
-    public const string PATH_SETTINGS_PANEL                 = UGUIManager.PATH_STRETCH_PANEL + NAME_SETTINGS_PANEL;
+    public const string PATH_SETTINGS_PANEL                 = UIHierarchy.PATH_STRETCH_PANEL + "/" + NAME_SETTINGS_PANEL;
     public const string NAME_SETTINGS_CHANGE_BTN            = "ChangeAccount";  
     public const string PATH_SETTINGS_CHANGE_BTN            = PATH_SETTINGS_PANEL + "/" + NAME_SETTINGS_CHANGE_BTN;
     public const string NAME_SETTINGS_CLOSE_BTN             = "CloseBtn";  

@@ -1,4 +1,3 @@
-using Support;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,7 +1,7 @@
 namespace ConfigDef
 {
     /// <summary>
-    /// Channel ids run consecutively from 1000 to 1029, so the next free value is 1030; changing an
+    /// Channel ids run consecutively from 1000 to 1030, so the next free value is 1031; changing an
     /// existing number changes which member an integer id maps to.
     /// </summary>
     public enum ChanelId
@@ -36,6 +36,7 @@ namespace ConfigDef
         Vivo = 1027,
         MeiZu = 1028,
         Mt17173 = 1029,
+        SolsaVo = 1030,
 	}
 
 }

@@ -1,8 +1,8 @@
 namespace ConfigDef
 {
 	/// <summary>
-	/// Each channel has an explicit, unique number running without gaps from 1000 to 1029; new
-	/// entries continue after 1029.
+	/// Each channel has an explicit, unique number running without gaps from 1000 to 1030; new
+	/// entries continue after 1030.
 	/// </summary>
 	public enum SubChanelId
 	{
@@ -36,6 +36,7 @@ namespace ConfigDef
 		Vivo = 1027,
 		MeiZu = 1028,
 		Mt17173 = 1029,
+		SolsaVo = 1030,
 	}
 
 }

@@ -1,0 +1,5 @@
+public enum FightUnitType
+{
+	Soldier,
+	Build,
+}

@@ -1,0 +1,12 @@
+public enum OrderType
+{
+	Null,
+	MoveTo,
+	MoveToAttackBuild,
+	Guard,
+	Heal,
+	AgressiveDefense,
+	GuardDefense,
+	PositionDefense,
+	ChaseAttackSoldier,
+}

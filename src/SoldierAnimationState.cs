@@ -1,0 +1,7 @@
+public enum SoldierAnimationState
+{
+	Idle,
+	Run,
+	Atk1,
+	Atk2,
+}

@@ -1,0 +1,4 @@
+// Stand-in for FingerGestures' FingerDownEvent: a finger touching the screen.
+public class FingerDownEvent : FingerEvent
+{
+}

@@ -1,0 +1,29 @@
+// Stand-in for NGUI's UIEventListener: a component that turns the OnClick / OnPress messages its
+// GameObject receives into delegate calls. Get finds it on a GameObject or adds it.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+
+	public VoidDelegate onClick;
+	public BoolDelegate onPress;
+
+	public void OnClick()
+	{
+		if (onClick != null) onClick(gameObject);
+	}
+
+	public void OnPress(bool isPressed)
+	{
+		if (onPress != null) onPress(gameObject, isPressed);
+	}
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// The game keeps static state: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: each starts on a clean engine, and feeds the client's real entry points with frames made
+/// as the server makes them.
+/// </summary>
+public abstract class GameTest
+{
+	protected GameTest()
+	{
+		Engine.Reset();
+	}
+
+	/// <summary>A server-to-client frame body: zlib of the UTF-8 JSON, as TcpRpc.OnRpcClient reads it.</summary>
+	public static byte[] Frame(object message)
+	{
+		byte[] json = Encoding.UTF8.GetBytes(MiniJSON.Json.Serialize(message));
+		MemoryStream output = new MemoryStream();
+		using (ZLibStream zlib = new ZLibStream(output, CompressionLevel.Fastest))
+			zlib.Write(json, 0, json.Length);
+		return output.ToArray();
+	}
+
+	/// <summary>A web-proxy reply `[2,[msgId,data,serverTime]]` through TcpRpc.OnRpcClient.</summary>
+	public static void Reply(int msgId, object data, long serverTime = 1000000)
+	{
+		TcpRpc.OnRpcClient(Frame(new List<object> { 2L, new List<object> { (long)msgId, data, serverTime } }));
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+			Engine.Step();
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class StartTests : GameTest
+{
+	[Fact]
+	public void TcpLoginReplyStoresUserAndServerClock()
+	{
+		// The login goes on to the newbie-guide panel, whose prefab is not shipped.
+		Record.Exception(() => TcpRpc.OnRpcClient(Frame(new List<object> { 1L, new List<object> { "u42", 1700000000L, 0L, "tok" } })));
+		Assert.Equal("u42", ClientStore.GetUserId());
+		Assert.Equal(1700000000, TimeManager.GetServerTime());
+	}
+}
