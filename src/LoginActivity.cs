@@ -817,7 +817,7 @@ public class LoginReward : MonoBehaviour
         else
         {
             // This panel lives under the notice root, not the main UI root.
-            loginRewardTr = UIManager.GetUITransform("/NoticeUIRoot/Camera/Stretch/StretchPanel/LoginReward");
+            loginRewardTr = UIManager.GetUITransformForAnyRoot("/NoticeUIRoot/Camera/Stretch/StretchPanel/LoginReward");
 
             if (loginRewardTr == null)
             {
@@ -1032,7 +1032,7 @@ public class LoginReward : MonoBehaviour
 
     public static void SetRewardBtEnable(bool isEnable)
     {
-        Transform bt = UIManager.GetUITransform("/NoticeUIRoot/Camera/Stretch/StretchPanel/LoginReward/RewardBt");
+        Transform bt = UIManager.GetUITransformForAnyRoot("/NoticeUIRoot/Camera/Stretch/StretchPanel/LoginReward/RewardBt");
         if (bt)
         {
             bt.GetComponent<UIButton>().isEnabled = isEnable;

@@ -98,6 +98,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Reset();
+			Resources.Reset();
 			Application.s_quitRequested = false;
 			quitHandled = false;
 			LoggedExceptions.Clear();

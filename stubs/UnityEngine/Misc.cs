@@ -5,12 +5,36 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>No assets ship with this build, so every load finds nothing, as Unity does for a missing path.</summary>
+	/// <summary>No assets ship with this build, so a load finds nothing, as Unity does for a missing path, unless a test put a placeholder there.</summary>
 	public static class Resources
 	{
+		static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
+
+		/// <summary>
+		/// The stand-in's own: no art ships, so a test may give a path a blank placeholder asset. The object leaves
+		/// the scene, as a prefab is no scene object; Load then returns it for that path.
+		/// </summary>
+		public static void AddPlaceholder(string path, GameObject asset)
+		{
+			foreach (Transform t in asset.GetComponentsInChildren<Transform>())
+			{
+				Scene.objects.Remove(t.gameObject);
+				foreach (Component c in t.GetComponents<Component>())
+					if (c is MonoBehaviour) Scene.behaviours.Remove((MonoBehaviour)c);
+			}
+			placeholders[path] = asset;
+		}
+
+		internal static void Reset()
+		{
+			placeholders.Clear();
+		}
+
 		public static Object Load(string path)
 		{
-			return null;
+			Object asset;
+			placeholders.TryGetValue(path, out asset);
+			return asset;
 		}
 
 		public static T LoadAssetAtPath<T>(string assetPath) where T : Object

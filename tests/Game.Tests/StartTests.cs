@@ -11,4 +11,15 @@ public class StartTests : GameTest
 		Assert.Equal("u42", ClientStore.GetUserId());
 		Assert.Equal(1700000000, TimeManager.GetServerTime());
 	}
+
+	[Fact]
+	public void WebProxyRequestGoesOutAsAFrameOnTheWire()
+	{
+		using (Wire wire = new Wire())
+		{
+			TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_NEWBIE_GUIDE_INFO, "");
+			List<object> request = wire.NextRequest();
+			Assert.Equal((long)RpcDispatch.RPC_SERVER_GET_NEWBIE_GUIDE_INFO, request[0]);
+		}
+	}
 }
