@@ -566,8 +566,8 @@ public class Login : MonoBehaviour
 		if(state != LoginState.NotVerify) {
 			ArrayList serverInfo = new ArrayList() { address, port};
 			
-			Dns.BeginGetHostAddresses(address, OnGetHost, serverInfo);
 			state = LoginState.WaitGetHost;
+			Dns.BeginGetHostAddresses(address, OnGetHost, serverInfo);
 		} else {
 			BackToLoginPanel();
 		}

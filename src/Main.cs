@@ -151,7 +151,7 @@ public class Main : MonoBehaviour
 
 	void OnApplicationPause(bool pause) // home key or lock
 	{
-		SCLocalNotification.OnLogout (pause);
+		SCLocalNotification.OnLogout (!pause);
 	}
 
 	public void OnSdkLogOut()  // MONO_SDK.

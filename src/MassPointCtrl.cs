@@ -102,7 +102,7 @@ public class MassPointCtrl : UnityEngine.Object
         {
             ActiveMassPointObject(true);
         }
-        massPointTr.localPosition = new Vector3(massPoint.x, 0, massPoint.y);
+        massPointTr.localPosition = new Vector3(massPoint.x + 0.5f, 0, massPoint.y + 0.5f);
 
         ShowMassPointMenuSelectedGuide(true);
     }

@@ -84,7 +84,7 @@ public class RankInfo
 		}
 		
 		int rankIndex = startIndex;//break的startIndex
-		if (jungong > RankInfo.GetJungongByLevel (rankIndex + 1)) {
+		if (jungong >= RankInfo.GetJungongByLevel (rankIndex + 1)) {
 			rankIndex++;
 		}
 		if (jungong < RankInfo.GetJungongByLevel (rankIndex)) {

@@ -296,9 +296,9 @@ public class RobManager
     {
         gotHp += hp;
         // Share of resources in proportion to Hp destroyed, e.g. 1000 resources with 250 of 2000
-        // Hp gone gives 125. totalHp must be registered first; with it at 0 the float division
-        // gives infinity or NaN.
-        totalRobAmount = (int)(resourceAmount * gotHp / (float)totalHp);
+        // Hp gone gives 125. totalHp must be registered first; with it at 0 the division gives
+        // infinity or NaN.
+        totalRobAmount = (int)(resourceAmount * (double)gotHp / totalHp);
     }
 
     public void SubHp(int hp, string type)

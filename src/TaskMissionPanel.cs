@@ -189,6 +189,7 @@ public class TaskCtrl
             {
                 allGuideData[i] = task;
                 UtilLog.LogNormal("UpdateMission : \t" + task.MissionId);
+                UpdateGuideUI();
                 return;
             }
         }

@@ -51,10 +51,14 @@ public static class UtilUnity
 	}
 
 	/// <summary>
-	/// Puts the object and everything below it on the layer.
+	/// Puts the object and everything below it on the layer; a missing object (null) is skipped.
 	/// </summary>
 	public static void SetLayerRecursive(Transform transform, int layer)
 	{
+		if (transform == null)
+		{
+			return;
+		}
 		transform.gameObject.layer = layer;
 		for (int i = 0; i < transform.childCount; i++)
 		{

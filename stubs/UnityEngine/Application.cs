@@ -98,8 +98,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Nothing is pressed and there are no touches unless the host or a test presses something with
-	/// PressKey / PressMouseButton: the press is down during the next frame and released (Up) in the
+	/// Nothing is pressed and there are no touches unless the host or a test presses a key with
+	/// PressKey: the press is down during the next frame and released (Up) in the
 	/// frame after it.
 	/// </summary>
 	public static class Input
@@ -107,20 +107,11 @@ namespace UnityEngine
 		static readonly HashSet<string> queuedKeys = new HashSet<string>();
 		static readonly HashSet<string> keysDown = new HashSet<string>();
 		static readonly HashSet<string> keysUp = new HashSet<string>();
-		static readonly HashSet<int> queuedButtons = new HashSet<int>();
-		static readonly HashSet<int> buttonsDown = new HashSet<int>();
-		static readonly HashSet<int> buttonsUp = new HashSet<int>();
 
 		/// <summary>Presses a key by Unity's key name ("escape", "space", "tab", ...) for the next frame.</summary>
 		public static void PressKey(string name)
 		{
 			queuedKeys.Add(name.ToLowerInvariant());
-		}
-
-		/// <summary>Presses a mouse button (0 left, 1 right, 2 middle) for the next frame.</summary>
-		public static void PressMouseButton(int button)
-		{
-			queuedButtons.Add(button);
 		}
 
 		internal static void BeginFrame()
@@ -130,11 +121,6 @@ namespace UnityEngine
 			keysDown.Clear();
 			keysDown.UnionWith(queuedKeys);
 			queuedKeys.Clear();
-			buttonsUp.Clear();
-			buttonsUp.UnionWith(buttonsDown);
-			buttonsDown.Clear();
-			buttonsDown.UnionWith(queuedButtons);
-			queuedButtons.Clear();
 		}
 
 		internal static void Reset()
@@ -142,9 +128,6 @@ namespace UnityEngine
 			queuedKeys.Clear();
 			keysDown.Clear();
 			keysUp.Clear();
-			queuedButtons.Clear();
-			buttonsDown.Clear();
-			buttonsUp.Clear();
 		}
 
 		public static bool GetKeyDown(KeyCode key)
@@ -159,12 +142,12 @@ namespace UnityEngine
 
 		public static bool GetMouseButton(int button)
 		{
-			return buttonsDown.Contains(button);
+			return false;
 		}
 
 		public static bool GetMouseButtonUp(int button)
 		{
-			return buttonsUp.Contains(button);
+			return false;
 		}
 
 		public static int touchCount { get { return 0; } }

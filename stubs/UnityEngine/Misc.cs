@@ -546,8 +546,10 @@ namespace UnityEngine
 			m_className = className;
 		}
 
+		/// <summary>The phone's Java side is not here: the call is only logged.</summary>
 		public void Call(string methodName, params object[] args)
 		{
+			Debug.Log("java " + m_className + "." + methodName + "(" + string.Join(", ", args) + ")");
 		}
 
 		/// <summary>A static field; a Java object field gives a stand-in object of its own, other types their default.</summary>

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
 /// The city and its economy (jobs J9-J18): the city's modules as Main.InitSceneMain adds them, the buildings the
@@ -16,13 +15,26 @@ using Xunit.Abstractions;
 public class CityTests : GameTest, IDisposable
 {
 	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
-	readonly ITestOutputHelper output;
 	GameObject assets;
 	Wire wire;
 
-	public CityTests(ITestOutputHelper output)
+	public CityTests()
 	{
-		this.output = output;
+		ResetStatics();
+	}
+
+	public void Dispose()
+	{
+		if (wire != null)
+			wire.Dispose();
+		if (UserData.Instance)
+			UserData.Instance.Clear(true);
+		ResetStatics();
+	}
+
+	/// <summary>The static state the city's jobs keep beside the objects Engine.Reset destroys.</summary>
+	static void ResetStatics()
+	{
 		AlertDialog.Clear();
 		BuildingShop.Clear();
 		TrainArmyCtrl.Clear();
@@ -30,26 +42,22 @@ public class CityTests : GameTest, IDisposable
 		SoldierInfoCtrl.Clear();
 		CompletedImmediately.Clear();
 		MainInfo.Clear();
+		MassPointCtrl.Clear();
+		BuildingFarmer.DelAllFarmer();
 		UIEventManager.ClearAll();
 		VipCtrl.vipLevel = 0;
+		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
 			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-	}
-
-	public void Dispose()
-	{
-		if (wire != null)
-			wire.Dispose();
-		foreach (Exception e in Engine.LoggedExceptions)
-			output.WriteLine("LOGGED: " + e);
 	}
 
 	#region scene, assets, server
 	static Type TypeNamed(string name)
 	{
 		foreach (Assembly a in new[] { typeof(GameObject).Assembly, typeof(UILabel).Assembly, typeof(Main).Assembly })
-			if (a.GetType(name) != null)
-				return a.GetType(name);
+			foreach (string full in new[] { name, "UnityEngine." + name })
+				if (a.GetType(full) != null)
+					return a.GetType(full);
 		throw new ArgumentException(name);
 	}
 
@@ -81,7 +89,10 @@ public class CityTests : GameTest, IDisposable
 		return t.gameObject;
 	}
 
-	/// <summary>An asset the game loads by path, kept off the live scene and put where AssetManager finds it.</summary>
+	/// <summary>
+	/// A blank placeholder for a prefab the game loads by path (Resources.AddPlaceholder), with only the children and
+	/// components the code looks up. It is built under an inactive root, so no script on it wakes before a copy is made.
+	/// </summary>
 	GameObject Asset(string path, params string[] specs)
 	{
 		if (assets == null)
@@ -89,11 +100,8 @@ public class CityTests : GameTest, IDisposable
 			assets = new GameObject("Assets");
 			assets.SetActive(false);
 		}
-		FieldInfo field = typeof(AssetManager).GetField("cacheAssetTable", BindingFlags.NonPublic | BindingFlags.Instance);
-		if (field.GetValue(AssetManager.GetInstance()) == null)
-			field.SetValue(AssetManager.GetInstance(), new Dictionary<string, UnityEngine.Object>());
 		GameObject go = Node(path.Replace('/', '|'), assets.transform, specs);
-		((Dictionary<string, UnityEngine.Object>)field.GetValue(AssetManager.GetInstance()))[path] = go;
+		Resources.AddPlaceholder(path.Substring(0, path.LastIndexOf('.')), go);
 		return go;
 	}
 
@@ -104,31 +112,36 @@ public class CityTests : GameTest, IDisposable
 	/// </summary>
 	void City(Dictionary<string, object> user, params object[] buildings)
 	{
+		// Main's Awake makes it the modules' parent; its Start (the version check and login) is not part of the city.
 		Main main = new GameObject("Main").AddComponent<Main>();
 		main.enabled = false;
-		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(AudioManager), typeof(FingerManager) })
-			Main.AddModule(module, module.Name);
-
 		Asset("Building/BuildingBase.prefab", ":MeshRenderer", "Guangquan", "Hud");
 		Asset("Building/3DBuildingHud.prefab", "CountDown/Label:UILabel", "CountDown/ProgressBar:UISlider", "FullIndicator",
 			"ResourceCollectionIcon:UIForwardEvents", "ResourceCollectionIcon/res_mineral/Bg:UISprite", "ResourceCollectionIcon/res_gas/Bg:UISprite");
 		Asset("Colliders/Obstacle.prefab", ":SphereCollider,Obstacle");
-		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004", "b1005", "b1007", "b1009", "b1014", "b1016" })
+		foreach (object type in BuildGoodData.GetData().Keys.Concat(new object[] { "b1001" }))
 			foreach (string suffix in new[] { "", "_01", "_02" })
 				Asset("Building/" + type + suffix + ".prefab", ":MeshRenderer");
 		foreach (string widget in new[] { "Widget/OuterAttackRange", "Widget/MassPoint", "Widget/MassPoint2", "Widget/MassPoint3" })
 			Asset("Building/" + widget + ".prefab");
+		Asset("Role/n002.prefab", ":Animation");
 		Asset("Effect/stayingSmoke.prefab");
 		Asset("Effect/forceFieldBase.prefab");
-		Asset("UI/Building/BuildingButton.prefab", ":BoxCollider,Animation,UIEventSender", "Main/Sprite:UISprite", "Main/Text:UILabel");
+		Asset("UI/Building/BuildingButton.prefab", ":BoxCollider,Animation", "Main/Sprite:UISprite", "Main/Text:UILabel");
 		Asset("UI/Panels/TinyTip.prefab", ":TinyTip", "Label:UILabel");
+		Asset("Building/ResourceTopup.prefab", "Label:UILabel,Animation");
+		Asset("Effect/hit_jingkuang_(ring_033).prefab", ":ParticleSystem");
+		Asset("Effect/hit_qiti_(ring_032).prefab", ":ParticleSystem");
+		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(AudioManager), typeof(FingerManager), typeof(ResourceTopupEffect), typeof(CityGuide) })
+			Main.AddModule(module, module.Name);
 
 		GameObject area = Node("/BuildArea", null, ":MeshRenderer");
 		area.tag = "BuildArea";
 		Node("/3dUiRoot/3dUiPanel");
 		GameObject camera = Node("/MainCamera", null, ":Camera,MainCamera");
+		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(25f, 40f, 25f);
-		camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		camera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -1f, 0.01f));
 		Node("/UIRoot/Camera", null, ":Camera");
 		Node(Stretch + "/BuildingHud", null, "Create:UISprite,UIEventSender", "Cancel:UIEventSender");
 		Node(Stretch + "/BuildingMenu/Container", null, "Name:UILabel,Animation", "bg:Animation", ":BuildingButtonNameEffect");
@@ -149,15 +162,20 @@ public class CityTests : GameTest, IDisposable
 	/// <summary>A 1003 reply: [uid, {bldtype, bldlvl, bldcoor, extra keys...}].</summary>
 	static List<object> Bld(string uid, string type, int level, int x, int y, params object[] extra)
 	{
-		Dictionary<string, object> data = new Dictionary<string, object> { { "bldtype", type }, { "bldlvl", (long)level }, { "bldcoor", new List<object> { (long)x, (long)y } } };
-		for (int i = 0; i < extra.Length; i += 2)
-			data[(string)extra[i]] = extra[i + 1] is int n ? (long)n : extra[i + 1];
+		Dictionary<string, object> data = D(extra);
+		data["bldtype"] = type;
+		data["bldlvl"] = (long)level;
+		data["bldcoor"] = L(x, y);
 		return new List<object> { uid, data };
 	}
 
-	static Dictionary<string, object> User(int gold, int cash, int mine, int dark = 0)
+	static Dictionary<string, object> User(int gold, int cash, int mine, params object[] extra)
 	{
-		return new Dictionary<string, object> { { "gold", (long)gold }, { "cash", (long)cash }, { "mine", (long)mine }, { "dark", (long)dark } };
+		Dictionary<string, object> user = D(extra);
+		user["gold"] = (long)gold;
+		user["cash"] = (long)cash;
+		user["mine"] = (long)mine;
+		return user;
 	}
 
 	static BuildingBase B(string uid)
@@ -177,20 +195,72 @@ public class CityTests : GameTest, IDisposable
 	/// <summary>The web-proxy requests sent since the last call, as [id, data].</summary>
 	List<List<object>> Sent()
 	{
+		Engine.Step();
+		System.Threading.Thread.Sleep(10);
 		return wire.All().Where(m => (long)m[0] == 2L).Select(m => (List<object>)m[1]).ToList();
+	}
+
+	const string Sure = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure";
+
+	static string Dialog()
+	{
+		return AlertDialog.showValue.msg;
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>A building menu button (BuildingMenu's click table by the button's path).</summary>
+	static void Menu(string button)
+	{
+		Click(Stretch + "/BuildingMenu/Container/" + button);
+	}
+
+	/// <summary>A finger gesture as FingerGestures hands it to FingerManager, at a point of the ground.</summary>
+	static void Gesture(string message, float x, float z, ContinuousGesturePhase phase = ContinuousGesturePhase.None)
+	{
+		Vector3 screen = MainCamera.Instance.camera.WorldToScreenPoint(new Vector3(x, 0f, z));
+		FingerGestures.Finger finger = new FingerGestures.Finger { Index = 0, Position = new Vector2(screen.x, screen.y) };
+		Gesture gesture = message == "OnTap" ? new TapGesture() : new DragGesture { Phase = phase };
+		gesture.Fingers = new FingerGestures.FingerList(finger);
+		gesture.Position = finger.Position;
+		GameObject.Find("/Main/FingerManager").SendMessage(message, gesture, SendMessageOptions.RequireReceiver);
 	}
 
 	static List<object> L(params object[] items)
 	{
 		return items.Select(i => i is int n ? (object)(long)n : i).ToList();
 	}
+
+	/// <summary>A JSON object as MiniJSON gives it: D("key", value, ...), ints as long.</summary>
+	static Dictionary<string, object> D(params object[] kv)
+	{
+		Dictionary<string, object> d = new Dictionary<string, object>();
+		for (int i = 0; i < kv.Length; i += 2)
+			d[(string)kv[i]] = kv[i + 1] is int n ? (long)n : kv[i + 1];
+		return d;
+	}
+
+	static void Press(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		UICamera.Notify(go, "OnPress", true);
+		UICamera.Notify(go, "OnPress", false);
+	}
+
+	static string Tip()
+	{
+		return Text(Stretch + "/TinyTip/Label");
+	}
 	#endregion
 
 	// J9
 	[Fact]
-	public void ShopPurchasePlacesBuildingAndCreateSendsItThenServerBuildsIt()
+	public void ShopPurchaseWithTooLittleCrystalPaysGoldAndCreateSendsTheBuildingWhichTheServerBuilds()
 	{
-		City(User(10, 5000, 5000), Bld("h", "b1001", 1, 0, 0));
+		City(User(10, 150, 5000), Bld("h", "b1001", 1, 0, 0));
 		const string shop = Stretch + "/BuildingShopPanel";
 		Node(shop + "/MidPart", null, "ContentLists/ScrollCamera:UIViewport,UIDraggableCamera", "ContentLists/ScrollParent",
 			"UserRes/Gas/Num:UILabel", "UserRes/Mineral/Num:UILabel", "UserRes/DarkMatter/Num:UILabel", "UserRes/Gold/Num:UILabel");
@@ -200,22 +270,527 @@ public class CityTests : GameTest, IDisposable
 				"Name:UILabel", "Time:UILabel", "Count:UILabel", "Price:UILabel", "Lock:UILabel");
 
 		Click(Stretch + "/InfoPanel/CreateBtn");
-		Assert.Equal("0/2", GameObject.Find(shop + "/MidPart/ContentLists/ScrollParent/s1002/Count").GetComponent<UILabel>().text);
+		Assert.Equal("0/2", Text(shop + "/MidPart/ContentLists/ScrollParent/s1002/Count"));
 		Click(shop + "/MidPart/ContentLists/ScrollParent/s1002");
+		// 补给站 costs 200 crystal: the 50 missing are offered for 1 gold.
+		Assert.Equal("您的水晶不足，是否花费[00FF00]1[-]军费补足？", Dialog());
+		Click(Sure);
 		Frames(2);
 		BuildingBase placed = CityBuildingCtrl.GetSelectedBuilding();
 		Assert.True(placed.IsUnconfirmed);
 		Click(Stretch + "/BuildingHud/Create");
-		Assert.Equal(L(1004, L("b1003", placed.Coordinate.x, placed.Coordinate.y, 0)), Sent().Last());
+		Assert.Equal(L(1004, L("b1003", placed.Coordinate.x, placed.Coordinate.y, 1)), Sent().Last());
 		Assert.False(placed);
 
-		Reply(1003, Bld("n1", "b1003", 0, 4, 0, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
+		Reply(1003, Bld("n1", "b1003", 0, placed.Coordinate.x, placed.Coordinate.y, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
 		Assert.Equal(BuildingState.Upgrading, B("n1").State);
 		Assert.Equal(2, CityBuildingCtrl.GetCurrentBuildingAmount());
 	}
 
+	// J10
 	[Fact]
-	public void Explore()
+	public void DraggedBuildingIsSentWhenDeselectedAndTheServerMoveTakesItsNewCells()
 	{
+		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("g", "b1002", 1, 20, 20));
+		// Dropped onto the main base: refused, it goes back and nothing is sent.
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
+		Gesture("OnDrag", 21.5f, 21.5f, ContinuousGesturePhase.Started);
+		Gesture("OnDrag", 1.5f, 1.5f, ContinuousGesturePhase.Updated);
+		Gesture("OnDrag", 1.5f, 1.5f, ContinuousGesturePhase.Ended);
+		Gesture("OnTap", 45f, 45f);
+		Assert.Empty(Sent());
+		Assert.Equal(new Int2(20, 20), B("g").Coordinate);
+
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
+		Gesture("OnDrag", 21.5f, 21.5f, ContinuousGesturePhase.Started);
+		Gesture("OnDrag", 31.7f, 11.7f, ContinuousGesturePhase.Updated);
+		Gesture("OnDrag", 31.7f, 11.7f, ContinuousGesturePhase.Ended);
+		Gesture("OnTap", 45f, 45f);
+		Assert.Equal(new List<List<object>> { L(1002, L("g", 30, 10)) }, Sent());
+
+		Reply(1002, L("g", 30, 10));
+		Assert.Same(B("g"), CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(32, 12)));
+		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(21, 21)));
+	}
+
+	/// <summary>The building information panel, as its prefab holds it (BuildingInfoCtrl.Awake looks these up).</summary>
+	void InfoPanel()
+	{
+		List<string> specs = new List<string> { "UpgradeBtn", "Model", "CloseBtn", "CloseBtn2" };
+		foreach (string label in "Name Level Desc ExpenseLabel DarkExpenseLabel MineralExpenseLabel RequireLevel RequireTime".Split(' '))
+			specs.Add("InfoValues/" + label + ":UILabel");
+		foreach (string sprite in "ExpenseSprite DarkExpenseSprite MineralExpenseSprite".Split(' '))
+			specs.Add("InfoValues/" + sprite + ":UISprite");
+		foreach (string row in "Hp Attack1 Attack2 AttackRange Capacity TotalCapacity Population Producity TempRepository".Split(' '))
+			specs.AddRange(new[] { "Infos/" + row + "/Value:UILabel", "Infos/" + row + "/ProgressBar:UISlider", "Infos/" + row + "/ProgressBar2:UISlider" });
+		specs.Add("Infos/Capacity/ProgressBar3:UISlider");
+		Asset("UI/Panels/BuildingInfoPanel.prefab", specs.ToArray());
+	}
+
+	// J11
+	[Fact]
+	public void UpgradeFromInfoPanelThenCancelThenUpgradeAndFinishNowForGold()
+	{
+		City(User(100, 10000, 10000), Bld("h", "b1001", 2, 0, 0), Bld("m", "b1007", 1, 20, 20),
+			Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 0)),
+			Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 0)));
+		InfoPanel();
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn01");
+		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		Assert.Equal(L(1005, L("m", 0)), Sent().Last());
+		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
+		Assert.Equal(BuildingState.Upgrading, B("m").State);
+
+		Menu("btn03");
+		Click(Sure);
+		Assert.Equal(L(1006, L("m")), Sent().Last());
+		Reply(1003, Bld("m", "b1007", 1, 20, 20));
+		Assert.Equal(BuildingState.Normal, B("m").State);
+
+		// Past the one-second guard against a repeated upgrade tap.
+		Engine.Step(1.1f);
+		Menu("btn01");
+		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
+		Menu("btn04");
+		Assert.Equal("是否花费[00FF00]60[-]军费立即完成建造", Dialog());
+		Click(Sure);
+		Assert.Equal(L(1007, L("m")), Sent().Last());
+		Reply(1003, Bld("m", "b1007", 2, 20, 20));
+		Assert.Equal(2, B("m").Level);
+		Assert.Equal(BuildingState.Normal, B("m").State);
+	}
+
+	// J12
+	[Fact]
+	public void InfoPanelShowsStorageFillAndTowerAttackWithNextLevelGains()
+	{
+		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("t", "b1009", 1, 20, 20),
+			Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 3000)));
+		InfoPanel();
+		const string panel = Stretch + "/BuildingInfoPanel/";
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("c"));
+		Menu("btn01");
+		Assert.Equal("晶体仓库", Text(panel + "InfoValues/Name"));
+		Assert.Equal("[00FF00]3000/5000[-]【[FFC917]升级[-][00FF00]+5000[-]】", Text(panel + "Infos/Capacity/Value"));
+		Assert.False(GameObject.Find(panel + "Infos/Attack1"));
+
+		Click(panel + "CloseBtn");
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("t"));
+		Menu("btn01");
+		Assert.Equal("机枪地堡", Text(panel + "InfoValues/Name"));
+		Assert.Equal("[00FF00]800[-]【[FFC917]升级[-][00FF00]+800[-]】", Text(panel + "Infos/Hp/Value"));
+		Assert.Equal("[00FF00]12[-]【[FFC917]升级[-][00FF00]+12[-]】", Text(panel + "Infos/Attack1/Value"));
+		Assert.Equal("5", Text(panel + "Infos/AttackRange/Value"));
+		Assert.False(GameObject.Find(panel + "Infos/Capacity"));
+	}
+
+	// J13
+	[Fact]
+	public void CollectSendsTheProducerAndRestartsItsTimerButNotWhileTheGasStoragesAreFull()
+	{
+		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("g", "b1002", 1, 20, 20, "bld_last_collect_tm", 1000000 - 120),
+			Bld("g2", "b1002", 1, 25, 20, "bld_last_collect_tm", 1000000 - 120),
+			Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 100)));
+		Frames(2);
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
+		Menu("btn06");
+		Assert.Equal(L(1008, L("g")), Sent().Last());
+		Assert.False(((ResourceBuilding)B("g")).CanCollect);
+
+		Reply(1003, Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 5000)));
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g2"));
+		Menu("btn06");
+		Assert.Equal("天然气仓库已满!", Tip());
+		Assert.Empty(Sent());
+		Assert.True(((ResourceBuilding)B("g2")).CanCollect);
+	}
+
+	/// <summary>The training panel as its prefab holds it (TrainArmyCtrl.Init, DoTrainItem, UnDoTrainItem).</summary>
+	void TrainPanel()
+	{
+		List<string> specs = new List<string> { "Population/Num:UILabel", "Population/ProgressBar:UIProgressBar", "TimeCount/Mark:UILabel",
+			"TimeCount/ProgressBar:UIProgressBar", "FinishBtn:BoxCollider", "Num:UILabel", "SoldierList/ScrollViewCamera:UIViewport",
+			"Title/Name:UILabel", "Title/Level:UILabel" };
+		for (int i = 0; i < TrainArmyCtrl.MAX_TRAINITEM_NUM; i++)
+			specs.AddRange(new[] { "TrainList/Item" + i + "/Num:UILabel", "TrainList/Item" + i + "/SoldierIcon:UISprite", "TrainList/Item" + i + "/Bg1",
+				"TrainList/Item" + i + ":BoxCollider,UnDoTrainItem" });
+		for (int i = 0; i < 7; i++)
+			foreach (string child in new[] { "SoldierIcon:UISprite", "Num:UILabel", "Name:UILabel", "icon:UISprite", "icon/bg:UISprite", "Tip:UILabel", "InfoBtn", ":DoTrainItem" })
+				specs.Add("SoldierList/AddSoldierItem" + i + "/" + child);
+		Asset("UI/Panels/TrainPanel.prefab", specs.ToArray());
+	}
+
+	// J14
+	[Fact]
+	public void TrainingQueuesSoldiersUntilPopulationIsFullThenUndoAndFinishNow()
+	{
+		City(User(100, 0, 1000, "soldier_level_map", D("s001", 1), "soldier_amount_map", D("s001", 18)),
+			Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20), Bld("p", "b1003", 1, 30, 30));
+		TrainPanel();
+		const string panel = Stretch + "/TrainPanel/";
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn05");
+		// 18 of the 20 population of one supply depot are used: two 机枪兵 fit, the third does not.
+		for (int i = 0; i < 3; i++)
+			Press(panel + "SoldierList/AddSoldierItem0");
+		Assert.Equal("人口不足，需要更多的补给站！", Tip());
+		Assert.Equal(new List<List<object>> { L(1012, L("m", "s001", 1)), L(1012, L("m", "s001", 1)) }, Sent());
+		Assert.Equal("20/20", Text(panel + "Population/Num"));
+
+		Reply(1004, L(D("soldier_amount_map", D("s001", 18), "soldier_level_map", D("s001", 1), "soldier_zone", D(), "soldier_fight_info", D(),
+			"queue", D("m", D("train_list", L(L("s001", 2)), "train_start_tm", 1000000)))));
+		Assert.Equal(2, ((MilitaryBuilding)B("m")).GetTrainingSoldierAmount("s001"));
+		Press(panel + "TrainList/Item0");
+		Assert.Equal(L(1013, L("m", "s001", 1)), Sent().Last());
+
+		// The open panel refreshes its countdown and price every 0.25 s.
+		Frames(8);
+		Click(panel + "FinishBtn");
+		Assert.Equal("确定花费[FF0000]1[-]军费立即完成训练吗？", Dialog());
+		Click(Sure);
+		Assert.Equal(L(1014, L("m")), Sent().Last());
+	}
+
+	/// <summary>The research panel and its rows as their prefabs hold them (ArmyResearchCtrl.Awake, ArmyResearchItem.Init).</summary>
+	void ResearchPanel()
+	{
+		Asset("UI/Panels/ArmyResearchPanel.prefab", "LeftContent/Content/ScrollCamera:UIDraggableCamera,UIViewport", "LeftContent/Content/Lists");
+		Asset("UI/ArmyResearch/ArmyResearchItem.prefab", ":UIDragCamera", "ArmyIcon/Icon:UISprite", "ArmyIcon/Level:UILabel",
+			"ArmyResearchDetail/Duration:UILabel", "ArmyResearchDetail/CostMineral/Price:UILabel", "ArmyResearchDetail/CostDark/Price:UILabel",
+			"ArmyResearchDetail/CostGas/Price:UILabel", "ArmyResearchProgress:UISlider", "ArmyResearchProgress/Remain:UILabel",
+			"ActionButton/ResearchBtn:BoxCollider", "ActionButton/ResearchBtn/Icon:UISprite", "ActionButton/ResearchBtn/Label:UILabel",
+			"ActionButton/CancelBtn", "ActionButton/FinishBtn");
+	}
+
+	// J15
+	[Fact]
+	public void ResearchBeginsOnlyWhereTheResearcherLevelAllowsThenCancelAndFinishNow()
+	{
+		City(User(100, 10000, 10000, "soldier_level_map", D("s001", 1)), Bld("h", "b1001", 1, 0, 0), Bld("r", "b1014", 1, 20, 20),
+			Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 0)), Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 0)));
+		ResearchPanel();
+		const string list = Stretch + "/ArmyResearchPanel/LeftContent/Content/Lists/";
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("r"));
+		Menu("btn08");
+		// Unlocking 医务兵 needs a level 2 fusion researcher.
+		Click(list + "s002/ActionButton/ResearchBtn");
+		Assert.Equal("聚变研究所需达[00FF00]2[-]级", Dialog());
+		Click(list + "s001/ActionButton/ResearchBtn");
+		Assert.Equal(new List<List<object>> { L(1009, L("r", "s001", 0)) }, Sent());
+
+		Reply(1003, Bld("r", "b1014", 1, 20, 20, "bld_tech_research_info", D("research_target", "s001", "research_start_tm", 1000000, "research_need_tm", 600)));
+		Assert.Equal(BuildingState.Researching, B("r").State);
+		Click(list + "s001/ActionButton/CancelBtn");
+		Click(Sure);
+		Assert.Equal(L(1010, L("r", "s001")), Sent().Last());
+		Click(list + "s001/ActionButton/FinishBtn");
+		Assert.Equal("是否花费[00FF00]10[-]军费立即完成研究", Dialog());
+		Click(Sure);
+		Assert.Equal(L(1011, L("r", "s001")), Sent().Last());
+	}
+
+	// J16
+	[Fact]
+	public void RallyPointTappedOnFreeGroundIsSentForTheBarracks()
+	{
+		// A main base below level 4 would add the rally guide's hand and tips.
+		City(User(0, 0, 0), Bld("h", "b1001", 4, 0, 0), Bld("m", "b1007", 1, 20, 20));
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn18");
+		Gesture("OnTap", 21.7f, 21.7f);
+		Assert.Equal("不能将集结点设置在建筑上", Tip());
+		Gesture("OnTap", 35.7f, 5.7f);
+		Menu("btn19");
+		Assert.Equal(new List<List<object>> { L(1017, L("m", 35, 5)) }, Sent());
+		Assert.False(MassPointCtrl.IsSettingMassPoint());
+		// The server's next 1004 carries the barracks' zone: the rally point the city keeps and shows.
+		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", D(), "queue", D(), "soldier_zone", D("m", L(36, 6)), "soldier_fight_info", D())));
+		Assert.Equal(new Int2(36, 6), MassPointCtrl.GetMassPoint("m"));
+	}
+
+	// J17
+	[Fact]
+	public void TroopReviewShowsPopulationAndListsTheDefenceBuildings()
+	{
+		City(User(0, 0, 0, "soldier_amount_map", D("s001", 5)), Bld("h", "b1001", 1, 0, 0), Bld("p", "b1003", 1, 10, 10),
+			Bld("t", "b1009", 1, 20, 20), Bld("l", "b1016", 2, 30, 30));
+		Asset("UI/TroopReview/TroopReviewPanel.prefab", "Tips/Tips:UILabel", "SoldierList/ScrollCamera:UIViewport,UIDraggableCamera",
+			"SoldierList/ScrollParent", "Population/Num:UILabel", "FightTroopBtn/Bg0:UISprite", "DefendTroopBtn/Bg0:UISprite", "CreateBtn");
+		List<string> item = new List<string> { ":UIDragCamera,BoxCollider" };
+		foreach (string slot in new[] { "Item0/", "Item1/" })
+			foreach (string child in new[] { "Title/Name:UILabel", "Title/Level:UILabel", "Title/Lv:UILabel", "Got/Num:UILabel", "Got/Have:UILabel", "TrainBtn/Label:UILabel", "Soldier/Icon:UISprite" })
+				item.Add(slot + child);
+		Asset("UI/TroopReview/TroopItem.prefab", item.ToArray());
+		const string panel = Stretch + "/TroopReviewPanel/";
+
+		Click(Stretch + "/InfoPanel/HidePart/ReviewBtn");
+		Assert.Equal("5/20", Text(panel + "Population/Num"));
+		Assert.Equal("您还没有一兵一卒", Text(panel + "Tips/Tips"));
+		Click(panel + "DefendTroopBtn");
+		Assert.Equal("机枪地堡", Text(panel + "SoldierList/ScrollParent/TroopItem0/Item0/Title/Name"));
+		Assert.Equal("轻型激光炮", Text(panel + "SoldierList/ScrollParent/TroopItem0/Item1/Title/Name"));
+		Assert.Equal("2", Text(panel + "SoldierList/ScrollParent/TroopItem0/Item1/Title/Level"));
+	}
+
+	// J18
+	[Fact]
+	public void SoldierInfoFromTheTrainingItemShowsItsRowAndNextLevelGain()
+	{
+		City(User(0, 0, 0, "soldier_level_map", D("s001", 1, "s002", 1)), Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20));
+		TrainPanel();
+		List<string> specs = new List<string> { "Title/SoldierName:UILabel", "Title/Level:UILabel", "Mark/MarkText:UILabel", "Labels/Label4:UILabel",
+			"Labels/Label15:UILabel", "Labels/Label4-1", "Background/Bg5", "Soldier", "Contents/Pentagon:PentagonPersent" };
+		foreach (string label in "Hp Defend AttackRange Attack Attack1 MvSpeed AttackC TimeCost GasCost AddHint Range".Split(' '))
+			specs.Add("Contents/" + label + ":UILabel");
+		foreach (string bar in "AttackPb1 _AttackPb1 AttackPb _AttackPb DefendPb _DefendPb LifePb _LifePb".Split(' '))
+			specs.Add("Contents/" + bar + ":UISlider");
+		for (int i = 1; i <= 5; i++)
+			specs.Add("Contents/Pentagon/Vertex" + i);
+		Asset("UI/SoldierInfo/SoldierInfoPanel.prefab", specs.ToArray());
+		Asset("Role/s001.prefab");
+		Asset("Role/s002.prefab");
+		const string info = Stretch + "/SoldierInfoPanel/";
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn05");
+
+		Click(Stretch + "/TrainPanel/SoldierList/AddSoldierItem0/InfoBtn");
+		Assert.Equal("机枪兵", Text(info + "Title/SoldierName"));
+		Assert.Equal("[00FFFF]45[-]【[FFFF00]升级[-][00FFFF]+7[-]】", Text(info + "Contents/Hp"));
+		Assert.Equal("攻击力 地", Text(info + "Labels/Label4"));
+		Click(info + "CloseBtn");
+		Click(Stretch + "/TrainPanel/SoldierList/AddSoldierItem1/InfoBtn");
+		Assert.Equal("医务兵", Text(info + "Title/SoldierName"));
+		Assert.Equal("治疗量", Text(info + "Labels/Label4"));
+	}
+
+	// Rules the jobs rest on.
+
+	[Fact]
+	public void PlacementTakesTheFreeSpotNearestTheCentreAndDropsOnTheBaseAreRefusedAndPastTheEdgeClamped()
+	{
+		City(User(10, 5000, 5000), Bld("h", "b1001", 1, 24, 24), Bld("g", "b1002", 1, 10, 10));
+		// The base covers 24..27: the nearest free 3-cell origin to (25,25), first by row.
+		Assert.Equal(new Int2(24, 21), CityBuildingCtrl.Instance.GetAvailableSpaceForNewBuilding(3));
+		CityBuildingCtrl.Instance.PurchaseBuilding("s1002", 0);
+		Frames(2);
+		BuildingBase placed = CityBuildingCtrl.GetSelectedBuilding();
+		Assert.Equal(new Int2(24, 21), placed.Coordinate);
+		Gesture("OnDrag", 25.5f, 22.5f, ContinuousGesturePhase.Started);
+		Gesture("OnDrag", 25.7f, 25.7f, ContinuousGesturePhase.Updated);
+		Gesture("OnDrag", 25.7f, 25.7f, ContinuousGesturePhase.Ended);
+		Click(Stretch + "/BuildingHud/Create");
+		Assert.Equal("此处已被占用！请移动至空地。", Tip());
+		Assert.True(placed);
+		Click(Stretch + "/BuildingHud/Cancel");
+		Assert.Empty(Sent());
+
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
+		Gesture("OnDrag", 11.5f, 11.5f, ContinuousGesturePhase.Started);
+		Gesture("OnDrag", 70f, 11.7f, ContinuousGesturePhase.Updated);
+		Gesture("OnDrag", 70f, 11.7f, ContinuousGesturePhase.Ended);
+		Gesture("OnTap", 45f, 45f);
+		Assert.Equal(new List<List<object>> { L(1002, L("g", 47, 10)) }, Sent());
+	}
+
+	[Fact]
+	public void UpgradeWaitsForTheBaseLevelAndForABusyBuilderThenGoesOutWhenTheOtherIsDone()
+	{
+		City(User(100, 50000, 50000), Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20),
+			Bld("t", "b1009", 1, 30, 30, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590),
+			Bld("c", "b1004", 1, 40, 40, "bld_rc_map", D("cash", 0)), Bld("s", "b1005", 1, 40, 30, "bld_rc_map", D("mine", 0)));
+		InfoPanel();
+		Node(Stretch + "/CompletedImmediately", null, "Name:UILabel", "Time:UILabel", "Gold:UILabel", "FinishBtn", "CloseBtn");
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn01");
+		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		Assert.Equal("需要主基地2级!", Tip());
+
+		Reply(1003, Bld("h", "b1001", 2, 0, 0));
+		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		// The one builder is busy with the tower: its finish-now offer opens and the upgrade waits.
+		Assert.Equal("机枪地堡 Lv.1", Text(Stretch + "/CompletedImmediately/Name"));
+		Assert.Equal(CompletedImmediately.FollowUp.Upgrade, CompletedImmediately.GetFollowup());
+		Assert.Empty(Sent());
+		Reply(1003, Bld("t", "b1009", 2, 30, 30));
+		Assert.Equal(new List<List<object>> { L(1005, L("m", 0)) }, Sent());
+		Assert.Null(CompletedImmediately.GetInstance());
+	}
+
+	[Fact]
+	public void FinishNowCostsAGoldPerStartedMinuteAndIsFreeWithinTheVipTime()
+	{
+		// A timer already run out costs nothing.
+		Assert.Equal(new[] { 0, 0, 1, 1, 2 }, new[] { -5, 0, 1, 60, 61 }.Select(UtilMath.ConvertBuildTimeToGold));
+		City(User(0, 0, 0), Bld("h", "b1001", 2, 0, 0), Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn04");
+		Click(Sure);
+		Assert.Equal("您的军费不足！", Dialog());
+		Assert.Empty(Sent());
+
+		VipCtrl.vipLevel = 1;
+		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 200));
+		Menu("btn04");
+		Assert.Equal("[FF0000]使用vip特权加速！[-]", Dialog());
+		Click(Sure);
+		Assert.Equal(new List<List<object>> { L(1007, L("m")) }, Sent());
+	}
+
+	[Fact]
+	public void ResourceChecksNameWhatIsMissingAndPriceItInGold()
+	{
+		City(User(5, 500, 50, "dark", 10), Bld("h", "b1001", 1, 0, 0), Bld("c", "b1004", 1, 10, 10, "bld_rc_map", D("cash", 0)),
+			Bld("s", "b1005", 1, 20, 20, "bld_rc_map", D("mine", 0)), Bld("d", "b1006", 1, 30, 30, "bld_rc_map", D("dark", 0)));
+		UserData user = UserData.Instance;
+		Assert.False(user.IsSufficientResources(new List<int> { 0, 0, 0, 11 }, null, null));
+		Assert.Equal("[FF0000]暗物质不足！[-]", Dialog());
+		ArrayList offer = null;
+		Assert.False(user.IsSufficientResources(new List<int> { 1500, 250, 2, 0 }, (sure, args) => offer = (ArrayList)args, null));
+		Assert.Equal("您的水晶和天然气不足，是否花费[00FF00]5[-]军费补足？", Dialog());
+		Click(Sure);
+		Assert.Equal(5, offer[0]);
+		Assert.False(user.IsSufficientResources(new List<int> { 0, 60, 0, 0 }, null, null));
+		Assert.Equal("您的天然气不足，是否花费[00FF00]1[-]军费补足？", Dialog());
+		Assert.False(user.IsSufficientResources(new List<int> { 0, 0, 6, 0 }, null, null));
+		Assert.Equal("您的军费不足！", Dialog());
+		Assert.True(user.IsSufficientResources(new List<int> { 500, 50, 5, 10 }, null, null));
+
+		Assert.False(user.IsExceedResourceLimit(new List<int> { 5000, 5000, 999, 1000 }, null));
+		Assert.True(user.IsExceedResourceLimit(new List<int> { 0, 5001 }, null));
+		Assert.Equal("所需资源超过气体储藏库的容量，请先升级气体储藏库！", Dialog());
+		Assert.True(user.IsExceedResourceLimit(new List<int> { 0, 0, 0, 1001 }, null));
+		Assert.Equal("所需资源超过暗物质仓库的容量，请先升级暗物质仓库！", Dialog());
+	}
+
+	[Fact]
+	public void PopulationCountsLevelOneFiguresAndBuiltDepotsAndTheQueueRefusesWhenGasOrSlotsRunOut()
+	{
+		Dictionary<string, object> levels = D("s001", 1, "s002", 1, "s003", 1, "s004", 1, "s005", 1, "s006", 1);
+		City(User(0, 0, 45, "soldier_level_map", levels, "soldier_amount_map", D("s001", 4, "s003", 3)),
+			Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20), Bld("p", "b1003", 2, 30, 30),
+			Bld("q", "b1003", 0, 40, 40, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
+		Assert.Equal(4 * 1 + 3 * 2, UserData.Instance.GetCurPopulation());
+		Assert.Equal(40, UserData.Instance.GetMaxPopulation());
+		TrainPanel();
+		const string items = Stretch + "/TrainPanel/SoldierList/AddSoldierItem";
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Menu("btn05");
+		// 喷火兵 (s003, third in the barracks' list) costs 50 gas.
+		Press(items + "2");
+		Assert.Equal("你的天然气不足！", Dialog());
+
+		List<object> queue = L(L("s002", 1), L("s004", 1), L("s005", 1), L("s006", 1));
+		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", levels, "soldier_zone", D(), "soldier_fight_info", D(),
+			"queue", D("m", D("train_list", queue, "train_start_tm", 1000000)))));
+		Press(items + "0");
+		Assert.Equal(L(1012, L("m", "s001", 1)), Sent().Last());
+		Press(items + "2");
+		Assert.Equal("生产训练队列已满，\n请指挥官先完成现有生产训练！", Dialog());
+		Assert.Empty(Sent());
+	}
+
+	[Fact]
+	public void TimersThatRunOutAreReportedOnceAndTheServerReplyEndsThem()
+	{
+		City(User(0, 0, 0), Bld("h", "b1001", 2, 0, 0), Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000 - 100, "bld_upgd_need_tm", 50),
+			Bld("r", "b1014", 1, 30, 30, "bld_tech_research_info", D("research_target", "s001", "research_start_tm", 1000000 - 700, "research_need_tm", 600)));
+		Assert.Equal(BuildingState.Researching, B("r").State);
+		Frames(45);
+		List<List<object>> sent = Sent();
+		Assert.Equal(2, sent.Count);
+		Assert.Contains(L(1003, L("m")), sent);
+		Assert.Contains(L(1016, L("r")), sent);
+
+		Reply(1003, Bld("m", "b1007", 2, 20, 20));
+		Reply(1003, Bld("r", "b1014", 1, 30, 30));
+		Assert.Equal(BuildingState.Normal, B("m").State);
+		Assert.Equal(BuildingState.Normal, B("r").State);
+	}
+
+	[Fact]
+	public void UserDataRepliesSetOnlyTheKeysTheyCarry()
+	{
+		// Before the city's modules exist, 1001 still keeps the count of buildings to come.
+		Reply(1001, L(D("building_amount", 3, "gold", 9)));
+		Assert.Equal(3, UserData.GetTotalBuildingAmount());
+
+		City(User(10, 20, 30, "dark", 40, "name", "cmdr", "exp", 50, "jungong", 60, "aid", 7, "alliance_title", 64,
+			"soldier_level_map", D("s001", 2)), Bld("h", "b1001", 1, 0, 0));
+		UserData user = UserData.Instance;
+		Assert.Equal(new object[] { "cmdr", 10, 20, 30, 40, 50, 60, 7, AllianceConsts.AllianceTitle.President, 2 },
+			new object[] { user.Nickname, user.Gold, user.GetMineral(), user.GetGas(), user.GetDarkMatter(), user.Exp, user.Jungong, user.LeagueId, user.Title, user.GetSoldierLevel("s001") });
+		Reply(2007, L(D("cash", 1200, "gold", 50)));
+		Assert.Equal(new object[] { 50, 1200, 30, "cmdr" }, new object[] { user.Gold, user.GetMineral(), user.GetGas(), user.Nickname });
+		Reply(1006, L(2000000));
+		Reply(2028, L(-1, 0));
+		Assert.Equal(new object[] { 2000000, -1, AllianceConsts.AllianceTitle.Member }, new object[] { user.Protecttime, user.LeagueId, user.Title });
+	}
+
+	[Fact]
+	public void BuildingRepliesMakeKnownRowsReplaceTheirStateAndCancellingAnUnbuiltOneRemovesIt()
+	{
+		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 3000)),
+			Bld("x", "b1015", 1, 10, 10), Bld("n", "b1003", 0, 40, 40, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
+		// b1015 has no row: no building.
+		Assert.Null(B("x"));
+		Assert.Equal(3, CityBuildingCtrl.GetCurrentBuildingAmount());
+		// A building still being built (level 0) reads the level 1 row.
+		Assert.Equal("b1003_01", B("n").Id);
+		Assert.Equal(new object[] { "b1003", 1 }, new object[] { UtilString.GetTypeFromId(B("n").Id), UtilString.GetLevelFromId(B("n").Id) });
+		Assert.Equal("b1001_12", UtilString.GetIdFromTypeLevel("b1001", 12));
+
+		ResourceBuilding store = (ResourceBuilding)B("c");
+		Assert.False(store.IsFull);
+		Reply(1003, Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 5000)));
+		Assert.True(store.IsFull);
+		// A storage key the client does not know aborts the update before any field changes.
+		Reply(1003, Bld("c", "b1004", 2, 30, 30, "bld_rc_map", D("gold", 1)));
+		Assert.Equal(1, store.Level);
+		Assert.Equal(5000, store.Resources[CapacityType.CashCapacity]);
+
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("n"));
+		Menu("btn03");
+		Click(Sure);
+		Assert.Equal(new List<List<object>> { L(1006, L("n")) }, Sent());
+		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByKey("n"));
+		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(41, 41)));
+		Assert.Equal(2, CityBuildingCtrl.GetCurrentBuildingAmount());
+	}
+
+	[Fact]
+	public void EveryBuildingAndSoldierRowTheCityReadsIsThere()
+	{
+		foreach (object type in BuildGoodData.GetData().Keys.Concat(new object[] { "b1001" }))
+		{
+			string first = UtilString.GetIdFromTypeLevel((string)type, 1);
+			int max = BuildingInfo.GetMaxGrade(first);
+			for (int level = 1; level <= max; level++)
+			{
+				string id = UtilString.GetIdFromTypeLevel((string)type, level);
+				Assert.True(BuildingInfo.GetSize(id) > 0 && BuildingInfo.GetCost(id).Count == 4 && BuildingInfo.GetCostTime(id) > 0, id);
+				Assert.Equal(BuildingInfo.GetCategory(first), BuildingInfo.GetCategory(id));
+				Assert.True(FightBuildingDataInfo.GetHp((string)type, level) > 0, id);
+				Assert.True(BuildingInfo.GetInfoLimit(id) <= level, id);
+			}
+			// The alliance station's normal state tells whether the player is in an alliance.
+			BuildingState[] states = (string)type == "b1020"
+				? new[] { BuildingState.NormalAndLeagueEntered, BuildingState.NormalAndLeagueNotEntered, BuildingState.Upgrading }
+				: new[] { BuildingState.Normal, BuildingState.Upgrading };
+			foreach (BuildingState state in states)
+				Assert.NotNull(BuildingMenuData.GetValueByKey(UtilString.GetIdFromTypeLevel((string)type, (int)state), "Buttons"));
+		}
+		foreach (object type in SoldierBuildData.GetData().Keys)
+		{
+			int max = ArmyNatureInfo.GetMaxLevel(UtilString.GetIdFromTypeLevel((string)type, 1));
+			Assert.Equal(max, SoldierBuildInfo.GetMaxLevel((string)type));
+			for (int level = 1; level <= max; level++)
+			{
+				string id = UtilString.GetIdFromTypeLevel((string)type, level);
+				Assert.True(ArmyNatureInfo.GetPopulation(id) > 0 && ArmyNatureInfo.GetTrainCost(id) > 0 && ArmyNatureInfo.GetTrainTime(id) > 0, id);
+				Assert.Equal(4, ArmyResearchInfo.GetCost(id).Count);
+			}
+		}
 	}
 }

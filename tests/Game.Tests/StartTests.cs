@@ -1,25 +1,509 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
+using Xunit.Abstractions;
 
-public class StartTests : GameTest
+/// <summary>
+/// The start and the account (jobs J1-J8): Main as the scene starts it, against the server stand-in on loopback.
+/// No prefabs ship: the prefab paths the start loads get blank placeholders holding only the children the code
+/// looks up by name, and the scene roots the code expects are made here.
+/// </summary>
+public class StartTests : GameTest, IDisposable
 {
-	[Fact]
-	public void TcpLoginReplyStoresUserAndServerClock()
+	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
+	const string TopStretch = "/TopUIRoot/Camera/Stretch/StretchPanel";
+	const string Alert = TopStretch + "/AlertDialog";
+	readonly ITestOutputHelper output;
+	GameServerStandIn.GameServer server;
+
+	public StartTests(ITestOutputHelper output)
 	{
-		// The login goes on to the newbie-guide panel, whose prefab is not shipped.
-		Record.Exception(() => TcpRpc.OnRpcClient(Frame(new List<object> { 1L, new List<object> { "u42", 1700000000L, 0L, "tok" } })));
-		Assert.Equal("u42", ClientStore.GetUserId());
-		Assert.Equal(1700000000, TimeManager.GetServerTime());
+		this.output = output;
+		AlertDialog.Clear();
+		UIEventManager.ClearAll();
+		Login.Clear();
+		Login.state = Login.LoginState.NotVerify;
+		Login.loginKey = string.Empty;
+		Login.tokenKey = null;
+		HttpRpc.clientInvokeURL = string.Empty;
+		NewbieGuide.NewbieGuideCtrl.Clear();
+		Main.IsQuitDialogOpening = false;
+		Loading.stop = null;
+		ServerList.Clear();
+		LoginedServerInfo.serverName = string.Empty;
+		LoginedServerInfo.replayURL = Config.defaultReplayURL;
+		Email.totalEmailCount = 0;
+		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
+			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	public void Dispose()
+	{
+		Net.Clear();
+		if (UserData.Instance)
+			UserData.Instance.Clear(true);
+		if (server != null)
+			server.Stop();
+		foreach (Exception e in Engine.LoggedExceptions)
+			output.WriteLine("LOGGED: " + e);
+	}
+
+	#region scene, placeholders, steps
+	static Type TypeNamed(string name)
+	{
+		return typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? typeof(UILabel).Assembly.GetType(name);
+	}
+
+	/// <summary>
+	/// Finds or makes the objects along a path ("/A/B" from the scene root, "A/B" below from), then adds each spec
+	/// "child/path:Comp,Comp" below the last one (engine and NGUI types only).
+	/// </summary>
+	static GameObject Node(string path, Transform from, params string[] specs)
+	{
+		Transform t = from;
+		foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+		{
+			Transform c = t != null ? t.Find(name) : GameObject.Find("/" + name) ? GameObject.Find("/" + name).transform : null;
+			if (c == null)
+			{
+				c = new GameObject(name).transform;
+				c.parent = t;
+			}
+			t = c;
+		}
+		foreach (string spec in specs)
+		{
+			string[] parts = spec.Split(':');
+			GameObject child = parts[0].Length > 0 ? Node(parts[0], t) : t.gameObject;
+			if (parts.Length > 1)
+				foreach (string comp in parts[1].Split(','))
+					child.AddComponent(TypeNamed(comp));
+		}
+		return t.gameObject;
+	}
+
+	/// <summary>A blank placeholder for a prefab path, holding the children the code looks up.</summary>
+	static void Placeholder(string path, params string[] specs)
+	{
+		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		Node("", root.transform, specs);
+		Resources.AddPlaceholder(path, root);
+	}
+
+	/// <summary>Steps frames (the HTTP and TCP replies come on the wall clock) until the condition holds.</summary>
+	static void Until(Func<bool> condition, string what)
+	{
+		DateTime end = DateTime.Now.AddSeconds(10);
+		while (!condition())
+		{
+			Assert.True(DateTime.Now < end, "timed out waiting for " + what);
+			Engine.Step();
+			System.Threading.Thread.Sleep(2);
+		}
+	}
+
+	/// <summary>A click as NGUI delivers it: OnClick to the UIEventSender on the object at the path.</summary>
+	static void Click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.True(go != null, path);
+		if (!go.GetComponent<UIEventSender>())
+			go.AddComponent<UIEventSender>();
+		UICamera.Notify(go, "OnClick", null);
+	}
+
+	static string AlertText()
+	{
+		return AlertDialog.showValue.msg;
+	}
+
+	/// <summary>
+	/// The scene as the start finds it: the UI roots and camera, the build area, the 3D HUD root; placeholders for the
+	/// prefabs of the loading, login, server-list, alert, newbie-guide and chat panels and of the city's buildings.
+	/// </summary>
+	void Scene()
+	{
+		Node(Stretch, null);
+		Node("/UIRoot/Camera", null, ":Camera");
+		Node(TopStretch, null);
+		GameObject area = Node("/BuildArea", null, ":MeshRenderer");
+		area.tag = "BuildArea";
+		Node("/3dUiRoot/3dUiPanel", null);
+		Placeholder("UI/Panels/LoadingPanel/LoadingPanel", "Circle/Info:UILabel", "Line/Info:UILabel", "Progress/ProgressBar:UISlider",
+			"Progress/Version:UILabel", "Progress/Info:UILabel", "Tip:UILabel", "Title");
+		Placeholder("UI/Panels/LoginPanel/LoginPanel", "Version:UILabel", "LoginControl/Name:UIInput", "LoginControl/Password:UIInput",
+			"LoginControl/LoginBt", "SDKLoginCtrl/LoginBt");
+		Placeholder("UI/Panels/AlertPanel/AlertDialog", ":UIPanel", "bg:UISprite", "Main/Sprite:UISprite", "Main/Content/Msg:UILabel",
+			"Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
+		Placeholder("UI/Login/ServerListPanel", "Other/Servers", "Recent/ServerBtn/Label:UILabel", "Recent/Title/Recent:UILabel");
+		Placeholder("UI/Login/ServerBtn", "Label:UILabel");
+		Placeholder("UI/Panels/NewbieGuide/NewbieGuidePanel");
+		Placeholder("UI/Panels/Chat", "Middle/inputkuang:UIInput");
+		Placeholder("Building/BuildingBase", ":MeshRenderer", "Guangquan", "Hud");
+		Placeholder("Building/3DBuildingHud", "CountDown/Label:UILabel", "CountDown/ProgressBar:UISlider", "FullIndicator",
+			"ResourceCollectionIcon:UIForwardEvents", "ResourceCollectionIcon/res_mineral/Bg:UISprite", "ResourceCollectionIcon/res_gas/Bg:UISprite");
+		Placeholder("Role/n002");
+		Placeholder("UI/Building/BuildingButton", ":BoxCollider");
+		Placeholder("UI/Building/BuildingHud", "Create:UISprite", "Cancel");
+		Placeholder("UI/Building/BuildingMenu", "Container/Name:UILabel");
+		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004", "b1005", "b1016" })
+			foreach (string suffix in new[] { "", "_01" })
+				Placeholder("Building/" + type + suffix, ":MeshRenderer");
+		// Obstacle.AddObstacle takes the game's own Obstacle script from this prefab (GetComponent): the one script a
+		// placeholder carries, as the prefab does; nothing stands in for it.
+		Placeholder("Colliders/Obstacle", ":SphereCollider");
+		((GameObject)Resources.Load("Colliders/Obstacle")).AddComponent<Obstacle>();
+	}
+
+	void StartServer(int versionCode = 1)
+	{
+		GameServerStandIn.GameServer started = new GameServerStandIn.GameServer();
+		started.Log = null;
+		started.VersionCode = versionCode;
+		started.Start();
+		server = started;
+	}
+
+	/// <summary>Main as the scene holds it: its start brings up the modules and runs the version check.</summary>
+	void Launch()
+	{
+		StartServer();
+		Scene();
+		new GameObject("Main").AddComponent<Main>();
+		Until(() => GameObject.Find(Stretch + "/LoginPanel"), "the login panel");
+	}
+
+	/// <summary>Main without its start (disabled), so a test adds the module it drives.</summary>
+	static Main MainOnly()
+	{
+		Main main = new GameObject("Main").AddComponent<Main>();
+		main.enabled = false;
+		return main;
+	}
+
+	const string Servers = TopStretch + "/ServerListPanel/Other/Servers";
+
+	static bool InCity()
+	{
+		return CityBuildingCtrl.Instance && UserData.GetTotalBuildingAmount() > 0
+			&& CityBuildingCtrl.GetCurrentBuildingAmount() == UserData.GetTotalBuildingAmount();
+	}
+
+	static object L(params object[] items)
+	{
+		List<object> list = new List<object>();
+		foreach (object i in items)
+			list.Add(i is int n ? (long)n : i);
+		return list;
+	}
+
+	static long Now()
+	{
+		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	/// <summary>The player types the account into the login panel and presses the login button.</summary>
+	static void LogIn(string name, string password)
+	{
+		GameObject.Find(Stretch + "/LoginPanel/LoginControl/Name").GetComponent<UIInput>().value = name;
+		GameObject.Find(Stretch + "/LoginPanel/LoginControl/Password").GetComponent<UIInput>().value = password;
+		Click(Stretch + "/LoginPanel/LoginControl/LoginBt");
+	}
+	#endregion
+
+	// J1
+	[Fact]
+	public void LaunchBringsUpTheModulesAndPassesTheVersionCheckToTheLoginScreen()
+	{
+		Launch();
+		Transform main = GameObject.Find("/Main").transform;
+		foreach (string module in new[] { "Net", "AssetManager", "TimeManager", "Loading", "Replay Manager", "Login" })
+			Assert.True(main.Find(module) != null, module);
+		Assert.Equal("版本 1.0.0", GameObject.Find(Stretch + "/LoginPanel/Version").GetComponent<UILabel>().text);
+		Assert.True(GameObject.Find(Stretch + "/LoginPanel/LoginControl"));
+		Assert.False(GameObject.Find(Stretch + "/LoginPanel/SDKLoginCtrl"));
+	}
+
+	// (b) the version check's error path: no server answers.
+	[Fact]
+	public void VersionCheckWithNoServerShowsTheErrorDialogAndStops()
+	{
+		Scene();
+		MainOnly();
+		Main.AddModule(typeof(CheckVersion), "CheckVersion");
+		Until(() => AlertText() == "获取版本信息出错", "the error dialog");
+		Assert.Equal("版本更新", AlertDialog.showValue.title);
+		Click(Alert + "/Main/Content/BtSure");
+		Frames(10);
+		Assert.True(GameObject.Find(Alert));
+		Assert.False((bool)Login.GetInstance());
+	}
+
+	// J2
+	[Fact]
+	public void OwnAccountLoginSavesTheAccountAndFetchesTheServerList()
+	{
+		Launch();
+		LogIn("pilot7", "abc12");
+		Assert.Equal("密码最小长度为6个字符\n(0-9, a-z, A-Z)", AlertText());
+		Assert.Equal(string.Empty, ClientStore.GetUserName());
+		Assert.Equal(Login.LoginState.NotVerify, Login.state);
+
+		LogIn("pilot7", "secret1");
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		Assert.Equal("pilot7", ClientStore.GetUserName());
+		Assert.Equal("secret1", ClientStore.GetPassword());
+		Assert.NotEqual(string.Empty, Login.loginKey);
+		Assert.Equal(Login.LoginState.WaitChooseServer, Login.state);
+		Assert.Equal("本地1服", GameObject.Find(Servers + "/Server_1/Label").GetComponent<UILabel>().text);
+		Assert.False(GameObject.Find(Stretch + "/LoginPanel"));
+	}
+
+	// J3: the channel SDK stand-in signs in nobody; its answer reaches the game by SendMessage to the object "Login".
+	[Fact]
+	public void ChannelSdkLoginAnswerIsAuthenticatedThroughTheLoginObject()
+	{
+		Launch();
+		Login.CallThirdPlatformLogin();
+		Frames(5);
+		Assert.Equal(Login.LoginState.NotVerify, Login.state);
+
+		GameObject login = GameObject.Find("/Main/Login");
+		login.SendMessage("OnLoginThirdPlatformError", "cancelled", SendMessageOptions.RequireReceiver);
+		Assert.Equal("登陆失败！", AlertText());
+
+		// The platform's sign-in, done natively by the SDK, hands the game a token.
+		var form = new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { { "uname", "sdkuser" }, { "passwd", "secret1" } });
+		string reply;
+		using (var platform = new System.Net.Http.HttpClient())
+			reply = platform.PostAsync(Config.umsURL, form).Result.Content.ReadAsStringAsync().Result;
+		string token = (string)((Dictionary<string, object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(reply))["data"])["token"];
+		login.SendMessage("OnLoginThirdPlatformSccess", token + "&", SendMessageOptions.RequireReceiver);
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		Assert.NotEqual(string.Empty, Login.loginKey);
+	}
+
+	// J4
+	[Fact]
+	public void ChoosingTheRecommendedServerConnectsAndLogsInOverTcp()
+	{
+		Launch();
+		LogIn("pilot7", "secret1");
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		const string recent = TopStretch + "/ServerListPanel/Recent";
+		Assert.Equal("推荐登录", GameObject.Find(recent + "/Title/Recent").GetComponent<UILabel>().text);
+		Assert.Equal("本地1服", GameObject.Find(recent + "/ServerBtn/Label").GetComponent<UILabel>().text);
+
+		Click(recent + "/ServerBtn");
+		Assert.False(GameObject.Find(TopStretch + "/ServerListPanel"));
+		Until(() => !string.IsNullOrEmpty(Login.tokenKey), "the TCP login");
+		Assert.Equal(Login.LoginState.Logined, Login.state);
+		Assert.True(Net.GetInstance().HaveConnected());
+		Assert.Equal("本地1服", LoginedServerInfo.serverName);
+		Assert.Equal("http://127.0.0.1:18080", LoginedServerInfo.replayURL);
+		Assert.Equal(string.Empty, HttpRpc.clientInvokeURL);
+	}
+
+	// J5
+	[Fact]
+	public void NetworkErrorOffersReloginWhichSignsInAgainAndChangeAccountReturnsToLogin()
+	{
+		Launch();
+		LogIn("pilot7", "secret1");
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		Click(Servers + "/Server_1");
+		Until(InCity, "the city");
+
+		server.Stop();
+		Until(() => AlertText() == "网络异常，请检查您的网络连接或账号是否在别处登录", "the network error dialog");
+		Assert.False(Net.GetInstance().HaveConnected());
+		StartServer();
+		Click(Alert + "/Main/Content/BtSure");
+		Assert.False(CityBuildingCtrl.Instance);
+		Assert.Null(UserData.Instance);
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list after the relogin");
+		Assert.Equal(Login.LoginState.WaitChooseServer, Login.state);
+
+		Login before = Login.GetInstance();
+		Node(UISettings.PATH_SETTINGS_CHANGE_BTN, null);
+		Click(UISettings.PATH_SETTINGS_CHANGE_BTN);
+		Assert.NotSame(before, Login.GetInstance());
+		Assert.Equal(Login.LoginState.NotVerify, Login.state);
+		Assert.Equal(string.Empty, Login.loginKey);
+	}
+
+	// J6
+	[Fact]
+	public void BackKeyAsksBeforeQuittingAndQuittingSavesThePrefs()
+	{
+		Launch();
+		Input.PressKey("escape");
+		Frames(1);
+		Assert.Equal("退出游戏?", AlertText());
+		Click(Alert + "/Main/Content/BtCancel");
+		Frames(10);
+		Assert.False(Engine.HasQuit);
+		Assert.False(Main.IsQuitDialogOpening);
+		Assert.Equal(0, ClientStore.GetRunTimes());
+
+		Input.PressKey("escape");
+		Frames(1);
+		Assert.True(Main.IsQuitDialogOpening);
+		Click(Alert + "/Main/Content/BtSure");
+		Frames(1);
+		Assert.True(Engine.HasQuit);
+		Assert.True(ClientStore.GetRunTimes() > 0);
+	}
+
+	// J7
+	[Fact]
+	public void NewbieGuideRunsTheStepTheServerGivesAndReportsEachFinishedStep()
+	{
+		Node(Stretch, null);
+		Placeholder("UI/Panels/NewbieGuide/NewbieGuidePanel");
+		Placeholder("UI/Panels/NewbieGuide/NewbieGuideStep_1");
+		Placeholder("UI/Panels/NewbieGuide/NewbieGuideStep_2");
+		using (Wire wire = new Wire())
+		{
+			wire.Send(L(1, L("10001", Now(), 0, "tk")));
+			Assert.Equal(L(1027, ""), wire.NextRequest());
+			wire.Send(L(2, L(1012, L(L(0, new Dictionary<string, object>())), Now())));
+			Assert.True(NewbieGuide.NewbieGuideCtrl.IsRunningGuide());
+			Assert.True(GameObject.Find(Stretch + "/NewbieGuide/Step_1"));
+
+			NewbieGuide.NewbieGuideCtrl.FinishStep(null);
+			Assert.Equal(L(1026, L(1, new Dictionary<string, object>())), wire.NextRequest());
+			wire.Send(L(2, L(1012, L(L(1, new Dictionary<string, object>())), Now())));
+			Frames(1);
+			Assert.Equal(2, NewbieGuide.NewbieGuideCtrl.GetCurGuideStep());
+			Assert.True(GameObject.Find(Stretch + "/NewbieGuide/Step_2"));
+			Assert.False(GameObject.Find(Stretch + "/NewbieGuide/Step_1"));
+
+			// A stale update for an earlier step changes nothing.
+			wire.Send(L(2, L(1012, L(L(0, new Dictionary<string, object>())), Now())));
+			Assert.Equal(2, NewbieGuide.NewbieGuideCtrl.GetCurGuideStep());
+		}
+	}
+
+	// J8 and issue 9 (a): the whole start chain through the game's own code against the server stand-in.
+	[Fact]
+	public void StartChainReachesTheCityWithEveryBuildingTheServerHolds()
+	{
+		Launch();
+		LogIn("pilot7", "secret1");
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		Assert.NotEqual(string.Empty, Login.loginKey);
+
+		Click(Servers + "/Server_1");
+		Until(InCity, "the city");
+		Assert.Equal("10001", ClientStore.GetUserId());
+		Assert.InRange(TimeManager.serverTime, Now() - 5, Now() + 5);
+		Assert.True(NewbieGuide.NewbieGuideCtrl.HaveInitedNewbieGuide());
+		Assert.False(NewbieGuide.NewbieGuideCtrl.IsRunningGuide());
+		Assert.Equal("pilot7", UserData.Instance.Nickname);
+		Assert.Equal(100, UserData.Instance.Gold);
+		Assert.Equal(1000, UserData.Instance.Mineral);
+		Assert.Equal(5, CityBuildingCtrl.GetCurrentBuildingAmount());
+		string[] types = { "b1001", "b1002", "b1003", "b1004", "b1005" };
+		for (int i = 0; i < types.Length; i++)
+			Assert.Equal(types[i], CityBuildingCtrl.Instance.GetBuildingByKey((i + 1).ToString()).Type);
+		Assert.False(GameObject.Find("/Main/Login"));
 	}
 
 	[Fact]
-	public void WebProxyRequestGoesOutAsAFrameOnTheWire()
+	public void LoginNameAndPasswordRules()
+	{
+		Node(TopStretch, null);
+		Placeholder("UI/Panels/AlertPanel/AlertDialog", ":UIPanel", "bg:UISprite", "Main/Sprite:UISprite", "Main/Content/Msg:UILabel",
+			"Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
+		MethodInfo check = typeof(Login).GetMethod("CheckNamePWDState", BindingFlags.NonPublic | BindingFlags.Static);
+		string[,] rejected = {
+			{ "", "secret1", "请输入用户名" },
+			{ "pilot_7", "secret1", "用户名含有特殊字符\n字符范围(0-9, a-z, A-Z)" },
+			{ "abc", "secret1", "用户名最小长度为4个字符\n(0-9, a-z, A-Z)" },
+			{ "abcdefghij0123456789x", "secret1", "用户名太长了！" },
+			{ "pilot7", "", "请输入密码！" },
+			{ "pilot7", "secret 1", "密码含有特殊字符\n字符范围(0-9, a-z, A-Z)" },
+			{ "pilot7", "abc12", "密码最小长度为6个字符\n(0-9, a-z, A-Z)" },
+		};
+		for (int i = 0; i < rejected.GetLength(0); i++)
+		{
+			Assert.False((bool)check.Invoke(null, new object[] { rejected[i, 0], rejected[i, 1] }), rejected[i, 2]);
+			Assert.Equal(rejected[i, 2], AlertText());
+		}
+		Assert.True((bool)check.Invoke(null, new object[] { "abcd", "abc123" }));
+		Assert.True((bool)check.Invoke(null, new object[] { "abcdefghij0123456789", "ABCdef" }));
+	}
+
+	[Fact]
+	public void VersionCheckGoesToLoginOnlyWhenTheClientIsNotOlder()
+	{
+		Scene();
+		MainOnly();
+		StartServer(0);
+		foreach (int serverVersion in new[] { 0, 1, 2 })
+		{
+			server.VersionCode = serverVersion;
+			Main.AddModule(typeof(CheckVersion), "CheckVersion");
+			Until(() => Login.GetInstance() || AlertText() == "请下载更新", "the version check");
+			Assert.Equal(serverVersion <= Config.versionCode, (bool)Login.GetInstance());
+			Main.DelModule(Login.GetInstance());
+			Frames(1);
+		}
+		// No download address: the update dialog keeps its one button and stays.
+		Assert.Equal("版本更新", AlertDialog.showValue.title);
+		Click(Alert + "/Main/Content/BtSure");
+		Frames(10);
+		Assert.True(GameObject.Find(Alert));
+		Assert.False(GameObject.Find(Alert + "/Main/Content/BtCancel"));
+	}
+
+	[Fact]
+	public void NetJoinsAFrameSplitOverTwoReadsAndSplitsTwoFramesReadAtOnce()
 	{
 		using (Wire wire = new Wire())
 		{
-			TcpRpc.Call(RpcDispatch.RPC_SERVER_GET_NEWBIE_GUIDE_INFO, "");
-			List<object> request = wire.NextRequest();
-			Assert.Equal((long)RpcDispatch.RPC_SERVER_GET_NEWBIE_GUIDE_INFO, request[0]);
+			byte[] first = Wire.Framed(L(2, L(1007, L(0, 0, 7), 111)));
+			byte[] second = Wire.Framed(L(2, L(9999, null, 222)));
+			byte[] both = new byte[first.Length + second.Length];
+			first.CopyTo(both, 0);
+			second.CopyTo(both, first.Length);
+			wire.SendBytes(both, 0, both.Length);
+			Until(() => TimeManager.serverTime == 222, "both frames");
+			Assert.Equal(7, Email.totalEmailCount);
+
+			byte[] third = Wire.Framed(L(2, L(1007, L(0, 0, 5), 333)));
+			wire.SendBytes(third, 0, 6);
+			System.Threading.Thread.Sleep(20);
+			Frames(3);
+			Assert.Equal(222, TimeManager.serverTime);
+			wire.SendBytes(third, 6, third.Length - 6);
+			Until(() => TimeManager.serverTime == 333, "the rest of the frame");
+			Assert.Equal(5, Email.totalEmailCount);
+		}
+	}
+
+	[Fact]
+	public void TcpLoginUnderAttackBlocksWithACountdownWhoseOnlyButtonQuits()
+	{
+		Scene();
+		MainOnly();
+		Login.Init(false);
+		using (Wire wire = new Wire())
+		{
+			wire.Send(L(1, L("10001", Now(), 65, "tk")));
+			Assert.Equal(Login.LoginState.BeAttack, Login.state);
+			Assert.Equal("正在被攻击", AlertDialog.showValue.title);
+			Assert.Equal("剩余时间：[FF0000]00:01:05[-]", AlertText());
+			Frames(15);
+			Assert.Equal("剩余时间：[FF0000]00:01:04[-]", AlertText());
+			Assert.Empty(wire.All());
+			Click(Alert + "/Main/Content/BtSure");
+			Frames(1);
+			Assert.True(Engine.HasQuit);
 		}
 	}
 }

@@ -85,8 +85,8 @@ public sealed class Wire : IDisposable
 		return (List<object>)MiniJSON.Json.Deserialize(json);
 	}
 
-	/// <summary>Writes a frame to the game as the server does (length prefix, zlib body) and lets it be read.</summary>
-	public void Send(object message)
+	/// <summary>A server frame as it goes on the wire: the big-endian length, then the zlib body.</summary>
+	public static byte[] Framed(object message)
 	{
 		byte[] body = GameTest.Frame(message);
 		byte[] frame = new byte[4 + body.Length];
@@ -95,9 +95,22 @@ public sealed class Wire : IDisposable
 		frame[2] = (byte)(body.Length >> 8);
 		frame[3] = (byte)body.Length;
 		body.CopyTo(frame, 4);
-		peer.Send(frame);
-		System.Threading.Thread.Sleep(5);
+		return frame;
+	}
+
+	/// <summary>Writes a frame to the game as the server does (length prefix, zlib body) and lets it be read.</summary>
+	public void Send(object message)
+	{
+		byte[] frame = Framed(message);
+		SendBytes(frame, 0, frame.Length);
 		Engine.Step();
+	}
+
+	/// <summary>Writes raw bytes, e.g. part of a frame.</summary>
+	public void SendBytes(byte[] bytes, int offset, int count)
+	{
+		peer.Send(bytes, offset, count, SocketFlags.None);
+		System.Threading.Thread.Sleep(5);
 	}
 
 	public void Dispose()

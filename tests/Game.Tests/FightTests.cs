@@ -1,0 +1,1169 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+/// <summary>
+/// The fight hub, the story stages, PvP, arena, space fortress, challenge and exercise fights, playing a fight,
+/// replays, the star map and visits (jobs J19-J29), then the rules they rest on.
+/// Prefabs are not shipped: a prefab path the code loads gets a blank placeholder (Resources.AddPlaceholder) holding
+/// only the nodes and widgets the code looks up there, and, where the code only fetches one of the game's own scripts
+/// from it with GetComponent (jobs.md 7.2), that script as the prefab carries it (each placement says which lookup).
+/// </summary>
+public class FightTests : GameTest, IDisposable
+{
+	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
+	const string Top = "/TopUIRoot/Camera/Stretch/StretchPanel";
+	const string Panel = Stretch + "/FightCommonUI/";
+	readonly ITestOutputHelper output;
+	Wire wire;
+
+	public FightTests(ITestOutputHelper output)
+	{
+		this.output = output;
+		FightCtrl.instance = null;
+		SoldierUtil.Init();
+		FBManager.Clear();
+		FightCommonUI.Clear();
+		BattleResult2.OnClear();
+		MassPointCtrl.Clear();
+		StarSystemMap.userDict.Clear();
+		StarSystemMap.userObj.Clear();
+		VisitCtrl.Clear();
+		EvpCtrl.ClearUserData();
+		LoginedServerInfo.replayURL = Config.defaultReplayURL;
+		typeof(FightGuide).GetField("fubenId", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		foreach (string flag in new[] { "isRecording", "isPlayingBack" })
+			typeof(ReplayManager).GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(ReplayManager).GetField("isPlayBackEnded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		Main.ClearUserData();
+		UIEventManager.ClearAll();
+		AlertDialog.Clear();
+		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
+			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+	}
+
+	public void Dispose()
+	{
+		if (wire != null)
+			wire.Dispose();
+		foreach (Exception e in Engine.LoggedExceptions)
+			output.WriteLine("LOGGED: " + e);
+	}
+
+	#region scene, prefabs, input
+	static List<object> L(params object[] items)
+	{
+		return new List<object>(items);
+	}
+
+	static Dictionary<string, object> D(params object[] pairs)
+	{
+		Dictionary<string, object> d = new Dictionary<string, object>();
+		for (int i = 0; i < pairs.Length; i += 2)
+			d[(string)pairs[i]] = pairs[i + 1];
+		return d;
+	}
+
+	static Type TypeNamed(string name)
+	{
+		foreach (Assembly a in new[] { typeof(GameObject).Assembly, typeof(UILabel).Assembly, typeof(Main).Assembly })
+			foreach (string full in new[] { name, "UnityEngine." + name })
+				if (a.GetType(full) != null)
+					return a.GetType(full);
+		throw new ArgumentException(name);
+	}
+
+	/// <summary>
+	/// The objects along each path ("a/b", below root, or from the scene root when root is null), made where
+	/// missing; "a/b:UILabel,UISprite" adds those components to the last ("/A:X" or ":X" for the root itself).
+	/// </summary>
+	static GameObject Make(Transform root, params string[] specs)
+	{
+		GameObject last = root ? root.gameObject : null;
+		foreach (string spec in specs)
+		{
+			string[] parts = spec.Split(':');
+			Transform t = root;
+			foreach (string name in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				Transform c = t == null ? (GameObject.Find("/" + name) ? GameObject.Find("/" + name).transform : null) : t.Find(name);
+				if (c == null)
+				{
+					c = new GameObject(name).transform;
+					if (t != null)
+						c.parent = t;
+				}
+				t = c;
+			}
+			if (parts.Length > 1)
+				foreach (string type in parts[1].Split(','))
+					if (!t.gameObject.GetComponent(TypeNamed(type)))
+						t.gameObject.AddComponent(TypeNamed(type));
+			last = t.gameObject;
+		}
+		return last;
+	}
+
+	static GameObject Node(string path, string components = null)
+	{
+		return Make(null, components == null ? path : path + ":" + components);
+	}
+
+	/// <summary>A blank placeholder at a prefab path, with the nodes the code looks up in it (see Make).</summary>
+	static GameObject Prefab(string path, params string[] specs)
+	{
+		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		Make(root.transform, specs);
+		Resources.AddPlaceholder(path, root);
+		return root;
+	}
+
+	/// <summary>Main with its resident modules (not its start chain), the scene's roots and a wire to the server.</summary>
+	void Game()
+	{
+		Node("/UIRoot/Camera", "Camera");
+		Node(Stretch);
+		Node(Top);
+		Prefab("UI/Panels/LoadingPanel/LoadingPanel", "Circle/Info:UILabel", "Line/Info:UILabel", "Progress/Version:UILabel",
+			"Progress/Info:UILabel", "Progress/ProgressBar:UISlider", "Tip:UILabel", "Title:UILabel");
+		Node("/SoldierParent");
+		Node("/3dUiRoot/3dUiPanel");
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.rotation = Quaternion.LookRotation(new Vector3(0.3f, -1f, 0.5f));
+		cam.AddComponent<Camera>();
+		cam.AddComponent<MainCamera>();
+		Node(Top + "/AlertDialog", "UIPanel");
+		Make(GameObject.Find(Top + "/AlertDialog").transform, "bg:UISprite", "Main/Sprite:UISprite", "Main/Content/Msg:UILabel",
+			"Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
+		Prefab("UI/Panels/TinyTip", ":TinyTip", "Label:UILabel"); // TinyTip.Instance: GetComponent<TinyTip>
+
+		Main main = new GameObject("Main").AddComponent<Main>();
+		main.enabled = false;
+		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(UIManager), typeof(AudioManager), typeof(EffectManager),
+			typeof(Loading), typeof(ReplayManager), typeof(ResourceTopupEffect), typeof(FingerManager) })
+			Main.AddModule(module, module.Name);
+		wire = new Wire();
+	}
+
+	/// <summary>The prefabs a fight loads: its panel, the units' models, hp bars and colliders.</summary>
+	static void FightPrefabs()
+	{
+		List<string> nodes = new List<string> { ":UIPanel", "resource", "hasresource", "header/time/time:UILabel,Animation", "returnbutton/text:UILabel",
+			"next/jingnum:UILabel", "soldierlist:TweenPosition", "soldierlist/soldier/scrollviewcamera:UIViewport",
+			"soldierlist/soldier/scrollbar:UISprite", "soldierlist/personnum/icon:UISprite", "soldierlist/personnum/personnum/text:UILabel",
+			"soldierlist/selectall/icon:UISprite", "soldierlist/down", "soldierlist/yuanbingbutton", "soldierlist/qingqiujunfei:UILabel",
+			"soldierlist/leftyuanbing/time:UILabel", "soldierlist/autoai/bg:UISprite", "soldierlist/autoai/label:UILabel",
+			"soldierlist/statusbar/label:UILabel", "soldierlist/statusbar/bg:UISprite", "soldierlist/supportsoldier", "Tips/Label:UILabel",
+			"soldierlist/soldier/n901", "soldierlist/UnselectSoldier", "completed/precent:UILabel", "completed/star1", "completed/star2",
+			"completed/star3", "hasresource/jingprogressbar:UISlider", "hasresource/gasprogressbar:UISlider" };
+		foreach (string side in new[] { "gong", "fang" })
+			nodes.AddRange(new[] { "header/" + side + "/LV:UILabel", "header/" + side + "/username:UILabel" });
+		foreach (string num in new[] { "resource/jingnum", "resource/gasnum", "resource/anwuzhinum", "hasresource/jingnum", "hasresource/gasnum", "hasresource/anwuzhinum" })
+			nodes.Add(num + ":UILabel,NumScrollingIconShaking"); // FightCommonUI.SetCanGetRes/SetHaveRes: GetComponent
+		for (int i = 0; i < 3; i++)
+			foreach (string part in new[] { "soldier/scrollbar/{0}/icon:UISprite", "soldier/scrollbar/{0}/star:UILabel", "soldier/scrollbar/{0}/num:UILabel",
+				"soldier/scrollbar/{0}/selected", "supportsoldier/{0}/icon:UISprite", "supportsoldier/{0}/num:UILabel", "supportsoldier/{0}/selected" })
+				nodes.Add("soldierlist/" + string.Format(part, "slot" + i));
+		GameObject ui = Prefab("UI/Panels/FightCommonUI", nodes.ToArray());
+		foreach (NumScrollingIconShaking num in ui.GetComponentsInChildren<NumScrollingIconShaking>())
+			num.Text = num.GetComponent<UILabel>();
+		Prefab("UI/Panels/Chat", "Middle/inputkuang:UIInput");
+		foreach (string type in new[] { "s001", "s002", "s003" })
+			Prefab("Role/" + type);
+		Prefab("Effect/SoldierHPBar", "bar:UISlider");
+		Prefab("Effect/HPBar", "bar:UISlider");
+		Prefab("UI/Army/CommandStateIcon", "Defense", "Attack");
+		Prefab("Colliders/ObstDetector", ":CapsuleCollider,ObstDetector"); // Soldier.InitObstDetector: GetComponent
+		Prefab("Colliders/Obstacle", ":SphereCollider,Obstacle"); // Obstacle.AddObstacle: GetComponent
+		Prefab("Colliders/Sphere", ":SphereCollider");
+		Prefab("Colliders/FightRadar", ":SphereCollider");
+		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004" })
+			Prefab("Building/" + type, ":BoxCollider");
+		Prefab("Effect/hit_jingkuang_(ring_033)", ":ParticleSystem");
+		Prefab("Effect/hit_qiti_(ring_032)", ":ParticleSystem");
+	}
+
+	/// <summary>
+	/// The player's city as Main.InitSceneMain starts it (UserData, CityBuildingCtrl and the objects and prefabs they
+	/// look up), then the server's user data (1001) and one building (1003) per [uid, type, level, x, y].
+	/// </summary>
+	void City(params object[][] buildings)
+	{
+		Prefab("Building/BuildingBase", ":MeshRenderer", "Guangquan", "Hud");
+		Prefab("Building/3DBuildingHud", "CountDown/Label:UILabel", "CountDown/ProgressBar:UISlider", "FullIndicator",
+			"ResourceCollectionIcon:UIForwardEvents", "ResourceCollectionIcon/res_mineral/Bg:UISprite", "ResourceCollectionIcon/res_gas/Bg:UISprite");
+		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004", "b1007", "b1008", "b1016" })
+			foreach (string suffix in new[] { "", "_01", "_02" })
+				Prefab("Building/" + type + suffix, ":MeshRenderer");
+		foreach (string widget in new[] { "Widget/OuterAttackRange", "Widget/MassPoint", "Widget/MassPoint2", "Widget/MassPoint3" })
+			Prefab("Building/" + widget);
+		Prefab("Role/n002", ":Animation");
+		Prefab("Effect/stayingSmoke");
+		Prefab("Effect/forceFieldBase");
+		// UIEventSender: the buttons' clicks reach UIEventManager through it; BuildingButtonNameEffect: BuildingMenu.Init.
+		Prefab("UI/Building/BuildingButton", ":BoxCollider,Animation,UIEventSender", "Main/Sprite:UISprite", "Main/Text:UILabel");
+		Prefab("Building/ResourceTopup", "Label:UILabel,Animation");
+		Node("/BuildArea", "MeshRenderer").tag = "BuildArea";
+		Prefab("UI/Building/BuildingHud", "Create:UISprite,UIEventSender", "Cancel:UIEventSender");
+		Prefab("UI/Building/BuildingMenu", "Container/Name:UILabel,Animation", "Container/bg:Animation", "Container:BuildingButtonNameEffect");
+		Main.AddModule(typeof(UserData), "UserData");
+		Main.AddModule(typeof(CityBuildingCtrl), "CityBuildingCtrl");
+		MassPointCtrl.ClearAndInit();
+		Assert.Equal("[1001,null]", Json(wire.NextRequest()));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("name", "我", "gold", 100L, "cash", 1000L, "mine", 1000L, "dark", 0L, "exp", 0L,
+			"jungong", 0L, "building_amount", (long)buildings.Length)));
+		foreach (object[] b in buildings)
+			Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, L(b[0], D("bldtype", b[1], "bldlvl", (long)(int)b[2], "bldcoor", L((long)(int)b[3], (long)(int)b[4]))));
+	}
+
+	/// <summary>The player's own soldiers, placed as the city's train info (1004) reports them.</summary>
+	static void OwnSoldiers(int count)
+	{
+		Dictionary<string, object> soldiers = new Dictionary<string, object>();
+		for (int i = 0; i < count; i++)
+			soldiers["o" + i] = D("type", "s001", "hp", 45L, "level", 1L, "coordinate", L(300L + 10 * i, 300L), "state", 1L);
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_TRAIN_INFO, L(D("soldier_amount_map", D("s001", (long)count), "soldier_level_map", D("s001", 1L),
+			"queue", D(), "soldier_zone", D(), "soldier_fight_info", soldiers)));
+	}
+
+	/// <summary>The hint panel the fight's short messages go to (HintMsg), and its label prefab.</summary>
+	static void HintPanel()
+	{
+		Node(Stretch + "/HintPanel");
+		Prefab("UI/HintMsg/HintLabel", ":UILabel");
+	}
+
+	static List<string> Hints()
+	{
+		List<string> texts = new List<string>();
+		foreach (HintText hint in GameObject.Find(Stretch + "/HintPanel").GetComponentsInChildren<HintText>())
+			texts.Add(hint.GetComponent<UILabel>().text);
+		return texts;
+	}
+
+	/// <summary>The result panel (BattleResult2 takes it from the scene first) and its soldier row prefab.</summary>
+	static void ResultPanel()
+	{
+		GameObject panel = Node(Stretch + "/BattleResult2");
+		// GridHelper: SetBalueBean's GetComponent; NumScrollingIconShaking: the BattleResultEffect steps' GetComponent.
+		Make(panel.transform, "Win", "Lost", "IsFail:UILabel", "xiaohao:UIPanel", "xiaohao/SoldierList:GridHelper",
+			"Detail:UIPanel", "Destroy:UIPanel", "Destroy/Destroy:UILabel", "BackBtTrigger:UIPanel", "BackBt:UIButton");
+		foreach (string num in new[] { "Destroy/Jungong", "Detail/Crystal", "Detail/DarkMatter", "Detail/Gas" })
+			Make(panel.transform, num + ":UILabel,NumScrollingIconShaking").GetComponent<NumScrollingIconShaking>().Text =
+				panel.transform.Find(num).GetComponent<UILabel>();
+		Make(panel.transform, "xiaohao/SoldierList/Header"); // GridHelper.AddItem counts the rows after one fixed child
+		Prefab("UI/Panels/BattleResultPanel/BattleUsedSoldierItem", "bg2:UILabel", "Count:UILabel", "Icon:UISprite", "Level:UILabel");
+	}
+
+	/// <summary>The replay server's end on loopback: an upload (POST upload.do?vid=) is kept and given back by download.do.</summary>
+	sealed class ReplayServer : IDisposable
+	{
+		readonly HttpListener listener = new HttpListener();
+		public readonly Dictionary<string, byte[]> Clips = new Dictionary<string, byte[]>();
+		public readonly string Url;
+
+		public ReplayServer()
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			listener.Prefixes.Add(Url + "/");
+			listener.Start();
+			listener.BeginGetContext(OnRequest, null);
+		}
+
+		void OnRequest(IAsyncResult result)
+		{
+			HttpListenerContext context;
+			try { context = listener.EndGetContext(result); } catch (Exception) { return; }
+			listener.BeginGetContext(OnRequest, null);
+			string vid = context.Request.QueryString["vid"];
+			byte[] body = new byte[0];
+			lock (Clips)
+			{
+				if (context.Request.Url.AbsolutePath == "/api/video/upload.do")
+				{
+					MemoryStream upload = new MemoryStream();
+					context.Request.InputStream.CopyTo(upload);
+					Clips[vid] = upload.ToArray();
+				}
+				else if (!Clips.TryGetValue(vid, out body))
+					body = new byte[0];
+			}
+			context.Response.OutputStream.Write(body, 0, body.Length);
+			context.Response.Close();
+		}
+
+		public byte[] Clip(string vid)
+		{
+			for (int i = 0; i < 200; i++)
+			{
+				Engine.Step();
+				lock (Clips)
+					if (Clips.ContainsKey(vid))
+						return Clips[vid];
+				System.Threading.Thread.Sleep(10);
+			}
+			throw new TimeoutException("no upload");
+		}
+
+		public void Dispose()
+		{
+			listener.Close();
+		}
+	}
+
+	/// <summary>A chat link "#&lt;RichtextBtn;op|param&gt;#" as the chat's rich text makes it, clicked.</summary>
+	static void ClickLink(string param)
+	{
+		GameObject link = Node("/ChatLink", "UIEventSender"); // the rich text's item: RichtextBtn.Do reads RichTextParam
+		Make(link.transform, "Main/Label:UILabel", ":RichTextParam,RichtextBtn");
+		link.GetComponent<RichTextParam>().SetClickParam(param);
+		UICamera.Notify(link, "OnClick", null);
+	}
+
+	/// <summary>A tap on the ground at (x, z), as FingerGestures hands it to FingerManager.</summary>
+	static void Tap(float x, float z)
+	{
+		Vector3 screen = MainCamera.Instance.camera.WorldToScreenPoint(new Vector3(x, 0f, z));
+		FingerGestures.Finger finger = new FingerGestures.Finger { Index = 0, Position = new Vector2(screen.x, screen.y) };
+		TapGesture tap = new TapGesture { Fingers = new FingerGestures.FingerList(finger), Position = finger.Position };
+		GameObject.Find("/Main/FingerManager").SendMessage("OnTap", tap, SendMessageOptions.RequireReceiver);
+	}
+
+	/// <summary>A click as NGUI delivers it to the object's scripts: its listener and the event sender a button holds.</summary>
+	static void Click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go.GetComponent<UIEventSender>() == null)
+			go.AddComponent<UIEventSender>();
+		UICamera.Notify(go, "OnClick", null);
+	}
+
+	static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>The tiny tip's text (UIManager puts it below the UI root's stretch panel; a new tip ends the old one).</summary>
+	static string Tip()
+	{
+		Engine.Step();
+		return Text(Stretch + "/TinyTip/Label");
+	}
+
+	static bool Shown(string path)
+	{
+		return GameObject.Find(path) != null;
+	}
+
+	/// <summary>Frames until the condition holds, for at most the given seconds.</summary>
+	static void Until(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !condition(); i++)
+			Engine.Step();
+		Assert.True(condition());
+	}
+
+	static int Count(Type script)
+	{
+		return UnityEngine.Object.FindObjectsOfType(script).Length;
+	}
+
+	static string Json(object message)
+	{
+		return MiniJSON.Json.Serialize(message);
+	}
+	#endregion
+
+	#region fight data
+	static Dictionary<string, object> Attack(string type, int count, long population = 20)
+	{
+		List<object> soldiers = new List<object>();
+		for (int i = 0; i < count; i++)
+			soldiers.Add(D("id", "a" + i, "type", type, "hp", 45L, "level", 1L));
+		return D("soldierList", soldiers, "cash", 100L, "maxCash", 1000L, "mine", 100L, "maxMine", 1000L, "name", "攻方",
+			"population", population, "level", 3L, "dark", 0L);
+	}
+
+	static Dictionary<string, object> Building(string id, string type, long x, long y)
+	{
+		return D("id", id, "type", type, "level", 1L, "pos", L(x, y));
+	}
+
+	static Dictionary<string, object> Defense(params Dictionary<string, object>[] buildings)
+	{
+		return D("soldierList", L(), "buildingList", new List<object>(buildings), "cash", 500L, "maxCash", 1000L, "mine", 500L,
+			"maxMine", 1000L, "name", "守方", "level", 2L, "dark", 0L);
+	}
+
+	/// <summary>A story fight started by the server's PvE start (D3), its buildings placed.</summary>
+	void Pve(Dictionary<string, object> attack, params Dictionary<string, object>[] buildings)
+	{
+		Game();
+		FightPrefabs();
+		TcpRpc.OnRpcClient(Frame(L(3L, L(8L, attack, Defense(buildings)))));
+		Frames(10 + buildings.Length);
+	}
+
+	/// <summary>The cells a soldier's move handler is walking through (its path from the fight's path finder).</summary>
+	static List<Vector2> PathOf(Soldier soldier)
+	{
+		return (List<Vector2>)typeof(MoveHandler).GetField("wayPointList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(soldier.moveHandler);
+	}
+	#endregion
+
+	// J19
+	[Fact]
+	public void TheFightHubOpensOnTheStoryTabAndRoutesItsTabsOrSaysWhatIsMissing()
+	{
+		Game();
+		FightPrefabs();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		OwnSoldiers(1);
+		List<string> nodes = new List<string> { "main/right/startBtn/bg:UISprite", "main/right/cencelBtn", "main/left/mainwidget/ScrollView/ScrollViewCamera:UIViewport",
+			"yuanbingtip/time:UILabel", "Bg/Bg:UISprite", "effect" };
+		foreach (string tab in new[] { "FBBtn1", "main/right/FBBtn2", "main/right/FBBtn3", "main/left/FBBtn4", "main/left/FBBtn5", "FBBtn6" })
+			nodes.AddRange(new[] { tab + "/name:Animation", tab + "/background:UISprite", tab + "/icon:Animation" });
+		for (int i = 1; i <= 6; i++)
+			nodes.Add("main/left/mainwidget/ScrollView/fbtip" + i + ":Animation");
+		Prefab("UI/Panels/FightChoosePanel", nodes.ToArray());
+		const string hub = Stretch + "/FightChoosePanel/";
+
+		MainInfo.OnFightBtnClicked(null);
+		Assert.True(Shown(hub + "main/left/mainwidget/ScrollView/fbtip2"));
+		Assert.Equal("btn7", GameObject.Find(hub + "main/right/FBBtn2/background").GetComponent<UISprite>().spriteName);
+
+		// Story stages before their data came: a tip, nothing opens.
+		Click(hub + "main/right/startBtn");
+		Assert.Equal("数据没刷新!", Tip());
+		Click(hub + "main/right/FBBtn3");
+		Assert.False(Shown(hub + "main/left/mainwidget/ScrollView/fbtip2"));
+		Click(hub + "main/right/startBtn");
+		Assert.Equal("[FF0000]功能尚未开放，敬请期待！[-]", AlertDialog.showValue.msg);
+		// The arena tab asks the server for the arena.
+		Click(hub + "main/left/FBBtn4");
+		Click(hub + "main/right/startBtn");
+		Assert.Equal("[2,[1030,[]]]", Json(wire.Next()));
+		Assert.True(Arena.isfightchoose);
+	}
+
+	// J20
+	[Fact]
+	public void StoryStagesShowTheProgressLockTheStagesAheadAndAttackTheChosenStage()
+	{
+		Game();
+		FightPrefabs();
+		List<string> nodes = new List<string> { "main", "main/attach:Animation", "main/close", "main/left", "main/right", "main/content/View",
+			"main/content/View/Camera:UIViewport", "main/fubentip:UILabel", "tip", "tip/attach", "tip/title:UILabel", "tip/close", "tip/fbicon:UISprite",
+			"tip/gasnum:UILabel", "tip/jinnum:UILabel", "tip/message/Label/UILabel:UILabel,BoxCollider", "tip/message/TipViewCamera:UIViewport",
+			"tip/Soldier/UIGrid", "tip/Soldier/SoldierListViewCamera:UIViewport" };
+		Prefab("UI/Panels/JuQingFuBenChoosePanel2", nodes.ToArray());
+		Prefab("UI/Panels/jqgezi", "View", "View/Camera:UIViewport", "View/effect");
+		GameObject icon = Prefab("UI/Panels/pvefubenicon2", ":Animation", "fubenname:UILabel", "icon:UISprite", "complete:UILabel",
+			"complete/label:UILabel", "complete/line", "scale", "direction", "direction/sprite:UISprite,UISpriteAnimation", "lock");
+		foreach (string hidden in new[] { "scale", "direction", "lock" })
+			icon.transform.Find(hidden).gameObject.SetActive(false);
+		Prefab("Atlas/_IconAtlas01", ":UIAtlas");
+		const string view = Stretch + "/JuQingFuBenChoosePanel2/main/content/View/";
+
+		// The stage data (2001, asked at city start): stage 3 is next, the first two were fought.
+		Reply(RpcDispatch.RPC_CLIENT_GET_PVEFUBEN, D("max", 60L, "cur", 3L, "destroyRate", D("1", 100L, "2", 60L, "3", 0L),
+			"resource", D("1", D("cash", 0L, "mine", 0L), "2", D("cash", 50L, "mine", 20L), "3", D("cash", 500L, "mine", 300L)),
+			"first", D("1", 0L, "2", 0L, "3", 1L)));
+		// What the hub's story tab does once the data is there.
+		JuQingFuBenChooseUI2.Instance().SetVisible(true);
+		Frames(40);
+		Assert.Equal("2/60", Text(Stretch + "/JuQingFuBenChoosePanel2/main/fubentip"));
+		Assert.Equal("[b]100%", Text(view + "pveicon1/complete/label"));
+		Assert.Equal("[b]60%", Text(view + "pveicon2/complete/label"));
+		Assert.True(Shown(view + "pveicon3/scale"));
+		Assert.False(Shown(view + "pveicon3/lock"));
+		Assert.True(Shown(view + "pveicon4/lock"));
+		Assert.True(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
+
+		// A wholly destroyed stage can't be fought again; a locked one can't be chosen.
+		Click(view + "pveicon1");
+		Assert.False(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
+		Click(view + "pveicon5");
+		Assert.False(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
+		Click(view + "pveicon2");
+		Assert.True(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
+		Click(Stretch + "/JuQingFuBenChoosePanel2/main/attach");
+		Assert.Equal("[4,2]", Json(wire.Next()));
+		Click(view + "pveicon3");
+		Click(Stretch + "/JuQingFuBenChoosePanel2/main/attach");
+		Assert.Equal("[4,3]", Json(wire.Next()));
+		Assert.True(JuQingFuBenChooseUI2.FirstFight(3));
+		Assert.False(JuQingFuBenChooseUI2.FirstFight(2));
+	}
+
+	// J21
+	[Fact]
+	public void PvpListsOpponentsAttacksTheChosenOneAndTheDeployPhaseEndsAtTheFirstDeploy()
+	{
+		Game();
+		FightPrefabs();
+		HintPanel();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		List<string> nodes = new List<string> { "Middle:UIPanel", "Middle/Main/ScrollViewCamera:UIViewport", "Middle/Main/Move/MoveUp:UISprite",
+			"Middle/Main/Move/MoveDown:UISprite", "Middle/Loading", "Middle/Main/JunGong/Num:UILabel" };
+		for (int i = 1; i <= 10; i++)
+			nodes.AddRange(new[] { "Middle/Main/Content/player" + i + "/Level:UILabel", "Middle/Main/Content/player" + i + "/ID:UILabel",
+				"Middle/Main/Content/player" + i + "/Name:UILabel", "Middle/Main/Content/player" + i + "/FightBtn" });
+		Prefab("UI/Panels/PvpFightChoose", nodes.ToArray());
+		const string list = Stretch + "/PvpFightChoose/Middle/";
+
+		// What the hub's PvP tab does with no shield up: the list, asked from the server.
+		PvpFightChoose.Instance().SetDynamicVisible(true);
+		Assert.Equal("[1025,null]", Json(wire.NextRequest()));
+		Assert.True(Shown(list + "Loading"));
+		Reply(RpcDispatch.RPC_CLIENT_GET_PVP_ALLLIST, L(D("u8", L(D("dark", 0L, "cash", 300L, "mine", 200L), 5L, 0L, "甲"),
+			"u9", L(D("dark", 0L, "cash", 100L, "mine", 100L), 9L, 0L, "乙"))));
+		Assert.False(Shown(list + "Loading"));
+		Assert.Equal("乙", Text(list + "Main/Content/player2/Name"));
+		Assert.False(Shown(list + "Main/Content/player3"));
+		Click(list + "Main/Content/player2/FightBtn");
+		Assert.Equal("[5,\"u9\"]", Json(wire.Next()));
+
+		// The PvP start [id, attack, defence, battle id]: 30 s to look and deploy, then 180 s of fight.
+		TcpRpc.OnRpcClient(Frame(L(4L, L("u9", Attack("s001", 2), Defense(Building("b1", "b1002", 20, 20)), "B77"))));
+		Frames(30);
+		FightLogic logic = FightCtrl.instance.fightLogic;
+		Assert.IsType<PVPFightLogic>(logic);
+		Assert.Equal("B77", logic.battleId);
+		Assert.Equal(FightStage.preparing, logic.stage);
+		Assert.Equal("[b][00FF00]0:29", Text(Panel + "header/time/time"));
+		Assert.False(ReplayManager.IsStarted);
+		Tap(-3f, -3f);
+		Assert.Equal(FightStage.started, logic.stage);
+		Assert.True(ReplayManager.IsStarted);
+		Frames(35);
+		Assert.Equal("[b][00FF00]2:59", Text(Panel + "header/time/time"));
+	}
+
+	// J22
+	[Fact]
+	public void TheArenaListsOpponentsCountsTheDaysFightsAndItsFightEndsInTheRankResult()
+	{
+		Game();
+		FightPrefabs();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		OwnSoldiers(1);
+		Prefab("UI/Panels/ArenaPanel", "CloseBtn", "RankingBtn", "ReportBtn", "RewardBtn", "BuyBtn", "List/CloseBtn", "List/Title:UILabel",
+			"List/Content:UITextList", "MyInfo/Rank:UILabel", "MyInfo/FightCnt:UILabel", "MyInfo/Reward:UILabel",
+			"Targets/0/Name:UILabel", "Targets/0/Level:UILabel", "Targets/0/Rank:UILabel", "Targets/0/FightBtn",
+			"Targets/1/Name:UILabel", "Targets/1/Level:UILabel", "Targets/1/Rank:UILabel", "Targets/1/FightBtn");
+		Prefab("UI/Panels/ArenaResult", "return", "percent:UILabel", "myname:UILabel", "targetname:UILabel", "bubian", "wintip/start:UILabel",
+			"wintip/end:UILabel", "linebottom", "linebottom2", "linetop", "linetop2", "win", "fail", "UI_jiantou_1");
+		const string arena = Stretch + "/ArenaPanel/";
+		Dictionary<string, object> info = D("rank", 20L, "fight_cnt", 0L, "buy_cnt", 0L, "buy_price", 10L, "reward", 0L,
+			"targets", L(D("uid", "u7", "name", "对手", "level", 7L, "rank", 15L)));
+
+		MainInfo.OnFightSquareBtnClicked(null);
+		Assert.Equal("[1030,[]]", Json(wire.NextRequest()));
+		Reply(RpcDispatch.RPC_CLIENT_GET_ARENA_MESSAGE, L(info));
+		Assert.Equal("20", Text(arena + "MyInfo/Rank"));
+		Assert.Equal("对手", Text(arena + "Targets/0/Name"));
+		Assert.False(Shown(arena + "Targets/1"));
+		// No fight left today: refused with a tip.
+		Click(arena + "Targets/0/FightBtn");
+		Assert.Equal("今日挑战次数已用完，可购买挑战次数！", Tip());
+		info["fight_cnt"] = 3L;
+		Reply(RpcDispatch.RPC_CLIENT_GET_ARENA_MESSAGE, L(info));
+		Assert.Equal("3", Text(arena + "MyInfo/FightCnt"));
+		Click(arena + "Targets/0/FightBtn");
+		Assert.Equal("[8,\"u7\"]", Json(wire.Next()));
+
+		// The arena start [id, attack, defence] closes the panel; the end [won, ranks, names, level] shows the result.
+		TcpRpc.OnRpcClient(Frame(L(8L, L("u7", Attack("s001", 1), Defense(Building("b1", "b1002", 20, 20))))));
+		Assert.IsType<ArenaFightLogic>(FightCtrl.instance.fightLogic);
+		Frames(30);
+		Assert.False(Shown(Stretch + "/ArenaPanel"));
+		Assert.Equal(FightStage.preparing, FightCtrl.instance.fightLogic.stage);
+		TcpRpc.OnRpcClient(Frame(L(9L, L(1L, 20L, 15L, "我", 15L, "对手", 7L))));
+		Assert.True(Shown(Stretch + "/ArenaResult/win"));
+		Assert.False(Shown(Stretch + "/ArenaResult/bubian"));
+		Assert.Equal("我", Text(Stretch + "/ArenaResult/myname"));
+		Assert.False(Shown(Stretch + "/ArenaResult/return"));
+		Frames(50);
+		Click(Stretch + "/ArenaResult/return");
+		Frames(5);
+		Assert.Null(FightCtrl.instance);
+	}
+
+	// J23
+	[Fact]
+	public void TheSpaceFortressNeedsALevelThreeBaseTakesTheArmyAsItsDefenceAndPlaysTheNextChapter()
+	{
+		Game();
+		FightPrefabs();
+		City(new object[] { "h", "b1001", 2, 20, 20 });
+		OwnSoldiers(2);
+		Node(Stretch + "/InfoPanel");
+		List<string> nodes = new List<string> { "main/main/guan:UILabel", "main/main/level:UILabel", "main/main/jiangli/level:UILabel", "main/play",
+			"main/direction", "main/close", "main/reset", "directions/bg", "main/table/ScrollViewCamera:UIViewport" };
+		foreach (string value in new[] { "level", "jing", "gas", "dark", "gold" })
+			nodes.AddRange(new[] { "main/main/" + value + ":UILabel", "main/prefect/" + value + ":UILabel" });
+		for (int i = 0; i < 10; i++)
+			nodes.AddRange(new[] { "main/main/table/item" + i + "/icon:UISprite", "main/main/table/item" + i + "/num:UILabel",
+				"main/main/table/item" + i + "/star:UILabel", "main/main/table/item" + i + "/main", "main/table/item" + i + "/name:UILabel",
+				"main/table/item" + i + "/level:UILabel" });
+		Prefab("UI/Panels/EvpUI", nodes.ToArray());
+		const string evp = Stretch + "/EvpUI/main/";
+
+		// What the activities panel's fortress button does: refused below a level-3 base.
+		EvpCtrl.IntoEvpWnd();
+		Assert.Equal("指挥官主城等级未到[FF0000]三[-]级，不能进入太空堡垒！", AlertDialog.showValue.msg);
+		Assert.Empty(wire.All());
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, L("h", D("bldtype", "b1001", "bldlvl", 3L, "bldcoor", L(20L, 20L))));
+		EvpCtrl.IntoEvpWnd();
+		Assert.Equal("[1053,[]]", Json(wire.NextRequest()));
+		Assert.Equal("[1052,[]]", Json(wire.NextRequest()));
+		// The player's base and army as the defence, positions scaled by ten.
+		Dictionary<string, object> defence = (Dictionary<string, object>)EvpCtrl.defensedata;
+		Assert.Equal("[{\"level\":3,\"type\":\"b1001\",\"pos\":[20,20],\"id\":\"h\"}]", Json(defence["buildingList"]));
+		Assert.Equal(2, ((List<object>)defence["soldierList"]).Count);
+
+		// Play before the progress came: refused; then chapter 2 of the stages is done, the third is played.
+		EvpCtrl.EvpWndPlayBtnCallback(null);
+		Assert.Equal("太空堡垒数据未刷新!", Tip());
+		Reply(RpcDispatch.RPC_CLIENT_GET_EVP_INFO, L(D("now_chapter", 2L, "max_chapter", 5L, "reset_cnt", 0L, "buy_fix_cnt", 0L)));
+		Reply(RpcDispatch.RPC_CLIENT_GET_EVP_RANKING, L(L(L(1L, 9L, "甲"), L(2L, 7L, "乙"))));
+		Assert.Equal("[00FF00]2[-]/[FF0000]" + EvpBaseInfo.GetCount() + "[-]", Text(evp + "main/guan"));
+		Assert.Equal("[b]3", Text(evp + "main/level"));
+		Assert.Equal("乙", Text(evp + "table/item1/name"));
+		Assert.True(Shown(evp + "reset"));
+		Click(evp + "play");
+		Assert.Equal("[14,3]", Json(wire.Next()));
+	}
+
+	// J24
+	[Fact]
+	public void AChallengeIsBroadcastThenTakenFromItsChatLinkAndEndsWithoutLoot()
+	{
+		Game();
+		FightPrefabs();
+		ResultPanel();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		ClientStore.SetUserId("42");
+
+		// The chat's challenge button: confirmed, the invitation goes out.
+		Node(UIChat.PATH_CHAT_FIGHT_BTN);
+		Click(UIChat.PATH_CHAT_FIGHT_BTN);
+		Assert.Equal("发起约战，需要10军费进行宣传广播，请问是否执行！约战战斗，不会有资源损失！", AlertDialog.showValue.msg);
+		Click(Top + "/AlertDialog/Main/Content/BtSure");
+		Assert.Equal("[1061,\"\"]", Json(wire.NextRequest()));
+
+		// Another player's "attack" link: not oneself, and not without soldiers.
+		ClickLink("攻击|42");
+		Assert.Equal("不能攻击自己!", Tip());
+		ClickLink("攻击|7");
+		Assert.Equal("没有士兵,不能挑战约战!", Tip());
+		OwnSoldiers(2);
+		ClickLink("攻击|7");
+		Assert.Equal("[13,\"7\"]", Json(wire.Next()));
+
+		// The challenge start [id, attack, defence, battle id]; the end [deploy map, win, user id] shows the result.
+		TcpRpc.OnRpcClient(Frame(L(10L, L("7", Attack("s001", 2), Defense(Building("b1", "b1002", 20, 20)), "C1"))));
+		Assert.IsType<ChallengeLogic>(FightCtrl.instance.fightLogic);
+		Assert.Equal("C1", FightCtrl.instance.fightLogic.battleId);
+		Frames(30);
+		Tap(-3f, -3f);
+		Assert.True(ReplayManager.IsStarted);
+		using (ReplayServer server = new ReplayServer())
+		{
+			LoginedServerInfo.replayURL = server.Url;
+			TcpRpc.OnRpcClient(Frame(L(11L, L(D("s001", 1L), 0L, 42L))));
+			Assert.NotEmpty(UtilProtobuf.Deserialize<ReplayManager.ReplayClip>(server.Clip("C1")).Frames);
+		}
+		Assert.Equal(FightStage.end, FightCtrl.instance.fightLogic.stage);
+		Assert.True(Shown(Stretch + "/BattleResult2/Lost"));
+		Assert.False(Shown(Stretch + "/BattleResult2/Win"));
+		Frames(100);
+		Assert.Equal("0", Text(Stretch + "/BattleResult2/Detail/Crystal"));
+		Assert.Equal("s001", GameObject.Find(Stretch + "/BattleResult2/xiaohao/SoldierList/0/Icon").GetComponent<UISprite>().spriteName);
+	}
+
+	// J25
+	[Fact]
+	public void AnExerciseFightsACopyOfTheOwnBaseWithTheOwnSoldiersAndSendsNothing()
+	{
+		Game();
+		FightPrefabs();
+		City(new object[] { "h", "b1001", 1, 20, 20 }, new object[] { "d", "b1003", 1, 30, 20 }, new object[] { "x", "b1008", 1, 10, 30 });
+		// The defence lab selected (a tap on it needs the engine's physics), its menu's exercise button.
+		CityBuildingCtrl.SetSelectedBuidlingLogic(CityBuildingCtrl.Instance.GetBuildingByKey("x"));
+		Click(Stretch + "/BuildingMenu/Container/btn23");
+		Assert.Equal("没有士兵,不能进行演练!", Tip());
+		Assert.Null(FightCtrl.instance);
+
+		OwnSoldiers(3);
+		Click(Stretch + "/BuildingMenu/Container/btn23");
+		HintPanel();
+		Assert.IsType<ExerciseLogic>(FightCtrl.instance.fightLogic);
+		Frames(30);
+		List<FightBuilding> copies = new List<FightBuilding>(FBManager.Instance().fightBuildingMap.Values);
+		Assert.Equal(new[] { "b1001", "b1003", "b1008" }, copies.ConvertAll(b => b.BldType));
+		Assert.Equal(new Int2(30, 20), copies[1].WorldCoor);
+		Assert.Equal(3, SoldierUtil.defenseSoldierMap.Count);
+		Assert.Equal("[b]3", Text(Panel + "soldierlist/soldier/scrollbar/slot0/num"));
+		Assert.Empty(wire.All());
+
+		// Deploying sends nothing (no sync in an exercise); the exit button goes straight home.
+		Tap(-3f, -3f);
+		Tap(-3f, -3f);
+		Assert.Equal(2, SoldierUtil.attackSoldierMap.Count);
+		Frames(40);
+		Assert.Empty(wire.All());
+		Click(Panel + "returnbutton");
+		Frames(5);
+		Assert.Null(FightCtrl.instance);
+		Assert.Contains(wire.All(), m => Json(m) == "[2,[1001,null]]");
+	}
+
+	// J26
+	[Fact]
+	public void AFightRefusesTheRedZoneCallsReinforcementsMovesThemAndTheEndShowsTheResultThenHome()
+	{
+		Pve(Attack("s001", 2), Building("b1", "b1002", 20, 20));
+		HintPanel();
+		ResultPanel();
+		Prefab("UI/Panels/SupportSoldierTip", "ask/junfei:UILabel", "yes", "no");
+		Assert.False(Shown(Panel + "soldierlist/yuanbingbutton"));
+
+		// Inside the defended square: refused.
+		Tap(25f, 25f);
+		Assert.Equal(new List<string> { "[FF0000]只允许在红线区域外投放战斗单位[-]" }, Hints());
+		Assert.Empty(SoldierUtil.attackSoldierMap);
+
+		// One free call left: the call asks the server, whose soldiers are then offered instead of the button.
+		Reply(RpcDispatch.RPC_CLIENT_HELP_SOLDIERS, L(L(), 30L, 1L, 2L));
+		Assert.Equal("1", Text(Panel + "soldierlist/leftyuanbing/time"));
+		Click(Panel + "soldierlist/yuanbingbutton");
+		Assert.Equal("[11,\"\"]", Json(wire.Next()));
+		Reply(RpcDispatch.RPC_CLIENT_HELP_SOLDIERS, L(L(D("id", "h0", "type", "s003", "hp", 80L, "level", 2L)), 30L, 0L, 1L));
+		Assert.False(Shown(Panel + "soldierlist/yuanbingbutton"));
+		Assert.Equal("[b]1", Text(Panel + "soldierlist/supportsoldier/slot0/num"));
+		Click(Panel + "soldierlist/supportsoldier/slot0");
+		Tap(-3f, -3f);
+		Soldier help = new List<Soldier>(SoldierUtil.attackSoldierMap.Values)[0];
+		Assert.True(help.isHelpSoldier);
+		Assert.Equal("s003", help.Type);
+		Assert.Equal(0, FightCtrl.instance.fightLogic.deployManager.roundDeployedPopulation);
+		Assert.Equal("[6,[[1,\"h0\"]]]", Json(wire.Next()));
+
+		// Selected, it is sent to a point of the map (off the map: refused) and holds there.
+		Click(Panel + "soldierlist/selectall");
+		Tap(-60f, -60f);
+		Assert.Contains("[FF0000]士兵不能移动到该位置![-]", Hints());
+		Tap(-10f, 10f);
+		Until(() => help.moveHandler.moveStatus == MoveStatus.STOPPED, 20);
+		Assert.Equal(OrderType.MoveTo, help.OrderType);
+		Assert.True((help.GetV2Pos() - new Vector2(-10f, 10f)).magnitude < 1f);
+
+		// No free call left: the price is asked first, then the purchase goes out.
+		Reply(RpcDispatch.RPC_CLIENT_HELP_SOLDIERS, L(L(), 30L, 0L, 1L));
+		Assert.Equal("30", Text(Panel + "soldierlist/qingqiujunfei"));
+		Click(Panel + "soldierlist/yuanbingbutton");
+		Assert.Equal("30", Text(Top + "/SupportSoldierTip(Clone)/ask/junfei"));
+		Click(Top + "/SupportSoldierTip(Clone)/yes");
+		Assert.Equal("[12,\"\"]", Json(wire.Next()));
+
+		// The server's end: [deploy map, star, lose point, win, fight time]; the result's return goes home.
+		TcpRpc.OnRpcClient(Frame(L(7L, L(D("s003", 1L), 1L, 0L, 1L, 62L))));
+		Assert.Equal(FightStage.end, FightCtrl.instance.fightLogic.stage);
+		Assert.True(Shown(Stretch + "/BattleResult2/Win"));
+		Assert.False(Shown(Stretch + "/BattleResult2/Lost"));
+		Frames(100);
+		Assert.False(Shown(Stretch + "/FightCommonUI"));
+		Assert.Equal("s003", GameObject.Find(Stretch + "/BattleResult2/xiaohao/SoldierList/0/Icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("1", Text(Stretch + "/BattleResult2/xiaohao/SoldierList/0/Count"));
+		Click(Stretch + "/BattleResult2/BackBtTrigger");
+		Frames(5);
+		Assert.Null(FightCtrl.instance);
+		Assert.Empty(SoldierUtil.soldierMap);
+		// Back in the city: its modules come up again and ask for their data (the missions first).
+		Assert.Contains(wire.All(), m => Json(m) == "[2,[2005,null]]");
+	}
+
+	// J27
+	[Fact]
+	public void APvpFightIsRecordedUploadedAtItsEndAndPlaysBackFromTheChatLink()
+	{
+		Game();
+		FightPrefabs();
+		ResultPanel();
+		Prefab("UI/Panels/ReplayPanel", "Close", "SpeedUp", "SlowDown", "ProgressBar:UISlider", "CurrentSpeed:UILabel", "Loading", "Finish/Btn");
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		using (ReplayServer server = new ReplayServer())
+		{
+			LoginedServerInfo.replayURL = server.Url;
+			Login.tokenKey = "tk";
+			TcpRpc.OnRpcClient(Frame(L(4L, L("u9", Attack("s001", 3), Defense(Building("b1", "b1002", 20, 20), Building("b2", "b1003", 30, 8)), "B77"))));
+			Frames(30);
+			FightBuilding target = FBManager.Instance().GetFightBuildingById("b1");
+			for (int i = 0; i < 3; i++)
+				Tap(-3f, -3f);
+			Click(Panel + "soldierlist/selectall");
+			Tap(21.5f, 21.5f);
+			Until(() => !target, 60);
+			float fightTime = Time.realtimeSinceStartup;
+
+			// The PvP end [deploy map, win type, extra gold, destroyer, update, result, loot]: the clip is uploaded.
+			TcpRpc.OnRpcClient(Frame(L(6L, L(D("s001", 3L), 1L, 0L, 0L, 0L, 1L, 0L))));
+			Assert.False(ReplayManager.IsStarted);
+			ReplayManager.ReplayClip clip = UtilProtobuf.Deserialize<ReplayManager.ReplayClip>(server.Clip("B77"));
+			Assert.Equal(new[] { "b1002", "b1003" }, clip.InitialState.ConvertAll(b => b.Type));
+			Assert.Equal(new[] { 21.5f, 0.2f, 21.5f }, clip.InitialState[0].Pos);
+			List<ReplayManager.SoldierState> firsts = clip.Frames.FindAll(f => f.Soldier != null && f.Soldier.Type != null).ConvertAll(f => f.Soldier);
+			Assert.Equal(3, firsts.Count);
+			Assert.All(firsts, s => Assert.Equal("s001", s.Type));
+			ReplayManager.Frame fall = clip.Frames.Find(f => f.StateChangedBuilding != null);
+			Assert.Equal((byte)ReplayState.Dead, fall.StateChangedBuilding.State);
+			Assert.Equal(clip.InitialState[0].Id, fall.StateChangedBuilding.Id);
+			Assert.Contains(clip.Frames, f => f.Soldier != null && f.Soldier.State == (byte)ReplayState.Attacking && f.Soldier.Target == clip.InitialState[0].Id);
+
+			// Home, then the chat's replay link: downloaded and played, the base falls again and the finish shows.
+			Frames(100);
+			Click(Stretch + "/BattleResult2/BackBtTrigger");
+			Frames(5);
+			ClickLink("观看录像|B77");
+			Assert.True(Shown(Top + "/ReplayPanel/Loading"));
+			Until(() => !Shown(Top + "/ReplayPanel/Loading"), 5);
+			Assert.Equal(2, Count(typeof(ReplayBuilding)));
+			Until(() => Count(typeof(ReplaySoldier)) == 3, 10);
+			Until(() => Count(typeof(ReplayBuilding)) == 1, clip.Length + 5);
+			Until(() => Shown(Top + "/ReplayPanel/Finish"), 10);
+		}
+	}
+
+	// J28
+	[Fact]
+	public void TheStarMapCentresOnTheBaseAsksForTheAreaInViewAndAttacksAPlayerOnIt()
+	{
+		Game();
+		FightPrefabs();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		OwnSoldiers(1);
+		ClientStore.SetUserId("42");
+		Prefab("UI/Panels/StarSystem/StarSystem", "Citys", "Map", "Map/Seacher", "Map/BackBtn");
+		Prefab("UI/Panels/StarSystem/StarSystemItem", ":StarSystemItem", "Name:UILabel"); // StarSystemMap.loadItem: GetComponent
+		Prefab("UI/Panels/StarSystem/StarUserInfo", ":StarUserInfo", "Type/AttackBt", "CloseBt"); // StarUserInfo.Instance (its Awake)
+		const string map = Stretch + "/StarSystem/Map/";
+
+		// Not yet allowed (flag 0): a dialog, no map.
+		MainInfo.OnStarSystemClicked(null);
+		Assert.Equal("[9,\"\"]", Json(wire.Next()));
+		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_INFO, L(0L, 0L, 0L));
+		Assert.Equal("等级不足", AlertDialog.showValue.msg);
+		Assert.False(Shown(Stretch + "/StarSystem"));
+
+		// The base at (100, 200): the map centres there and asks for the screen-sized area around it.
+		MainInfo.OnStarSystemClicked(null);
+		wire.Next();
+		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_INFO, L(1L, 100L, 200L));
+		Assert.False(Shown(Stretch + "/StarSystem/Citys"));
+		Assert.Equal(new Vector3(24000f, 23000f, 0f), GameObject.Find(map + "Seacher").transform.localPosition);
+		Assert.Equal("[10,[43,168,156,232]]", Json(wire.Next()));
+		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_MAP_INFO, L(L(), L(L(42L, "我", 100L, 200L), L(7L, "邻居", 110L, 205L))));
+		List<StarSystemItem> items = new List<StarSystemItem>(GameObject.Find(map + "Seacher").GetComponentsInChildren<StarSystemItem>());
+		Assert.Equal(new[] { "我", "邻居" }, items.ConvertAll(i => i.transform.Find("Name").GetComponent<UILabel>().text));
+		Assert.Equal(new Vector3(1100f, 2050f, 0f), items[1].transform.localPosition);
+
+		// One's own base can't be attacked; the neighbour's can.
+		UICamera.Notify(items[0].gameObject, "OnClick", null);
+		Assert.False(Shown(Stretch + "/StarSystem/StarUserInfo/Type/AttackBt"));
+		UICamera.Notify(items[1].gameObject, "OnClick", null);
+		Click(Stretch + "/StarSystem/StarUserInfo/Type/AttackBt");
+		Assert.Equal("[5,\"7\"]", Json(wire.Next()));
+		Assert.False(Shown(Stretch + "/StarSystem"));
+	}
+
+	// J29
+	[Fact]
+	public void AVisitAsksOnceShowsACopyOfTheOtherCityAndGoesHome()
+	{
+		Game();
+		FightPrefabs();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		Prefab("UI/Panels/VisitPanel", "CreateBtn", "UserInfo/Rank:UILabel", "UserInfo/NickName:UILabel", "UserInfo/VIP:UILabel",
+			"UserRes/DarkMatter/Num:UILabel", "UserRes/Gas/Num:UILabel", "UserRes/Mineral/Num:UILabel", "UserRes/Gold/Num:UILabel");
+		const string visit = Stretch + "/VisitPanel/";
+
+		// The chat's visit link; a second tap while the answer is awaited sends nothing.
+		ClickLink("访问|u5");
+		ClickLink("访问|u5");
+		Assert.Equal("[1046,[\"u5\"]]", Json(wire.NextRequest()));
+		Assert.Empty(wire.All());
+		Reply(RpcDispatch.RPC_CLIENT_VISIT_HOME, L(D("name", "邻居", "vip_level", 3L,
+			"buildingList", L(Building("v1", "b1001", 10, 10), Building("v2", "b1003", 20, 10)),
+			"soldierList", L(D("id", "s1", "type", "s001", "hp", 40L, "state", 1L, "level", 2L, "pos", L(125L, 40L))))));
+		Frames(10);
+		Assert.Equal("邻居", Text(visit + "UserInfo/NickName"));
+		Assert.Equal("VIP:3", Text(visit + "UserInfo/VIP"));
+		Assert.Equal("1,000", Text(visit + "UserRes/Mineral/Num"));
+		BuildingBase[] copies = VisitCtrl.Instance.GetComponentsInChildren<BuildingBase>();
+		Assert.Equal(new[] { "v1", "v2" }, Array.ConvertAll(copies, b => b.Uid));
+		Assert.Same(copies[1], VisitCtrl.Instance.GetBuildingByCoor(new Int2(21, 11)));
+		Soldier guest = new List<Soldier>(SoldierUtil.soldierMap.Values).Find(x => x.ServerId == "s1");
+		Assert.Equal(40, guest.Hp);
+		Assert.Null(CityBuildingCtrl.Instance);
+
+		Click(visit + "CreateBtn");
+		Frames(25);
+		Assert.Null(VisitCtrl.Instance);
+		Assert.Contains(wire.All(), m => Json(m) == "[2,[1001,null]]");
+	}
+
+	// Issue 8 (J26 played through: deploy, command, sync, stars, end request)
+	[Fact]
+	public void SoldiersPathRoundABuildingToDestroyTheirTargetAndThreeStarsSendTheEnd()
+	{
+		Pve(Attack("s001", 10), Building("b1", "b1001", 20, 20), Building("b2", "b1003", 8, 8));
+		FightBuilding target = FBManager.Instance().GetFightBuildingById("b1");
+		FightBuilding blocker = FBManager.Instance().GetFightBuildingById("b2");
+		Assert.Equal("[b]10", Text(Panel + "soldierlist/soldier/scrollbar/slot0/num"));
+
+		// Ten taps on the ground deploy the selected marines; the first deploy is sent at once, the rest batched.
+		for (int i = 0; i < 10; i++)
+			Tap(-3f, -3f);
+		Assert.Equal(10, SoldierUtil.attackSoldierMap.Count);
+		Assert.Equal("[b]0", Text(Panel + "soldierlist/soldier/scrollbar/slot0/num"));
+		Assert.Equal("[6,[[1,\"a0\"]]]", Json(wire.Next()));
+		Frames(40);
+		Assert.Equal("[6,[[1,\"a1\"],[1,\"a2\"],[1,\"a3\"],[1,\"a4\"],[1,\"a5\"],[1,\"a6\"],[1,\"a7\"],[1,\"a8\"],[1,\"a9\"]]]", Json(wire.Next()));
+
+		// All selected, a tap on the main base: each path goes round the supply depot's inside cell (9,9).
+		Click(Panel + "soldierlist/selectall");
+		Tap(21.5f, 21.5f);
+		Frames(2);
+		foreach (Soldier soldier in SoldierUtil.attackSoldierMap.Values)
+		{
+			Assert.Equal(OrderType.MoveToAttackBuild, soldier.OrderType);
+			List<Vector2> path = PathOf(soldier);
+			Assert.DoesNotContain(path, p => Mathf.FloorToInt(p.x) == 9 && Mathf.FloorToInt(p.y) == 9);
+			Assert.Equal(new Vector2(20.5f, 20.5f), path[path.Count - 1]);
+		}
+		Until(() => !target, 60);
+		// 4 of 7 points: 57 %, one star; the surrender button is the exit again.
+		Assert.Equal("57%", Text(Panel + "completed/precent"));
+		Assert.True(Shown(Panel + "completed/star1"));
+		Assert.False(Shown(Panel + "completed/star2"));
+		Assert.Equal("退出战斗", Text(Panel + "returnbutton/text"));
+		Assert.Empty(wire.All().FindAll(m => (long)m[0] == 7L));
+
+		// Auto AI: the soldiers take the depot too; at 100 % (three stars) the last damage is synced and the end asked.
+		Click(Panel + "soldierlist/autoai");
+		Until(() => !blocker, 40);
+		Assert.True(Shown(Panel + "completed/star3"));
+		List<List<object>> sent = wire.All();
+		Assert.Equal("[7,\"\"]", Json(sent[sent.Count - 1]));
+		int subHp = 0;
+		foreach (List<object> m in sent)
+			if ((long)m[0] == 6L)
+				foreach (List<object> e in (List<object>)m[1])
+					subHp += e[1].Equals("b2") ? (int)(long)e[2] : 0;
+		Assert.Equal(500, subHp);
+		Assert.Empty(Engine.LoggedExceptions);
+	}
+
+	#region rules
+	[Fact]
+	public void StarsComeAtHalfThreeQuartersAndAllOfTheBaseAndThreeStarsAskTheEnd()
+	{
+		Pve(Attack("s001", 1), Building("b1", "b1001", 0, 0), Building("b2", "b1001", 10, 0), Building("b3", "b1001", 20, 0), Building("b4", "b1001", 30, 0));
+		MethodInfo calStar = typeof(FightLogic).GetMethod("CalStar", BindingFlags.NonPublic | BindingFlags.Instance);
+		int[] percents = { 0, 49, 50, 74, 75, 99, 100 };
+		Assert.Equal(new[] { 0, 0, 1, 1, 2, 2, 3 }, Array.ConvertAll(percents, p => (int)calStar.Invoke(FightCtrl.instance.fightLogic, new object[] { p })));
+
+		// Four equal bases: each falling adds a quarter; the shown stars follow.
+		string[] shown = new string[4];
+		for (int i = 0; i < 4; i++)
+		{
+			FBManager.Instance().GetFightBuildingById("b" + (i + 1)).Hp = 0;
+			shown[i] = Text(Panel + "completed/precent") + " " + (Shown(Panel + "completed/star1") ? 1 : 0) +
+				(Shown(Panel + "completed/star2") ? 1 : 0) + (Shown(Panel + "completed/star3") ? 1 : 0);
+		}
+		Assert.Equal(new[] { "25% 000", "50% 100", "75% 110", "100% 111" }, shown);
+		Assert.Equal("[6,[[3,\"b1\",1500],[3,\"b2\",1500],[3,\"b3\",1500],[3,\"b4\",1500]]]", Json(wire.Next()));
+		Assert.Equal("[7,\"\"]", Json(wire.Next()));
+	}
+
+	[Fact]
+	public void FightEventsGoInBatchesAtMostOnceASecondAndTheEndIsAskedOnceAfterTheLastFlush()
+	{
+		Pve(Attack("s001", 3), Building("b1", "b1002", 20, 20));
+		Tap(-3f, -3f);
+		Assert.Equal("[6,[[1,\"a0\"]]]", Json(wire.Next()));
+		Tap(-3f, -3f);
+		FBManager.Instance().GetFightBuildingById("b1").Hp -= 120;
+		Frames(20);
+		Assert.Empty(wire.All());
+		Frames(15);
+		Assert.Equal("[6,[[1,\"a1\"],[3,\"b1\",120]]]", Json(wire.Next()));
+
+		// Soldier hp goes as the new value; the last soldier dead with none left to deploy ends the fight.
+		Tap(-3f, -3f);
+		List<Soldier> soldiers = new List<Soldier>(SoldierUtil.attackSoldierMap.Values);
+		soldiers[0].Hp = 20;
+		foreach (Soldier soldier in soldiers)
+			soldier.Hp = 0;
+		Assert.Equal("[6,[[1,\"a2\"],[2,\"a0\",20],[2,\"a0\",0],[2,\"a1\",0],[2,\"a2\",0]]]", Json(wire.Next()));
+		Assert.Equal("[7,\"\"]", Json(wire.Next()));
+		Click(Panel + "returnbutton");
+		Frames(40);
+		Assert.Empty(wire.All());
+	}
+	[Fact]
+	public void PlunderIsTheResourceShareOfTheTrackedBuildingsHpDestroyedAndShowsInTwentiethSteps()
+	{
+		RobManager cash = new RobManager(0, new List<string> { "b1001", "b1004" });
+		cash.AddHp(1500, "b1001");
+		cash.AddHp(1000, "b1004");
+		cash.AddHp(500, "b1002");
+		cash.InitResource(1000);
+		cash.SubHp(250, "b1001");
+		cash.SubHp(400, "b1002");
+		Assert.Equal(100, cash.GetRobAmount());
+		Assert.True(cash.IsShow());
+		cash.Show();
+		cash.SubHp(100, "b1004");
+		Assert.Equal(140, cash.GetRobAmount());
+		Assert.False(cash.IsShow());
+		cash.SubHp(2150, "b1001");
+		Assert.Equal(1000, cash.GetRobAmount());
+		Assert.True(cash.IsShow());
+
+		// A rich base: 200 000 crystal over 20 000 hp, 18 000 of it destroyed.
+		RobManager rich = new RobManager(200000, new List<string> { "b1001" });
+		rich.AddHp(20000, "b1001");
+		rich.SubHp(18000, "b1001");
+		Assert.Equal(180000, rich.GetRobAmount());
+	}
+
+	[Fact]
+	public void EndMessagesListTheDeployMapAtLevelOneAreDroppedOutsideAFightAndTheExitMessageLeaves()
+	{
+		Game();
+		FightPrefabs();
+		ResultPanel();
+		TcpRpc.OnRpcClient(Frame(L(7L, L(D("s001", 1L), 1L, 0L, 1L, 10L))));
+		TcpRpc.OnRpcClient(Frame(L(5L, null)));
+		Assert.Null(BattleResult2.battleResultTr);
+
+		TcpRpc.OnRpcClient(Frame(L(3L, L(8L, Attack("s001", 4), Defense(Building("b1", "b1002", 20, 20))))));
+		Frames(15);
+		TcpRpc.OnRpcClient(Frame(L(7L, L(D("s001", 3L, "s002", 1L), 0L, 5L, 0L, 30L))));
+		Assert.True(Shown(Stretch + "/BattleResult2/Lost"));
+		Assert.False(Shown(Stretch + "/BattleResult2/Win"));
+		Frames(100);
+		string rows = Stretch + "/BattleResult2/xiaohao/SoldierList/";
+		Assert.Equal(new[] { "s001", "3", "1★" }, new[] { GameObject.Find(rows + "0/Icon").GetComponent<UISprite>().spriteName, Text(rows + "0/Count"), Text(rows + "0/Level") });
+		Assert.Equal(new[] { "s002", "1", "1★" }, new[] { GameObject.Find(rows + "1/Icon").GetComponent<UISprite>().spriteName, Text(rows + "1/Count"), Text(rows + "1/Level") });
+		Assert.Equal("3", Text(rows + "2/bg2"));
+		Assert.False(Shown(rows + "2/Count"));
+		Assert.Equal("9", Text(rows + "8/bg2"));
+
+		// The server's exit ends the fight scene.
+		TcpRpc.OnRpcClient(Frame(L(5L, null)));
+		Frames(5);
+		Assert.Null(FightCtrl.instance);
+		Assert.Empty(SoldierUtil.soldierMap);
+		Assert.Empty(FBManager.Instance().fightBuildingMap);
+	}
+
+	[Fact]
+	public void AReplayClipKeepsItsFramesThroughTheJsonFormAndTheProtobufUpload()
+	{
+		ReplayManager.ReplayClip clip = new ReplayManager.ReplayClip
+		{
+			InitialState = new List<ReplayManager.BuildInitState> { new ReplayManager.BuildInitState { Id = 1, Type = "b1001", Pos = new[] { 12f, 0.25f, 10f }, Level = 2 } },
+			InitialSoldierState = new List<ReplayManager.SoldierState> { new ReplayManager.SoldierState { Id = 2, Pos = new[] { 5f, 6.5f }, State = 0, Type = "s001", Hp = 45, MaxHp = 45, Side = 1, Level = 1 } },
+			Frames = new List<ReplayManager.Frame>
+			{
+				new ReplayManager.Frame { DeltaToNextFrame = 0.5f, NextFrame = 2, Soldier = new ReplayManager.SoldierState { Id = 3, Pos = new[] { -3f, -2.5f }, State = 1, Type = "s003", Hp = 80, MaxHp = 80, Side = 2, Level = 2 } },
+				new ReplayManager.Frame { DeltaToNextFrame = 1.25f, FramTime = 0.5f, StateChangedBuilding = new ReplayManager.BuildState { Id = 1, State = 2, Target = 3 } },
+				new ReplayManager.Frame { FramTime = 1.75f, Soldier = new ReplayManager.SoldierState { Id = 3, State = 2, Target = 1 } },
+			},
+			Length = 1.75f,
+		};
+		string json = Json(ReplayManager.ReplayClipToJson(clip));
+		Assert.Equal("[[[1,\"b1001\",[12,0.25,10],2]],[[0.5,0,2,-1,[3,[-3,-2.5],1,-1,\"s003\",80,80,2,2]],[1.25,0.5,0,[1,2,3],-1]," +
+			"[0,1.75,0,-1,[3,null,2,1]]],1.75,[[2,[5,6.5],0,-1,\"s001\",45,45,1,1]]]", json);
+
+		ReplayManager.ReplayClip fromJson = ReplayManager.JsonToClip((List<object>)MiniJSON.Json.Deserialize(json));
+		ReplayManager.ReplayClip fromBytes = UtilProtobuf.Deserialize<ReplayManager.ReplayClip>(UtilProtobuf.Serialize(clip));
+		foreach (ReplayManager.ReplayClip back in new[] { fromJson, fromBytes })
+		{
+			Assert.Equal(json, Json(ReplayManager.ReplayClipToJson(back)));
+			ReplayManager.SoldierState update = back.Frames[2].Soldier;
+			Assert.Null(update.Pos);
+			Assert.Null(update.Type);
+			Assert.Null(update.Hp);
+			Assert.Null(back.Frames[0].StateChangedBuilding);
+			Assert.Null(back.Frames[0].Soldier.Target);
+		}
+	}
+
+	[Fact]
+	public void TheStarMapAsksForTheScreenAroundTheBaseKeptInsideTheMapAndKeepsOneItemAPlayer()
+	{
+		Game();
+		Prefab("UI/Panels/StarSystem/StarSystem", "Citys", "Map", "Map/Seacher");
+		Prefab("UI/Panels/StarSystem/StarSystemItem", ":StarSystemItem", "Name:UILabel"); // StarSystemMap.loadItem: GetComponent
+		string[] asked = new string[3];
+		long[][] bases = { new[] { 0L, 0L }, new[] { 5000L, 5000L }, new[] { 2500L, 10L } };
+		for (int i = 0; i < 3; i++)
+		{
+			Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_INFO, L(1L, bases[i][0], bases[i][1]));
+			asked[i] = Json(wire.Next());
+		}
+		Assert.Equal(new[] { "[10,[0,0,113,64]]", "[10,[4886,4936,5000,5000]]", "[10,[2443,0,2556,64]]" }, asked);
+
+		// A player seen again moves; an empty answer leaves the map as it is.
+		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_MAP_INFO, L(L(), L(L(7L, "邻居", 10L, 10L), L(8L, "远方", 20L, 20L))));
+		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_MAP_INFO, L(L(), L(L(7L, "邻居", 11L, 12L))));
+		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_MAP_INFO, L(L(), L()));
+		Frames(1);
+		StarSystemItem[] items = GameObject.Find(Stretch + "/StarSystem/Map/Seacher").GetComponentsInChildren<StarSystemItem>();
+		Assert.Equal(new[] { new Vector3(200f, 200f, 0f), new Vector3(110f, 120f, 0f) }, Array.ConvertAll(items, t => t.transform.localPosition));
+	}
+
+	[Fact]
+	public void TheFightsPathGoesRoundABuildingsInsideEndsAtItsEdgeAndGoesStraightOnceItFalls()
+	{
+		Pve(Attack("s001", 1), Building("b1", "b1001", 10, 8));
+		SimplePathFinder finder = SimplePathFinder.Instance();
+		Func<List<Vector2>, bool> entersInside = path => path.Exists(p => p.x >= 11f && p.x < 13f && p.y >= 9f && p.y < 11f);
+
+		List<Vector2> round = finder.FindPath(new Vector2(-3.5f, 9.5f), new Vector2(25.5f, 9.5f));
+		Assert.False(entersInside(round));
+		Assert.Equal(new Vector2(25.5f, 9.5f), round[round.Count - 1]);
+		for (int i = 1; i < round.Count - 1; i++)
+			Assert.True(Mathf.Abs(round[i].x - round[i - 1].x) <= 1f && Mathf.Abs(round[i].y - round[i - 1].y) <= 1f);
+		// Into the building: to its edge cell nearest the start; out of it: first to an edge cell.
+		List<Vector2> into = finder.FindPath(new Vector2(-3.5f, 9.5f), new Vector2(12f, 10f));
+		Assert.Equal(new Vector2(10.5f, 9.5f), into[into.Count - 1]);
+		Assert.False(entersInside(into));
+		List<Vector2> outOf = finder.FindPath(new Vector2(11.5f, 9.5f), new Vector2(-3.5f, 9.5f));
+		Assert.Equal(new Vector2(10.5f, 9.5f), outOf[0]);
+
+		FBManager.Instance().GetFightBuildingById("b1").Hp = 0;
+		List<Vector2> straight = finder.FindPath(new Vector2(-3.5f, 9.5f), new Vector2(25.5f, 9.5f));
+		Assert.True(entersInside(straight));
+		Assert.Equal(29, straight.Count);
+	}
+
+	#endregion
+}
