@@ -35,6 +35,8 @@ public class CityTests : GameTest, IDisposable
 	/// <summary>The static state the city's jobs keep beside the objects Engine.Reset destroys.</summary>
 	static void ResetStatics()
 	{
+		if (BaseMissionGuide.Instance != null)
+			BaseMissionGuide.Instance.Stop();
 		AlertDialog.Clear();
 		BuildingShop.Clear();
 		TrainArmyCtrl.Clear();
@@ -316,7 +318,7 @@ public class CityTests : GameTest, IDisposable
 	/// <summary>The building information panel, as its prefab holds it (BuildingInfoCtrl.Awake looks these up).</summary>
 	void InfoPanel()
 	{
-		List<string> specs = new List<string> { "UpgradeBtn", "Model", "CloseBtn", "CloseBtn2" };
+		List<string> specs = new List<string> { "UpgradeBtn:BoxCollider", "Model", "CloseBtn", "CloseBtn2" };
 		foreach (string label in "Name Level Desc ExpenseLabel DarkExpenseLabel MineralExpenseLabel RequireLevel RequireTime".Split(' '))
 			specs.Add("InfoValues/" + label + ":UILabel");
 		foreach (string sprite in "ExpenseSprite DarkExpenseSprite MineralExpenseSprite".Split(' '))
@@ -417,7 +419,7 @@ public class CityTests : GameTest, IDisposable
 			specs.AddRange(new[] { "TrainList/Item" + i + "/Num:UILabel", "TrainList/Item" + i + "/SoldierIcon:UISprite", "TrainList/Item" + i + "/Bg1",
 				"TrainList/Item" + i + ":BoxCollider,UnDoTrainItem" });
 		for (int i = 0; i < 7; i++)
-			foreach (string child in new[] { "SoldierIcon:UISprite", "Num:UILabel", "Name:UILabel", "icon:UISprite", "icon/bg:UISprite", "Tip:UILabel", "InfoBtn", ":DoTrainItem" })
+			foreach (string child in new[] { "SoldierIcon:UISprite", "Num:UILabel", "Name:UILabel", "icon:UISprite", "icon/bg:UISprite", "Tip:UILabel", "InfoBtn", ":BoxCollider,DoTrainItem" })
 				specs.Add("SoldierList/AddSoldierItem" + i + "/" + child);
 		Asset("UI/Panels/TrainPanel.prefab", specs.ToArray());
 	}
@@ -563,6 +565,60 @@ public class CityTests : GameTest, IDisposable
 		Click(Stretch + "/TrainPanel/SoldierList/AddSoldierItem1/InfoBtn");
 		Assert.Equal("医务兵", Text(info + "Title/SoldierName"));
 		Assert.Equal("治疗量", Text(info + "Labels/Label4"));
+	}
+
+	// Issue 8: the guides BaseMissionGuide.StartGuide starts for a mission (the task panel's "指引我", through MissionCtrl).
+	[Fact]
+	public void UpgradeAndTrainMissionGuidesPointTheWayAndEndWhenTheUpgradeBeginsOrTheSoldiersAreQueued()
+	{
+		City(User(100, 50000, 50000, "soldier_level_map", D("s001", 1)), Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20),
+			Bld("p", "b1003", 1, 30, 30), Bld("c", "b1004", 1, 40, 40, "bld_rc_map", D("cash", 0)), Bld("s", "b1005", 1, 40, 30, "bld_rc_map", D("mine", 0)));
+		InfoPanel();
+		TrainPanel();
+		Asset("UI/Guide/3DGuideIndicator.prefab");
+		Asset("UI/Guide/GuideIndicator.prefab", ":UIPanel", "Bg:UISprite");
+		Transform marker() => GameObject.Find("/3dUiRoot/3dUiPanel").transform.Cast<Transform>().Single(t => t.name.Contains("3DGuideIndicator"));
+
+		// 1005 升级主基地 (to level 2): the marker over the base, then its info button, then the panel's upgrade button.
+		BaseMissionGuide.StartGuide("1005");
+		BaseMissionGuide guide = BaseMissionGuide.Instance;
+		Assert.IsType<UpgradeBuildingGuide>(guide);
+		Assert.Same(B("h").transform, guide.WaitingTransformToBeClicked);
+		Assert.Equal(B("h").Hud3D.position, marker().localPosition);
+		// Selected as CityBuildingCtrl.OnTap selects a tapped building (the engine stand-in's rays hit nothing).
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("h"));
+		Assert.Same(BuildingMenu.UpgradeButton, guide.WaitingTransformToBeClicked);
+		Assert.Same(BuildingMenu.UpgradeButton, GuideUtil.guide2D.parent);
+		Assert.False(marker().gameObject.activeSelf);
+		Menu("btn01");
+		Transform upgrade = GameObject.Find(Stretch + "/BuildingInfoPanel/UpgradeBtn").transform;
+		Assert.Same(upgrade, guide.WaitingTransformToBeClicked);
+		Assert.Same(upgrade, GuideUtil.guide2D.parent);
+		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		Assert.Equal(L(1005, L("h", 0)), Sent().Last());
+		Assert.Same(guide, BaseMissionGuide.Instance);
+		Reply(1003, Bld("h", "b1001", 1, 0, 0, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
+		Assert.Null(BaseMissionGuide.Instance);
+		Assert.False(GuideUtil.guide2D.gameObject.activeSelf);
+
+		// 1002 训练机枪兵 (5 of s001): the barracks, its train button, then the 机枪兵 item until five are queued.
+		BaseMissionGuide.StartGuide("1002");
+		guide = BaseMissionGuide.Instance;
+		Assert.IsType<TrainNSoldierGuide>(guide);
+		Assert.Same(B("m").transform, guide.WaitingTransformToBeClicked);
+		Assert.Equal(B("m").Hud3D.position, marker().localPosition);
+		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Assert.Same(BuildingMenu.GetTrainButton("b1007"), guide.WaitingTransformToBeClicked);
+		Menu("btn05");
+		const string item = Stretch + "/TrainPanel/SoldierList/AddSoldierItem0";
+		Assert.Same(GameObject.Find(item).transform, guide.WaitingTransformToBeClicked);
+		Assert.Same(GameObject.Find(item).transform, GuideUtil.guide2D.parent);
+		for (int i = 0; i < 4; i++)
+			Press(item);
+		Assert.Same(guide, BaseMissionGuide.Instance);
+		Press(item);
+		Assert.Null(BaseMissionGuide.Instance);
+		Assert.Equal(Enumerable.Repeat(L(1012, L("m", "s001", 1)), 5), Sent().TakeLast(5));
 	}
 
 	// Rules the jobs rest on.
