@@ -60,7 +60,7 @@ public class Arena
 		Report
 	}
 
-	private const string ROOT_PATH = "/UIRoot/Camera/Stretch/StretchPanel";
+	private const string ROOT_PATH = UIHierarchy.PATH_STRETCH_PANEL;
 	private const string NAME_ARENA_PANEL = "ArenaPanel";
 	private const string NAME_FIRST_TEN_PANEL = "ArenaFirstTen";
 	private const string PATH_ARENA_BUILDING = "/3dUiRoot/3dUiPanel/arenabuilding";
@@ -73,7 +73,6 @@ public class Arena
 
 	public static int myRank = 0;
 	public static int leftFightCnt = 0;
-	public static int buyCnt = 0;
 	public static int buyPrice = 0;
 	public static bool canPickReward = false;
 	public static List<ArenaPlayer> targets = new List<ArenaPlayer>();
@@ -130,7 +129,6 @@ public class Arena
 	{
 		myRank = 0;
 		leftFightCnt = 0;
-		buyCnt = 0;
 		buyPrice = 0;
 		canPickReward = false;
 		targets.Clear();
@@ -303,7 +301,6 @@ public class Arena
 	private static void SetFightCount(Dictionary<string, object> dic)
 	{
 		leftFightCnt = UtilMath.GetJsonInt(dic["fight_cnt"]);
-		buyCnt = UtilMath.GetJsonInt(dic["buy_cnt"]);
 		buyPrice = UtilMath.GetJsonInt(dic["buy_price"]);
 	}
 

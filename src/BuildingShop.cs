@@ -111,7 +111,7 @@ public class BuildingShop
 	private static void Init()
 	{
 		InitBuildShopData();
-		rootTr = UIManager.GetOrCreateUI("/UIRoot/Camera/Stretch/StretchPanel",
+		rootTr = UIManager.GetOrCreateUI(UIHierarchy.PATH_STRETCH_PANEL,
 		                                UIBuildingShop.NAME_BUILDING_SHOP_PANEL,
 		                                "UI/Panels/" + UIBuildingShop.NAME_BUILDING_SHOP_PANEL);
 		if (!rootTr)
@@ -123,7 +123,7 @@ public class BuildingShop
 		scrollParent = UIManager.GetUITransform(UIBuildingShop.PATH_SHOP_ITEMS_PARENT);
 		userResTr = UIManager.GetUITransform(UIBuildingShop.PATH_BUILDING_SHOP_USER_RES);
 
-		scrollCamerTr.GetComponent<UIViewport>().sourceCamera = UIManager.GetUITransform("/UIRoot/Camera").GetComponent<Camera>();
+		scrollCamerTr.GetComponent<UIViewport>().sourceCamera = UIManager.GetUITransform(UIHierarchy.PATH_UICAMERA).GetComponent<Camera>();
 		camerapos = scrollCamerTr.localPosition;
 		UIDraggableCamera dragCamera = scrollCamerTr.GetComponent<UIDraggableCamera>();
 

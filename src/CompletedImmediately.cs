@@ -49,7 +49,7 @@ public class CompletedImmediately : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			Transform uiTr = UIManager.GetOrCreateUI("/UIRoot/Camera/Stretch/StretchPanel", "CompletedImmediately", MAIN_UI_PATH);
+			Transform uiTr = UIManager.GetOrCreateUI(UIHierarchy.PATH_STRETCH_PANEL, "CompletedImmediately", MAIN_UI_PATH);
 			if (!uiTr)
 			{
 				UtilLog.LogError("no completed immediately panel");

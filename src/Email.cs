@@ -204,7 +204,7 @@ public class Email
 
 	public static Camera getUICamera()
 	{
-		Transform cameraTr = UIManager.GetUITransform("/UIRoot/Camera");
+		Transform cameraTr = UIManager.GetUITransform(UIHierarchy.PATH_UICAMERA);
 		return cameraTr ? cameraTr.GetComponent<Camera>() : null;
 	}
 

@@ -6,7 +6,7 @@ using System.Collections;
 public class UIChat
 {
 	public const string NAME_CHAT_PANEL = "Chat";
-	public const string PATH_CHAT_PANEL = "/UIRoot/Camera/Stretch/StretchPanel/" + NAME_CHAT_PANEL;
+	public const string PATH_CHAT_PANEL = UIHierarchy.PATH_STRETCH_PANEL + "/" + NAME_CHAT_PANEL;
 
 	public const string NAME_CHAT_CLOSE_BTN = "CloseBtn";
 	public const string PATH_CHAT_CLOSE_BTN = PATH_CHAT_PANEL + "/" + NAME_CHAT_CLOSE_BTN;

@@ -20,7 +20,6 @@ public class UINotice
 	/// A UITextList: each notice adds its title and its text.
 	/// </summary>
 	public const string NAME_NOTICE_CONTENT = "Content";
-	public const string PATH_NOTICE_CONTENT = PATH_NOTICE_PANEL + "/" + NAME_NOTICE_CONTENT;
 
 	public static Hashtable clickEventTable = new Hashtable
 	{

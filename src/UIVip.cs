@@ -5,7 +5,7 @@ using System.Collections;
 /// </summary>
 public class UIVip
 {
-	public const string ROOT_VIP_PATH = "/UIRoot/Camera/Stretch/StretchPanel";
+	public const string ROOT_VIP_PATH = UIHierarchy.PATH_STRETCH_PANEL;
 
 	public const string NAME_VIP_PANEL = "VipPanel";
 	public const string PATH_VIP_PANEL = ROOT_VIP_PATH + "/" + NAME_VIP_PANEL;

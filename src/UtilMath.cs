@@ -17,8 +17,6 @@ public static class UtilMath
 	const int MINERAL_PER_GOLD = 1000;
 	const int GAS_PER_GOLD = 100;
 
-	static readonly DateTime UNIX_EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
 	#region JSON numbers
 	/// <summary>
 	/// A MiniJSON number (long or double) or numeric string as int; null gives 0.
@@ -131,7 +129,7 @@ public static class UtilMath
 	/// </summary>
 	public static string FormatTime(int timeStamp, string format)
 	{
-		return UNIX_EPOCH.AddSeconds(timeStamp).ToLocalTime().ToString(format, CultureInfo.InvariantCulture);
+		return DateTimeOffset.FromUnixTimeSeconds(timeStamp).LocalDateTime.ToString(format, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>

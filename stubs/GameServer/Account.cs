@@ -15,7 +15,6 @@ namespace GameServerStandIn
 		public readonly string Name;
 		public readonly string Password;
 		public readonly string UserId;
-		public readonly int CreatedAt;
 		public string Nickname;
 		public int LastServerId;
 
@@ -45,7 +44,6 @@ namespace GameServerStandIn
 			Name = name;
 			Password = password;
 			UserId = userId;
-			CreatedAt = now;
 			Nickname = name;
 			Exp = 0;
 			Jungong = 0;

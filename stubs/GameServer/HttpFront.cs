@@ -82,7 +82,7 @@ namespace GameServerStandIn
 				switch (path)
 				{
 					case "/version":
-						reply = Json(Version(query));
+						reply = Json(Version());
 						break;
 					case "/ums/login":
 						reply = Json(UmsLogin(Form(request, body)));
@@ -177,7 +177,7 @@ namespace GameServerStandIn
 		}
 
 		// GET /version?channel=N: the newest version this server knows.
-		JsonNode Version(NameValueCollection query)
+		JsonNode Version()
 		{
 			JsonObject o = new JsonObject();
 			o["version_code"] = server.VersionCode;

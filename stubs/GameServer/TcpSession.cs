@@ -28,11 +28,6 @@ namespace GameServerStandIn
 			stream = client.GetStream();
 		}
 
-		public Account Account
-		{
-			get { return account; }
-		}
-
 		public void Run()
 		{
 			try

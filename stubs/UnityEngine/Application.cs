@@ -55,10 +55,7 @@ namespace UnityEngine
 
 	public enum ScreenOrientation
 	{
-		Portrait = 1,
-		PortraitUpsideDown = 2,
 		LandscapeLeft = 3,
-		LandscapeRight = 4,
 		AutoRotation = 5,
 	}
 
@@ -75,17 +72,12 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 	}
 
 	public enum TouchPhase
 	{
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
-		Canceled = 4,
 	}
 
 	public struct Touch

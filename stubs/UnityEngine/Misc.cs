@@ -324,7 +324,6 @@ namespace UnityEngine
 	{
 		Point = 0,
 		Bilinear = 1,
-		Trilinear = 2,
 	}
 
 	public class Texture : Object
@@ -399,12 +398,10 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		internal readonly string m_name;
 		internal readonly AnimationClip m_clip;
 
-		internal AnimationState(string name, AnimationClip clip)
+		internal AnimationState(AnimationClip clip)
 		{
-			m_name = name;
 			m_clip = clip;
 		}
 
@@ -412,12 +409,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keeps the named states (made when first named, since no clip data ships) and which one plays.
+	/// Keeps the named states (made when first named, since no clip data ships).
 	/// </summary>
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		string playing;
 
 		AnimationState State(string name)
 		{
@@ -426,7 +422,7 @@ namespace UnityEngine
 			{
 				AnimationClip clip = new AnimationClip();
 				clip.name = name;
-				s = new AnimationState(name, clip);
+				s = new AnimationState(clip);
 				states[name] = s;
 			}
 			return s;
@@ -439,21 +435,15 @@ namespace UnityEngine
 			return State(name).m_clip;
 		}
 
-		/// <summary>Plays the default (first named) animation; false when there is none.</summary>
+		/// <summary>Plays the default animation; false when no animation has been named.</summary>
 		public bool Play()
 		{
-			foreach (string name in states.Keys)
-			{
-				playing = name;
-				return true;
-			}
-			return false;
+			return states.Count > 0;
 		}
 
 		public bool Play(string animation)
 		{
 			State(animation);
-			playing = animation;
 			return true;
 		}
 
@@ -464,25 +454,21 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			playing = null;
 		}
 
 		internal override void OnCloned()
 		{
 			Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
 			foreach (KeyValuePair<string, AnimationState> kv in states)
-				copy[kv.Key] = new AnimationState(kv.Key, kv.Value.m_clip) { speed = kv.Value.speed };
+				copy[kv.Key] = new AnimationState(kv.Value.m_clip) { speed = kv.Value.speed };
 			states = copy;
 		}
 	}
 
 	public class Animator : Behaviour
 	{
-		string m_state;
-
 		public void Play(string stateName)
 		{
-			m_state = stateName;
 		}
 	}
 
@@ -495,39 +481,29 @@ namespace UnityEngine
 	/// <summary>Holds what would play; there is no audio output.</summary>
 	public class AudioSource : Behaviour
 	{
-		bool m_playing;
-
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
 
 		public void Play()
 		{
-			m_playing = (object)clip != null;
 		}
 
 		public void Stop()
 		{
-			m_playing = false;
 		}
 	}
 
 	public class ParticleSystem : Component
 	{
-		bool m_playing = true;
-
-		internal bool isPlaying { get { return m_playing; } }
-
 		public bool enableEmission { get; set; } = true;
 
 		public void Play()
 		{
-			m_playing = true;
 		}
 
 		public void Stop()
 		{
-			m_playing = false;
 		}
 	}
 

@@ -49,8 +49,6 @@ public class CityTests : GameTest, IDisposable
 		UIEventManager.ClearAll();
 		VipCtrl.vipLevel = 0;
 		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
-			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	#region scene, assets, server

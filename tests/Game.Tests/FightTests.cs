@@ -46,8 +46,6 @@ public class FightTests : GameTest, IDisposable
 		UIEventManager.ClearAll();
 		AlertDialog.Clear();
 		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
-			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	public void Dispose()

@@ -1,6 +1,8 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -17,6 +19,9 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Engine.Reset();
+		// TimeManager's schedules are the game's static state: a callback left by one test must not run in the next.
+		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
+			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	/// <summary>A server-to-client frame body: zlib of the UTF-8 JSON, as TcpRpc.OnRpcClient reads it.</summary>

@@ -32,8 +32,6 @@ public class MiscTests : GameTest, IDisposable
 		if (BaseMissionGuide.Instance != null)
 			BaseMissionGuide.Instance.Stop();
 		// Panels schedule their effects on TimeManager; none of them is to run in a later test.
-		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
-			((IDictionary)Static(typeof(TimeManager), table)).Clear();
 	}
 
 	/// <summary>The object at a UI path such as "/UIRoot/Camera/A", made with its parents where they are missing.</summary>

@@ -36,12 +36,12 @@ public class StartTests : GameTest, IDisposable
 		LoginedServerInfo.serverName = string.Empty;
 		LoginedServerInfo.replayURL = Config.defaultReplayURL;
 		Email.totalEmailCount = 0;
-		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
-			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	public void Dispose()
 	{
+		// Login's callback for the end of loading would otherwise run in a later test's fight.
+		Loading.stop = null;
 		Net.Clear();
 		if (UserData.Instance)
 			UserData.Instance.Clear(true);

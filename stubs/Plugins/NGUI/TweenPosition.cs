@@ -8,7 +8,7 @@ public class TweenPosition : UITweener
 
 	protected override void Sample(float factor)
 	{
-		transform.localPosition = from * (1f - factor) + to * factor;
+		transform.localPosition = Vector3.Lerp(from, to, factor);
 	}
 
 	/// <summary>Tweens go from where it is now to pos (a local position) over duration seconds.</summary>

@@ -8,7 +8,7 @@ public class TweenScale : UITweener
 
 	protected override void Sample(float factor)
 	{
-		transform.localScale = from * (1f - factor) + to * factor;
+		transform.localScale = Vector3.Lerp(from, to, factor);
 	}
 
 	/// <summary>Tweens go from its scale now to scale over duration seconds.</summary>
