@@ -229,20 +229,6 @@ public class CityTests : GameTest, IDisposable
 		GameObject.Find("/Main/FingerManager").SendMessage(message, gesture, SendMessageOptions.RequireReceiver);
 	}
 
-	static List<object> L(params object[] items)
-	{
-		return items.Select(i => i is int n ? (object)(long)n : i).ToList();
-	}
-
-	/// <summary>A JSON object as MiniJSON gives it: D("key", value, ...), ints as long.</summary>
-	static Dictionary<string, object> D(params object[] kv)
-	{
-		Dictionary<string, object> d = new Dictionary<string, object>();
-		for (int i = 0; i < kv.Length; i += 2)
-			d[(string)kv[i]] = kv[i + 1] is int n ? (long)n : kv[i + 1];
-		return d;
-	}
-
 	static void Press(string path)
 	{
 		GameObject go = GameObject.Find(path);

@@ -57,19 +57,6 @@ public class FightTests : GameTest, IDisposable
 	}
 
 	#region scene, prefabs, input
-	static List<object> L(params object[] items)
-	{
-		return new List<object>(items);
-	}
-
-	static Dictionary<string, object> D(params object[] pairs)
-	{
-		Dictionary<string, object> d = new Dictionary<string, object>();
-		for (int i = 0; i < pairs.Length; i += 2)
-			d[(string)pairs[i]] = pairs[i + 1];
-		return d;
-	}
-
 	static Type TypeNamed(string name)
 	{
 		foreach (Assembly a in new[] { typeof(GameObject).Assembly, typeof(UILabel).Assembly, typeof(Main).Assembly })

@@ -40,6 +40,24 @@ public abstract class GameTest
 		TcpRpc.OnRpcClient(Frame(new List<object> { 2L, new List<object> { (long)msgId, data, serverTime } }));
 	}
 
+	/// <summary>A JSON list as MiniJSON gives it: whole numbers as long.</summary>
+	public static List<object> L(params object[] items)
+	{
+		List<object> list = new List<object>();
+		foreach (object i in items)
+			list.Add(i is int n ? (long)n : i);
+		return list;
+	}
+
+	/// <summary>A JSON object as MiniJSON gives it: D("key", value, ...), whole numbers as long.</summary>
+	public static Dictionary<string, object> D(params object[] pairs)
+	{
+		Dictionary<string, object> d = new Dictionary<string, object>();
+		for (int i = 0; i < pairs.Length; i += 2)
+			d[(string)pairs[i]] = pairs[i + 1] is int n ? (long)n : pairs[i + 1];
+		return d;
+	}
+
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)

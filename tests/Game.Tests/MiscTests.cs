@@ -91,19 +91,6 @@ public class MiscTests : GameTest, IDisposable
 		return type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	}
 
-	static List<object> L(params object[] items)
-	{
-		return new List<object>(items);
-	}
-
-	static Dictionary<string, object> D(params object[] pairs)
-	{
-		Dictionary<string, object> d = new Dictionary<string, object>();
-		for (int i = 0; i < pairs.Length; i += 2)
-			d[(string)pairs[i]] = pairs[i + 1];
-		return d;
-	}
-
 	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
 	const string NoticeStretch = "/NoticeUIRoot/Camera/Stretch/StretchPanel";
 	const string Alert = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog";

@@ -135,19 +135,6 @@ public class SocialTests : GameTest, IDisposable
 		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(data));
 	}
 
-	static List<object> L(params object[] items)
-	{
-		return new List<object>(items);
-	}
-
-	static Dictionary<string, object> D(params object[] pairs)
-	{
-		Dictionary<string, object> d = new Dictionary<string, object>();
-		for (int i = 0; i < pairs.Length; i += 2)
-			d[(string)pairs[i]] = pairs[i + 1];
-		return d;
-	}
-
 	/// <summary>The next request the game sent, as JSON: [2011,["Stars",1]].</summary>
 	static string Next(Wire wire)
 	{

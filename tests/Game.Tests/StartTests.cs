@@ -192,14 +192,6 @@ public class StartTests : GameTest, IDisposable
 			&& CityBuildingCtrl.GetCurrentBuildingAmount() == UserData.GetTotalBuildingAmount();
 	}
 
-	static object L(params object[] items)
-	{
-		List<object> list = new List<object>();
-		foreach (object i in items)
-			list.Add(i is int n ? (long)n : i);
-		return list;
-	}
-
 	static long Now()
 	{
 		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
