@@ -52,43 +52,6 @@ public class CityTests : GameTest, IDisposable
 	}
 
 	#region scene, assets, server
-	static Type TypeNamed(string name)
-	{
-		foreach (Assembly a in new[] { typeof(GameObject).Assembly, typeof(UILabel).Assembly, typeof(Main).Assembly })
-			foreach (string full in new[] { name, "UnityEngine." + name })
-				if (a.GetType(full) != null)
-					return a.GetType(full);
-		throw new ArgumentException(name);
-	}
-
-	/// <summary>
-	/// Finds or creates the objects along a path ("/A/B" from the scene root, "A/B" below from), then adds the
-	/// components of each spec "child/path:Comp,Comp" below the last one.
-	/// </summary>
-	static GameObject Node(string path, Transform from = null, params string[] specs)
-	{
-		Transform t = from;
-		foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-		{
-			Transform c = t != null ? t.Find(name) : GameObject.Find("/" + name) ? GameObject.Find("/" + name).transform : null;
-			if (c == null)
-			{
-				c = new GameObject(name).transform;
-				c.parent = t;
-			}
-			t = c;
-		}
-		foreach (string spec in specs)
-		{
-			string[] parts = spec.Split(':');
-			GameObject child = parts[0].Length > 0 ? Node(parts[0], t) : t.gameObject;
-			if (parts.Length > 1)
-				foreach (string comp in parts[1].Split(','))
-					child.AddComponent(TypeNamed(comp));
-		}
-		return t.gameObject;
-	}
-
 	/// <summary>
 	/// A blank placeholder for a prefab the game loads by path (Resources.AddPlaceholder), with only the children and
 	/// components the code looks up. It is built under an inactive root, so no script on it wakes before a copy is made.

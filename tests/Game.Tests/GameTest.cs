@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -56,6 +57,44 @@ public abstract class GameTest
 		for (int i = 0; i < pairs.Length; i += 2)
 			d[(string)pairs[i]] = pairs[i + 1] is int n ? (long)n : pairs[i + 1];
 		return d;
+	}
+
+	/// <summary>An engine, NGUI or game type by its name.</summary>
+	public static Type TypeNamed(string name)
+	{
+		foreach (Assembly a in new[] { typeof(GameObject).Assembly, typeof(UILabel).Assembly, typeof(Main).Assembly })
+			foreach (string full in new[] { name, "UnityEngine." + name })
+				if (a.GetType(full) != null)
+					return a.GetType(full);
+		throw new ArgumentException(name);
+	}
+
+	/// <summary>
+	/// Finds or creates the objects along a path ("/A/B" from the scene root, "A/B" below from), then adds the
+	/// components of each spec "child/path:Comp,Comp" below the last one.
+	/// </summary>
+	public static GameObject Node(string path, Transform from = null, params string[] specs)
+	{
+		Transform t = from;
+		foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+		{
+			Transform c = t != null ? t.Find(name) : GameObject.Find("/" + name) ? GameObject.Find("/" + name).transform : null;
+			if (c == null)
+			{
+				c = new GameObject(name).transform;
+				c.parent = t;
+			}
+			t = c;
+		}
+		foreach (string spec in specs)
+		{
+			string[] parts = spec.Split(':');
+			GameObject child = parts[0].Length > 0 ? Node(parts[0], t) : t.gameObject;
+			if (parts.Length > 1)
+				foreach (string comp in parts[1].Split(','))
+					child.AddComponent(TypeNamed(comp));
+		}
+		return t.gameObject;
 	}
 
 	public static void Frames(int count)

@@ -52,39 +52,6 @@ public class StartTests : GameTest, IDisposable
 	}
 
 	#region scene, placeholders, steps
-	static Type TypeNamed(string name)
-	{
-		return typeof(GameObject).Assembly.GetType("UnityEngine." + name) ?? typeof(UILabel).Assembly.GetType(name);
-	}
-
-	/// <summary>
-	/// Finds or makes the objects along a path ("/A/B" from the scene root, "A/B" below from), then adds each spec
-	/// "child/path:Comp,Comp" below the last one (engine and NGUI types only).
-	/// </summary>
-	static GameObject Node(string path, Transform from, params string[] specs)
-	{
-		Transform t = from;
-		foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
-		{
-			Transform c = t != null ? t.Find(name) : GameObject.Find("/" + name) ? GameObject.Find("/" + name).transform : null;
-			if (c == null)
-			{
-				c = new GameObject(name).transform;
-				c.parent = t;
-			}
-			t = c;
-		}
-		foreach (string spec in specs)
-		{
-			string[] parts = spec.Split(':');
-			GameObject child = parts[0].Length > 0 ? Node(parts[0], t) : t.gameObject;
-			if (parts.Length > 1)
-				foreach (string comp in parts[1].Split(','))
-					child.AddComponent(TypeNamed(comp));
-		}
-		return t.gameObject;
-	}
-
 	/// <summary>A blank placeholder for a prefab path, holding the children the code looks up.</summary>
 	static void Placeholder(string path, params string[] specs)
 	{
