@@ -5,7 +5,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
-	class Account
+	partial class Account
 	{
 		/// <summary>
 		/// The one game server this stand-in lists.

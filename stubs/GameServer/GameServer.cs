@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace GameServerStandIn
 {
-	public class GameServer
+	public partial class GameServer
 	{
 		public const int DefaultHttpPort = 18080;
 		public const int DefaultTcpPort = 18081;

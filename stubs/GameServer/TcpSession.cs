@@ -121,7 +121,8 @@ namespace GameServerStandIn
 					WebProxy(msgId, payload);
 				return;
 			}
-			server.Write("tcp no rule for direct rpc " + id);
+			if (!FightDirect(id, data))
+				server.Write("tcp no rule for direct rpc " + id);
 		}
 
 		// D1 [loginKey, versionCode, version] -> [1, [userId, serverTime, attackCountdown, tokenKey]].
@@ -174,7 +175,9 @@ namespace GameServerStandIn
 				case 1008: Collect((JsonArray)data); break;
 				case 2003: Chat((JsonArray)data); break;
 				default:
-					server.Write("tcp no rule for " + msgId);
+					// Each part of the game answers its own requests (Training.cs, Fights.cs, Social.cs, Events.cs).
+					if (!TrainingRule(msgId, data) && !FightRule(msgId, data) && !SocialRule(msgId, data) && !EventRule(msgId, data))
+						server.Write("tcp no rule for " + msgId);
 					break;
 			}
 		}

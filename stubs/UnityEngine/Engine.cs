@@ -59,12 +59,19 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The app goes to the background (true) or comes back: OnApplicationPause to every active script.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Scene.behaviours.ToArray())
+				if (!mb.m_destroyed && mb.m_gameObject.activeInHierarchy) Scene.Call(mb, "OnApplicationPause", true, paused);
+		}
+
 		/// <summary>
 		/// Runs frames paced to the wall clock (Application.targetFrameRate, else 30 a second) until
 		/// Application.Quit() or until the given seconds have passed. Each frame's deltaTime is the
-		/// wall time since the previous frame.
+		/// wall time since the previous frame. beforeFrame, if given, runs before each frame.
 		/// </summary>
-		public static void Run(double seconds)
+		public static void Run(double seconds, Action beforeFrame = null)
 		{
 			Stopwatch sw = Stopwatch.StartNew();
 			double last = double.NaN;
@@ -75,6 +82,7 @@ namespace UnityEngine
 				if (double.IsNaN(last)) last = start - interval;
 				double dt = Math.Min(start - last, 1.0 / 3.0);
 				last = start;
+				if (beforeFrame != null) beforeFrame();
 				Step((float)dt);
 				double wait = start + interval - sw.Elapsed.TotalSeconds;
 				if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));

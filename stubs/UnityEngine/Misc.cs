@@ -8,12 +8,9 @@ namespace UnityEngine
 	/// <summary>No assets ship with this build, so a load finds nothing, as Unity does for a missing path, unless a test put a placeholder there.</summary>
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
+		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-		/// <summary>
-		/// The stand-in's own: no art ships, so a test may give a path a blank placeholder asset. The object leaves
-		/// the scene, as a prefab is no scene object; Load then returns it for that path.
-		/// </summary>
+		// TEMPORARY, while the tests move to the shipped views: goes with the last test that calls it.
 		public static void AddPlaceholder(string path, GameObject asset)
 		{
 			foreach (Transform t in asset.GetComponentsInChildren<Transform>())
@@ -22,18 +19,27 @@ namespace UnityEngine
 				foreach (Component c in t.GetComponents<Component>())
 					if (c is MonoBehaviour) Scene.behaviours.Remove((MonoBehaviour)c);
 			}
-			placeholders[path] = asset;
+			loaded[path] = asset;
 		}
 
 		internal static void Reset()
 		{
-			placeholders.Clear();
+			loaded.Clear();
 		}
 
+		/// <summary>
+		/// The asset the build ships for the path (Resources/PATH.prefab beside the program), built once, outside the
+		/// scene as a prefab is (see View); null where none ships, as in Unity.
+		/// </summary>
 		public static Object Load(string path)
 		{
 			Object asset;
-			placeholders.TryGetValue(path, out asset);
+			if (!loaded.TryGetValue(path, out asset))
+			{
+				string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
+				asset = System.IO.File.Exists(file) ? View.Build(path.Substring(path.LastIndexOf('/') + 1), System.IO.File.ReadAllLines(file)) : null;
+				loaded[path] = asset;
+			}
 			return asset;
 		}
 
