@@ -97,6 +97,20 @@ public abstract class GameTest
 		return t.gameObject;
 	}
 
+	/// <summary>The host's main scene (MainScene.Load); Main's start (the version check and login) runs only where asked.</summary>
+	public static Main LoadScene(bool start = false)
+	{
+		Main main = MainScene.Load();
+		main.enabled = start;
+		return main;
+	}
+
+	/// <summary>A click as the host delivers it (Player.Click): the object must be there and shown.</summary>
+	public static void PlayerClick(string path)
+	{
+		Assert.Equal("clicked " + path, Player.Click(path));
+	}
+
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)
