@@ -40,6 +40,7 @@ namespace UnityEngine
 					Scene.RunMessage("FixedUpdate");
 				}
 				Time.EndFixedSteps();
+				Physics.Simulate();
 				Scene.RunMessage("Update");
 				Scene.TickCoroutines(false);
 				Scene.TickInvokes();
@@ -107,6 +108,7 @@ namespace UnityEngine
 			Input.Reset();
 			PlayerPrefs.Reset();
 			Resources.Reset();
+			Physics.Reset();
 			Application.s_quitRequested = false;
 			quitHandled = false;
 			LoggedExceptions.Clear();

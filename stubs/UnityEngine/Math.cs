@@ -470,13 +470,17 @@ namespace UnityEngine
 		public Vector3 direction { get { return m_direction; } }
 	}
 
-	/// <summary>What a ray hit; with no physics engine nothing is ever hit, so it stays empty.</summary>
+	/// <summary>What a ray hit: the collider, and the point where the ray met its bounds.</summary>
 	public struct RaycastHit
 	{
-#pragma warning disable 0649
 		Collider m_collider;
 		Vector3 m_point;
-#pragma warning restore 0649
+
+		internal RaycastHit(Collider collider, Vector3 point)
+		{
+			m_collider = collider;
+			m_point = point;
+		}
 
 		public Collider collider { get { return m_collider; } }
 		public Vector3 point { get { return m_point; } }

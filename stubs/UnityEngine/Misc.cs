@@ -136,26 +136,6 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>There is no physics engine: no ray or sphere hits anything.</summary>
-	public static class Physics
-	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			hitInfo = default(RaycastHit);
-			return false;
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return new RaycastHit[0];
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			return new Collider[0];
-		}
-	}
-
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
