@@ -51,15 +51,7 @@ public class StartTests : GameTest, IDisposable
 			output.WriteLine("LOGGED: " + e);
 	}
 
-	#region scene, placeholders, steps
-	/// <summary>A blank placeholder for a prefab path, holding the children the code looks up.</summary>
-	static void Placeholder(string path, params string[] specs)
-	{
-		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		Node("", root.transform, specs);
-		Resources.AddPlaceholder(path, root);
-	}
-
+	#region scene, steps
 	/// <summary>Steps frames (the HTTP and TCP replies come on the wall clock) until the condition holds.</summary>
 	static void Until(Func<bool> condition, string what)
 	{
@@ -72,57 +64,14 @@ public class StartTests : GameTest, IDisposable
 		}
 	}
 
-	/// <summary>A click as NGUI delivers it: OnClick to the UIEventSender on the object at the path.</summary>
 	static void Click(string path)
 	{
-		GameObject go = GameObject.Find(path);
-		Assert.True(go != null, path);
-		if (!go.GetComponent<UIEventSender>())
-			go.AddComponent<UIEventSender>();
-		UICamera.Notify(go, "OnClick", null);
+		PlayerClick(path);
 	}
 
 	static string AlertText()
 	{
 		return AlertDialog.showValue.msg;
-	}
-
-	/// <summary>
-	/// The scene as the start finds it: the UI roots and camera, the build area, the 3D HUD root; placeholders for the
-	/// prefabs of the loading, login, server-list, alert, newbie-guide and chat panels and of the city's buildings.
-	/// </summary>
-	void Scene()
-	{
-		Node(Stretch, null);
-		Node("/UIRoot/Camera", null, ":Camera");
-		Node(TopStretch, null);
-		GameObject area = Node("/BuildArea", null, ":MeshRenderer");
-		area.tag = "BuildArea";
-		Node("/3dUiRoot/3dUiPanel", null);
-		Placeholder("UI/Panels/LoadingPanel/LoadingPanel", "Circle/Info:UILabel", "Line/Info:UILabel", "Progress/ProgressBar:UISlider",
-			"Progress/Version:UILabel", "Progress/Info:UILabel", "Tip:UILabel", "Title");
-		Placeholder("UI/Panels/LoginPanel/LoginPanel", "Version:UILabel", "LoginControl/Name:UIInput", "LoginControl/Password:UIInput",
-			"LoginControl/LoginBt", "SDKLoginCtrl/LoginBt");
-		Placeholder("UI/Panels/AlertPanel/AlertDialog", ":UIPanel", "bg:UISprite", "Main/Sprite:UISprite", "Main/Content/Msg:UILabel",
-			"Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
-		Placeholder("UI/Login/ServerListPanel", "Other/Servers", "Recent/ServerBtn/Label:UILabel", "Recent/Title/Recent:UILabel");
-		Placeholder("UI/Login/ServerBtn", "Label:UILabel");
-		Placeholder("UI/Panels/NewbieGuide/NewbieGuidePanel");
-		Placeholder("UI/Panels/Chat", "Middle/inputkuang:UIInput");
-		Placeholder("Building/BuildingBase", ":MeshRenderer", "Guangquan", "Hud");
-		Placeholder("Building/3DBuildingHud", "CountDown/Label:UILabel", "CountDown/ProgressBar:UISlider", "FullIndicator",
-			"ResourceCollectionIcon:UIForwardEvents", "ResourceCollectionIcon/res_mineral/Bg:UISprite", "ResourceCollectionIcon/res_gas/Bg:UISprite");
-		Placeholder("Role/n002");
-		Placeholder("UI/Building/BuildingButton", ":BoxCollider");
-		Placeholder("UI/Building/BuildingHud", "Create:UISprite", "Cancel");
-		Placeholder("UI/Building/BuildingMenu", "Container/Name:UILabel");
-		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004", "b1005", "b1016" })
-			foreach (string suffix in new[] { "", "_01" })
-				Placeholder("Building/" + type + suffix, ":MeshRenderer");
-		// Obstacle.AddObstacle takes the game's own Obstacle script from this prefab (GetComponent): the one script a
-		// placeholder carries, as the prefab does; nothing stands in for it.
-		Placeholder("Colliders/Obstacle", ":SphereCollider");
-		((GameObject)Resources.Load("Colliders/Obstacle")).AddComponent<Obstacle>();
 	}
 
 	void StartServer(int versionCode = 1)
@@ -134,21 +83,12 @@ public class StartTests : GameTest, IDisposable
 		server = started;
 	}
 
-	/// <summary>Main as the scene holds it: its start brings up the modules and runs the version check.</summary>
+	/// <summary>The scene as the host loads it: Main's start brings up the modules and runs the version check.</summary>
 	void Launch()
 	{
 		StartServer();
-		Scene();
-		new GameObject("Main").AddComponent<Main>();
+		LoadScene(true);
 		Until(() => GameObject.Find(Stretch + "/LoginPanel"), "the login panel");
-	}
-
-	/// <summary>Main without its start (disabled), so a test adds the module it drives.</summary>
-	static Main MainOnly()
-	{
-		Main main = new GameObject("Main").AddComponent<Main>();
-		main.enabled = false;
-		return main;
 	}
 
 	const string Servers = TopStretch + "/ServerListPanel/Other/Servers";
@@ -167,8 +107,8 @@ public class StartTests : GameTest, IDisposable
 	/// <summary>The player types the account into the login panel and presses the login button.</summary>
 	static void LogIn(string name, string password)
 	{
-		GameObject.Find(Stretch + "/LoginPanel/LoginControl/Name").GetComponent<UIInput>().value = name;
-		GameObject.Find(Stretch + "/LoginPanel/LoginControl/Password").GetComponent<UIInput>().value = password;
+		Player.Type(Stretch + "/LoginPanel/LoginControl/Name", name);
+		Player.Type(Stretch + "/LoginPanel/LoginControl/Password", password);
 		Click(Stretch + "/LoginPanel/LoginControl/LoginBt");
 	}
 	#endregion
@@ -190,8 +130,7 @@ public class StartTests : GameTest, IDisposable
 	[Fact]
 	public void VersionCheckWithNoServerShowsTheErrorDialogAndStops()
 	{
-		Scene();
-		MainOnly();
+		LoadScene();
 		Main.AddModule(typeof(CheckVersion), "CheckVersion");
 		Until(() => AlertText() == "获取版本信息出错", "the error dialog");
 		Assert.Equal("版本更新", AlertDialog.showValue.title);
@@ -287,7 +226,7 @@ public class StartTests : GameTest, IDisposable
 		Assert.Equal(Login.LoginState.WaitChooseServer, Login.state);
 
 		Login before = Login.GetInstance();
-		Node(UISettings.PATH_SETTINGS_CHANGE_BTN, null);
+		Click(UIMainInfo.PATH_MAIN_SETTING_BTN);
 		Click(UISettings.PATH_SETTINGS_CHANGE_BTN);
 		Assert.NotSame(before, Login.GetInstance());
 		Assert.Equal(Login.LoginState.NotVerify, Login.state);
@@ -321,10 +260,7 @@ public class StartTests : GameTest, IDisposable
 	[Fact]
 	public void NewbieGuideRunsTheStepTheServerGivesAndReportsEachFinishedStep()
 	{
-		Node(Stretch, null);
-		Placeholder("UI/Panels/NewbieGuide/NewbieGuidePanel");
-		Placeholder("UI/Panels/NewbieGuide/NewbieGuideStep_1");
-		Placeholder("UI/Panels/NewbieGuide/NewbieGuideStep_2");
+		LoadScene();
 		using (Wire wire = new Wire())
 		{
 			wire.Send(L(1, L("10001", Now(), 0, "tk")));
@@ -375,9 +311,7 @@ public class StartTests : GameTest, IDisposable
 	[Fact]
 	public void LoginNameAndPasswordRules()
 	{
-		Node(TopStretch, null);
-		Placeholder("UI/Panels/AlertPanel/AlertDialog", ":UIPanel", "bg:UISprite", "Main/Sprite:UISprite", "Main/Content/Msg:UILabel",
-			"Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
+		LoadScene();
 		MethodInfo check = typeof(Login).GetMethod("CheckNamePWDState", BindingFlags.NonPublic | BindingFlags.Static);
 		string[,] rejected = {
 			{ "", "secret1", "请输入用户名" },
@@ -400,8 +334,7 @@ public class StartTests : GameTest, IDisposable
 	[Fact]
 	public void VersionCheckGoesToLoginOnlyWhenTheClientIsNotOlder()
 	{
-		Scene();
-		MainOnly();
+		LoadScene();
 		StartServer(0);
 		foreach (int serverVersion in new[] { 0, 1, 2 })
 		{
@@ -448,8 +381,7 @@ public class StartTests : GameTest, IDisposable
 	[Fact]
 	public void TcpLoginUnderAttackBlocksWithACountdownWhoseOnlyButtonQuits()
 	{
-		Scene();
-		MainOnly();
+		LoadScene();
 		Login.Init(false);
 		using (Wire wire = new Wire())
 		{
