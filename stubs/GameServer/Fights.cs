@@ -252,7 +252,7 @@ namespace GameServerStandIn
 				foreach (string key in new[] { "id", "type", "hp", "level" })
 					soldier[key] = s[key].DeepClone();
 				soldiers.Add(soldier);
-				AddUnit(f.Attackers, Wire.Str(s["id"]), Wire.Str(s["type"]), Wire.Int(s["level"]), Wire.Int(s["hp"]));
+				AddUnit(f.Attackers, Wire.Str(s["id"]), Wire.Str(s["type"]), Num(s["level"]), Num(s["hp"]));
 			}
 			o["soldierList"] = soldiers;
 			int population = 0;
@@ -283,6 +283,12 @@ namespace GameServerStandIn
 				soldiers.Add(s);
 			o["soldierList"] = soldiers;
 			return o;
+		}
+
+		// A number of a list another part made (its nodes may hold an int or a long).
+		static int Num(JsonNode node)
+		{
+			return int.Parse(node.ToJsonString());
 		}
 
 		static int LevelOf(Account a)
@@ -527,19 +533,32 @@ namespace GameServerStandIn
 			return rob.GetRobAmount();
 		}
 
+		// Adds loot up to what the account can hold; what it took.
+		int Gain(string resource, int amount)
+		{
+			int before = Rules.Get(account, resource);
+			Rules.Add(account, resource, amount);
+			return Rules.Get(account, resource) - before;
+		}
+
 		// {type: count} of the soldiers deployed; the ids of those that died.
 		static JsonObject Deployed(Fight f, List<string> dead)
 		{
-			JsonObject map = new JsonObject();
+			Dictionary<string, int> counts = new Dictionary<string, int>();
 			foreach (KeyValuePair<string, FightUnit> pair in f.Attackers)
 			{
 				FightUnit s = pair.Value;
 				if (!s.Deployed)
 					continue;
-				map[s.Type] = (map.ContainsKey(s.Type) ? Wire.Int(map[s.Type]) : 0) + 1;
+				int n;
+				counts.TryGetValue(s.Type, out n);
+				counts[s.Type] = n + 1;
 				if (s.Hp <= 0)
 					dead.Add(pair.Key);
 			}
+			JsonObject map = new JsonObject();
+			foreach (KeyValuePair<string, int> pair in counts)
+				map[pair.Key] = pair.Value;
 			return map;
 		}
 
@@ -569,8 +588,8 @@ namespace GameServerStandIn
 		// so (PVEFightLogic.EndFight). A win opens the next stage; the dead soldiers are spent.
 		void EndPve(Fight f, JsonObject deployMap, List<string> dead, int percent, bool win)
 		{
-			int cash = Loot(f, f.Cash, "b1001", "b1004");
-			int mine = Loot(f, f.Mine, "b1002", "b1005");
+			int cash = Gain(Rules.Cash, Loot(f, f.Cash, "b1001", "b1004"));
+			int mine = Gain(Rules.Mine, Loot(f, f.Mine, "b1002", "b1005"));
 			int[] left = PveLeft(f.Id);
 			left[0] -= cash;
 			left[1] -= mine;
@@ -579,8 +598,6 @@ namespace GameServerStandIn
 			account.PveDestroy[f.Id] = Math.Max(best, percent);
 			if (win && f.Id == account.PveNext)
 				account.PveNext++;
-			Rules.Add(account, Rules.Cash, cash);
-			Rules.Add(account, Rules.Mine, mine);
 			account.Lose(dead);
 			server.Write("tcp pve " + account.Name + " stage " + f.Id + " " + percent + "% cash +" + cash + " mine +" + mine + " lost " + dead.Count);
 			Direct(END_PVE, new JsonArray(deployMap, cash, mine, win ? 1 : 0, percent));
@@ -595,15 +612,12 @@ namespace GameServerStandIn
 		void EndPvp(Fight f, JsonObject deployMap, List<string> dead, int percent, int star, bool win)
 		{
 			Account defender = f.Defender;
-			int cash = Math.Min(Loot(f, f.Cash, "b1001", "b1004"), defender.Cash);
-			int mine = Math.Min(Loot(f, f.Mine, "b1002", "b1005"), defender.Mine);
-			int dark = Math.Min(Loot(f, f.Dark, "b1006"), defender.Dark);
+			int cash = Gain(Rules.Cash, Math.Min(Loot(f, f.Cash, "b1001", "b1004"), defender.Cash));
+			int mine = Gain(Rules.Mine, Math.Min(Loot(f, f.Mine, "b1002", "b1005"), defender.Mine));
+			int dark = Gain(Rules.Dark, Math.Min(Loot(f, f.Dark, "b1006"), defender.Dark));
 			defender.Cash -= cash;
 			defender.Mine -= mine;
 			defender.Dark -= dark;
-			Rules.Add(account, Rules.Cash, cash);
-			Rules.Add(account, Rules.Mine, mine);
-			Rules.Add(account, Rules.Dark, dark);
 			account.Lose(dead);
 			JsonObject report = new JsonObject();
 			report["uid"] = account.UserId;
@@ -795,9 +809,10 @@ namespace GameServerStandIn
 					s["id"] = id;
 					s["type"] = HELP_TYPE;
 					s["level"] = 1;
-					s["hp"] = ArmyNatureInfo.GetHp(UtilString.GetIdFromTypeLevel(HELP_TYPE, 1));
+					int hp = ArmyNatureInfo.GetHp(UtilString.GetIdFromTypeLevel(HELP_TYPE, 1));
+					s["hp"] = hp;
 					soldiers.Add(s);
-					AddUnit(fight.Attackers, id, HELP_TYPE, 1, Wire.Int(s["hp"]));
+					AddUnit(fight.Attackers, id, HELP_TYPE, 1, hp);
 				}
 			}
 			else
@@ -870,9 +885,10 @@ namespace GameServerStandIn
 					s["id"] = id;
 					s["type"] = type;
 					s["level"] = level;
-					s["hp"] = ArmyNatureInfo.GetHp(UtilString.GetIdFromTypeLevel(type, level));
+					int hp = ArmyNatureInfo.GetHp(UtilString.GetIdFromTypeLevel(type, level));
+					s["hp"] = hp;
 					soldiers.Add(s);
-					AddUnit(f.Attackers, id, type, level, Wire.Int(s["hp"]));
+					AddUnit(f.Attackers, id, type, level, hp);
 				}
 			}
 			foreach (Building building in account.Buildings)
