@@ -39,7 +39,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The fights on this base, oldest first, for the defender's battle reports (the mail part
-		/// reads them): {uid, name, time, star, percent, cash, mine, dark, battleId} of the attacker.
+		/// reads them): {uid, name, time, star, percent, cash, mine, dark, jungong, battleId} of the attacker.
 		/// </summary>
 		public readonly List<JsonObject> BattleReports = new List<JsonObject>();
 
@@ -502,10 +502,10 @@ namespace GameServerStandIn
 			}
 		}
 
-		// The share of the defence destroyed, in percent: each destroyed building scores Size x level.
-		static int Percent(Fight f)
+		// The score of the destroyed buildings (each Size x level) and of all of them.
+		static int Score(Fight f, out int total)
 		{
-			int total = 0;
+			total = 0;
 			int score = 0;
 			foreach (FightUnit b in f.Buildings.Values)
 			{
@@ -514,6 +514,14 @@ namespace GameServerStandIn
 				if (b.Lost >= b.Hp)
 					score += s;
 			}
+			return score;
+		}
+
+		// The share of the defence destroyed, in percent.
+		static int Percent(Fight f)
+		{
+			int total;
+			int score = Score(f, out total);
 			return total == 0 ? 0 : score * 100 / total;
 		}
 
@@ -607,8 +615,8 @@ namespace GameServerStandIn
 
 		// S6 [deployMap, crystal, gas, dark matter, win, merit, share destroyed], as the result
 		// screen shows them (PVPFightLogic.EndFight). The loot moves from the defender to the
-		// attacker, the dead soldiers are spent, the defender gets a battle report, and the replay's
-		// link goes to the world chat.
+		// attacker, a won attack gives the score destroyed as merit (jungong), the dead soldiers are
+		// spent, the defender gets a battle report, and the replay's link goes to the world chat.
 		void EndPvp(Fight f, JsonObject deployMap, List<string> dead, int percent, int star, bool win)
 		{
 			Account defender = f.Defender;
@@ -618,6 +626,9 @@ namespace GameServerStandIn
 			defender.Cash -= cash;
 			defender.Mine -= mine;
 			defender.Dark -= dark;
+			int total;
+			int merit = win ? Score(f, out total) : 0;
+			account.Jungong += merit;
 			account.Lose(dead);
 			JsonObject report = new JsonObject();
 			report["uid"] = account.UserId;
@@ -628,10 +639,11 @@ namespace GameServerStandIn
 			report["cash"] = cash;
 			report["mine"] = mine;
 			report["dark"] = dark;
+			report["jungong"] = merit;
 			report["battleId"] = f.BattleId;
 			defender.BattleReports.Add(report);
 			server.Write("tcp pvp " + account.Name + " on " + defender.Name + " " + percent + "% cash " + cash + " mine " + mine + " dark " + dark + " lost " + dead.Count);
-			Direct(END_PVP, new JsonArray(deployMap, cash, mine, dark, win ? 1 : 0, 0, percent));
+			Direct(END_PVP, new JsonArray(deployMap, cash, mine, dark, win ? 1 : 0, merit, percent));
 			SendBaseDataChange();
 			foreach (TcpSession session in server.Sessions)
 			{
