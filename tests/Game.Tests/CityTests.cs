@@ -7,15 +7,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The city and its economy (jobs J9-J18): the city's modules as Main.InitSceneMain adds them, the buildings the
-/// server's 1003 replies create, and the menus and screens that act on them. Prefabs are not shipped, so the assets
-/// the city loads by path (AssetManager.GetAsset) are GameObjects made here with only the children the code looks
-/// up, and screens found by path are built at their paths.
+/// The city and its economy (jobs J9-J18): the host's scene, the city as Main.InitSceneMain brings it up with the
+/// shipped views, the buildings the server's 1003 replies create, and the player's taps, drags and clicks on them.
 /// </summary>
 public class CityTests : GameTest, IDisposable
 {
 	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
-	GameObject assets;
 	Wire wire;
 
 	public CityTests()
@@ -48,74 +45,27 @@ public class CityTests : GameTest, IDisposable
 		BuildingFarmer.DelAllFarmer();
 		UIEventManager.ClearAll();
 		VipCtrl.vipLevel = 0;
+		Loading.stop = null;
 		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
-	#region scene, assets, server
+	#region the city, the server, the player
 	/// <summary>
-	/// A blank placeholder for a prefab the game loads by path (Resources.AddPlaceholder), with only the children and
-	/// components the code looks up. It is built under an inactive root, so no script on it wakes before a copy is made.
-	/// </summary>
-	GameObject Asset(string path, params string[] specs)
-	{
-		if (assets == null)
-		{
-			assets = new GameObject("Assets");
-			assets.SetActive(false);
-		}
-		GameObject go = Node(path.Replace('/', '|'), assets.transform, specs);
-		Resources.AddPlaceholder(path.Substring(0, path.LastIndexOf('.')), go);
-		return go;
-	}
-
-	/// <summary>
-	/// The city as Main.InitSceneMain starts it: the modules, the objects CityBuildingCtrl, BuildingHud, BuildingMenu
-	/// and AlertDialog look up, the assets a building is made of; then the server's user data (1001) and one 1003
-	/// per building.
+	/// The city as the game enters it: the host's scene, the resident modules and the ground as Main's start adds
+	/// them, then Main.InitSceneMain; the server's user data (1001) and one 1003 per building.
 	/// </summary>
 	void City(Dictionary<string, object> user, params object[] buildings)
 	{
-		// Main's Awake makes it the modules' parent; its Start (the version check and login) is not part of the city.
-		Main main = new GameObject("Main").AddComponent<Main>();
-		main.enabled = false;
-		Asset("Building/BuildingBase.prefab", ":MeshRenderer", "Guangquan", "Hud");
-		Asset("Building/3DBuildingHud.prefab", "CountDown/Label:UILabel", "CountDown/ProgressBar:UISlider", "FullIndicator",
-			"ResourceCollectionIcon:UIForwardEvents", "ResourceCollectionIcon/res_mineral/Bg:UISprite", "ResourceCollectionIcon/res_gas/Bg:UISprite");
-		Asset("Colliders/Obstacle.prefab", ":SphereCollider,Obstacle");
-		foreach (object type in BuildGoodData.GetData().Keys.Concat(new object[] { "b1001" }))
-			foreach (string suffix in new[] { "", "_01", "_02" })
-				Asset("Building/" + type + suffix + ".prefab", ":MeshRenderer");
-		foreach (string widget in new[] { "Widget/OuterAttackRange", "Widget/MassPoint", "Widget/MassPoint2", "Widget/MassPoint3" })
-			Asset("Building/" + widget + ".prefab");
-		Asset("Role/n002.prefab", ":Animation");
-		Asset("Effect/stayingSmoke.prefab");
-		Asset("Effect/forceFieldBase.prefab");
-		Asset("UI/Building/BuildingButton.prefab", ":BoxCollider,Animation", "Main/Sprite:UISprite", "Main/Text:UILabel");
-		Asset("UI/Panels/TinyTip.prefab", ":TinyTip", "Label:UILabel");
-		Asset("Building/ResourceTopup.prefab", "Label:UILabel,Animation");
-		Asset("Effect/hit_jingkuang_(ring_033).prefab", ":ParticleSystem");
-		Asset("Effect/hit_qiti_(ring_032).prefab", ":ParticleSystem");
-		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(AudioManager), typeof(FingerManager), typeof(ResourceTopupEffect), typeof(CityGuide) })
+		LoadScene();
+		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(UIManager), typeof(AudioManager), typeof(EffectManager),
+			typeof(Loading), typeof(ResourceTopupEffect), typeof(StaticShowLoading) })
 			Main.AddModule(module, module.Name);
-
-		GameObject area = Node("/BuildArea", null, ":MeshRenderer");
-		area.tag = "BuildArea";
-		Node("/3dUiRoot/3dUiPanel");
-		GameObject camera = Node("/MainCamera", null, ":Camera,MainCamera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(25f, 40f, 25f);
-		camera.transform.rotation = Quaternion.LookRotation(new Vector3(0f, -1f, 0.01f));
-		Node("/UIRoot/Camera", null, ":Camera");
-		Node(Stretch + "/BuildingHud", null, "Create:UISprite,UIEventSender", "Cancel:UIEventSender");
-		Node(Stretch + "/BuildingMenu/Container", null, "Name:UILabel,Animation", "bg:Animation", ":BuildingButtonNameEffect");
-		Node("/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog", null, ":UIPanel", "bg:UISprite", "Main/Sprite:UISprite",
-			"Main/Content/Msg:UILabel", "Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
-
+		Frames(3);
 		wire = new Wire();
-		Main.AddModule(typeof(UserData), "UserData");
-		Main.AddModule(typeof(CityBuildingCtrl), "CityBuildingCtrl");
-		MassPointCtrl.ClearAndInit();
+		Main.InitSceneMain();
 		Assert.Equal(new List<object> { 1001L, null }, wire.NextRequest());
+		// The city's other requests at its start (missions, events, stages, help) go unanswered here.
+		Sent();
 		user["building_amount"] = (long)buildings.Length;
 		Reply(1001, new List<object> { user });
 		foreach (List<object> building in buildings)
@@ -146,15 +96,6 @@ public class CityTests : GameTest, IDisposable
 		return CityBuildingCtrl.Instance.GetBuildingByKey(uid);
 	}
 
-	/// <summary>A click as NGUI delivers it: OnClick to the scripts on the object at the path (UIEventSender).</summary>
-	static void Click(string path)
-	{
-		GameObject go = Node(path);
-		if (!go.GetComponent<UIEventSender>())
-			go.AddComponent<UIEventSender>();
-		UICamera.Notify(go, "OnClick", null);
-	}
-
 	/// <summary>The web-proxy requests sent since the last call, as [id, data].</summary>
 	List<List<object>> Sent()
 	{
@@ -178,20 +119,34 @@ public class CityTests : GameTest, IDisposable
 	/// <summary>A building menu button (BuildingMenu's click table by the button's path).</summary>
 	static void Menu(string button)
 	{
-		Click(Stretch + "/BuildingMenu/Container/" + button);
+		PlayerClick(Stretch + "/BuildingMenu/Container/" + button);
 	}
 
-	/// <summary>A finger gesture as FingerGestures hands it to FingerManager, at a point of the ground.</summary>
-	static void Gesture(string message, float x, float z, ContinuousGesturePhase phase = ContinuousGesturePhase.None)
+	/// <summary>The screen point of a point of the ground, through the main camera.</summary>
+	static Vector2 At(float x, float z)
 	{
-		Vector3 screen = MainCamera.Instance.camera.WorldToScreenPoint(new Vector3(x, 0f, z));
-		FingerGestures.Finger finger = new FingerGestures.Finger { Index = 0, Position = new Vector2(screen.x, screen.y) };
-		Gesture gesture = message == "OnTap" ? new TapGesture() : new DragGesture { Phase = phase };
-		gesture.Fingers = new FingerGestures.FingerList(finger);
-		gesture.Position = finger.Position;
-		GameObject.Find("/Main/FingerManager").SendMessage(message, gesture, SendMessageOptions.RequireReceiver);
+		Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, 0f, z));
+		return new Vector2(screen.x, screen.y);
 	}
 
+	/// <summary>A tap on the ground, as the host hands it to FingerManager.</summary>
+	static void Tap(float x, float z)
+	{
+		Player.Tap(At(x, z));
+	}
+
+	/// <summary>A tap on the building (the player's `tap PATH`): CityBuildingCtrl selects what the ray meets.</summary>
+	static void Select(string uid)
+	{
+		Player.Tap(Player.ScreenPoint(B(uid).gameObject));
+	}
+
+	static void Drag(float x1, float z1, float x2, float z2)
+	{
+		Player.Drag(At(x1, z1), At(x2, z2));
+	}
+
+	/// <summary>A press and release on a UI object, as NGUI delivers it.</summary>
 	static void Press(string path)
 	{
 		GameObject go = GameObject.Find(path);
@@ -211,23 +166,16 @@ public class CityTests : GameTest, IDisposable
 	{
 		City(User(10, 150, 5000), Bld("h", "b1001", 1, 0, 0));
 		const string shop = Stretch + "/BuildingShopPanel";
-		Node(shop + "/MidPart", null, "ContentLists/ScrollCamera:UIViewport,UIDraggableCamera", "ContentLists/ScrollParent",
-			"UserRes/Gas/Num:UILabel", "UserRes/Mineral/Num:UILabel", "UserRes/DarkMatter/Num:UILabel", "UserRes/Gold/Num:UILabel");
-		Node(shop + "/LeftPart/ResBtn/Bg0", null, ":UISprite");
-		for (int i = 0; i < 8; i++)
-			Node(shop + "/MidPart/ContentLists/ScrollParent/BuildShopItem" + i, null, ":UIDragCamera,UIEventSender",
-				"Name:UILabel", "Time:UILabel", "Count:UILabel", "Price:UILabel", "Lock:UILabel");
-
-		Click(Stretch + "/InfoPanel/CreateBtn");
+		PlayerClick(Stretch + "/InfoPanel/CreateBtn");
 		Assert.Equal("0/2", Text(shop + "/MidPart/ContentLists/ScrollParent/s1002/Count"));
-		Click(shop + "/MidPart/ContentLists/ScrollParent/s1002");
+		PlayerClick(shop + "/MidPart/ContentLists/ScrollParent/s1002");
 		// 补给站 costs 200 crystal: the 50 missing are offered for 1 gold.
 		Assert.Equal("您的水晶不足，是否花费[00FF00]1[-]军费补足？", Dialog());
-		Click(Sure);
+		PlayerClick(Sure);
 		Frames(2);
 		BuildingBase placed = CityBuildingCtrl.GetSelectedBuilding();
 		Assert.True(placed.IsUnconfirmed);
-		Click(Stretch + "/BuildingHud/Create");
+		PlayerClick(Stretch + "/BuildingHud/Create");
 		Assert.Equal(L(1004, L("b1003", placed.Coordinate.x, placed.Coordinate.y, 1)), Sent().Last());
 		Assert.False(placed);
 
@@ -240,40 +188,22 @@ public class CityTests : GameTest, IDisposable
 	[Fact]
 	public void DraggedBuildingIsSentWhenDeselectedAndTheServerMoveTakesItsNewCells()
 	{
-		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("g", "b1002", 1, 20, 20));
+		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("g", "b1003", 1, 20, 20));
 		// Dropped onto the main base: refused, it goes back and nothing is sent.
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
-		Gesture("OnDrag", 21.5f, 21.5f, ContinuousGesturePhase.Started);
-		Gesture("OnDrag", 1.5f, 1.5f, ContinuousGesturePhase.Updated);
-		Gesture("OnDrag", 1.5f, 1.5f, ContinuousGesturePhase.Ended);
-		Gesture("OnTap", 45f, 45f);
+		Select("g");
+		Drag(21.5f, 21.5f, 1.5f, 1.5f);
+		Tap(45f, 45f);
 		Assert.Empty(Sent());
 		Assert.Equal(new Int2(20, 20), B("g").Coordinate);
 
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
-		Gesture("OnDrag", 21.5f, 21.5f, ContinuousGesturePhase.Started);
-		Gesture("OnDrag", 31.7f, 11.7f, ContinuousGesturePhase.Updated);
-		Gesture("OnDrag", 31.7f, 11.7f, ContinuousGesturePhase.Ended);
-		Gesture("OnTap", 45f, 45f);
+		Select("g");
+		Drag(21.5f, 21.5f, 31.7f, 11.7f);
+		Tap(45f, 45f);
 		Assert.Equal(new List<List<object>> { L(1002, L("g", 30, 10)) }, Sent());
 
 		Reply(1002, L("g", 30, 10));
 		Assert.Same(B("g"), CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(32, 12)));
 		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(21, 21)));
-	}
-
-	/// <summary>The building information panel, as its prefab holds it (BuildingInfoCtrl.Awake looks these up).</summary>
-	void InfoPanel()
-	{
-		List<string> specs = new List<string> { "UpgradeBtn:BoxCollider", "Model", "CloseBtn", "CloseBtn2" };
-		foreach (string label in "Name Level Desc ExpenseLabel DarkExpenseLabel MineralExpenseLabel RequireLevel RequireTime".Split(' '))
-			specs.Add("InfoValues/" + label + ":UILabel");
-		foreach (string sprite in "ExpenseSprite DarkExpenseSprite MineralExpenseSprite".Split(' '))
-			specs.Add("InfoValues/" + sprite + ":UISprite");
-		foreach (string row in "Hp Attack1 Attack2 AttackRange Capacity TotalCapacity Population Producity TempRepository".Split(' '))
-			specs.AddRange(new[] { "Infos/" + row + "/Value:UILabel", "Infos/" + row + "/ProgressBar:UISlider", "Infos/" + row + "/ProgressBar2:UISlider" });
-		specs.Add("Infos/Capacity/ProgressBar3:UISlider");
-		Asset("UI/Panels/BuildingInfoPanel.prefab", specs.ToArray());
 	}
 
 	// J11
@@ -283,16 +213,15 @@ public class CityTests : GameTest, IDisposable
 		City(User(100, 10000, 10000), Bld("h", "b1001", 2, 0, 0), Bld("m", "b1007", 1, 20, 20),
 			Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 0)),
 			Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 0)));
-		InfoPanel();
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn01");
-		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Assert.Equal(L(1005, L("m", 0)), Sent().Last());
 		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
 		Assert.Equal(BuildingState.Upgrading, B("m").State);
 
 		Menu("btn03");
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(L(1006, L("m")), Sent().Last());
 		Reply(1003, Bld("m", "b1007", 1, 20, 20));
 		Assert.Equal(BuildingState.Normal, B("m").State);
@@ -300,11 +229,11 @@ public class CityTests : GameTest, IDisposable
 		// Past the one-second guard against a repeated upgrade tap.
 		Engine.Step(1.1f);
 		Menu("btn01");
-		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
 		Menu("btn04");
 		Assert.Equal("是否花费[00FF00]60[-]军费立即完成建造", Dialog());
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(L(1007, L("m")), Sent().Last());
 		Reply(1003, Bld("m", "b1007", 2, 20, 20));
 		Assert.Equal(2, B("m").Level);
@@ -317,16 +246,15 @@ public class CityTests : GameTest, IDisposable
 	{
 		City(User(0, 0, 0), Bld("h", "b1001", 1, 0, 0), Bld("t", "b1009", 1, 20, 20),
 			Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 3000)));
-		InfoPanel();
 		const string panel = Stretch + "/BuildingInfoPanel/";
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("c"));
+		Select("c");
 		Menu("btn01");
 		Assert.Equal("晶体仓库", Text(panel + "InfoValues/Name"));
 		Assert.Equal("[00FF00]3000/5000[-]【[FFC917]升级[-][00FF00]+5000[-]】", Text(panel + "Infos/Capacity/Value"));
 		Assert.False(GameObject.Find(panel + "Infos/Attack1"));
 
-		Click(panel + "CloseBtn");
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("t"));
+		PlayerClick(panel + "CloseBtn");
+		Select("t");
 		Menu("btn01");
 		Assert.Equal("机枪地堡", Text(panel + "InfoValues/Name"));
 		Assert.Equal("[00FF00]800[-]【[FFC917]升级[-][00FF00]+800[-]】", Text(panel + "Infos/Hp/Value"));
@@ -343,32 +271,17 @@ public class CityTests : GameTest, IDisposable
 			Bld("g2", "b1002", 1, 25, 20, "bld_last_collect_tm", 1000000 - 120),
 			Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 100)));
 		Frames(2);
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
-		Menu("btn06");
+		// A tap on a producer with something to collect collects it.
+		Select("g");
 		Assert.Equal(L(1008, L("g")), Sent().Last());
 		Assert.False(((ResourceBuilding)B("g")).CanCollect);
 
 		Reply(1003, Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 5000)));
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g2"));
+		Select("g2");
 		Menu("btn06");
 		Assert.Equal("天然气仓库已满!", Tip());
 		Assert.Empty(Sent());
 		Assert.True(((ResourceBuilding)B("g2")).CanCollect);
-	}
-
-	/// <summary>The training panel as its prefab holds it (TrainArmyCtrl.Init, DoTrainItem, UnDoTrainItem).</summary>
-	void TrainPanel()
-	{
-		List<string> specs = new List<string> { "Population/Num:UILabel", "Population/ProgressBar:UIProgressBar", "TimeCount/Mark:UILabel",
-			"TimeCount/ProgressBar:UIProgressBar", "FinishBtn:BoxCollider", "Num:UILabel", "SoldierList/ScrollViewCamera:UIViewport",
-			"Title/Name:UILabel", "Title/Level:UILabel" };
-		for (int i = 0; i < TrainArmyCtrl.MAX_TRAINITEM_NUM; i++)
-			specs.AddRange(new[] { "TrainList/Item" + i + "/Num:UILabel", "TrainList/Item" + i + "/SoldierIcon:UISprite", "TrainList/Item" + i + "/Bg1",
-				"TrainList/Item" + i + ":BoxCollider,UnDoTrainItem" });
-		for (int i = 0; i < 7; i++)
-			foreach (string child in new[] { "SoldierIcon:UISprite", "Num:UILabel", "Name:UILabel", "icon:UISprite", "icon/bg:UISprite", "Tip:UILabel", "InfoBtn", ":BoxCollider,DoTrainItem" })
-				specs.Add("SoldierList/AddSoldierItem" + i + "/" + child);
-		Asset("UI/Panels/TrainPanel.prefab", specs.ToArray());
 	}
 
 	// J14
@@ -377,9 +290,8 @@ public class CityTests : GameTest, IDisposable
 	{
 		City(User(100, 0, 1000, "soldier_level_map", D("s001", 1), "soldier_amount_map", D("s001", 18)),
 			Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20), Bld("p", "b1003", 1, 30, 30));
-		TrainPanel();
 		const string panel = Stretch + "/TrainPanel/";
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn05");
 		// 18 of the 20 population of one supply depot are used: two 机枪兵 fit, the third does not.
 		for (int i = 0; i < 3; i++)
@@ -396,21 +308,10 @@ public class CityTests : GameTest, IDisposable
 
 		// The open panel refreshes its countdown and price every 0.25 s.
 		Frames(8);
-		Click(panel + "FinishBtn");
+		PlayerClick(panel + "FinishBtn");
 		Assert.Equal("确定花费[FF0000]1[-]军费立即完成训练吗？", Dialog());
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(L(1014, L("m")), Sent().Last());
-	}
-
-	/// <summary>The research panel and its rows as their prefabs hold them (ArmyResearchCtrl.Awake, ArmyResearchItem.Init).</summary>
-	void ResearchPanel()
-	{
-		Asset("UI/Panels/ArmyResearchPanel.prefab", "LeftContent/Content/ScrollCamera:UIDraggableCamera,UIViewport", "LeftContent/Content/Lists");
-		Asset("UI/ArmyResearch/ArmyResearchItem.prefab", ":UIDragCamera", "ArmyIcon/Icon:UISprite", "ArmyIcon/Level:UILabel",
-			"ArmyResearchDetail/Duration:UILabel", "ArmyResearchDetail/CostMineral/Price:UILabel", "ArmyResearchDetail/CostDark/Price:UILabel",
-			"ArmyResearchDetail/CostGas/Price:UILabel", "ArmyResearchProgress:UISlider", "ArmyResearchProgress/Remain:UILabel",
-			"ActionButton/ResearchBtn:BoxCollider", "ActionButton/ResearchBtn/Icon:UISprite", "ActionButton/ResearchBtn/Label:UILabel",
-			"ActionButton/CancelBtn", "ActionButton/FinishBtn");
 	}
 
 	// J15
@@ -419,24 +320,23 @@ public class CityTests : GameTest, IDisposable
 	{
 		City(User(100, 10000, 10000, "soldier_level_map", D("s001", 1)), Bld("h", "b1001", 1, 0, 0), Bld("r", "b1014", 1, 20, 20),
 			Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 0)), Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 0)));
-		ResearchPanel();
 		const string list = Stretch + "/ArmyResearchPanel/LeftContent/Content/Lists/";
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("r"));
+		Select("r");
 		Menu("btn08");
 		// Unlocking 医务兵 needs a level 2 fusion researcher.
-		Click(list + "s002/ActionButton/ResearchBtn");
+		PlayerClick(list + "s002/ActionButton/ResearchBtn");
 		Assert.Equal("聚变研究所需达[00FF00]2[-]级", Dialog());
-		Click(list + "s001/ActionButton/ResearchBtn");
+		PlayerClick(list + "s001/ActionButton/ResearchBtn");
 		Assert.Equal(new List<List<object>> { L(1009, L("r", "s001", 0)) }, Sent());
 
 		Reply(1003, Bld("r", "b1014", 1, 20, 20, "bld_tech_research_info", D("research_target", "s001", "research_start_tm", 1000000, "research_need_tm", 600)));
 		Assert.Equal(BuildingState.Researching, B("r").State);
-		Click(list + "s001/ActionButton/CancelBtn");
-		Click(Sure);
+		PlayerClick(list + "s001/ActionButton/CancelBtn");
+		PlayerClick(Sure);
 		Assert.Equal(L(1010, L("r", "s001")), Sent().Last());
-		Click(list + "s001/ActionButton/FinishBtn");
+		PlayerClick(list + "s001/ActionButton/FinishBtn");
 		Assert.Equal("是否花费[00FF00]10[-]军费立即完成研究", Dialog());
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(L(1011, L("r", "s001")), Sent().Last());
 	}
 
@@ -446,11 +346,11 @@ public class CityTests : GameTest, IDisposable
 	{
 		// A main base below level 4 would add the rally guide's hand and tips.
 		City(User(0, 0, 0), Bld("h", "b1001", 4, 0, 0), Bld("m", "b1007", 1, 20, 20));
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn18");
-		Gesture("OnTap", 21.7f, 21.7f);
+		Tap(21.7f, 21.7f);
 		Assert.Equal("不能将集结点设置在建筑上", Tip());
-		Gesture("OnTap", 35.7f, 5.7f);
+		Tap(35.7f, 5.7f);
 		Menu("btn19");
 		Assert.Equal(new List<List<object>> { L(1017, L("m", 35, 5)) }, Sent());
 		Assert.False(MassPointCtrl.IsSettingMassPoint());
@@ -465,19 +365,12 @@ public class CityTests : GameTest, IDisposable
 	{
 		City(User(0, 0, 0, "soldier_amount_map", D("s001", 5)), Bld("h", "b1001", 1, 0, 0), Bld("p", "b1003", 1, 10, 10),
 			Bld("t", "b1009", 1, 20, 20), Bld("l", "b1016", 2, 30, 30));
-		Asset("UI/TroopReview/TroopReviewPanel.prefab", "Tips/Tips:UILabel", "SoldierList/ScrollCamera:UIViewport,UIDraggableCamera",
-			"SoldierList/ScrollParent", "Population/Num:UILabel", "FightTroopBtn/Bg0:UISprite", "DefendTroopBtn/Bg0:UISprite", "CreateBtn");
-		List<string> item = new List<string> { ":UIDragCamera,BoxCollider" };
-		foreach (string slot in new[] { "Item0/", "Item1/" })
-			foreach (string child in new[] { "Title/Name:UILabel", "Title/Level:UILabel", "Title/Lv:UILabel", "Got/Num:UILabel", "Got/Have:UILabel", "TrainBtn/Label:UILabel", "Soldier/Icon:UISprite" })
-				item.Add(slot + child);
-		Asset("UI/TroopReview/TroopItem.prefab", item.ToArray());
 		const string panel = Stretch + "/TroopReviewPanel/";
 
-		Click(Stretch + "/InfoPanel/HidePart/ReviewBtn");
+		PlayerClick(Stretch + "/InfoPanel/HidePart/ReviewBtn");
 		Assert.Equal("5/20", Text(panel + "Population/Num"));
 		Assert.Equal("您还没有一兵一卒", Text(panel + "Tips/Tips"));
-		Click(panel + "DefendTroopBtn");
+		PlayerClick(panel + "DefendTroopBtn");
 		Assert.Equal("机枪地堡", Text(panel + "SoldierList/ScrollParent/TroopItem0/Item0/Title/Name"));
 		Assert.Equal("轻型激光炮", Text(panel + "SoldierList/ScrollParent/TroopItem0/Item1/Title/Name"));
 		Assert.Equal("2", Text(panel + "SoldierList/ScrollParent/TroopItem0/Item1/Title/Level"));
@@ -488,28 +381,16 @@ public class CityTests : GameTest, IDisposable
 	public void SoldierInfoFromTheTrainingItemShowsItsRowAndNextLevelGain()
 	{
 		City(User(0, 0, 0, "soldier_level_map", D("s001", 1, "s002", 1)), Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20));
-		TrainPanel();
-		List<string> specs = new List<string> { "Title/SoldierName:UILabel", "Title/Level:UILabel", "Mark/MarkText:UILabel", "Labels/Label4:UILabel",
-			"Labels/Label15:UILabel", "Labels/Label4-1", "Background/Bg5", "Soldier", "Contents/Pentagon:PentagonPersent" };
-		foreach (string label in "Hp Defend AttackRange Attack Attack1 MvSpeed AttackC TimeCost GasCost AddHint Range".Split(' '))
-			specs.Add("Contents/" + label + ":UILabel");
-		foreach (string bar in "AttackPb1 _AttackPb1 AttackPb _AttackPb DefendPb _DefendPb LifePb _LifePb".Split(' '))
-			specs.Add("Contents/" + bar + ":UISlider");
-		for (int i = 1; i <= 5; i++)
-			specs.Add("Contents/Pentagon/Vertex" + i);
-		Asset("UI/SoldierInfo/SoldierInfoPanel.prefab", specs.ToArray());
-		Asset("Role/s001.prefab");
-		Asset("Role/s002.prefab");
 		const string info = Stretch + "/SoldierInfoPanel/";
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn05");
 
-		Click(Stretch + "/TrainPanel/SoldierList/AddSoldierItem0/InfoBtn");
+		PlayerClick(Stretch + "/TrainPanel/SoldierList/AddSoldierItem0/InfoBtn");
 		Assert.Equal("机枪兵", Text(info + "Title/SoldierName"));
 		Assert.Equal("[00FFFF]45[-]【[FFFF00]升级[-][00FFFF]+7[-]】", Text(info + "Contents/Hp"));
 		Assert.Equal("攻击力 地", Text(info + "Labels/Label4"));
-		Click(info + "CloseBtn");
-		Click(Stretch + "/TrainPanel/SoldierList/AddSoldierItem1/InfoBtn");
+		PlayerClick(info + "CloseBtn");
+		PlayerClick(Stretch + "/TrainPanel/SoldierList/AddSoldierItem1/InfoBtn");
 		Assert.Equal("医务兵", Text(info + "Title/SoldierName"));
 		Assert.Equal("治疗量", Text(info + "Labels/Label4"));
 	}
@@ -520,10 +401,6 @@ public class CityTests : GameTest, IDisposable
 	{
 		City(User(100, 50000, 50000, "soldier_level_map", D("s001", 1)), Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20),
 			Bld("p", "b1003", 1, 30, 30), Bld("c", "b1004", 1, 40, 40, "bld_rc_map", D("cash", 0)), Bld("s", "b1005", 1, 40, 30, "bld_rc_map", D("mine", 0)));
-		InfoPanel();
-		TrainPanel();
-		Asset("UI/Guide/3DGuideIndicator.prefab");
-		Asset("UI/Guide/GuideIndicator.prefab", ":UIPanel", "Bg:UISprite");
 		Transform marker() => GameObject.Find("/3dUiRoot/3dUiPanel").transform.Cast<Transform>().Single(t => t.name.Contains("3DGuideIndicator"));
 
 		// 1005 升级主基地 (to level 2): the marker over the base, then its info button, then the panel's upgrade button.
@@ -532,8 +409,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.IsType<UpgradeBuildingGuide>(guide);
 		Assert.Same(B("h").transform, guide.WaitingTransformToBeClicked);
 		Assert.Equal(B("h").Hud3D.position, marker().localPosition);
-		// Selected as CityBuildingCtrl.OnTap selects a tapped building (the engine stand-in's rays hit nothing).
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("h"));
+		Select("h");
 		Assert.Same(BuildingMenu.UpgradeButton, guide.WaitingTransformToBeClicked);
 		Assert.Same(BuildingMenu.UpgradeButton, GuideUtil.guide2D.parent);
 		Assert.False(marker().gameObject.activeSelf);
@@ -541,7 +417,7 @@ public class CityTests : GameTest, IDisposable
 		Transform upgrade = GameObject.Find(Stretch + "/BuildingInfoPanel/UpgradeBtn").transform;
 		Assert.Same(upgrade, guide.WaitingTransformToBeClicked);
 		Assert.Same(upgrade, GuideUtil.guide2D.parent);
-		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Assert.Equal(L(1005, L("h", 0)), Sent().Last());
 		Assert.Same(guide, BaseMissionGuide.Instance);
 		Reply(1003, Bld("h", "b1001", 1, 0, 0, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
@@ -554,7 +430,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.IsType<TrainNSoldierGuide>(guide);
 		Assert.Same(B("m").transform, guide.WaitingTransformToBeClicked);
 		Assert.Equal(B("m").Hud3D.position, marker().localPosition);
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Assert.Same(BuildingMenu.GetTrainButton("b1007"), guide.WaitingTransformToBeClicked);
 		Menu("btn05");
 		const string item = Stretch + "/TrainPanel/SoldierList/AddSoldierItem0";
@@ -573,27 +449,23 @@ public class CityTests : GameTest, IDisposable
 	[Fact]
 	public void PlacementTakesTheFreeSpotNearestTheCentreAndDropsOnTheBaseAreRefusedAndPastTheEdgeClamped()
 	{
-		City(User(10, 5000, 5000), Bld("h", "b1001", 1, 24, 24), Bld("g", "b1002", 1, 10, 10));
+		City(User(10, 5000, 5000), Bld("h", "b1001", 1, 24, 24), Bld("g", "b1003", 1, 10, 10));
 		// The base covers 24..27: the nearest free 3-cell origin to (25,25), first by row.
 		Assert.Equal(new Int2(24, 21), CityBuildingCtrl.Instance.GetAvailableSpaceForNewBuilding(3));
 		CityBuildingCtrl.Instance.PurchaseBuilding("s1002", 0);
 		Frames(2);
 		BuildingBase placed = CityBuildingCtrl.GetSelectedBuilding();
 		Assert.Equal(new Int2(24, 21), placed.Coordinate);
-		Gesture("OnDrag", 25.5f, 22.5f, ContinuousGesturePhase.Started);
-		Gesture("OnDrag", 25.7f, 25.7f, ContinuousGesturePhase.Updated);
-		Gesture("OnDrag", 25.7f, 25.7f, ContinuousGesturePhase.Ended);
-		Click(Stretch + "/BuildingHud/Create");
+		Drag(25.5f, 22.5f, 25.7f, 25.7f);
+		PlayerClick(Stretch + "/BuildingHud/Create");
 		Assert.Equal("此处已被占用！请移动至空地。", Tip());
 		Assert.True(placed);
-		Click(Stretch + "/BuildingHud/Cancel");
+		PlayerClick(Stretch + "/BuildingHud/Cancel");
 		Assert.Empty(Sent());
 
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("g"));
-		Gesture("OnDrag", 11.5f, 11.5f, ContinuousGesturePhase.Started);
-		Gesture("OnDrag", 70f, 11.7f, ContinuousGesturePhase.Updated);
-		Gesture("OnDrag", 70f, 11.7f, ContinuousGesturePhase.Ended);
-		Gesture("OnTap", 45f, 45f);
+		Select("g");
+		Drag(11.5f, 11.5f, 70f, 11.7f);
+		Tap(45f, 45f);
 		Assert.Equal(new List<List<object>> { L(1002, L("g", 47, 10)) }, Sent());
 	}
 
@@ -603,15 +475,13 @@ public class CityTests : GameTest, IDisposable
 		City(User(100, 50000, 50000), Bld("h", "b1001", 1, 0, 0), Bld("m", "b1007", 1, 20, 20),
 			Bld("t", "b1009", 1, 30, 30, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590),
 			Bld("c", "b1004", 1, 40, 40, "bld_rc_map", D("cash", 0)), Bld("s", "b1005", 1, 40, 30, "bld_rc_map", D("mine", 0)));
-		InfoPanel();
-		Node(Stretch + "/CompletedImmediately", null, "Name:UILabel", "Time:UILabel", "Gold:UILabel", "FinishBtn", "CloseBtn");
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn01");
-		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Assert.Equal("需要主基地2级!", Tip());
 
 		Reply(1003, Bld("h", "b1001", 2, 0, 0));
-		Click(Stretch + "/BuildingInfoPanel/UpgradeBtn");
+		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		// The one builder is busy with the tower: its finish-now offer opens and the upgrade waits.
 		Assert.Equal("机枪地堡 Lv.1", Text(Stretch + "/CompletedImmediately/Name"));
 		Assert.Equal(CompletedImmediately.FollowUp.Upgrade, CompletedImmediately.GetFollowup());
@@ -627,9 +497,9 @@ public class CityTests : GameTest, IDisposable
 		// A timer already run out costs nothing.
 		Assert.Equal(new[] { 0, 0, 1, 1, 2 }, new[] { -5, 0, 1, 60, 61 }.Select(UtilMath.ConvertBuildTimeToGold));
 		City(User(0, 0, 0), Bld("h", "b1001", 2, 0, 0), Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn04");
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal("您的军费不足！", Dialog());
 		Assert.Empty(Sent());
 
@@ -637,7 +507,7 @@ public class CityTests : GameTest, IDisposable
 		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 200));
 		Menu("btn04");
 		Assert.Equal("[FF0000]使用vip特权加速！[-]", Dialog());
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(new List<List<object>> { L(1007, L("m")) }, Sent());
 	}
 
@@ -652,7 +522,7 @@ public class CityTests : GameTest, IDisposable
 		ArrayList offer = null;
 		Assert.False(user.IsSufficientResources(new List<int> { 1500, 250, 2, 0 }, (sure, args) => offer = (ArrayList)args, null));
 		Assert.Equal("您的水晶和天然气不足，是否花费[00FF00]5[-]军费补足？", Dialog());
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(5, offer[0]);
 		Assert.False(user.IsSufficientResources(new List<int> { 0, 60, 0, 0 }, null, null));
 		Assert.Equal("您的天然气不足，是否花费[00FF00]1[-]军费补足？", Dialog());
@@ -676,9 +546,8 @@ public class CityTests : GameTest, IDisposable
 			Bld("q", "b1003", 0, 40, 40, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
 		Assert.Equal(4 * 1 + 3 * 2, UserData.Instance.GetCurPopulation());
 		Assert.Equal(40, UserData.Instance.GetMaxPopulation());
-		TrainPanel();
 		const string items = Stretch + "/TrainPanel/SoldierList/AddSoldierItem";
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("m"));
+		Select("m");
 		Menu("btn05");
 		// 喷火兵 (s003, third in the barracks' list) costs 50 gas.
 		Press(items + "2");
@@ -753,9 +622,9 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal(1, store.Level);
 		Assert.Equal(5000, store.Resources[CapacityType.CashCapacity]);
 
-		CityBuildingCtrl.SetSelectedBuidlingLogic(B("n"));
+		Select("n");
 		Menu("btn03");
-		Click(Sure);
+		PlayerClick(Sure);
 		Assert.Equal(new List<List<object>> { L(1006, L("n")) }, Sent());
 		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByKey("n"));
 		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(41, 41)));
