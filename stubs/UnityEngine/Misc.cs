@@ -29,15 +29,20 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The asset the build ships for the path (Resources/PATH.prefab beside the program), built once, outside the
-		/// scene as a prefab is (see View); null where none ships, as in Unity.
+		/// scene as a prefab is (see View); a sound (Resources/PATH.ogg, a blank placeholder) gives an empty AudioClip;
+		/// null where none ships, as in Unity.
 		/// </summary>
 		public static Object Load(string path)
 		{
 			Object asset;
 			if (!loaded.TryGetValue(path, out asset))
 			{
-				string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
-				asset = System.IO.File.Exists(file) ? View.Build(path.Substring(path.LastIndexOf('/') + 1), System.IO.File.ReadAllLines(file)) : null;
+				string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path);
+				string name = path.Substring(path.LastIndexOf('/') + 1);
+				if (System.IO.File.Exists(file + ".prefab"))
+					asset = View.Build(name, System.IO.File.ReadAllLines(file + ".prefab"));
+				else if (System.IO.File.Exists(file + ".ogg"))
+					asset = new AudioClip { name = name };
 				loaded[path] = asset;
 			}
 			return asset;
