@@ -25,46 +25,36 @@ public class MiscTests : GameTest, IDisposable
 		CashShop.Clear();
 		FieldInfo tab = typeof(CashShop).GetField("curTabPos", BindingFlags.NonPublic | BindingFlags.Static);
 		tab.SetValue(null, Enum.Parse(tab.FieldType, "ARMYFEE"));
+		// The host's scene, and the resident modules these screens use, added as Main.InitResidentModule adds them.
+		LoadScene();
+		Main.AddModule(typeof(TimeManager), "TimeManager");
+		Main.AddModule(typeof(UIManager), "UIManager");
+		Main.AddModule(typeof(AudioManager), "AudioManager");
 	}
 
 	public void Dispose()
 	{
 		if (BaseMissionGuide.Instance != null)
 			BaseMissionGuide.Instance.Stop();
-		// Panels schedule their effects on TimeManager; none of them is to run in a later test.
 	}
 
-	/// <summary>The object at a UI path such as "/UIRoot/Camera/A", made with its parents where they are missing.</summary>
-	static GameObject Ui(string path)
+	/// <summary>The scene object at a path, shown or hidden (Unity's Transform.Find below the root), or null.</summary>
+	static GameObject At(string path)
 	{
-		string[] names = path.TrimStart('/').Split('/');
-		GameObject go = GameObject.Find("/" + names[0]) ?? new GameObject(names[0]);
-		for (int i = 1; i < names.Length; i++)
-		{
-			Transform child = go.transform.Find(names[i]);
-			if (child == null)
-			{
-				child = new GameObject(names[i]).transform;
-				child.parent = go.transform;
-			}
-			go = child.gameObject;
-		}
-		return go;
+		string[] names = path.TrimStart('/').Split('/', 2);
+		GameObject root = GameObject.Find("/" + names[0]);
+		Transform t = root == null ? null : names.Length == 1 ? root.transform : root.transform.Find(names[1]);
+		return t == null ? null : t.gameObject;
 	}
 
-	static T Ui<T>(string path) where T : Component
+	static T At<T>(string path) where T : Component
 	{
-		GameObject go = Ui(path);
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
+		return At(path).GetComponent<T>();
 	}
 
-	/// <summary>
-	/// A button the UI event tables know by its path, clicked as NGUI delivers it: its UIEventSender (the prefab's) passes
-	/// the click to UIEventManager.
-	/// </summary>
-	static void Click(string path)
+	static string Text(string path)
 	{
-		UICamera.Notify(Ui<UIEventSender>(path).gameObject, "OnClick", null);
+		return At<UILabel>(path).text;
 	}
 
 	/// <summary>What the game logs (Debug.Log*, and the Java calls the engine stand-in logs) while the action runs.</summary>
@@ -91,9 +81,15 @@ public class MiscTests : GameTest, IDisposable
 		return type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	}
 
-	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
-	const string NoticeStretch = "/NoticeUIRoot/Camera/Stretch/StretchPanel";
+	const string Stretch = UIHierarchy.PATH_STRETCH_PANEL;
+	const string Hud = Stretch + "/InfoPanel";
 	const string Alert = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog";
+
+	/// <summary>The HUD's view, put where MainInfo puts it (MainInfo.Open needs the whole city).</summary>
+	static void ShowHud()
+	{
+		UIManager.InstantiateToParent("UI/Panels/InfoPanel", Stretch, "InfoPanel");
+	}
 
 	/// <summary>An activity of the login-activity list (1026), open from the start of time to far ahead.</summary>
 	static Dictionary<string, object> Activity(Dictionary<string, object> data, long status = 0, long start = 0, long end = 2000000000L)
@@ -111,153 +107,73 @@ public class MiscTests : GameTest, IDisposable
 		return days;
 	}
 
-	/// <summary>
-	/// A blank placeholder for a prefab path (no art ships): its children, each "a/b" with the widgets it holds after
-	/// colons ("Front/Name:UILabel"), "!" after an inactive one; "" is the root. A script of the project only where the
-	/// code fetches it with GetComponent, said where it is placed.
-	/// </summary>
-	static void Prefab(string path, params string[] parts)
-	{
-		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		foreach (string part in parts)
-		{
-			string[] p = part.Split(':');
-			GameObject go = root;
-			foreach (string name in p[0].TrimEnd('!').Split('/', StringSplitOptions.RemoveEmptyEntries))
-			{
-				Transform child = go.transform.Find(name);
-				if (child == null)
-				{
-					child = new GameObject(name).transform;
-					child.parent = go.transform;
-				}
-				go = child.gameObject;
-			}
-			if (part.EndsWith("!"))
-				go.SetActive(false);
-			for (int i = 1; i < p.Length; i++)
-				go.AddComponent(typeof(UILabel).Assembly.GetType(p[i]) ?? typeof(Main).Assembly.GetType(p[i])
-					?? typeof(Camera).Assembly.GetType("UnityEngine." + p[i]));
-		}
-		Resources.AddPlaceholder(path, root);
-	}
-
-	/// <summary>The task panel's and its mission row's placeholders, and the UI camera they use.</summary>
-	static void TaskPanel()
-	{
-		Ui<Camera>("/UIRoot/Camera");
-		Ui(Stretch);
-		Prefab("UI/Panels/TaskPanel", "LeftPart/MainBtn/Bg0:UISprite", "LeftPart/BranchBtn/Bg0:UISprite", "LeftPart/ChallengeBtn/Bg0:UISprite",
-			"LeftPart/DailyBtn/Bg0:UISprite", "RightPart/CloseBtn", "MidPart:UIPanel", "MidPart/BackBtn", "MidPart/Main/ChapterContent",
-			"MidPart/Main/DetailContent/ScrollCamera:UIViewport:UIDraggableCamera", "MidPart/Main/DetailContent/ScrollParent",
-			"MidPart/Other/ScrollCamera:UIDraggableCamera", "MidPart/Other/ScrollParent",
-			"MidPart/Daily/DetailContent/ScrollCamera:UIViewport:UIDraggableCamera", "MidPart/Daily/DetailContent/ScrollParent",
-			"MidPart/Daily/DetailContent/Loading", "MidPart/Daily/Head/Remains:UILabel", "MidPart/Daily/Head/Countdown:UILabel",
-			"MidPart/Daily/Head/UpdateBtn");
-		List<string> row = new List<string> { ":UIDragCamera:BoxCollider", "Name:UILabel", "Target:UILabel", "GuideBtn/Label:UILabel",
-			"PrizeHint/AwardNotice/Hint:UILabel" };
-		foreach (string prize in new[] { "Prize", "PrizeHint" })
-			foreach (string part in new[] { "ArmyFee:UILabel", "Crystal:UILabel", "Exp:UILabel", "Gas:UILabel", "Army:UILabel", "Star",
-				"Icon1:UISprite", "Icon2:UISprite", "Icon3:UISprite", "Icon4:UISprite", "Icon5:UISprite" })
-				row.Add(prize + "/" + part);
-		Prefab("UI/Task/TaskItem", row.ToArray());
-	}
-
-	/// <summary>The cash shop's and its item's placeholders, and the UI camera they use.</summary>
-	static void ShopPanel()
-	{
-		Ui<Camera>("/UIRoot/Camera");
-		Ui(Stretch);
-		Prefab("UI/Panels/CashShopPanel", "MidPart:UIPanel", "MidPart/ContentLists/ScrollCamera:UIViewport:UIDraggableCamera",
-			"MidPart/ContentLists/ScrollCamera/LoadingHint", "MidPart/ContentLists/ScrollParent", "MidPart/UserRes/Gas/Num:UILabel",
-			"MidPart/UserRes/Mineral/Num:UILabel", "MidPart/UserRes/DarkMatter/Num:UILabel", "MidPart/UserRes/Gold/Num:UILabel",
-			"LeftPart/ArmyFeeBtn/Bg0:UISprite", "LeftPart/ResBtn/Bg0:UISprite", "LeftPart/ProtectBtn/Bg0:UISprite", "LeftPart/VIPBtn/Bg0:UISprite");
-		Prefab("UI/Shop/CashShopItem", ":UIDragCamera", "Back/Text:UILabel", "Front/GoodIcon:UISprite", "Front/Name:UILabel", "Front/Info1:UISprite",
-			"Front/Info2:UILabel", "Front/Mark/Num:UILabel", "Front/Mark/Icon:UISprite", "Front/Mark/Bg0", "Front/InfoBtn", "Front/Tip:UILabel",
-			"Front/Detail:UILabel");
-	}
-
 	/// <summary>The player's own data (1001), holding this much army fee.</summary>
 	static void Gold(long gold)
 	{
-		new GameObject("UserData").AddComponent<UserData>();
+		Main.AddModule(typeof(UserData), "UserData");
 		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("gold", gold, "building_amount", 0L)));
 	}
 
 	/// <summary>
-	/// The tiny tip's placeholder. Its root carries the project's TinyTip script, which TinyTip.Instance fetches with
-	/// GetComponent (the prefab holds it).
+	/// The newest tiny tip's text, or null. TinyTip.Instance asks for the top root's stretch panel, but UIManager finds
+	/// every path below /UIRoot.
 	/// </summary>
-	static void TipPanel()
-	{
-		Ui(Stretch);
-		Prefab("UI/Panels/TinyTip", ":TinyTip", "Label:UILabel");
-	}
-
-	/// <summary>The newest tiny tip's text (TinyTip.Instance puts it under the UI root's stretch panel), or null.</summary>
 	static string Tip()
 	{
 		string text = null;
-		foreach (Transform child in Ui(Stretch).transform)
+		foreach (Transform child in At(Stretch).transform)
 			if (child.name == "TinyTip")
 				text = child.Find("Label").GetComponent<UILabel>().text;
 		return text;
 	}
 
-	/// <summary>The paragraphs a UITextList shows.</summary>
-	static List<string> Lines(UITextList list)
+	/// <summary>The shown dialog's message, or null.</summary>
+	static string Dialog()
 	{
-		return new List<string>((List<string>)typeof(UITextList).GetField("mParagraphs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list));
+		GameObject msg = At(Alert + "/Main/Content/Msg");
+		return msg != null && msg.activeInHierarchy ? msg.GetComponent<UILabel>().text : null;
 	}
 
-	/// <summary>The shared dialog's objects, which AlertDialog looks up by path; returns its message label.</summary>
-	static UILabel Dialog()
+	/// <summary>The paragraphs a UITextList shows.</summary>
+	static List<string> Lines(string path)
 	{
-		Ui<UIPanel>(Alert);
-		Ui<UISprite>(Alert + "/bg");
-		Ui<UISprite>(Alert + "/Main/Sprite");
-		Ui<UILabel>(Alert + "/Main/Content/Title");
-		Ui<UILabel>(Alert + "/Main/Content/BtSure/Label");
-		Ui<UILabel>(Alert + "/Main/Content/BtCancel/Label");
-		return Ui<UILabel>(Alert + "/Main/Content/Msg");
+		return new List<string>((List<string>)typeof(UITextList).GetField("mParagraphs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(At<UITextList>(path)));
 	}
 
 	// J42
 	[Fact]
 	public void MissionPanelListsTheServersMissionsClaimsAFinishedOneAndGuidesAnOpenOne()
 	{
-		TaskPanel();
-		GameObject playerInfo = Ui(Stretch + "/InfoPanel/PlayerInfoBtn");
-		playerInfo.AddComponent<BoxCollider>().size = new Vector3(80, 60, 0);
-		Prefab("UI/Guide/GuideIndicator", ":UIPanel", "Bg:UISprite");
+		ShowHud();
 		string rows = UITaskPanel.PATH_TASK_DETAILS_PARENT;
 		using (Wire wire = new Wire())
 		{
-			MissionCtrl missions = new GameObject("MissionCtrl").AddComponent<MissionCtrl>();
+			Main.AddModule(typeof(MissionCtrl), "MissionCtrl");
 			Assert.Equal(L(2005L, null), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_GET_ACTIVE_MISSION, L(L("1010", 0L), L("1001", 1L)));
 
-			// HUD 任务.
+			// HUD 任务 (MainInfo.OnRenwuBtnClicked).
 			TaskCtrl.Open();
-			Assert.Equal("修改昵称", Ui<UILabel>(rows + "/1010/Name").text);
-			Assert.Equal("指引我", Ui<UILabel>(rows + "/1010/GuideBtn/Label").text);
-			Assert.Equal("建造兵营", Ui<UILabel>(rows + "/1001/Name").text);
-			Assert.Equal("1000", Ui<UILabel>(rows + "/1001/Prize/Crystal").text);
-			Assert.Equal("领取奖励", Ui<UILabel>(rows + "/1001/GuideBtn/Label").text);
-			Assert.Equal("再完成4个任务，就可以获得：", Ui<UILabel>(rows + "/1001/PrizeHint/AwardNotice/Hint").text);
+			Assert.Equal("修改昵称", Text(rows + "/1010/Name"));
+			Assert.Equal("指引我", Text(rows + "/1010/GuideBtn/Label"));
+			Assert.Equal("建造兵营", Text(rows + "/1001/Name"));
+			Assert.Equal("1000", Text(rows + "/1001/Prize/Crystal"));
+			Assert.Equal("领取奖励", Text(rows + "/1001/GuideBtn/Label"));
+			Assert.Equal("再完成4个任务，就可以获得：", Text(rows + "/1001/PrizeHint/AwardNotice/Hint"));
 
-			Click(rows + "/1001/GuideBtn");
+			PlayerClick(rows + "/1001/GuideBtn");
 			Assert.Equal(L(2007L, L("1001")), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_DELETE_MISSION, "1001");
-			Assert.False(Ui(rows + "/1001").activeSelf);
+			Assert.False(At(rows + "/1001").activeSelf);
 
-			// "指引我" on the nickname mission frames the player-info button.
-			Click(rows + "/1010/GuideBtn");
+			// "指引我" on the nickname mission frames the HUD's player-info button.
+			PlayerClick(rows + "/1010/GuideBtn");
 			Frames(1);
+			Transform playerInfo = At(Hud + "/PlayerInfoBtn").transform;
 			Assert.IsType<BuildUiGuide>(BaseMissionGuide.Instance);
-			Assert.Same(playerInfo.transform, BaseMissionGuide.Instance.WaitingTransformToBeClicked);
-			Assert.Same(playerInfo.transform, GuideUtil.guide2D.parent);
-			Assert.Equal(80, GuideUtil.guide2D.Find("Bg").GetComponent<UISprite>().width);
+			Assert.Same(playerInfo, BaseMissionGuide.Instance.WaitingTransformToBeClicked);
+			Assert.Same(playerInfo, GuideUtil.guide2D.parent);
+			Assert.True(GuideUtil.guide2D.gameObject.activeInHierarchy);
 			Assert.Empty(wire.All());
 		}
 	}
@@ -266,53 +182,50 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void DailyTabListsTheTasksRefreshesFreeOnceThenForArmyFeeAndTheSixthPickCostsToo()
 	{
-		TaskPanel();
-		Prefab("UI/Task/DailyTaskItem", ":UIDragCamera", "Name:UILabel", "Desc:UILabel", "Stars/Star", "Prize/ArmyFee:UILabel", "Prize/Exp:UILabel",
-			"Prize/Mineral:UILabel", "Prize/Gas:UILabel", "Progress:UISlider", "Progress/Label:UILabel", "GuideBtn", "PickBtn");
-		UILabel dialog = Dialog();
 		string daily = UITaskPanel.PATH_TASK_DAILY_TASK;
 		string rows = daily + "/DetailContent/ScrollParent/Daily Task Item ";
 		using (Wire wire = new Wire())
 		{
-			new GameObject("MissionCtrl").AddComponent<MissionCtrl>();
+			Main.AddModule(typeof(MissionCtrl), "MissionCtrl");
 			wire.NextRequest();
 			TaskCtrl.Open();
-			Click(UITaskPanel.PATH_TASK_DAILY_BTN);
+			PlayerClick(UITaskPanel.PATH_TASK_DAILY_BTN);
 			Assert.Equal(L(2030L, null), wire.NextRequest());
-			Assert.True(Ui(daily + "/DetailContent/Loading").activeSelf);
+			Assert.True(At(daily + "/DetailContent/Loading").activeSelf);
 
 			// Picked, finished and open tasks, the picked first.
 			Reply(RpcDispatch.RPC_CLIENT_DAILY_MISSION_MISSION_LIST, D("finishCnt", 3L, "refreshTime", 1003600L, "refreshCnt", 0L,
 				"missions", L(L("3002", 0L), L("3001", 1L), L("3004", 2L))));
 			Frames(31);
-			Assert.False(Ui(daily + "/DetailContent/Loading").activeSelf);
-			Assert.Equal("今天还可以完成[00FF00]2/5[-]次日常任务", Ui<UILabel>(daily + "/Head/Remains").text);
-			Assert.Equal("下次刷新倒计时：[FF0000]01:00:00", Ui<UILabel>(daily + "/Head/Countdown").text);
-			Assert.Equal(new[] { "副本作战", "收集水晶", "收集天然气" }, new[] { 1, 2, 3 }.Select(i => Ui<UILabel>(rows + i + "/Name").text));
-			Assert.False(Ui(rows + "4").activeSelf);
-			Assert.True(Ui(rows + "2/PickBtn").activeSelf);
-			Assert.True(Ui(rows + "3/GuideBtn").activeSelf);
-			Click(rows + "2/PickBtn");
+			Assert.False(At(daily + "/DetailContent/Loading").activeSelf);
+			Assert.Equal("今天还可以完成[00FF00]2/5[-]次日常任务", Text(daily + "/Head/Remains"));
+			Assert.Equal("下次刷新倒计时：[FF0000]01:00:00", Text(daily + "/Head/Countdown"));
+			Assert.Equal(new[] { "副本作战", "收集水晶", "收集天然气" }, new[] { 1, 2, 3 }.Select(i => Text(rows + i + "/Name")));
+			Assert.False(At(rows + "4").activeSelf);
+			Assert.True(At(rows + "2/PickBtn").activeSelf);
+			Assert.True(At(rows + "3/GuideBtn").activeSelf);
+			PlayerClick(rows + "2/PickBtn");
 			Assert.Equal(L(2032L, L("3001")), wire.NextRequest());
 
 			// The first refresh is free; once the server counts a refresh, each costs 8 army fee, asked first.
-			Click(daily + "/Head/UpdateBtn");
+			PlayerClick(daily + "/Head/UpdateBtn");
 			Assert.Equal(L(2034L, null), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_DAILY_MISSION_MISSION_LIST, D("finishCnt", 5L, "refreshTime", 1003600L, "refreshCnt", 1L,
 				"missions", L(L("3005", 1L), L("3006", 0L))));
-			Assert.Equal("今天还可以完成[00FF00]0/5[-]次日常任务", Ui<UILabel>(daily + "/Head/Remains").text);
-			Click(daily + "/Head/UpdateBtn");
-			Assert.Equal("是否花费[00FF00]8军费[-]完成刷新", dialog.text);
+			Assert.Equal("今天还可以完成[00FF00]0/5[-]次日常任务", Text(daily + "/Head/Remains"));
+			PlayerClick(daily + "/Head/UpdateBtn");
+			Assert.Equal("是否花费[00FF00]8军费[-]完成刷新", Dialog());
 			Assert.Empty(wire.All());
-			Click(Alert + "/Main/Content/BtSure");
+			PlayerClick(Alert + "/Main/Content/BtSure");
 			Assert.Equal(L(2034L, null), wire.NextRequest());
 
 			// Five done today: the sixth pick costs 8 army fee too.
-			Assert.Equal("玩家对战", Ui<UILabel>(rows + "1/Name").text);
-			Click(rows + "1/PickBtn");
-			Assert.Equal("是否花费[00FF00]8军费[-]完成额外任务", dialog.text);
+			Frames(5);
+			Assert.Equal("玩家对战", Text(rows + "1/Name"));
+			PlayerClick(rows + "1/PickBtn");
+			Assert.Equal("是否花费[00FF00]8军费[-]完成额外任务", Dialog());
 			Assert.Empty(wire.All());
-			Click(Alert + "/Main/Content/BtSure");
+			PlayerClick(Alert + "/Main/Content/BtSure");
 			Assert.Equal(L(2032L, L("3005")), wire.NextRequest());
 		}
 	}
@@ -321,71 +234,60 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void LoginActivitiesCountTheirBadgesDrawTheRewardOnceADayAndRedeemACode()
 	{
-		UILabel dialog = Dialog();
-		string grid = Stretch + "/LoginActivityPanel/Grid";
-		// The badges' NewCountItem is fetched with GetComponent (LoginActivity.SetNewCountByParentPath).
-		Prefab("UI/Panels/LoginReward/LoginActivityPanel", ":UIPlayTween", "Bg/Bg:UISprite", "Bg/guaoguang1", "Grid/SevenDaysBtn", "Grid/VipBtn",
-			"Grid/LoginRewardBt/NewCount:NewCountItem", "Grid/LoginSignedBt/NewCount:NewCountItem", "Grid/LoginCDKBt");
-		Prefab("UI/Panels/LoginReward/LoginCDKReward", "CdkInput:UIInput", "RewardBt", "CloseBt");
-		Prefab("UI/Panels/LoginReward/LoginReward", "CNT:UILabel", "RewardBt:UIButton", "BaoCang/GetItBt", "CloseBt");
-		// The HUD badge; its NewCountItem is fetched with GetComponent too.
-		NewCountItem total = Ui<NewCountItem>(Stretch + "/InfoPanel/HuodongBtn/NewCount");
-		GameObject notice = Ui(NoticeStretch + "/NoticePanel");
-		Ui<UITextList>(NoticeStretch + "/NoticePanel/Content");
-		notice.SetActive(false);
-		// The draw panel, found where it lives (under the notice root).
-		UILabel draws = Ui<UILabel>(NoticeStretch + "/LoginReward/CNT");
-		UIButton draw = Ui<UIButton>(NoticeStretch + "/LoginReward/RewardBt");
-		Ui(NoticeStretch + "/LoginReward").SetActive(false);
+		ShowHud();
+		string grid = UILoginReward.PATH_LOGIN_ACTIVITY_PANEL_GRID;
 		using (Wire wire = new Wire())
 		{
 			LoginActivity.GetLoginInfoData();
 			Assert.Equal(L(1045L, L()), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D(
-				"1", Activity(D("status", 0L, "cnt", 2L, "reward_id", 1L)),
+				"1", Activity(D("status", 0L, "cnt", 2L, "reward_id", 0L)),
 				"2", Activity(D("sign_day", SignDays())),
 				"3", Activity(D("status", 0L)))));
 			// Two draws and an unsigned day.
-			Assert.Equal(3, total.Amount);
+			Assert.Equal(3, At<NewCountItem>(Hud + "/HuodongBtn/NewCount").Amount);
 			// The first reward news after login opens the notices, once.
-			Assert.True(notice.activeSelf);
-			notice.SetActive(false);
+			Assert.True(At(UINotice.PATH_NOTICE_PANEL).activeSelf);
+			PlayerClick(UINotice.PATH_NOTICE_CLOSE_BTN);
 
 			// HUD 活动; its login-reward tab opens the draw.
 			LoginActivity.Open();
-			Assert.Equal(2, Ui<NewCountItem>(grid + "/LoginRewardBt/NewCount").Amount);
-			Assert.Equal(1, Ui<NewCountItem>(grid + "/LoginSignedBt/NewCount").Amount);
-			Assert.False(Ui(grid + "/SevenDaysBtn").activeSelf);
-			Click(grid + "/LoginRewardBt");
-			Assert.True(draws.gameObject.activeInHierarchy);
-			Assert.Equal("今日剩余可抽奖次数:2", draws.text);
-			Click(NoticeStretch + "/LoginReward/RewardBt");
-			Assert.False(draw.isEnabled);
+			Assert.Equal(2, At<NewCountItem>(grid + "/LoginRewardBt/NewCount").Amount);
+			Assert.Equal(1, At<NewCountItem>(grid + "/LoginSignedBt/NewCount").Amount);
+			Assert.False(At(grid + "/SevenDaysBtn").activeSelf);
+			PlayerClick(grid + "/LoginRewardBt");
+			Assert.Equal("今日剩余可抽奖次数:2", Text(UILoginReward.PATH_LOGINREWARD_CNT_LEBEL));
+			PlayerClick(UILoginReward.PATH_LOGINREWARD_REWARD_BT);
+			Assert.False(At<UIButton>(UILoginReward.PATH_LOGINREWARD_REWARD_BT).isEnabled);
 			Assert.Equal(L(1042L, L()), wire.NextRequest());
-			Reply(RpcDispatch.RPC_CLIENT_LOGIN_REWARD_INFO, L(1L, D("status", 1L, "cnt", 0L, "reward_id", 1L)));
-			Assert.Equal(1, Ui<NewCountItem>(grid + "/LoginRewardBt/NewCount").Amount);
-			Click(NoticeStretch + "/LoginReward/BaoCang/GetItBt");
+			// The server draws the wheel's third slot; the wheel turns until it stops there and opens the vault.
+			int drawn = At<LoginRewardItem>(UILoginReward.PATH_LOGINREWARD_PANEL + "/2").rewardId;
+			Reply(RpcDispatch.RPC_CLIENT_LOGIN_REWARD_INFO, L(1L, D("status", 1L, "cnt", 0L, "reward_id", (long)drawn)));
+			Assert.Equal(1, At<NewCountItem>(grid + "/LoginRewardBt/NewCount").Amount);
+			Frames(300);
+			Assert.Equal(2, At<LoginRewardItem>(UILoginReward.PATH_LOGINREWARD_REWARD_BAOCANG + "/Item").index);
+			PlayerClick(UILoginReward.PATH_LOGINREWARD_REWARD_GETBT);
 			Assert.Equal(L(1043L, L()), wire.NextRequest());
 			Frames(1);
-			Assert.True(draws == null);
-			Assert.False(notice.activeSelf);
+			Assert.Null(At(UILoginReward.PATH_LOGINREWARD_PANEL));
+			Assert.Null(At(UINotice.PATH_NOTICE_PANEL));
 
 			// Drawn but not taken: the draw opens again with its button off. The tab closed the activity panel.
-			Assert.False(Ui(grid).activeInHierarchy);
+			Assert.False(At(grid).activeInHierarchy);
 			LoginActivity.Open();
-			Click(grid + "/LoginRewardBt");
-			Assert.False(Ui<UIButton>(NoticeStretch + "/LoginReward/RewardBt").isEnabled);
+			PlayerClick(grid + "/LoginRewardBt");
+			Assert.False(At<UIButton>(UILoginReward.PATH_LOGINREWARD_REWARD_BT).isEnabled);
 
 			// The CDK tab: an empty code is refused at once, a typed one goes to the server.
 			LoginActivity.Open();
-			Click(grid + "/LoginCDKBt");
-			Click(Stretch + "/LoginCDKReward/RewardBt");
-			Assert.Equal("[ff0000]激活码不能为空[-]", dialog.text);
-			Ui<UIInput>(Stretch + "/LoginCDKReward/CdkInput").value = "GIFT2024";
-			Click(Stretch + "/LoginCDKReward/RewardBt");
+			PlayerClick(grid + "/LoginCDKBt");
+			PlayerClick(UILoginReward.PATH_CDKREWARD_REWARD_BT);
+			Assert.Equal("[ff0000]激活码不能为空[-]", Dialog());
+			Player.Type(UILoginReward.PATH_CDKREWARD_INPUT, "GIFT2024");
+			PlayerClick(UILoginReward.PATH_CDKREWARD_REWARD_BT);
 			Assert.Equal(L(1048L, L("GIFT2024")), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_REWAED_CDK, L(D("msg", "兑换成功：军费x100")));
-			Assert.Equal("兑换成功：军费x100", dialog.text);
+			Assert.Equal("兑换成功：军费x100", Dialog());
 		}
 	}
 
@@ -393,54 +295,43 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void SevenDayEventShowsTodaysTasksAndClaimsAFinishedDayOnce()
 	{
-		Ui(Stretch);
 		string panel = Stretch + "/SevenDaysPanel";
-		List<string> parts = new List<string> { "instruction/label:UILabel", "instruction/bg:UISprite", "Pick/label:UILabel", "Pick/bg:UISprite",
-			"Rewards/Gas/Label:UILabel", "Rewards/Mineral/Label:UILabel", "Rewards/Gold/Label:UILabel", "Tasks/Day/Value:UILabel", "7thReward",
-			"instructionBtn", "Left", "Right", "Loading", "CloseBtn" };
-		// The five task rows: SevenDaysUi.Init fetches their SevenDaysEventItemUi with GetComponent.
-		for (int i = 0; i < 5; i++)
-		{
-			string item = "Tasks/Items/Item " + i;
-			parts.AddRange(new[] { item + ":SevenDaysEventItemUi", item + "/Value:UILabel", item + "/Progress:UISlider", item + "/Progress/Label:UILabel",
-				item + "/Go", item + "/Check" });
-		}
-		Prefab("UI/Panels/7DaysEvent", parts.ToArray());
 		Dictionary<string, object> days = D("1", L(L(11L, "建造兵营", 1L, 1L), L(12L, "训练5个机枪兵", 5L, 2L)));
 		for (int day = 2; day <= 7; day++)
 			days[day.ToString()] = L(L(day * 10L + 1, "任务", 1L, 0L));
 		using (Wire wire = new Wire())
 		{
-			new GameObject("SevenDaysEvent").AddComponent<SevenDaysEvent>();
+			Main.AddModule(typeof(SevenDaysEvent), "Seven Days Event");
 			Assert.Equal(L(2050L, L()), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_7DAY_TARGET_GET_STATUS, L(1L, 2L));
 			Assert.True(SevenDaysEvent.Instance.IsEnable);
 			Assert.Equal(2, SevenDaysEvent.Instance.UnFinish);
 
 			// Opened from the activity panel: the day data is asked for.
-			SevenDaysEvent.Open();
+			LoginActivity.Open();
+			PlayerClick(UILoginReward.PATH_LOGIN_ACTIVITY_PANEL_GRID + "/SevenDaysBtn");
 			Assert.Equal(L(2051L, L()), wire.NextRequest());
 
 			Reply(RpcDispatch.RPC_CLIENT_7DAY_TARGET_GET_INFO, L(1L, "七天目标", L(L(100L, 200L, 5L), L(0L, 0L, 10L)), days));
 			Reply(RpcDispatch.RPC_CLIENT_UPDATE_REWARD_STATUE, L(0L, 0L, 0L, 0L, 0L, 0L, 0L));
-			Assert.Equal("第一天", Ui<UILabel>(panel + "/Tasks/Day/Value").text);
-			Assert.Equal("100", Ui<UILabel>(panel + "/Rewards/Mineral/Label").text);
-			Assert.Equal("训练5个机枪兵", Ui<UILabel>(panel + "/Tasks/Items/Item 1/Value").text);
-			Assert.Equal("2/5", Ui<UILabel>(panel + "/Tasks/Items/Item 1/Progress/Label").text);
-			Assert.True(Ui(panel + "/Tasks/Items/Item 0/Check").activeSelf);
-			Assert.True(Ui(panel + "/Tasks/Items/Item 1/Go").activeSelf);
+			Assert.Equal("第一天", Text(panel + "/Tasks/Day/Value"));
+			Assert.Equal("100", Text(panel + "/Rewards/Mineral/Label"));
+			Assert.Equal("训练5个机枪兵", Text(panel + "/Tasks/Items/Item 1/Value"));
+			Assert.Equal("2/5", Text(panel + "/Tasks/Items/Item 1/Progress/Label"));
+			Assert.True(At(panel + "/Tasks/Items/Item 0/Check").activeSelf);
+			Assert.True(At(panel + "/Tasks/Items/Item 1/Go").activeSelf);
 			Assert.Equal(1, SevenDaysEvent.Instance.UnFinish);
 
 			// A day with a task left cannot be claimed.
-			Click(panel + "/Pick");
+			PlayerClick(panel + "/Pick");
 			Assert.Empty(wire.All());
 			Reply(RpcDispatch.RPC_CLIENT_UPDATE_7DAY_TARGET_ITEM, L(12L, 5L));
-			Assert.Equal("5/5", Ui<UILabel>(panel + "/Tasks/Items/Item 1/Progress/Label").text);
-			Click(panel + "/Pick");
+			Assert.Equal("5/5", Text(panel + "/Tasks/Items/Item 1/Progress/Label"));
+			PlayerClick(panel + "/Pick");
 			Assert.Equal(L(2052L, 1L), wire.NextRequest());
-			Assert.Equal("已 领", Ui<UILabel>(panel + "/Pick/label").text);
+			Assert.Equal("已 领", Text(panel + "/Pick/label"));
 			Assert.Equal(0, SevenDaysEvent.Instance.UnFinish);
-			Click(panel + "/Pick");
+			PlayerClick(panel + "/Pick");
 			Assert.Empty(wire.All());
 		}
 	}
@@ -449,9 +340,7 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void NoticesFetchedAtLoginFillTheNoticePanelUntilItIsClosed()
 	{
-		GameObject panel = Ui(NoticeStretch + "/NoticePanel");
-		UITextList content = Ui<UITextList>(NoticeStretch + "/NoticePanel/Content");
-		panel.SetActive(false);
+		string content = UINotice.PATH_NOTICE_PANEL + "/" + UINotice.NAME_NOTICE_CONTENT;
 		using (Wire wire = new Wire())
 		{
 			Notice.GetNoticeData();
@@ -460,24 +349,24 @@ public class MiscTests : GameTest, IDisposable
 		Reply(RpcDispatch.RPC_CLIENT_ON_GET_NOTICE_INFO, L(D("title", "停服维护", "content", "周二 8:00-10:00"), D("title", "新活动", "content", "七天目标开启")));
 		Assert.Equal(2, Notice.notices.Count);
 
-		// HUD 公告.
+		// HUD 公告 (MainInfo.OnNewsBtnClicked).
 		Notice.Open();
-		Assert.True(panel.activeSelf);
+		Assert.True(At(UINotice.PATH_NOTICE_PANEL).activeInHierarchy);
 		Assert.Equal(new[] { "[00FF00]停服维护[-]", "周二 8:00-10:00", "[00FF00]新活动[-]", "七天目标开启" }, Lines(content));
 		// A reply while it is open redraws it.
 		Reply(RpcDispatch.RPC_CLIENT_ON_GET_NOTICE_INFO, L(D("title", "补偿", "content", "军费x50")));
 		Assert.Equal(new[] { "[00FF00]补偿[-]", "军费x50" }, Lines(content));
-		Click(UINotice.PATH_NOTICE_CLOSE_BTN);
-		Assert.True(panel == null);
+		PlayerClick(UINotice.PATH_NOTICE_CLOSE_BTN);
+		Frames(1);
+		Assert.Null(At(UINotice.PATH_NOTICE_PANEL));
 	}
 
 	// J47
 	[Fact]
 	public void FirstChargeStatusDecidesTheHudButtonAndWhatThePanelsButtonDoes()
 	{
-		GameObject button = Ui(Stretch + "/InfoPanel/FirstChargeBtn");
-		Prefab("UI/Panels/FirstChargePanel", "CloseBtn", "FunctionBtn/Label:UILabel", "PrizeList/Mineral/Num:UILabel", "PrizeList/Gas/Num:UILabel",
-			"PrizeList/FightCnt/Num:UILabel", "PrizeList/HelpCnt/Num:UILabel");
+		ShowHud();
+		GameObject button = At(UIMainInfo.PATH_MAIN_FIRST_CHARGE_BTN);
 		string panel = UIFirstCharge.PATH_FIRST_CHARGE_PANEL;
 		using (Wire wire = new Wire())
 		{
@@ -497,21 +386,23 @@ public class MiscTests : GameTest, IDisposable
 			Assert.Equal(L(2061L, null), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_ON_GET_FIRST_CHARGE_REWARD_LIST, L(L("doubleGold", 600L), L("cash", 5000L), L("arenaTimes", 3L)));
 			FirstCharge.Open();
-			Assert.Equal("立即充值", Ui<UILabel>(panel + "/FunctionBtn/Label").text);
-			Assert.Equal("5000", Ui<UILabel>(panel + "/PrizeList/Mineral/Num").text);
-			Assert.Equal("", Ui<UILabel>(panel + "/PrizeList/Gas/Num").text);
-			Assert.Equal("3", Ui<UILabel>(panel + "/PrizeList/FightCnt/Num").text);
-			Click(UIFirstCharge.PATH_FIRST_CHARGE_CLOSE_BTN);
-			Assert.Null(GameObject.Find(panel));
+			Assert.Equal("立即充值", Text(panel + "/FunctionBtn/Label"));
+			Assert.Equal("5000", Text(panel + "/PrizeList/Mineral/Num"));
+			Assert.Equal("", Text(panel + "/PrizeList/Gas/Num"));
+			Assert.Equal("3", Text(panel + "/PrizeList/FightCnt/Num"));
+			PlayerClick(UIFirstCharge.PATH_FIRST_CHARGE_CLOSE_BTN);
+			Frames(1);
+			Assert.Null(At(panel));
 
 			// 2: charged, reward not picked: the button picks it.
 			Reply(RpcDispatch.RPC_CLIENT_ON_GET_FIRST_CHARGE_STATUS, 2L);
 			Assert.Equal(L(2061L, null), wire.NextRequest());
 			FirstCharge.Open();
-			Assert.Equal("领取奖励", Ui<UILabel>(panel + "/FunctionBtn/Label").text);
-			Click(UIFirstCharge.PATH_FIRST_CHARGE_FUNCS_BTN);
+			Assert.Equal("领取奖励", Text(panel + "/FunctionBtn/Label"));
+			PlayerClick(UIFirstCharge.PATH_FIRST_CHARGE_FUNCS_BTN);
 			Assert.Equal(L(2062L, null), wire.NextRequest());
-			Assert.Null(GameObject.Find(panel));
+			Frames(1);
+			Assert.Null(At(panel));
 		}
 	}
 
@@ -519,9 +410,6 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void CashShopProtectTabRefusesACoolingOrTooDearShieldAndBuysAConfirmedOne()
 	{
-		ShopPanel();
-		TipPanel();
-		UILabel dialog = Dialog();
 		Gold(200);
 		string items = UICashShop.PATH_SHOP_ITEMS_PARENT;
 		using (Wire wire = new Wire())
@@ -533,23 +421,23 @@ public class MiscTests : GameTest, IDisposable
 
 			// The shield button of the account panel: the shop on its protect tab.
 			CashShop.OpenProtectShop();
-			Assert.Equal("1天免战能量护盾", Ui<UILabel>(items + "/s3001/Front/Name").text);
-			Assert.Equal("[00FF00]冷却时间[-]:[FF0000]01:00:00[-]", Ui<UILabel>(items + "/s3001/Front/Tip").text);
-			Assert.Equal("[00FF00]150[-]", Ui<UILabel>(items + "/s3002/Front/Info2").text);
-			Assert.Equal("200", Ui<UILabel>(UICashShop.PATH_CASH_SHOP_USER_RES + "/Gold/Num").text);
+			Assert.Equal("1天免战能量护盾", Text(items + "/s3001/Front/Name"));
+			Assert.Equal("[00FF00]冷却时间[-]:[FF0000]01:00:00[-]", Text(items + "/s3001/Front/Tip"));
+			Assert.Equal("[00FF00]150[-]", Text(items + "/s3002/Front/Info2"));
+			Assert.Equal("200", Text(UICashShop.PATH_CASH_SHOP_USER_RES + "/Gold/Num"));
 			// Cooling, and 490 army fee with 200: a tip each, no dialog.
-			Click(items + "/s3001");
+			PlayerClick(items + "/s3001");
 			Assert.Equal("正在冷却！", Tip());
-			Click(items + "/s3003");
+			PlayerClick(items + "/s3003");
 			Assert.Equal("军费不足！", Tip());
-			Assert.Equal("", dialog.text);
+			Assert.Null(Dialog());
 
-			Click(items + "/s3002");
-			Assert.Equal("确定购买[FF0000]2天免战能量护盾[-]?", dialog.text);
-			Click(Alert + "/Main/Content/BtCancel");
+			PlayerClick(items + "/s3002");
+			Assert.Equal("确定购买[FF0000]2天免战能量护盾[-]?", Dialog());
+			PlayerClick(Alert + "/Main/Content/BtCancel");
 			Frames(5);
-			Click(items + "/s3002");
-			Click(Alert + "/Main/Content/BtSure");
+			PlayerClick(items + "/s3002");
+			PlayerClick(Alert + "/Main/Content/BtSure");
 			Assert.Equal(L(1028L, L("s3002", 1L)), wire.NextRequest());
 			Assert.Empty(wire.All());
 			Reply(RpcDispatch.RPC_CLIENT_BUY_GOOD_RESULT, L(1L));
@@ -563,35 +451,34 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void ArmyFeeForMoneyAsksForAnOrderAndTheUnpaidAnswerCreditsNothing()
 	{
-		ShopPanel();
-		UILabel dialog = Dialog();
-		// The scene object the pay SDK's callbacks reach (ThirdPlatformPay.Instance).
-		new GameObject("ThirdPlatformPay").AddComponent<ThirdPlatformPay>();
 		Gold(50);
 		string items = UICashShop.PATH_SHOP_ITEMS_PARENT;
 		using (Wire wire = new Wire())
 		{
 			// HUD 充值: the army-fee packs, priced in yuan.
 			CashShop.Open();
-			GameObject loading = Ui(UICashShop.PATH_CASH_LOADING_HINT);
-			Assert.Equal("50", Ui<UILabel>(UICashShop.PATH_CASH_SHOP_USER_RES + "/Gold/Num").text);
-			Assert.Equal("500军费", Ui<UILabel>(items + "/a002/Front/Name").text);
-			Assert.Equal("[00FF00]50", Ui<UILabel>(items + "/a002/Front/Info2").text);
-			Assert.False(Ui(UICashShop.PATH_CASH_PROTECT_BTN).activeSelf);
+			GameObject loading = At(UICashShop.PATH_CASH_LOADING_HINT);
+			Assert.Equal("50", Text(UICashShop.PATH_CASH_SHOP_USER_RES + "/Gold/Num"));
+			Assert.Equal("500军费", Text(items + "/a002/Front/Name"));
+			Assert.Equal("[00FF00]50", Text(items + "/a002/Front/Info2"));
+			Assert.False(At(UICashShop.PATH_CASH_PROTECT_BTN).activeSelf);
 
-			loading.SetActive(false);
-			Click(items + "/a002");
-			Assert.Equal("确定购买[FF0000]500军费[-]?", dialog.text);
-			Click(Alert + "/Main/Content/BtSure");
+			Assert.False(loading.activeSelf);
+			PlayerClick(items + "/a002");
+			Assert.Equal("确定购买[FF0000]500军费[-]?", Dialog());
+			PlayerClick(Alert + "/Main/Content/BtSure");
 			Assert.Equal(L(1055L, L((long)ConfigDef.ChanelId.SolsaVo, "a002", 1L)), wire.NextRequest());
 			Assert.True(loading.activeSelf);
 			// The server answers the order unpaid: its text is shown and nothing is credited.
 			Reply(RpcDispatch.RPC_CLIENT_ORDER_CODE, L(0L, "订单未支付", "", D()));
-			Assert.Equal("订单未支付", dialog.text);
+			Assert.Equal("订单未支付", Dialog());
 			Assert.False(loading.activeSelf);
 			Assert.Equal(50, UserData.Instance.Gold);
 			// Even an order the server grants pays nothing here: this channel has no pay SDK.
-			loading.SetActive(true);
+			Frames(5);
+			PlayerClick(items + "/a002");
+			PlayerClick(Alert + "/Main/Content/BtSure");
+			wire.NextRequest();
 			Reply(RpcDispatch.RPC_CLIENT_ORDER_CODE, L(1L, "o-1", "http://127.0.0.1:18080/pay", D("platform_orderid", "p-1", "sign", "x")));
 			Assert.False(loading.activeSelf);
 			Assert.Equal(50, UserData.Instance.Gold);
@@ -603,33 +490,31 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void VipLevelFromTheServerShowsOnTheHudAndThePanelPagesThroughTheLevels()
 	{
-		UILabel hud = Ui<UILabel>(Stretch + "/InfoPanel/UserInfo/VIP");
-		UILabel level = Ui<UILabel>(UIVip.PATH_VIP_LEVEL);
-		UILabel charge = Ui<UILabel>(UIVip.PATH_VIP_CHARGE);
-		UILabel shown = Ui<UILabel>(UIVip.PATH_VIP_SHOW_LEVEL);
-		UITextList perks = Ui<UITextList>(UIVip.PATH_VIP_PERKS);
+		ShowHud();
 		int vip = VipCtrl.vipLevel, charged = VipCtrl.charge;
 		try
 		{
 			Reply(RpcDispatch.RPC_CLIENT_ON_GET_VIP_INFO, L(D("vip_level", 2L, "charge", 60L)));
-			Assert.Equal("VIP: 2", hud.text);
+			Assert.Equal("VIP: 2", Text(Hud + "/UserInfo/VIP"));
 
-			// HUD VIP: the panel opens on the next level.
-			VipCtrl.Open();
-			Assert.Equal("VIP2", level.text);
-			Assert.Equal("已充值60/100", charge.text);
-			Assert.Equal("VIP3特权", shown.text);
-			Assert.Contains("建造剩余00:07:30以内免费立即完成", Lines(perks));
-			Click(UIVip.PATH_VIP_PREV_BTN);
-			Click(UIVip.PATH_VIP_PREV_BTN);
-			Assert.Equal("VIP1特权", shown.text);
+			// The activity panel's VIP button: the panel opens on the next level.
+			LoginActivity.Open();
+			PlayerClick(UILoginReward.PATH_LOGIN_ACTIVITY_PANEL_GRID + "/VipBtn");
+			Assert.Equal("VIP2", Text(UIVip.PATH_VIP_LEVEL));
+			Assert.Equal("已充值60/100", Text(UIVip.PATH_VIP_CHARGE));
+			Assert.Equal("VIP3特权", Text(UIVip.PATH_VIP_SHOW_LEVEL));
+			Assert.Contains("建造剩余00:07:30以内免费立即完成", Lines(UIVip.PATH_VIP_PERKS));
+			PlayerClick(UIVip.PATH_VIP_PREV_BTN);
+			PlayerClick(UIVip.PATH_VIP_PREV_BTN);
+			Assert.Equal("VIP1特权", Text(UIVip.PATH_VIP_SHOW_LEVEL));
 			// There is no level 0 to page to.
-			Click(UIVip.PATH_VIP_PREV_BTN);
-			Assert.Equal("VIP1特权", shown.text);
-			Click(UIVip.PATH_VIP_NEXT_BTN);
-			Assert.Equal("VIP2特权", shown.text);
-			Click(UIVip.PATH_VIP_CLOSE_BTN);
-			Assert.True(level == null);
+			PlayerClick(UIVip.PATH_VIP_PREV_BTN);
+			Assert.Equal("VIP1特权", Text(UIVip.PATH_VIP_SHOW_LEVEL));
+			PlayerClick(UIVip.PATH_VIP_NEXT_BTN);
+			Assert.Equal("VIP2特权", Text(UIVip.PATH_VIP_SHOW_LEVEL));
+			PlayerClick(UIVip.PATH_VIP_CLOSE_BTN);
+			Frames(1);
+			Assert.Null(At(UIVip.PATH_VIP_PANEL));
 		}
 		finally
 		{
@@ -642,37 +527,36 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void SettingsShowTheUidAndKeepTheSliderVolumesInPlayerPrefsForTheNextStart()
 	{
-		Ui(Stretch);
-		Prefab("UI/Settings/SettingsPanel", "BgAudio/EffectVolume:UISlider", "EffectAudio/EffectVolume:UISlider", "Account/Name:UILabel",
-			"ChangeAccount/Label:UILabel", "UserCenter");
 		ClientStore.SetUserId("u42");
-		AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
 		Frames(1);
 		// HUD 设置, on the first run's volumes.
 		Settings.Open();
-		UISlider bg = Ui<UISlider>(UISettings.PATH_SETTINGS_BG_VOLUME_SLIDER);
-		UISlider effect = Ui<UISlider>(UISettings.PATH_SETTINGS_EFFECT_VOLUME_SLIDER);
+		UISlider bg = At<UISlider>(UISettings.PATH_SETTINGS_BG_VOLUME_SLIDER);
+		UISlider effect = At<UISlider>(UISettings.PATH_SETTINGS_EFFECT_VOLUME_SLIDER);
 		Assert.Equal(0.5f, bg.value);
 		Assert.Equal(0.3f, effect.value);
-		Assert.Equal("u42", Ui<UILabel>(UISettings.PATH_SETTINGS_PANEL + "/Account/Name").text);
+		Assert.Equal("u42", Text(UISettings.PATH_SETTINGS_PANEL + "/Account/Name"));
 		// This channel has no SDK user centre.
-		Assert.False(Ui(UISettings.PATH_SETTINGS_USER_CENTER_BTN).activeSelf);
+		Assert.False(At(UISettings.PATH_SETTINGS_USER_CENTER_BTN).activeSelf);
 
+		// The player drags the sliders (NGUI sets the value and calls onDragFinished).
 		bg.value = 0.8f;
 		bg.onDragFinished();
 		effect.value = 0.1f;
 		effect.onDragFinished();
 		Assert.Equal(0.8f, AudioManager.bgVolume);
-		Click(UISettings.PATH_SETTINGS_CLOSE_BTN);
-		Assert.Null(GameObject.Find(UISettings.PATH_SETTINGS_PANEL));
+		PlayerClick(UISettings.PATH_SETTINGS_CLOSE_BTN);
+		Frames(1);
+		Assert.Null(At(UISettings.PATH_SETTINGS_PANEL));
 		Assert.Equal(0.8f, PlayerPrefs.GetFloat("bg_audio_volume"));
 		Assert.Equal(0.1f, PlayerPrefs.GetFloat("effect_audio_volume"));
 
-		// The game quits (Main.OnApplicationQuit) and starts again.
-		ClientStore.SavePlayerPrefs();
-		UnityEngine.Object.DestroyImmediate(audio.gameObject);
+		// The game quits (Main.OnApplicationQuit keeps the prefs) and starts again: a new AudioManager reads them.
+		Application.Quit();
+		Engine.Step();
+		UnityEngine.Object.DestroyImmediate(AudioManager.GetInstance().gameObject);
 		AudioManager.bgVolume = AudioManager.effectVolume = 1f;
-		new GameObject("AudioManager").AddComponent<AudioManager>();
+		Main.AddModule(typeof(AudioManager), "AudioManager");
 		Frames(1);
 		Assert.Equal(0.8f, AudioManager.bgVolume);
 		Assert.Equal(0.1f, AudioManager.effectVolume);
@@ -682,16 +566,14 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void StrategyPanelOpensOnceAndItsCloseButtonRemovesIt()
 	{
-		Ui<Camera>("/UIRoot/Camera");
-		Ui(Stretch);
-		Prefab("UI/Panels/StrategyPanel", "ScrollCamera:UIViewport", "CloseBtn");
 		// HUD 攻略, twice: one panel.
 		Strategy.Open();
 		Strategy.Open();
-		Assert.Equal(1, Ui(Stretch).transform.childCount);
-		Assert.Same(Ui<Camera>("/UIRoot/Camera"), Ui<UIViewport>(UIStrategy.PATH_STRATEGY_PANEL + "/ScrollCamera").sourceCamera);
-		Click(UIStrategy.PATH_STRATEGY_CLOSE_BTN);
-		Assert.Null(GameObject.Find(UIStrategy.PATH_STRATEGY_PANEL));
+		Assert.Equal(1, At(Stretch).transform.childCount);
+		Assert.Same(At<Camera>("/UIRoot/Camera"), At<UIViewport>(UIStrategy.PATH_STRATEGY_PANEL + "/ScrollCamera").sourceCamera);
+		PlayerClick(UIStrategy.PATH_STRATEGY_CLOSE_BTN);
+		Frames(1);
+		Assert.Null(At(UIStrategy.PATH_STRATEGY_PANEL));
 	}
 
 	// J53
@@ -699,15 +581,13 @@ public class MiscTests : GameTest, IDisposable
 	public void LeavingTheGameSchedulesTheLocalRemindersAndComingBackDoesNot()
 	{
 		long now = DateTimeOffset.Now.ToUnixTimeSeconds();
-		new GameObject("UserData").AddComponent<UserData>();
+		Main.AddModule(typeof(UserData), "UserData");
 		// The shield ends in 15 minutes.
 		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("protect_time", now + 900, "building_amount", 0L)), now);
-		// The scene's Main: its Awake only (its Start would begin the version check).
-		Main main = new GameObject("Main").AddComponent<Main>();
 		Func<string, List<string>> notices = log => log.Split('\n').Where(line => line.Contains(".CallSendNotice(")).ToList();
 
 		// Home key: come back in a day, tomorrow's 10:00 activities, the shield 5 minutes before it ends.
-		List<string> sent = notices(Log(() => main.gameObject.SendMessage("OnApplicationPause", true, SendMessageOptions.RequireReceiver)));
+		List<string> sent = notices(Log(() => Engine.Pause(true)));
 		Assert.Equal(3, sent.Count);
 		Assert.Matches(@"CallSendNotice\((86399|86400), 指挥官，您已经有一段时间没有管理过您的基地了，快回来看看吧。, 星际3 重返地球, 100, \)", sent[0]);
 		int tomorrow10 = (int)(DateTime.Today.AddDays(1).AddHours(10) - DateTime.Now).TotalSeconds;
@@ -716,7 +596,7 @@ public class MiscTests : GameTest, IDisposable
 		Assert.Contains("今天的星际活动您还没有参加", sent[1]);
 		Assert.Matches(@"CallSendNotice\((599|600), 指挥官，基地的护盾还有5分钟就要失效了！", sent[2]);
 		// Back in the game: nothing more; quitting schedules them again.
-		Assert.Empty(notices(Log(() => main.gameObject.SendMessage("OnApplicationPause", false, SendMessageOptions.RequireReceiver))));
+		Assert.Empty(notices(Log(() => Engine.Pause(false))));
 		Assert.Equal(3, notices(Log(() => { Application.Quit(); Engine.Step(); })).Count);
 	}
 
@@ -724,18 +604,15 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void ServerDialogsAndTipsShowTheirTextAndEmptyOnesNothing()
 	{
-		UILabel dialog = Dialog();
 		Reply(RpcDispatch.RPC_CLIENT_DIALOG_MSG, L("你的基地正在被攻击！"));
-		Assert.Equal("你的基地正在被攻击！", dialog.text);
-		Assert.True(dialog.gameObject.activeInHierarchy);
+		Assert.Equal("你的基地正在被攻击！", Dialog());
 		// An empty text shows nothing.
 		AlertDialog.Close();
 		Frames(5);
 		Reply(RpcDispatch.RPC_CLIENT_DIALOG_MSG, L(""));
-		Assert.False(dialog.gameObject.activeInHierarchy);
+		Assert.Null(Dialog());
 
 		// Tips: 2034 [text] and 1036 text; an empty one is dropped.
-		TipPanel();
 		Reply(RpcDispatch.RPC_CLIENT_SHOW_TINY_TIPS, L("军费+100"));
 		Assert.Equal("军费+100", Tip());
 		Reply(RpcDispatch.RPC_CLIENT_GET_SHOW_SERVER_MSG, "维护公告");
@@ -749,19 +626,24 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void BackgroundMusicLoopsSwapsWithTheSceneAndFollowsTheVolume()
 	{
-		AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+		Transform audio = AudioManager.GetInstance().transform;
 		AudioManager.PlayLoginBg();
-		Assert.True(audio.transform.Find("m144").GetComponent<AudioSource>().loop);
+		Assert.True(audio.Find("m144").GetComponent<AudioSource>().loop);
 		AudioManager.PlayMainSceneBg();
 		Frames(1);
-		Assert.Equal(new[] { "m143" }, Children(audio.transform));
+		Assert.Equal(new[] { "m143" }, Children(audio));
+		Assert.NotNull(audio.Find("m143").GetComponent<AudioSource>().clip);
 		AudioManager.SetBgAudioVolume(0.25f);
-		Assert.Equal(0.25f, audio.transform.Find("m143").GetComponent<AudioSource>().volume);
-		// A button sound has no clip in this build: nothing plays.
-		Assert.Null(AudioManager.PlayOnce("m152"));
+		Assert.Equal(0.25f, audio.Find("m143").GetComponent<AudioSource>().volume);
+		// A button sound plays once at the effect volume, and goes when its clip has played.
+		AudioSource click = AudioManager.PlayOnce("m152");
+		Assert.Equal(AudioManager.effectVolume, click.volume);
+		Assert.False(click.loop);
+		Frames(2);
+		Assert.Equal(new[] { "m143" }, Children(audio));
 		AudioManager.StopAudioById("m143");
 		Frames(1);
-		Assert.Empty(Children(audio.transform));
+		Assert.Empty(Children(audio));
 	}
 
 	static List<string> Children(Transform parent)
@@ -784,7 +666,7 @@ public class MiscTests : GameTest, IDisposable
 	{
 		using (Wire wire = new Wire())
 		{
-			MissionCtrl missions = new GameObject("MissionCtrl").AddComponent<MissionCtrl>();
+			MissionCtrl missions = (MissionCtrl)Main.AddModule(typeof(MissionCtrl), "MissionCtrl");
 			wire.NextRequest();
 			Reply(RpcDispatch.RPC_CLIENT_GET_ACTIVE_MISSION, L(L("1001", 0L), L("1002", 1L)));
 			// An update of a known id replaces it where it is; one of an unknown id adds it; so does the list again.
@@ -798,12 +680,11 @@ public class MiscTests : GameTest, IDisposable
 			Assert.Equal(20, list[2].Exp);
 
 			// An update while the panel is open redraws the row: the mission just finished offers its reward.
-			TaskPanel();
 			TaskCtrl.Open();
 			string row = UITaskPanel.PATH_TASK_DETAILS_PARENT + "/1003";
-			Assert.Equal("指引我", Ui<UILabel>(row + "/GuideBtn/Label").text);
+			Assert.Equal("指引我", Text(row + "/GuideBtn/Label"));
 			Reply(RpcDispatch.RPC_CLIENT_UPDATE_MISSION, L(L("1003", 1L)));
-			Assert.Equal("领取奖励", Ui<UILabel>(row + "/GuideBtn/Label").text);
+			Assert.Equal("领取奖励", Text(row + "/GuideBtn/Label"));
 
 			// A second claim within a second is dropped; after it, claims go again.
 			missions.PickReward("1002");
@@ -821,60 +702,48 @@ public class MiscTests : GameTest, IDisposable
 	public void SignInCountsTheSignedDaysSignsOnlyTheNextCellWhileTodayIsOpenAndMakesUpByCount()
 	{
 		long now = Stamp(2024, 3, 5);
-		UILabel dialog = Dialog();
-		string panel = Stretch + "/LoginSignedReward";
-		string grid = panel + "/Grid";
-		UILabel title = Ui<UILabel>(panel + "/Title");
-		UILabel count = Ui<UILabel>(panel + "/CountLabel");
-		Ui<UIDraggableCamera>(panel + "/ListCamera");
-		// The grid's GridHelper is fetched with GetComponent; the panel's controller sits on it (no code adds it).
-		Ui<GridHelper>(grid);
-		Ui(panel).SetActive(false);
-		Ui<LoginSignedRewardCtr>(grid);
-		// A day cell: LoginSignedRewardCtr fetches its LoginSignedRewardItem with GetComponent.
-		Prefab("UI/Panels/LoginReward/LoginSignedRwardItem", ":UISprite:UIDragCamera:LoginSignedRewardItem", "Checked", "CDTime", "Level:UILabel",
-			"Day:UILabel", "Flag!", "Double/Label:UILabel");
-		// The tab's badge (LoginActivity.SetNewCountByParentPath fetches its NewCountItem with GetComponent).
-		NewCountItem badge = Ui<NewCountItem>(Stretch + "/LoginActivityPanel/Grid/LoginSignedBt/NewCount");
-		TipPanel();
+		string panel = UILoginReward.PATH_LOGINREWARD_SIGNED_PANEL;
+		string grid = UILoginReward.PATH_LOGINREWARD_SIGNED_GRID;
+		string badge = UILoginReward.PATH_LOGIN_ACTIVITY_SIGNED_BT + "/NewCount";
 		using (Wire wire = new Wire())
 		{
 			// Three days signed this month, not in a row, and not today (the 5th).
 			Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D("2", Activity(D("sign_day", SignDays(1, 2, 4))))), now);
-			Assert.Equal(1, badge.Amount);
-			LoginSignedReward.Open();
+			LoginActivity.Open();
+			Assert.Equal(1, At<NewCountItem>(badge).Amount);
+			PlayerClick(UILoginReward.PATH_LOGIN_ACTIVITY_SIGNED_BT);
 			Frames(1);
-			Assert.Equal("3月签到奖励", title.text);
-			Assert.Equal("[ff0000]本月已累计签到[-][00ff00]3[-][ff0000]次[-]", count.text);
+			Assert.Equal("3月签到奖励", Text(panel + "/Title"));
+			Assert.Equal("[ff0000]本月已累计签到[-][00ff00]3[-][ff0000]次[-]", Text(panel + "/CountLabel"));
 			// A cell a day of March; the first three count as signed, the fourth is the one to sign.
-			Assert.Equal(31, Ui(grid).transform.childCount);
-			Assert.True(Ui(grid + "/3/Checked").activeSelf);
-			Assert.False(Ui(grid + "/4/Checked").activeSelf);
-			Assert.True(Ui(grid + "/4/Flag").activeSelf);
-			Assert.False(Ui(grid + "/6/Flag").activeSelf);
-			Assert.Equal("v2双倍", Ui<UILabel>(grid + "/5/Double/Label").text);
+			Assert.Equal(31, At(grid).transform.childCount);
+			Assert.True(At(grid + "/3/Checked").activeSelf);
+			Assert.False(At(grid + "/4/Checked").activeSelf);
+			Assert.True(At(grid + "/4/Flag").activeSelf);
+			Assert.False(At(grid + "/6/Flag").activeSelf);
+			Assert.Equal("v2双倍", Text(grid + "/5/Double/Label"));
 
-			UICamera.Notify(Ui(grid + "/3"), "OnClick", null);
-			UICamera.Notify(Ui(grid + "/6"), "OnClick", null);
+			PlayerClick(grid + "/3");
+			PlayerClick(grid + "/6");
 			Assert.Equal("每天只能签一次！", Tip());
 			Assert.Empty(wire.All());
-			UICamera.Notify(Ui(grid + "/4"), "OnClick", null);
+			PlayerClick(grid + "/4");
 			Assert.Equal(L(1039L, L()), wire.NextRequest());
 			// A make-up carries the cell's sign count; its dialog's cancel sends nothing.
-			Ui<LoginSignedRewardItem>(grid + "/6").BuySigned(false, null);
+			At<LoginSignedRewardItem>(grid + "/6").BuySigned(false, null);
 			Assert.Empty(wire.All());
-			Ui<LoginSignedRewardItem>(grid + "/6").BuySigned(true, null);
+			At<LoginSignedRewardItem>(grid + "/6").BuySigned(true, null);
 			Assert.Equal(L(1040L, L(6L)), wire.NextRequest());
 
 			// Today is signed: the news says so, the cells are redone, and no cell signs again today.
 			Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D("2", Activity(D("sign_day", SignDays(1, 2, 4, 5))))), now);
-			Assert.Equal(0, badge.Amount);
-			Assert.Equal("恭喜你，今天签到成功！", dialog.text);
+			Assert.Equal(0, At<NewCountItem>(badge).Amount);
+			Assert.Equal("恭喜你，今天签到成功！", Dialog());
 			Frames(100);
 			Assert.Equal(4, LoginSignedRewardCtr.Instance.signedCount);
-			Assert.True(Ui(grid + "/4/Checked").activeSelf);
-			Assert.False(Ui(grid + "/5/Flag").activeSelf);
-			UICamera.Notify(Ui(grid + "/5"), "OnClick", null);
+			Assert.True(At(grid + "/4/Checked").activeSelf);
+			Assert.False(At(grid + "/5/Flag").activeSelf);
+			PlayerClick(grid + "/5");
 			Assert.Equal("每天只能签一次！", Tip());
 			Assert.Empty(wire.All());
 		}
@@ -883,21 +752,20 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void LoginRewardBadgeAndOpeningFollowItsStatusCountAndTheActivityWindow()
 	{
-		UILabel dialog = Dialog();
-		// The tab's badge (LoginActivity.SetNewCountByParentPath fetches its NewCountItem with GetComponent).
-		NewCountItem badge = Ui<NewCountItem>(Stretch + "/LoginActivityPanel/Grid/LoginRewardBt/NewCount");
+		LoginActivity.Open();
+		string badge = UILoginReward.PATH_LOGIN_ACTIVITY_REWARD_BT + "/NewCount";
 		// [status, draws left] -> badge: picked 0, else the draws left, else 1 while drawn but not picked.
 		foreach (long[] c in new[] { new[] { 0L, 3L, 3L }, new[] { 1L, 0L, 1L }, new[] { 0L, 0L, 0L }, new[] { 2L, 4L, 0L } })
 		{
 			Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D("1", Activity(D("status", c[0], "cnt", c[1], "reward_id", 1L)))));
-			Assert.Equal((int)c[2], badge.Amount);
+			Assert.Equal((int)c[2], At<NewCountItem>(badge).Amount);
 		}
 		// Picked today, or no draws left: the draw panel is refused with the reason.
-		LoginReward.JustOpen();
-		Assert.Equal("您已经领取过了！", dialog.text);
+		PlayerClick(UILoginReward.PATH_LOGIN_ACTIVITY_REWARD_BT);
+		Assert.Equal("您已经领取过了！", Dialog());
 		Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D("1", Activity(D("status", 0L, "cnt", 0L, "reward_id", 1L)))));
 		LoginReward.JustOpen();
-		Assert.Equal("您今日领奖次数已经用完了！", dialog.text);
+		Assert.Equal("您今日领奖次数已经用完了！", Dialog());
 
 		// An activity opens while it is not closed (status 1), has started and has not ended; its end second still counts.
 		long now = 1000000;
@@ -912,29 +780,27 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void TimeLimitedGoodsComeFromTheCooldownReplyOnceEachWithTheirUserAndServerLimits()
 	{
-		ShopPanel();
-		TipPanel();
 		Gold(0);
 		string items = UICashShop.PATH_SHOP_ITEMS_PARENT;
 		using (Wire wire = new Wire())
 		{
 			CashShop.OpenProtectShop();
-			Click(UICashShop.PATH_CASH_VIP_BTN);
+			PlayerClick(UICashShop.PATH_CASH_VIP_BTN);
 			Assert.Equal(L(1029L, null), wire.NextRequest());
 			// [cd end, user bought, user max, server sold, server max, start, end, limit type]; the shield is no time good.
 			Reply(RpcDispatch.RPC_CLIENT_GOOD_CD_TIME, L(D("s4003", L(0L, 0L, 2L, 10L, 10L, 0L, 0L, 3L), "s3001", L(0L, 0L, 0L, 0L, 0L, 0L, 0L, 0L),
 				"s4001", L(0L, 1L, 1L, 0L, 0L, 0L, 0L, 1L), "s4002", L(0L, 0L, 0L, 3L, 10L, 0L, 0L, 2L))));
-			Assert.Equal("[FF0000]已达购买上限![-]", Ui<UILabel>(items + "/s4001/Front/Tip").text);
-			Assert.Equal("剩余:[00FF00]7[-]", Ui<UILabel>(items + "/s4002/Front/Tip").text);
-			Assert.Equal("[FF981A]可购:[-][00FF00]2[-] ;[FF0000]已售完![-]", Ui<UILabel>(items + "/s4003/Front/Tip").text);
+			Assert.Equal("[FF0000]已达购买上限![-]", Text(items + "/s4001/Front/Tip"));
+			Assert.Equal("剩余:[00FF00]7[-]", Text(items + "/s4002/Front/Tip"));
+			Assert.Equal("[FF981A]可购:[-][00FF00]2[-] ;[FF0000]已售完![-]", Text(items + "/s4003/Front/Tip"));
 			// In id order: s4003 in the third row.
-			Assert.Equal(-284, (int)Ui(items + "/s4003").transform.localPosition.y);
+			Assert.Equal(-284, (int)At(items + "/s4003").transform.localPosition.y);
 			// A later reply updates a good without listing it twice.
 			Reply(RpcDispatch.RPC_CLIENT_GOOD_CD_TIME, L(D("s4001", L(0L, 0L, 1L, 0L, 0L, 0L, 0L, 1L))));
-			Assert.Equal("[FF981A]可购:[-][00FF00]1[-]", Ui<UILabel>(items + "/s4001/Front/Tip").text);
-			Assert.False(Ui(items + "/a004").activeSelf);
+			Assert.Equal("[FF981A]可购:[-][00FF00]1[-]", Text(items + "/s4001/Front/Tip"));
+			Assert.False(At(items + "/a004").activeSelf);
 			// A good at its limit is refused with a tip.
-			Click(items + "/s4003");
+			PlayerClick(items + "/s4003");
 			Assert.Equal("已售完!", Tip());
 			Assert.Empty(wire.All());
 		}
@@ -963,7 +829,7 @@ public class MiscTests : GameTest, IDisposable
 			Assert.Equal(D("goodId", "a005", "money", 3000L, "token", "tok", "qihooUid", "u9"), pay(ConfigDef.ChanelId.QiHoo));
 			LoginedServerInfo.serverId = 7;
 			Assert.Equal(7L, pay(ConfigDef.ChanelId.KooHoo)["serverId"]);
-			new GameObject("UserData").AddComponent<UserData>();
+			Main.AddModule(typeof(UserData), "UserData");
 			Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("gold", 42L, "exp", 0L, "building_amount", 0L)));
 			Dictionary<string, object> uc = pay(ConfigDef.ChanelId.UC);
 			Assert.Equal(false, uc["allowContinuousPay"]);
