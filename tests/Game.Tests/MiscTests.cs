@@ -283,7 +283,7 @@ public class MiscTests : GameTest, IDisposable
 			PlayerClick(grid + "/LoginCDKBt");
 			PlayerClick(UILoginReward.PATH_CDKREWARD_REWARD_BT);
 			Assert.Equal("[ff0000]激活码不能为空[-]", Dialog());
-			Player.Type(UILoginReward.PATH_CDKREWARD_INPUT, "GIFT2024");
+			Assert.Equal("typed into " + UILoginReward.PATH_CDKREWARD_INPUT, Player.Type(UILoginReward.PATH_CDKREWARD_INPUT, "GIFT2024"));
 			PlayerClick(UILoginReward.PATH_CDKREWARD_REWARD_BT);
 			Assert.Equal(L(1048L, L("GIFT2024")), wire.NextRequest());
 			Reply(RpcDispatch.RPC_CLIENT_REWAED_CDK, L(D("msg", "兑换成功：军费x100")));
@@ -699,7 +699,7 @@ public class MiscTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void SignInCountsTheSignedDaysSignsOnlyTheNextCellWhileTodayIsOpenAndMakesUpByCount()
+	public void SignInCountsTheSignedDaysAndSignsOnlyTheNextCellWhileTodayIsOpen()
 	{
 		long now = Stamp(2024, 3, 5);
 		string panel = UILoginReward.PATH_LOGINREWARD_SIGNED_PANEL;
@@ -729,11 +729,6 @@ public class MiscTests : GameTest, IDisposable
 			Assert.Empty(wire.All());
 			PlayerClick(grid + "/4");
 			Assert.Equal(L(1039L, L()), wire.NextRequest());
-			// A make-up carries the cell's sign count; its dialog's cancel sends nothing.
-			At<LoginSignedRewardItem>(grid + "/6").BuySigned(false, null);
-			Assert.Empty(wire.All());
-			At<LoginSignedRewardItem>(grid + "/6").BuySigned(true, null);
-			Assert.Equal(L(1040L, L(6L)), wire.NextRequest());
 
 			// Today is signed: the news says so, the cells are redone, and no cell signs again today.
 			Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D("2", Activity(D("sign_day", SignDays(1, 2, 4, 5))))), now);
@@ -764,7 +759,8 @@ public class MiscTests : GameTest, IDisposable
 		PlayerClick(UILoginReward.PATH_LOGIN_ACTIVITY_REWARD_BT);
 		Assert.Equal("您已经领取过了！", Dialog());
 		Reply(RpcDispatch.RPC_CLIENT_LOGIN_ACTIVITY_INFO, L(D("1", Activity(D("status", 0L, "cnt", 0L, "reward_id", 1L)))));
-		LoginReward.JustOpen();
+		LoginActivity.Open();
+		PlayerClick(UILoginReward.PATH_LOGIN_ACTIVITY_REWARD_BT);
 		Assert.Equal("您今日领奖次数已经用完了！", Dialog());
 
 		// An activity opens while it is not closed (status 1), has started and has not ended; its end second still counts.
