@@ -141,6 +141,7 @@ namespace GameServerStandIn
 		public int Hp;
 		public int Lost;
 		public bool Deployed;
+		public bool Help;
 	}
 
 	partial class TcpSession
@@ -549,8 +550,9 @@ namespace GameServerStandIn
 			return Rules.Get(account, resource) - before;
 		}
 
-		// {type: count} of the soldiers deployed; the ids of those that died.
-		static JsonObject Deployed(Fight f, List<string> dead)
+		// {type: count} of the soldiers deployed (the result screen's soldiers used); the ids of the
+		// account's own among them, which the fight spends.
+		static JsonObject Deployed(Fight f, List<string> spent)
 		{
 			Dictionary<string, int> counts = new Dictionary<string, int>();
 			foreach (KeyValuePair<string, FightUnit> pair in f.Attackers)
@@ -561,8 +563,8 @@ namespace GameServerStandIn
 				int n;
 				counts.TryGetValue(s.Type, out n);
 				counts[s.Type] = n + 1;
-				if (s.Hp <= 0)
-					dead.Add(pair.Key);
+				if (!s.Help)
+					spent.Add(pair.Key);
 			}
 			JsonObject map = new JsonObject();
 			foreach (KeyValuePair<string, int> pair in counts)
@@ -577,15 +579,15 @@ namespace GameServerStandIn
 			if (f == null)
 				return;
 			fight = null;
-			List<string> dead = new List<string>();
-			JsonObject deployMap = Deployed(f, dead);
+			List<string> spent = new List<string>();
+			JsonObject deployMap = Deployed(f, spent);
 			int percent = Percent(f);
 			int star = Stars(percent);
 			bool win = star > 0;
 			switch (f.Kind)
 			{
-				case END_PVE: EndPve(f, deployMap, dead, percent, win); break;
-				case END_PVP: EndPvp(f, deployMap, dead, percent, star, win); break;
+				case END_PVE: EndPve(f, deployMap, spent, percent, win); break;
+				case END_PVP: EndPvp(f, deployMap, spent, percent, star, win); break;
 				case END_ARENA: EndArena(f, win); break;
 				case END_CHALLENGE: Direct(END_CHALLENGE, new JsonArray(deployMap, win ? 1 : 0, percent)); break;
 				case END_EVP: EndEvp(f); break;
@@ -593,8 +595,8 @@ namespace GameServerStandIn
 		}
 
 		// S7 [deployMap, crystal won, gas won, win, share destroyed]: the result screen shows them
-		// so (PVEFightLogic.EndFight). A win opens the next stage; the dead soldiers are spent.
-		void EndPve(Fight f, JsonObject deployMap, List<string> dead, int percent, bool win)
+		// so (PVEFightLogic.EndFight). A win opens the next stage; the soldiers deployed are spent.
+		void EndPve(Fight f, JsonObject deployMap, List<string> spent, int percent, bool win)
 		{
 			int cash = Gain(Rules.Cash, Loot(f, f.Cash, "b1001", "b1004"));
 			int mine = Gain(Rules.Mine, Loot(f, f.Mine, "b1002", "b1005"));
@@ -606,8 +608,8 @@ namespace GameServerStandIn
 			account.PveDestroy[f.Id] = Math.Max(best, percent);
 			if (win && f.Id == account.PveNext)
 				account.PveNext++;
-			account.Lose(dead);
-			server.Write("tcp pve " + account.Name + " stage " + f.Id + " " + percent + "% cash +" + cash + " mine +" + mine + " lost " + dead.Count);
+			account.Lose(spent);
+			server.Write("tcp pve " + account.Name + " stage " + f.Id + " " + percent + "% cash +" + cash + " mine +" + mine + " spent " + spent.Count);
 			Direct(END_PVE, new JsonArray(deployMap, cash, mine, win ? 1 : 0, percent));
 			SendBaseDataChange();
 			Reply(2001, PveState());
@@ -615,9 +617,9 @@ namespace GameServerStandIn
 
 		// S6 [deployMap, crystal, gas, dark matter, win, merit, share destroyed], as the result
 		// screen shows them (PVPFightLogic.EndFight). The loot moves from the defender to the
-		// attacker, a won attack gives the score destroyed as merit (jungong), the dead soldiers are
-		// spent, the defender gets a battle report, and the replay's link goes to the world chat.
-		void EndPvp(Fight f, JsonObject deployMap, List<string> dead, int percent, int star, bool win)
+		// attacker, a won attack gives the score destroyed as merit (jungong), the soldiers deployed
+		// are spent, the defender gets a battle report, and the replay's link goes to the world chat.
+		void EndPvp(Fight f, JsonObject deployMap, List<string> spent, int percent, int star, bool win)
 		{
 			Account defender = f.Defender;
 			int cash = Gain(Rules.Cash, Math.Min(Loot(f, f.Cash, "b1001", "b1004"), defender.Cash));
@@ -629,7 +631,7 @@ namespace GameServerStandIn
 			int total;
 			int merit = win ? Score(f, out total) : 0;
 			account.Jungong += merit;
-			account.Lose(dead);
+			account.Lose(spent);
 			JsonObject report = new JsonObject();
 			report["uid"] = account.UserId;
 			report["name"] = account.Nickname;
@@ -642,7 +644,7 @@ namespace GameServerStandIn
 			report["jungong"] = merit;
 			report["battleId"] = f.BattleId;
 			defender.BattleReports.Add(report);
-			server.Write("tcp pvp " + account.Name + " on " + defender.Name + " " + percent + "% cash " + cash + " mine " + mine + " dark " + dark + " lost " + dead.Count);
+			server.Write("tcp pvp " + account.Name + " on " + defender.Name + " " + percent + "% cash " + cash + " mine " + mine + " dark " + dark + " spent " + spent.Count);
 			Direct(END_PVP, new JsonArray(deployMap, cash, mine, dark, win ? 1 : 0, merit, percent));
 			SendBaseDataChange();
 			foreach (TcpSession session in server.Sessions)
@@ -825,6 +827,7 @@ namespace GameServerStandIn
 					s["hp"] = hp;
 					soldiers.Add(s);
 					AddUnit(fight.Attackers, id, HELP_TYPE, 1, hp);
+					fight.Attackers[id].Help = true;
 				}
 			}
 			else
