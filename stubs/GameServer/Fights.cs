@@ -43,6 +43,14 @@ namespace GameServerStandIn
 		/// </summary>
 		public readonly List<JsonObject> BattleReports = new List<JsonObject>();
 
+		// What the account has done in fights, for the missions: the stages won (how often each),
+		// attacks on other accounts, those that took resources, arena fights, enemy soldiers killed.
+		public readonly Dictionary<int, int> PveWins = new Dictionary<int, int>();
+		public int PvpAttacks;
+		public int Plunders;
+		public int ArenaFought;
+		public int Kills;
+
 		// The soldiers the account has, in the defence list's shape {id, type, hp, level,
 		// pos:[x*10, y*10], state}: the training part keeps them and fills the list.
 		partial void FillArmy(List<JsonObject> army);
@@ -132,6 +140,9 @@ namespace GameServerStandIn
 		public int Dark;
 		public readonly Dictionary<string, FightUnit> Attackers = new Dictionary<string, FightUnit>();
 		public readonly Dictionary<string, FightUnit> Buildings = new Dictionary<string, FightUnit>();
+		// The defending soldiers' ids, and those killed.
+		public readonly HashSet<string> Defenders = new HashSet<string>();
+		public readonly HashSet<string> Killed = new HashSet<string>();
 	}
 
 	class FightUnit
@@ -281,7 +292,10 @@ namespace GameServerStandIn
 			o["buildingList"] = buildings;
 			JsonArray soldiers = new JsonArray();
 			foreach (JsonObject s in defender.Army())
+			{
 				soldiers.Add(s);
+				f.Defenders.Add(Wire.Str(s["id"]));
+			}
 			o["soldierList"] = soldiers;
 			return o;
 		}
@@ -406,6 +420,7 @@ namespace GameServerStandIn
 				soldier["hp"] = ArmyNatureInfo.GetHp(idStr);
 				soldier["pos"] = new JsonArray(Convert.ToInt32(s[1]), Convert.ToInt32(s[2]));
 				sldList.Add(soldier);
+				f.Defenders.Add("d" + n);
 			}
 			int[] left = PveLeft(stage);
 			f.Cash = left[0];
@@ -494,6 +509,8 @@ namespace GameServerStandIn
 					case 2:
 						if (fight.Attackers.TryGetValue(id, out unit))
 							unit.Hp = Math.Max(0, Wire.Int(e[2]));
+						else if (fight.Defenders.Contains(id) && Wire.Int(e[2]) <= 0)
+							fight.Killed.Add(id);
 						break;
 					case 3:
 						if (fight.Buildings.TryGetValue(id, out unit))
@@ -584,6 +601,7 @@ namespace GameServerStandIn
 			int percent = Percent(f);
 			int star = Stars(percent);
 			bool win = star > 0;
+			account.Kills += f.Killed.Count;
 			switch (f.Kind)
 			{
 				case END_PVE: EndPve(f, deployMap, spent, percent, win); break;
@@ -608,6 +626,12 @@ namespace GameServerStandIn
 			account.PveDestroy[f.Id] = Math.Max(best, percent);
 			if (win && f.Id == account.PveNext)
 				account.PveNext++;
+			if (win)
+			{
+				int wins;
+				account.PveWins.TryGetValue(f.Id, out wins);
+				account.PveWins[f.Id] = wins + 1;
+			}
 			account.Lose(spent);
 			server.Write("tcp pve " + account.Name + " stage " + f.Id + " " + percent + "% cash +" + cash + " mine +" + mine + " spent " + spent.Count);
 			Direct(END_PVE, new JsonArray(deployMap, cash, mine, win ? 1 : 0, percent));
@@ -631,6 +655,9 @@ namespace GameServerStandIn
 			int total;
 			int merit = win ? Score(f, out total) : 0;
 			account.Jungong += merit;
+			account.PvpAttacks++;
+			if (cash + mine + dark > 0)
+				account.Plunders++;
 			account.Lose(spent);
 			JsonObject report = new JsonObject();
 			report["uid"] = account.UserId;
@@ -668,6 +695,7 @@ namespace GameServerStandIn
 				server.ArenaRanking[before - 1] = target;
 			}
 			int after = server.ArenaRank(account);
+			account.ArenaFought++;
 			account.ArenaReports.Add(ArenaReport(target, true, win, after));
 			target.ArenaReports.Add(ArenaReport(account, false, !win, server.ArenaRank(target)));
 			server.Write("tcp arena " + account.Name + " on " + target.Name + (win ? " won" : " lost") + " rank " + before + " -> " + after);
