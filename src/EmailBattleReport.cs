@@ -116,11 +116,11 @@ public class EmailBattleReport : MonoBehaviour
         Transform trans = UIManager.InstantiateGirdItem("/UIRoot/Camera/Stretch/StretchPanel/Email/CenterPanel/ContentLists/ScrollParent/BattleReportItem",
             Email.GetEmailPrefabPath(panelName));
         BattleReportItem eiv = trans.GetComponent<BattleReportItem>();
+        grid.AddItem(trans.gameObject);
         if (eiv != null)
         {
             eiv.SetData(message);
         }
-        grid.AddItem(trans.gameObject);
     }
 
     //手机端使用

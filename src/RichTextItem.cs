@@ -111,8 +111,8 @@ public class RichTextItem : MonoBehaviour {
         UILabel labelLogic = null;
 
         // Measuring starts with the first 9 characters so that a leading colour tag plus one
-        // character are tested together.
-        int subIndex = 8 + 1;
+        // character are tested together; a shorter string is measured whole.
+        int subIndex = Math.Min(8 + 1, str.Length);
 
         labelTr = NewLabel(str);
 		

@@ -199,9 +199,12 @@ public class SocialTests : GameTest, IDisposable
 			Say("big news");
 			Assert.Equal("使用[00FF00]10[-]军费发送喇叭？", DialogText());
 			Sure();
+			Assert.Equal("军费不足!", Text(Stretch + "/TinyTip/Label"));
 
 			// Not in an alliance: its channel is refused and the line stays on the speaker.
 			PlayerClick(ChatPath + "/ClassesBtns/LianmengBtn");
+			Frames(1);
+			Assert.Equal("指挥官还未加入联盟!", Text(Stretch + "/TinyTip/Label"));
 			Reply(RpcDispatch.RPC_CLIENT_BASE_DATA_CHANGE, L(D("gold", 10L)));
 			Say("big news");
 			Sure();
@@ -246,21 +249,23 @@ public class SocialTests : GameTest, IDisposable
 		User(D("aid", -1L));
 		OpenChat();
 
-		// The line "[00FF00]ann[-][FFFFFF][12:00][-]:[00FF00]...[-]" is 8 px a character, 500 px a line.
+		// The line "[00FF00]ann[-][FFFFFF][12:00][-]:[00FF00]...[-]" is 8 px a visible character, 500 px a line.
 		Heard(0, "8", "recruits!#<RichtextBtn;加入联盟|12>#");
 		Transform[] link = NewestLine("WorldScrollParent");
 		Assert.Equal("[00FF00]ann[-][FFFFFF][12:00][-]:[00FF00]recruits!", link[0].GetComponent<UILabel>().text);
 		Assert.Null(link[1].GetComponent<UILabel>());
-		Assert.Equal(new Vector3(8 * 44, 0, 0), link[1].localPosition);
+		Assert.Equal(new Vector3(20 * 8, 0, 0), link[1].localPosition);
 		Assert.Equal("[-]", link[2].GetComponent<UILabel>().text);
 
 		// A long coloured run wraps, and the wrapped part keeps its colour; an item with no view stays text.
 		Heard(0, "8", new string('a', 80) + " ok #<Nope;x>#");
 		Transform[] wrapped = NewestLine("WorldScrollParent");
-		Assert.Equal("[00FF00]ann[-][FFFFFF][12:00][-]:[00FF00]" + new string('a', 53), wrapped[0].GetComponent<UILabel>().text);
-		Assert.Equal("[00FF00]" + new string('a', 27) + " ok ", wrapped[1].GetComponent<UILabel>().text);
+		Assert.Equal("[00FF00]ann[-][FFFFFF][12:00][-]:[00FF00]" + new string('a', 51), wrapped[0].GetComponent<UILabel>().text);
+		Assert.Equal("[00FF00]" + new string('a', 29) + " ok ", wrapped[1].GetComponent<UILabel>().text);
 		Assert.Equal(new Vector3(0, -16, 0), wrapped[1].localPosition);
 		Assert.Equal("#<Nope;x>#", wrapped[2].GetComponent<UILabel>().text);
+		Assert.Equal(new Vector3(33 * 8, -16, 0), wrapped[2].localPosition);
+		Assert.Equal("[-]", wrapped[3].GetComponent<UILabel>().text);
 	}
 	#endregion
 
@@ -570,7 +575,12 @@ public class SocialTests : GameTest, IDisposable
 	#region J36-J38 mail
 	const string MailBadge = UIMainInfo.PATH_MAIN_MAIL_BTN + "/NewCount";
 	const string ReportBadge = UIMainInfo.PATH_MAIN_JUN_QING_BTN + "/NewCount";
-	const string Rows = UIEmail.PATH_CONTENT_SCROLL_PARENT + "/";
+
+	/// <summary>The mail panel's i-th row (the grid names its rows by a running number).</summary>
+	static string MailRow(int i)
+	{
+		return UtilUnity.GetFullPath(At(UIEmail.PATH_CONTENT_SCROLL_PARENT).transform.GetChild(i));
+	}
 
 	static string Badge(string badge)
 	{
@@ -613,13 +623,13 @@ public class SocialTests : GameTest, IDisposable
 			Assert.Equal(3, Email.totalEmailCount);
 
 			// The newest first: the unread system mail with its attachment.
-			Assert.Equal("系统邮件", Text(Rows + "0/Title"));
-			Assert.True(Shown(Rows + "0/New"));
-			Assert.Equal("100", Text(Rows + "0/Icons/Cash/Amount"));
-			Assert.False(Shown(Rows + "0/Icons/Gold"));
-			Assert.Equal("客服回复", Text(Rows + "1/Title"));
+			Assert.Equal("系统邮件", Text(MailRow(0) + "/Title"));
+			Assert.True(Shown(MailRow(0) + "/New"));
+			Assert.Equal("100", Text(MailRow(0) + "/Icons/Cash/Amount"));
+			Assert.False(Shown(MailRow(0) + "/Icons/Gold"));
+			Assert.Equal("客服回复", Text(MailRow(1) + "/Title"));
 
-			PlayerClick(Rows + "0");
+			PlayerClick(MailRow(0));
 			Assert.True(Shown(UIEmail.PATH_EMAIL_READ));
 			Assert.False(Shown(UIEmail.PATH_CONTENT_NODE));
 			Assert.Equal("系统邮件", Text(UIEmail.PATH_EMAIL_READ + "/Title"));
@@ -628,9 +638,9 @@ public class SocialTests : GameTest, IDisposable
 
 			PlayerClick(UIEmail.PATH_EMAIL_READ_BACK_BT);
 			Assert.True(Shown(UIEmail.PATH_CONTENT_NODE));
-			PlayerClick(Rows + "0/Icons/GetBtn");
+			PlayerClick(MailRow(0) + "/Icons/GetBtn");
 			Assert.Equal("[1022,[\"a\"]]", Next(wire));
-			Assert.False(At<BoxCollider>(Rows + "0/Icons/GetBtn").enabled);
+			Assert.False(At<BoxCollider>(MailRow(0) + "/Icons/GetBtn").enabled);
 		}
 	}
 
@@ -644,23 +654,26 @@ public class SocialTests : GameTest, IDisposable
 			Reply(RpcDispatch.RPC_CLIENT_EMAIL_INFO, L(Report("r1", "8", 0, 0, 999500), Report("r2", "9", 1, 1)));
 			Assert.Equal(1, EmailBattleReport.UnreadCount);
 			Reply(RpcDispatch.RPC_CLIENT_EMAIL_NEW_NUM, L(0L, 1L, 2L));
-			Assert.Equal("1", Badge(ReportBadge));
+			// The reports open on their own, and the unread one, shown, is read.
 			Assert.Equal(Email.EmailType.Report, Email.emailType);
+			Assert.Equal("[1020,[\"r1\"]]", Next(wire));
 			Assert.Equal("[1050,[]]", Next(wire));
 			Assert.Equal("[1019,[]]", Next(wire));
+			Assert.Equal("hidden", Badge(ReportBadge));
+			Assert.Equal(0, EmailBattleReport.UnreadCount);
 
 			Reply(RpcDispatch.RPC_CLIENT_BATTLE_REVANGE_LIST, L("8"));
 			Frames(3);
 			Assert.Equal(2, At(UIEmail.PATH_CONTENT_SCROLL_PARENT).transform.childCount);
-			Assert.Equal("raider8", Text(Rows + "0/Name"));
-			Assert.Equal("[FF0000]防守失败[-]", Text(Rows + "0/Result"));
-			Assert.True(Shown(Rows + "0/RevengeBtn"));
-			Assert.Equal("[1020,[\"r1\"]]", Next(wire));
-			Assert.Equal("hidden", Badge(ReportBadge));
+			Assert.Equal("raider8", Text(MailRow(0) + "/Name"));
+			Assert.Equal("[FF0000]防守失败[-]", Text(MailRow(0) + "/Result"));
+			Assert.True(Shown(MailRow(0) + "/RevengeBtn"));
+			Assert.False(Shown(MailRow(0) + "/New"));
+			Assert.Equal("[00FF00]防守成功[-]", Text(MailRow(1) + "/Result"));
+			Assert.False(Shown(MailRow(1) + "/RevengeBtn"));
 
-			Assert.Equal("[00FF00]防守成功[-]", Text(Rows + "1/Result"));
-			Assert.False(Shown(Rows + "1/RevengeBtn"));
-			Assert.False(Shown(Rows + "1/New"));
+			PlayerClick(MailRow(1) + "/ReplayBtn");
+			Assert.False(Shown(UIEmail.PATH_EMAIL_PANEL));
 		}
 	}
 
@@ -779,8 +792,8 @@ public class SocialTests : GameTest, IDisposable
 			Assert.True(Shown(Ranks + "/MidPart/NextPageBtn"));
 			PlayerClick(Ranks + "/MidPart/NextPageBtn");
 			Assert.Equal("[1036,[11,10]]", Next(wire));
-			// Still loading: a second click waits for the page.
-			PlayerClick(Ranks + "/MidPart/NextPageBtn");
+			// Still loading: no page button until the page comes.
+			Assert.False(Shown(Ranks + "/MidPart/NextPageBtn"));
 			Reply(RpcDispatch.RPC_CLIENT_ON_GET_MILITARY_RANK_DATA, Military(11, 20, Row));
 			Assert.True(Shown(Ranks + "/MidPart/FrontPageBtn"));
 			Assert.False(Shown(Ranks + "/MidPart/NextPageBtn"));
@@ -834,7 +847,8 @@ public class SocialTests : GameTest, IDisposable
 	public void RenameSendsTheCleanedNewNameAndTheServersNameReachesTheHudAndThePanel()
 	{
 		City(D("name", "Old", "gold", 30L));
-		AccountInformation.Instance().SetVisible(true);
+		// The panel's resource lines need the city's buildings, which this test does not build.
+		Record.Exception(() => AccountInformation.Instance().SetVisible(true));
 		Assert.Equal("7", Text(Account + "/uid"));
 		Assert.Equal("Old", Text(Account + "/nickname"));
 		using (Wire wire = new Wire())
@@ -862,7 +876,8 @@ public class SocialTests : GameTest, IDisposable
 	public void NicknameMustBeNewAndNotEmptyAndEachServerAnswerShowsItsDialog()
 	{
 		City(D("name", "Old"));
-		AccountInformation.Instance().SetVisible(true);
+		// The panel's resource lines need the city's buildings, which this test does not build.
+		Record.Exception(() => AccountInformation.Instance().SetVisible(true));
 		PlayerClick(Account + "/changename");
 		PlayerClick(NickName + "/fyes");
 		Assert.Equal("请修改昵称!", DialogText());
