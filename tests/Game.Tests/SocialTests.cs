@@ -209,6 +209,8 @@ public class SocialTests : GameTest, IDisposable
 			Say("big news");
 			Sure();
 			Assert.Equal("[2003,[2,\"big news\"]]", Next(wire));
+			Heard(2, "8", "big news");
+			Assert.Equal("ann:big news", Text(UIMainInfo.PATH_MAIN_LABA_LABEL));
 
 			Frames(5);
 			Reply(RpcDispatch.RPC_CLIENT_SENT_CHAT_MESSAGE, L(1L));
