@@ -515,6 +515,7 @@ public class SocialTests : GameTest, IDisposable
 		Assert.True(Shown(other + "/DonateBtn"));
 		Assert.False(Shown(mine + "/DonateBtn"));
 
+		// No message of the client fills the received-troops table (jobs.md J35): set as a donation would.
 		Chat.recvTroopsTable[1024] = 12;
 		Frames(1);
 		Assert.Equal("12/30", Text(other + "/DonateProgress"));
