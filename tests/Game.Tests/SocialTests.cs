@@ -17,7 +17,8 @@ public class SocialTests : GameTest, IDisposable
 	{
 		Dispose();
 		LoadScene();
-		Main.AddModule(typeof(TimeManager), "TimeManager");
+		foreach (Type module in new[] { typeof(TimeManager), typeof(UIManager), typeof(AudioManager) })
+			Main.AddModule(module, module.Name);
 		TimeManager.SetServerTime(1000000);
 		ClientStore.SetUserId("7");
 	}
