@@ -12,6 +12,7 @@ public class SocialTests : GameTest, IDisposable
 {
 	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
 	const string Dlg = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog";
+	Wire wire;
 
 	public SocialTests()
 	{
@@ -26,6 +27,16 @@ public class SocialTests : GameTest, IDisposable
 	/// <summary>The game's static state these tests touch, back to its start.</summary>
 	public void Dispose()
 	{
+		if (wire != null)
+			wire.Dispose();
+		if (UserData.Instance)
+			UserData.Instance.Clear(true);
+		if (BaseMissionGuide.Instance != null)
+			BaseMissionGuide.Instance.Stop();
+		MassPointCtrl.Clear();
+		BuildingFarmer.DelAllFarmer();
+		Loading.stop = null;
+		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Chat.Clear();
 		Chat.jieBingMsgTrTable.Clear();
 		Chat.recvTroopsTable.Clear();
@@ -41,6 +52,7 @@ public class SocialTests : GameTest, IDisposable
 		AccountInformation.Clear();
 		AccountInformation.firstsetnickname = 0;
 		MainInfo.Clear();
+		SetStatic(typeof(MainInfo), "lastCallTime", 0f);
 		VisitCtrl.Clear();
 		AlertDialog.Clear();
 		AlertDialog.showValue = new AlertDialog.ShowValue(null, null, null, null, null);
@@ -108,11 +120,34 @@ public class SocialTests : GameTest, IDisposable
 		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(data));
 	}
 
-	/// <summary>The player in the city: the HUD opens as the game opens it on reaching the city.</summary>
-	static void City(Dictionary<string, object> data)
+	/// <summary>
+	/// The player in the city as the game enters it: the resident modules as Main's start adds them, Main.InitSceneMain
+	/// (the HUD opens), the server's user data (1001) and a 1003 for each building type given (level 1, keyed by
+	/// type). The city's other requests at its start go unanswered here.
+	/// </summary>
+	Wire City(Dictionary<string, object> data, params string[] buildings)
 	{
-		User(data);
-		MainInfo.Open();
+		foreach (Type module in new[] { typeof(AssetManager), typeof(EffectManager), typeof(Loading), typeof(ResourceTopupEffect), typeof(StaticShowLoading) })
+			Main.AddModule(module, module.Name);
+		Frames(3);
+		wire = new Wire();
+		Main.InitSceneMain();
+		Assert.Equal(L(1001L, null), wire.NextRequest());
+		data["building_amount"] = (long)buildings.Length;
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(data));
+		for (int i = 0; i < buildings.Length; i++)
+			Reply(1003, L(buildings[i], D("bldtype", buildings[i], "bldlvl", 1L, "bldcoor", L(20 * i, 0))));
+		Frames(1);
+		wire.All();
+		return wire;
+	}
+
+	/// <summary>The HUD's side buttons, slid out with its main button (which takes a click half a second after the last).</summary>
+	static void SlideOutHud()
+	{
+		Frames(20);
+		PlayerClick(UIMainInfo.PATH_MAIN_CTRL_BTN);
+		Frames(5);
 	}
 
 	/// <summary>The next request the game sent, as JSON: [2011,["Stars",1]].</summary>
@@ -126,10 +161,10 @@ public class SocialTests : GameTest, IDisposable
 	const string ChatPath = Stretch + "/Chat";
 	const string Input = ChatPath + "/Middle/inputkuang";
 
-	/// <summary>The chat panel on the world channel, opened as the HUD's chat button opens it.</summary>
+	/// <summary>The chat panel on the world channel, opened with the HUD's chat button.</summary>
 	static void OpenChat()
 	{
-		Chat.Instance().SetDynamicVisible(true);
+		PlayerClick(UIMainInfo.PATH_MAIN_CHAT_BTN);
 		PlayerClick(ChatPath + "/ClassesBtns/WorldBtn");
 	}
 
@@ -159,8 +194,7 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void ChatSendsTheTypedLineOnTheChosenChannelAndTheInviteShortcuts()
 	{
-		City(D("gold", 50L, "aid", 3L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("gold", 50L, "aid", 3L)))
 		{
 			OpenChat();
 			Say(" [b]hello[/b] ");
@@ -192,8 +226,7 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void SpeakerLineNeedsConfirmationAndTenGoldAndTheAllianceChannelNeedsAnAlliance()
 	{
-		City(D("gold", 9L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("gold", 9L)))
 		{
 			OpenChat();
 			PlayerClick(ChatPath + "/ClassesBtns/LabaBtn");
@@ -232,8 +265,7 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void ChatLinkShowsTheTextBeforeTheBarAndSendsItsOperationWithTheParameter()
 	{
-		User(D("aid", -1L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("aid", -1L)))
 		{
 			OpenChat();
 			string join = Shortcut(0, "12", "Stars");
@@ -249,7 +281,7 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void RichTextCutsALineAtItsLinkAndWrapsLongTextCarryingItsColour()
 	{
-		User(D("aid", -1L));
+		City(D("aid", -1L));
 		OpenChat();
 
 		// The line "[00FF00]ann[-][FFFFFF][12:00][-]:[00FF00]...[-]" is 8 px a visible character, 500 px a line.
@@ -606,10 +638,10 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void MailboxListsTheMailsCountsTheUnreadReadsOneAndTakesItsAttachment()
 	{
-		City(D("name", "me"));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me")))
 		{
-			Email.ShowEmail(Email.EmailType.Email);
+			SlideOutHud();
+			PlayerClick(UIMainInfo.PATH_MAIN_MAIL_BTN);
 			Assert.Equal("[1050,[]]", Next(wire));
 			Assert.Equal("[1019,[]]", Next(wire));
 			Frames(1);
@@ -652,8 +684,7 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void FirstUnreadReportOpensTheReportsWhichOfferRevengeOnlyToTheRevengeList()
 	{
-		City(D("name", "me"));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me")))
 		{
 			Reply(RpcDispatch.RPC_CLIENT_EMAIL_INFO, L(Report("r1", "8", 0, 0, 999500), Report("r2", "9", 1, 1)));
 			Assert.Equal(1, EmailBattleReport.UnreadCount);
@@ -707,10 +738,9 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void UnreadCountsFollowTheServerAndFallByOneForEachUnreadMailRead()
 	{
-		City(D("name", "me"));
-		EmailBattleReport.firstOpenLock = true;
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me")))
 		{
+			EmailBattleReport.firstOpenLock = true;
 			Email.ShowEmail(Email.EmailType.Email);
 			Reply(RpcDispatch.RPC_CLIENT_EMAIL_NEW_NUM, L(2L, 3L, 9L));
 			Assert.Equal("2", Badge(MailBadge));
@@ -746,12 +776,12 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void RankingShowsTheMilitaryPagesTurnsThemAndOpensAnAllianceFromItsTab()
 	{
-		City(D("jungong", 500L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("jungong", 500L)))
 		{
 			// Page 1 is asked for at login.
 			Reply(RpcDispatch.RPC_CLIENT_ON_GET_MILITARY_RANK_DATA, Military(1, 25, L("u1", "ann", 1200L, "", ""), L("u2", "bob", 900L, "", "")));
-			Ranking.Open();
+			SlideOutHud();
+			PlayerClick(UIMainInfo.PATH_MAIN_RANK_BTN);
 			string rows = Ranks + "/MidPart/MilitaryList/ScrollParent/MilitaryItem";
 			Assert.Equal("ann", Text(rows + "0/Label1"));
 			Assert.Equal(RankInfo.GetName(10), Text(rows + "0/Label2"));
@@ -814,7 +844,7 @@ public class SocialTests : GameTest, IDisposable
 	public void RankLadderShowsEveryRankThePlayersRankAndTheNextOne()
 	{
 		City(D("jungong", 1000L));
-		Rank.Instance().SetVisible(true);
+		PlayerClick(UIMainInfo.PATH_MAIN_RANK);
 		Assert.Equal("见习士兵", Text(Stretch + "/RankList/rank/rank1/rankname"));
 		Assert.Equal("112908", Text(Stretch + "/RankList/rank/rank97/rankvalue"));
 		Assert.Equal(RankInfo.GetName(9), Text(Stretch + "/Rank/bg2/currank"));
@@ -850,13 +880,11 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void RenameSendsTheCleanedNewNameAndTheServersNameReachesTheHudAndThePanel()
 	{
-		City(D("name", "Old", "gold", 30L));
-		// The panel's resource lines need the city's buildings, which this test does not build.
-		Record.Exception(() => AccountInformation.Instance().SetVisible(true));
-		Assert.Equal("7", Text(Account + "/uid"));
-		Assert.Equal("Old", Text(Account + "/nickname"));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "Old", "gold", 30L), "b1001", "b1002"))
 		{
+			PlayerClick(UIMainInfo.PATH_MAIN_PLAYER_INFO_BTN);
+			Assert.Equal("7", Text(Account + "/uid"));
+			Assert.Equal("Old", Text(Account + "/nickname"));
 			PlayerClick(Account + "/changename");
 			Assert.False(Shown(Account));
 			Assert.Equal("Old", Value(NickName + "/nicknameinput"));
@@ -879,9 +907,8 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void NicknameMustBeNewAndNotEmptyAndEachServerAnswerShowsItsDialog()
 	{
-		City(D("name", "Old"));
-		// The panel's resource lines need the city's buildings, which this test does not build.
-		Record.Exception(() => AccountInformation.Instance().SetVisible(true));
+		City(D("name", "Old"), "b1001", "b1002");
+		PlayerClick(UIMainInfo.PATH_MAIN_PLAYER_INFO_BTN);
 		PlayerClick(Account + "/changename");
 		PlayerClick(NickName + "/fyes");
 		Assert.Equal("请修改昵称!", DialogText());
