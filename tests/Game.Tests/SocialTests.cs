@@ -310,6 +310,13 @@ public class SocialTests : GameTest, IDisposable
 	const string MainPath = Stretch + "/AllianceMainPanel";
 	const string Update = MainPath + "/MidPart/Update Alliance";
 
+	/// <summary>The alliance hall tapped (the host's tap, which FingerManager hands to the city) and a button of its menu.</summary>
+	static void Hall(string button)
+	{
+		Player.Tap(Player.ScreenPoint(CityBuildingCtrl.Instance.GetBuildingByKey("b1020").gameObject));
+		PlayerClick(Stretch + "/BuildingMenu/Container/" + button);
+	}
+
 	static string Info(string value)
 	{
 		return Text(MainPath + "/MidPart/Alliance Info/Infos/" + value + "/Value");
@@ -334,10 +341,9 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void AllianceFormCreatesOnceTheMineralSufficesAndTheEditChangesTheAnnouncement()
 	{
-		User(D("name", "me", "cash", 1000L, "aid", -1L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me", "cash", 1000L, "aid", -1L), "b1001", "b1020"))
 		{
-			AllianceCtrl.OpenCreation();
+			Hall("btn09");
 			Assert.Equal("[2021,[20]]", Next(wire));
 			Assert.True(Shown(Creation));
 			Assert.Equal("[FF0000]80000[-]", Text(Creation + "/CreateBtn/Price"));
@@ -378,10 +384,9 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void AllianceListShowsTheAlliancesByRankSearchesAndAppliesUntilThePlayerJoins()
 	{
-		User(D("aid", -1L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("aid", -1L), "b1001", "b1020"))
 		{
-			AllianceCtrl.OpenList();
+			Hall("btn10");
 			Assert.Equal("[2021,[20]]", Next(wire));
 			Reply(RpcDispatch.RPC_CLIENT_ALLIANCE_GET_RANDOM_N, L(0L, D("12", Brief("Stars", 2, 1), "13", Brief("Moons", 1, 0))));
 			Assert.Equal("Moons", Text(List + "/List/Alliance Item 1/Name"));
@@ -419,10 +424,9 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void AllianceMainPanelShowsTheRosterKicksApprovesAndDisbands()
 	{
-		User(D("name", "me", "aid", 5L, "alliance_title", 64L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me", "aid", 5L, "alliance_title", 64L), "b1001", "b1020"))
 		{
-			AllianceCtrl.OpenMainPanel();
+			Hall("btn11");
 			Assert.Equal("[2023,[]]", Next(wire));
 			Assert.Equal("[2019,[]]", Next(wire));
 			Assert.Equal("解散联盟", Text(MainPath + "/LeftPart/DismissBtn/Label"));
@@ -476,10 +480,9 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void CheckinShowsWhoCheckedInChecksInAndPicksTheReachedPackage()
 	{
-		User(D("name", "me", "aid", 5L));
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me", "aid", 5L), "b1001", "b1020"))
 		{
-			AllianceCtrl.OpenEventPanel();
+			Hall("btn28");
 			Assert.Equal("[2023,[]]", Next(wire));
 			Assert.Equal("[2019,[]]", Next(wire));
 			Assert.Equal("[2026,[]]", Next(wire));
