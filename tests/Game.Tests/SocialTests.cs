@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Chat, alliance, mail, rankings and account (jobs J30-J41), in the host's scene with the shipped views, through
-/// the game's own entry points, the player's clicks and typing, and the server's replies.
+/// Chat, alliance, mail, rankings and account (jobs J30-J41): the host's scene and the shipped views, the city as
+/// Main.InitSceneMain brings it up, the screens opened from the HUD and the alliance hall's menu, the player's taps,
+/// clicks and typing as the host delivers them, and the server's replies.
 /// </summary>
 public class SocialTests : GameTest, IDisposable
 {
@@ -719,11 +720,12 @@ public class SocialTests : GameTest, IDisposable
 	[Fact]
 	public void FeedbackIsSentWithItsTypeAfterConfirmationAndNotWhenEmpty()
 	{
-		using (Wire wire = new Wire())
+		using (Wire wire = City(D("name", "me")))
 		{
-			Email.ShowEmail(Email.EmailType.Email);
-			Next(wire);
-			Next(wire);
+			SlideOutHud();
+			PlayerClick(UIMainInfo.PATH_MAIN_MAIL_BTN);
+			Assert.Equal("[1050,[]]", Next(wire));
+			Assert.Equal("[1019,[]]", Next(wire));
 			PlayerClick(UIEmail.PATH_EMAIL_CONTACT_BT);
 			PlayerClick(UIEmail.PATH_EMAIL_FEEDBACK_BT);
 			Assert.Equal("发送内容不能为空", DialogText());
