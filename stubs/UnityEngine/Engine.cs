@@ -640,9 +640,9 @@ namespace UnityEngine
 		const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		/// <summary>
-		/// Engine components copy their whole state. Scripts copy what Unity serializes: public
-		/// fields that are not readonly or [NonSerialized], of serializable types; other fields keep
-		/// the values the constructor gave them.
+		/// Engine components copy their whole state. Scripts copy what Unity serializes: public (or
+		/// [SerializeField]) fields that are not readonly or [NonSerialized], of serializable types;
+		/// other fields keep the values the constructor gave them.
 		/// </summary>
 		static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
 		{
@@ -657,7 +657,7 @@ namespace UnityEngine
 						if (!f.IsInitOnly) f.SetValue(dst, f.GetValue(src));
 						continue;
 					}
-					if (!f.IsPublic || f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
 					if (!Serializable(f.FieldType, 0)) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
 				}

@@ -31,6 +31,12 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>A private field that Instantiate copies as it copies public ones.</summary>
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
 	/// <summary>
 	/// Base of everything the engine owns. A destroyed object compares equal to null and converts to
 	/// false, as in Unity.

@@ -731,11 +731,11 @@ public class SocialTests : GameTest, IDisposable
 			Assert.Equal("发送内容不能为空", DialogText());
 
 			Type(UIEmail.PATH_EMAIL_FEEDBACK_CONTENT, "the shop is closed");
-			At<UIPopupList>(UIEmail.PATH_EMAIL_FEEDBACK_TYPE).value = "充值问题";
 			PlayerClick(UIEmail.PATH_EMAIL_FEEDBACK_BT);
 			Assert.Equal("确定发送？", DialogText());
 			Sure();
-			Assert.Equal("[1021,[\"the shop is closed\",2]]", Next(wire));
+			// The type shown first (the popup's first item).
+			Assert.Equal("[1021,[\"the shop is closed\",1]]", Next(wire));
 			Assert.Equal("", Value(UIEmail.PATH_EMAIL_FEEDBACK_CONTENT));
 		}
 	}

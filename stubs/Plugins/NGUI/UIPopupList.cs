@@ -11,7 +11,7 @@ public class UIPopupList : MonoBehaviour
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	string mSelected;
+	[SerializeField] string mSelected;
 
 	public string value
 	{
