@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: reads a view that the build ships (src/Resources/PATH.prefab), the plain text form of
 // a prefab, and builds its tree outside the scene. One line per object below the root:
-//   path: Type, Type             the object (made along the path) with those components; an empty path is the root
+//   path: Type, Type             the object (made along the path) with those components (each once); an empty path is
+//                                the root
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
 //                                of the view ("." the root), for an array or list several, split by ",";
@@ -35,8 +36,12 @@ namespace UnityEngine
 				if (rest.Contains("="))
 					values.Add(new KeyValuePair<GameObject, string>(go, rest));
 				else if (rest.Length > 0)
-					foreach (string type in rest.Split(','))
-						go.AddComponent(TypeNamed(type.Trim()));
+					foreach (string typeName in rest.Split(','))
+					{
+						Type type = TypeNamed(typeName.Trim());
+						if (!go.m_components.Exists(c => c.GetType() == type))
+							go.AddComponent(type);
+					}
 			}
 			foreach (KeyValuePair<GameObject, string> v in values)
 				Set(root, v.Key, v.Value);
