@@ -85,11 +85,16 @@ namespace UnityEngine
 			Type type;
 			if (types.TryGetValue(name, out type))
 				return type;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			// The scripts' and plug-ins' assemblies, loaded or not yet: those the program references, and theirs.
+			List<Assembly> all = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+			for (int i = 0; i < all.Count; i++)
 			{
-				type = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				type = all[i].GetType(name) ?? all[i].GetType("UnityEngine." + name);
 				if (type != null)
 					return types[name] = type;
+				foreach (AssemblyName reference in all[i].GetReferencedAssemblies())
+					if (!all.Exists(a => a.GetName().Name == reference.Name))
+						all.Add(Assembly.Load(reference));
 			}
 			throw new ArgumentException("no component type " + name);
 		}
