@@ -36,6 +36,10 @@ public class StartTests : GameTest, IDisposable
 		LoginedServerInfo.serverName = string.Empty;
 		LoginedServerInfo.replayURL = Config.defaultReplayURL;
 		Email.totalEmailCount = 0;
+		MainInfo.Clear();
+		Settings.Clear();
+		// The HUD's half-second click guard counts from the last test's clock.
+		typeof(MainInfo).GetField("lastCallTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 	}
 
 	public void Dispose()
@@ -215,6 +219,21 @@ public class StartTests : GameTest, IDisposable
 		Click(Servers + "/Server_1");
 		Until(InCity, "the city");
 
+		// Change account, from the settings the HUD opens: back to the login screen.
+		Login before = Login.GetInstance();
+		Click(UIMainInfo.PATH_MAIN_CTRL_BTN);
+		Frames(5);
+		Click(UIMainInfo.PATH_MAIN_SETTING_BTN);
+		Click(UISettings.PATH_SETTINGS_CHANGE_BTN);
+		Assert.NotSame(before, Login.GetInstance());
+		Assert.Equal(Login.LoginState.NotVerify, Login.state);
+		Assert.Equal(string.Empty, Login.loginKey);
+		Until(() => GameObject.Find(Stretch + "/LoginPanel/LoginControl/LoginBt"), "the login panel");
+		Click(Stretch + "/LoginPanel/LoginControl/LoginBt");
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		Click(Servers + "/Server_1");
+		Until(InCity, "the city");
+
 		server.Stop();
 		Until(() => AlertText() == "网络异常，请检查您的网络连接或账号是否在别处登录", "the network error dialog");
 		Assert.False(Net.GetInstance().HaveConnected());
@@ -224,13 +243,6 @@ public class StartTests : GameTest, IDisposable
 		Assert.Null(UserData.Instance);
 		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list after the relogin");
 		Assert.Equal(Login.LoginState.WaitChooseServer, Login.state);
-
-		Login before = Login.GetInstance();
-		Click(UIMainInfo.PATH_MAIN_SETTING_BTN);
-		Click(UISettings.PATH_SETTINGS_CHANGE_BTN);
-		Assert.NotSame(before, Login.GetInstance());
-		Assert.Equal(Login.LoginState.NotVerify, Login.state);
-		Assert.Equal(string.Empty, Login.loginKey);
 	}
 
 	// J6
