@@ -4,7 +4,7 @@
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
 //                                of the view ("." the root), for an array or list several, split by ","
-//   path: active = false         a hidden start; likewise tag = NAME, layer = N
+//   path: active = false         a hidden start; likewise tag = NAME, layer = N (or the layer's name)
 //   # ...                        a comment
 using System;
 using System.Collections;
@@ -101,7 +101,10 @@ namespace UnityEngine
 				else if (target == "tag")
 					go.tag = value;
 				else if (target == "layer")
-					go.layer = int.Parse(value, CultureInfo.InvariantCulture);
+				{
+					int layer;
+					go.layer = int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out layer) ? layer : LayerMask.NameToLayer(value);
+				}
 				else
 					throw new ArgumentException("no object member " + target);
 				return;
