@@ -894,7 +894,6 @@ public class Soldier : FightUnit {
         cachedTr.position = tarPos;
     }
 
-    Transform cachedTr;
     private void Awake() {
         cachedTr = transform;
     }

@@ -484,7 +484,19 @@ namespace UnityEngine
 
 		public Collider collider { get { return m_collider; } }
 		public Vector3 point { get { return m_point; } }
-		public Transform transform { get { return m_collider != null ? m_collider.transform : null; } }
+		/// <summary>As in Unity: the transform of the rigidbody the collider belongs to, else the collider's own.</summary>
+		public Transform transform
+		{
+			get
+			{
+				if (m_collider == null)
+					return null;
+				for (Transform t = m_collider.transform; t != null; t = t.parent)
+					if (t.GetComponent<Rigidbody>() != null)
+						return t;
+				return m_collider.transform;
+			}
+		}
 	}
 
 	public static class Random

@@ -4,7 +4,7 @@
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
 //                                of the view ("." the root), for an array or list several, split by ","
-//   path: active = false         a hidden start; likewise tag = NAME, layer = N (or the layer's name)
+//   path: active = false         a hidden start; likewise tag = NAME, layer = N
 //   # ...                        a comment
 using System;
 using System.Collections;
