@@ -3,7 +3,8 @@
 //   path: Type, Type             the object (made along the path) with those components; an empty path is the root
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
-//                                of the view ("." the root), for an array or list several, split by ","
+//                                of the view ("." the root), for an array or list several, split by ",";
+//                                a Vector3 as "x y z"
 //   path: active = false         a hidden start; likewise tag = NAME, layer = N
 //   # ...                        a comment
 using System;
@@ -135,6 +136,11 @@ namespace UnityEngine
 				return Find(root, value, false).GetComponent(type);
 			if (type.IsEnum)
 				return Enum.Parse(type, value);
+			if (type == typeof(Vector3))
+			{
+				string[] xyz = value.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				return new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
+			}
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
 			if (element != null)
 			{
