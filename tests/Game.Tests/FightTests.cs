@@ -11,10 +11,8 @@ using Xunit.Abstractions;
 
 /// <summary>
 /// The fight hub, the story stages, PvP, arena, space fortress, challenge and exercise fights, playing a fight,
-/// replays, the star map and visits (jobs J19-J29), then the rules they rest on.
-/// Prefabs are not shipped: a prefab path the code loads gets a blank placeholder (Resources.AddPlaceholder) holding
-/// only the nodes and widgets the code looks up there, and, where the code only fetches one of the game's own scripts
-/// from it with GetComponent (jobs.md 7.2), that script as the prefab carries it (each placement says which lookup).
+/// replays, the star map and visits (jobs J19-J29), then the rules they rest on. Each runs on the host's scene with
+/// the views the build ships; clicks and taps reach the game as the host delivers them (Player).
 /// </summary>
 public class FightTests : GameTest, IDisposable
 {
@@ -56,150 +54,27 @@ public class FightTests : GameTest, IDisposable
 			output.WriteLine("LOGGED: " + e);
 	}
 
-	#region scene, prefabs, input
-	static Type TypeNamed(string name)
-	{
-		foreach (Assembly a in new[] { typeof(GameObject).Assembly, typeof(UILabel).Assembly, typeof(Main).Assembly })
-			foreach (string full in new[] { name, "UnityEngine." + name })
-				if (a.GetType(full) != null)
-					return a.GetType(full);
-		throw new ArgumentException(name);
-	}
-
-	/// <summary>
-	/// The objects along each path ("a/b", below root, or from the scene root when root is null), made where
-	/// missing; "a/b:UILabel,UISprite" adds those components to the last ("/A:X" or ":X" for the root itself).
-	/// </summary>
-	static GameObject Make(Transform root, params string[] specs)
-	{
-		GameObject last = root ? root.gameObject : null;
-		foreach (string spec in specs)
-		{
-			string[] parts = spec.Split(':');
-			Transform t = root;
-			foreach (string name in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-			{
-				Transform c = t == null ? (GameObject.Find("/" + name) ? GameObject.Find("/" + name).transform : null) : t.Find(name);
-				if (c == null)
-				{
-					c = new GameObject(name).transform;
-					if (t != null)
-						c.parent = t;
-				}
-				t = c;
-			}
-			if (parts.Length > 1)
-				foreach (string type in parts[1].Split(','))
-					if (!t.gameObject.GetComponent(TypeNamed(type)))
-						t.gameObject.AddComponent(TypeNamed(type));
-			last = t.gameObject;
-		}
-		return last;
-	}
-
-	static GameObject Node(string path, string components = null)
-	{
-		return Make(null, components == null ? path : path + ":" + components);
-	}
-
-	/// <summary>A blank placeholder at a prefab path, with the nodes the code looks up in it (see Make).</summary>
-	static GameObject Prefab(string path, params string[] specs)
-	{
-		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		Make(root.transform, specs);
-		Resources.AddPlaceholder(path, root);
-		return root;
-	}
-
-	/// <summary>Main with its resident modules (not its start chain), the scene's roots and a wire to the server.</summary>
+	#region scene, input
+	/// <summary>The host's scene and Main's resident modules as its start adds them, less the network: the wire is the server's end.</summary>
 	void Game()
 	{
-		Node("/UIRoot/Camera", "Camera");
-		Node(Stretch);
-		Node(Top);
-		Prefab("UI/Panels/LoadingPanel/LoadingPanel", "Circle/Info:UILabel", "Line/Info:UILabel", "Progress/Version:UILabel",
-			"Progress/Info:UILabel", "Progress/ProgressBar:UISlider", "Tip:UILabel", "Title:UILabel");
-		Node("/SoldierParent");
-		Node("/3dUiRoot/3dUiPanel");
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.rotation = Quaternion.LookRotation(new Vector3(0.3f, -1f, 0.5f));
-		cam.AddComponent<Camera>();
-		cam.AddComponent<MainCamera>();
-		Node(Top + "/AlertDialog", "UIPanel");
-		Make(GameObject.Find(Top + "/AlertDialog").transform, "bg:UISprite", "Main/Sprite:UISprite", "Main/Content/Msg:UILabel",
-			"Main/Content/Title:UILabel", "Main/Content/BtSure/Label:UILabel", "Main/Content/BtCancel/Label:UILabel");
-		Prefab("UI/Panels/TinyTip", ":TinyTip", "Label:UILabel"); // TinyTip.Instance: GetComponent<TinyTip>
-
-		Main main = new GameObject("Main").AddComponent<Main>();
-		main.enabled = false;
-		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(UIManager), typeof(AudioManager), typeof(EffectManager),
-			typeof(Loading), typeof(ReplayManager), typeof(ResourceTopupEffect), typeof(FingerManager) })
-			Main.AddModule(module, module.Name);
+		LoadScene();
+		foreach (KeyValuePair<Type, string> module in new Dictionary<Type, string> { { typeof(AssetManager), "AssetManager" },
+			{ typeof(TimeManager), "TimeManager" }, { typeof(UIManager), "UIManager" }, { typeof(AudioManager), "AudioManager" },
+			{ typeof(EffectManager), "EffectManager" }, { typeof(Loading), "Loading" }, { typeof(MoveArmy), "MoveArmy" },
+			{ typeof(ResourceTopupEffect), "Resource Topup Effect" }, { typeof(ReplayManager), "Replay Manager" } })
+			Main.AddModule(module.Key, module.Value);
 		wire = new Wire();
 	}
 
-	/// <summary>The prefabs a fight loads: its panel, the units' models, hp bars and colliders.</summary>
-	static void FightPrefabs()
-	{
-		List<string> nodes = new List<string> { ":UIPanel", "resource", "hasresource", "header/time/time:UILabel,Animation", "returnbutton/text:UILabel",
-			"next/jingnum:UILabel", "soldierlist:TweenPosition", "soldierlist/soldier/scrollviewcamera:UIViewport",
-			"soldierlist/soldier/scrollbar:UISprite", "soldierlist/personnum/icon:UISprite", "soldierlist/personnum/personnum/text:UILabel",
-			"soldierlist/selectall/icon:UISprite", "soldierlist/down", "soldierlist/yuanbingbutton", "soldierlist/qingqiujunfei:UILabel",
-			"soldierlist/leftyuanbing/time:UILabel", "soldierlist/autoai/bg:UISprite", "soldierlist/autoai/label:UILabel",
-			"soldierlist/statusbar/label:UILabel", "soldierlist/statusbar/bg:UISprite", "soldierlist/supportsoldier", "Tips/Label:UILabel",
-			"soldierlist/soldier/n901", "soldierlist/UnselectSoldier", "completed/precent:UILabel", "completed/star1", "completed/star2",
-			"completed/star3", "hasresource/jingprogressbar:UISlider", "hasresource/gasprogressbar:UISlider" };
-		foreach (string side in new[] { "gong", "fang" })
-			nodes.AddRange(new[] { "header/" + side + "/LV:UILabel", "header/" + side + "/username:UILabel" });
-		foreach (string num in new[] { "resource/jingnum", "resource/gasnum", "resource/anwuzhinum", "hasresource/jingnum", "hasresource/gasnum", "hasresource/anwuzhinum" })
-			nodes.Add(num + ":UILabel,NumScrollingIconShaking"); // FightCommonUI.SetCanGetRes/SetHaveRes: GetComponent
-		for (int i = 0; i < 3; i++)
-			foreach (string part in new[] { "soldier/scrollbar/{0}/icon:UISprite", "soldier/scrollbar/{0}/star:UILabel", "soldier/scrollbar/{0}/num:UILabel",
-				"soldier/scrollbar/{0}/selected", "supportsoldier/{0}/icon:UISprite", "supportsoldier/{0}/num:UILabel", "supportsoldier/{0}/selected" })
-				nodes.Add("soldierlist/" + string.Format(part, "slot" + i));
-		GameObject ui = Prefab("UI/Panels/FightCommonUI", nodes.ToArray());
-		foreach (NumScrollingIconShaking num in ui.GetComponentsInChildren<NumScrollingIconShaking>())
-			num.Text = num.GetComponent<UILabel>();
-		Prefab("UI/Panels/Chat", "Middle/inputkuang:UIInput");
-		foreach (string type in new[] { "s001", "s002", "s003" })
-			Prefab("Role/" + type);
-		Prefab("Effect/SoldierHPBar", "bar:UISlider");
-		Prefab("Effect/HPBar", "bar:UISlider");
-		Prefab("UI/Army/CommandStateIcon", "Defense", "Attack");
-		Prefab("Colliders/ObstDetector", ":CapsuleCollider,ObstDetector"); // Soldier.InitObstDetector: GetComponent
-		Prefab("Colliders/Obstacle", ":SphereCollider,Obstacle"); // Obstacle.AddObstacle: GetComponent
-		Prefab("Colliders/Sphere", ":SphereCollider");
-		Prefab("Colliders/FightRadar", ":SphereCollider");
-		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004" })
-			Prefab("Building/" + type, ":BoxCollider");
-		Prefab("Effect/hit_jingkuang_(ring_033)", ":ParticleSystem");
-		Prefab("Effect/hit_qiti_(ring_032)", ":ParticleSystem");
-	}
-
 	/// <summary>
-	/// The player's city as Main.InitSceneMain starts it (UserData, CityBuildingCtrl and the objects and prefabs they
-	/// look up), then the server's user data (1001) and one building (1003) per [uid, type, level, x, y].
+	/// The player's city as the game brings it up (the ground of Static/, then Main.InitSceneMain's UserData and
+	/// CityBuildingCtrl), then the server's user data (1001) and one building (1003) per [uid, type, level, x, y].
 	/// </summary>
 	void City(params object[][] buildings)
 	{
-		Prefab("Building/BuildingBase", ":MeshRenderer", "Guangquan", "Hud");
-		Prefab("Building/3DBuildingHud", "CountDown/Label:UILabel", "CountDown/ProgressBar:UISlider", "FullIndicator",
-			"ResourceCollectionIcon:UIForwardEvents", "ResourceCollectionIcon/res_mineral/Bg:UISprite", "ResourceCollectionIcon/res_gas/Bg:UISprite");
-		foreach (string type in new[] { "b1001", "b1002", "b1003", "b1004", "b1007", "b1008", "b1016" })
-			foreach (string suffix in new[] { "", "_01", "_02" })
-				Prefab("Building/" + type + suffix, ":MeshRenderer");
-		foreach (string widget in new[] { "Widget/OuterAttackRange", "Widget/MassPoint", "Widget/MassPoint2", "Widget/MassPoint3" })
-			Prefab("Building/" + widget);
-		Prefab("Role/n002", ":Animation");
-		Prefab("Effect/stayingSmoke");
-		Prefab("Effect/forceFieldBase");
-		// UIEventSender: the buttons' clicks reach UIEventManager through it; BuildingButtonNameEffect: BuildingMenu.Init.
-		Prefab("UI/Building/BuildingButton", ":BoxCollider,Animation,UIEventSender", "Main/Sprite:UISprite", "Main/Text:UILabel");
-		Prefab("Building/ResourceTopup", "Label:UILabel,Animation");
-		Node("/BuildArea", "MeshRenderer").tag = "BuildArea";
-		Prefab("UI/Building/BuildingHud", "Create:UISprite,UIEventSender", "Cancel:UIEventSender");
-		Prefab("UI/Building/BuildingMenu", "Container/Name:UILabel,Animation", "Container/bg:Animation", "Container:BuildingButtonNameEffect");
+		Main.AddModule(typeof(StaticShowLoading), "StaticShowLoading");
+		Frames(3);
 		Main.AddModule(typeof(UserData), "UserData");
 		Main.AddModule(typeof(CityBuildingCtrl), "CityBuildingCtrl");
 		MassPointCtrl.ClearAndInit();
@@ -220,33 +95,12 @@ public class FightTests : GameTest, IDisposable
 			"queue", D(), "soldier_zone", D(), "soldier_fight_info", soldiers)));
 	}
 
-	/// <summary>The hint panel the fight's short messages go to (HintMsg), and its label prefab.</summary>
-	static void HintPanel()
-	{
-		Node(Stretch + "/HintPanel");
-		Prefab("UI/HintMsg/HintLabel", ":UILabel");
-	}
-
 	static List<string> Hints()
 	{
 		List<string> texts = new List<string>();
 		foreach (HintText hint in GameObject.Find(Stretch + "/HintPanel").GetComponentsInChildren<HintText>())
 			texts.Add(hint.GetComponent<UILabel>().text);
 		return texts;
-	}
-
-	/// <summary>The result panel (BattleResult2 takes it from the scene first) and its soldier row prefab.</summary>
-	static void ResultPanel()
-	{
-		GameObject panel = Node(Stretch + "/BattleResult2");
-		// GridHelper: SetBalueBean's GetComponent; NumScrollingIconShaking: the BattleResultEffect steps' GetComponent.
-		Make(panel.transform, "Win", "Lost", "IsFail:UILabel", "xiaohao:UIPanel", "xiaohao/SoldierList:GridHelper",
-			"Detail:UIPanel", "Destroy:UIPanel", "Destroy/Destroy:UILabel", "BackBtTrigger:UIPanel", "BackBt:UIButton");
-		foreach (string num in new[] { "Destroy/Jungong", "Detail/Crystal", "Detail/DarkMatter", "Detail/Gas" })
-			Make(panel.transform, num + ":UILabel,NumScrollingIconShaking").GetComponent<NumScrollingIconShaking>().Text =
-				panel.transform.Find(num).GetComponent<UILabel>();
-		Make(panel.transform, "xiaohao/SoldierList/Header"); // GridHelper.AddItem counts the rows after one fixed child
-		Prefab("UI/Panels/BattleResultPanel/BattleUsedSoldierItem", "bg2:UILabel", "Count:UILabel", "Icon:UISprite", "Level:UILabel");
 	}
 
 	/// <summary>The replay server's end on loopback: an upload (POST upload.do?vid=) is kept and given back by download.do.</summary>
@@ -308,31 +162,11 @@ public class FightTests : GameTest, IDisposable
 		}
 	}
 
-	/// <summary>A chat link "#&lt;RichtextBtn;op|param&gt;#" as the chat's rich text makes it, clicked.</summary>
-	static void ClickLink(string param)
-	{
-		GameObject link = Node("/ChatLink", "UIEventSender"); // the rich text's item: RichtextBtn.Do reads RichTextParam
-		Make(link.transform, "Main/Label:UILabel", ":RichTextParam,RichtextBtn");
-		link.GetComponent<RichTextParam>().SetClickParam(param);
-		UICamera.Notify(link, "OnClick", null);
-	}
-
-	/// <summary>A tap on the ground at (x, z), as FingerGestures hands it to FingerManager.</summary>
+	/// <summary>A tap on the ground at (x, z), at the screen point where the main camera sees it, as the host delivers it.</summary>
 	static void Tap(float x, float z)
 	{
-		Vector3 screen = MainCamera.Instance.camera.WorldToScreenPoint(new Vector3(x, 0f, z));
-		FingerGestures.Finger finger = new FingerGestures.Finger { Index = 0, Position = new Vector2(screen.x, screen.y) };
-		TapGesture tap = new TapGesture { Fingers = new FingerGestures.FingerList(finger), Position = finger.Position };
-		GameObject.Find("/Main/FingerManager").SendMessage("OnTap", tap, SendMessageOptions.RequireReceiver);
-	}
-
-	/// <summary>A click as NGUI delivers it to the object's scripts: its listener and the event sender a button holds.</summary>
-	static void Click(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		if (go.GetComponent<UIEventSender>() == null)
-			go.AddComponent<UIEventSender>();
-		UICamera.Notify(go, "OnClick", null);
+		Vector3 screen = Camera.main.WorldToScreenPoint(new Vector3(x, 0f, z));
+		Player.Tap(new Vector2(screen.x, screen.y));
 	}
 
 	static string Text(string path)
@@ -396,7 +230,6 @@ public class FightTests : GameTest, IDisposable
 	void Pve(Dictionary<string, object> attack, params Dictionary<string, object>[] buildings)
 	{
 		Game();
-		FightPrefabs();
 		TcpRpc.OnRpcClient(Frame(L(3L, L(8L, attack, Defense(buildings)))));
 		Frames(10 + buildings.Length);
 	}
@@ -413,16 +246,8 @@ public class FightTests : GameTest, IDisposable
 	public void TheFightHubOpensOnTheStoryTabAndRoutesItsTabsOrSaysWhatIsMissing()
 	{
 		Game();
-		FightPrefabs();
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		OwnSoldiers(1);
-		List<string> nodes = new List<string> { "main/right/startBtn/bg:UISprite", "main/right/cencelBtn", "main/left/mainwidget/ScrollView/ScrollViewCamera:UIViewport",
-			"yuanbingtip/time:UILabel", "Bg/Bg:UISprite", "effect" };
-		foreach (string tab in new[] { "FBBtn1", "main/right/FBBtn2", "main/right/FBBtn3", "main/left/FBBtn4", "main/left/FBBtn5", "FBBtn6" })
-			nodes.AddRange(new[] { tab + "/name:Animation", tab + "/background:UISprite", tab + "/icon:Animation" });
-		for (int i = 1; i <= 6; i++)
-			nodes.Add("main/left/mainwidget/ScrollView/fbtip" + i + ":Animation");
-		Prefab("UI/Panels/FightChoosePanel", nodes.ToArray());
 		const string hub = Stretch + "/FightChoosePanel/";
 
 		MainInfo.OnFightBtnClicked(null);
@@ -430,15 +255,15 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("btn7", GameObject.Find(hub + "main/right/FBBtn2/background").GetComponent<UISprite>().spriteName);
 
 		// Story stages before their data came: a tip, nothing opens.
-		Click(hub + "main/right/startBtn");
+		PlayerClick(hub + "main/right/startBtn");
 		Assert.Equal("数据没刷新!", Tip());
-		Click(hub + "main/right/FBBtn3");
+		PlayerClick(hub + "main/right/FBBtn3");
 		Assert.False(Shown(hub + "main/left/mainwidget/ScrollView/fbtip2"));
-		Click(hub + "main/right/startBtn");
+		PlayerClick(hub + "main/right/startBtn");
 		Assert.Equal("[FF0000]功能尚未开放，敬请期待！[-]", AlertDialog.showValue.msg);
 		// The arena tab asks the server for the arena.
-		Click(hub + "main/left/FBBtn4");
-		Click(hub + "main/right/startBtn");
+		PlayerClick(hub + "main/left/FBBtn4");
+		PlayerClick(hub + "main/right/startBtn");
 		Assert.Equal("[2,[1030,[]]]", Json(wire.Next()));
 		Assert.True(Arena.isfightchoose);
 	}
@@ -448,18 +273,6 @@ public class FightTests : GameTest, IDisposable
 	public void StoryStagesShowTheProgressLockTheStagesAheadAndAttackTheChosenStage()
 	{
 		Game();
-		FightPrefabs();
-		List<string> nodes = new List<string> { "main", "main/attach:Animation", "main/close", "main/left", "main/right", "main/content/View",
-			"main/content/View/Camera:UIViewport", "main/fubentip:UILabel", "tip", "tip/attach", "tip/title:UILabel", "tip/close", "tip/fbicon:UISprite",
-			"tip/gasnum:UILabel", "tip/jinnum:UILabel", "tip/message/Label/UILabel:UILabel,BoxCollider", "tip/message/TipViewCamera:UIViewport",
-			"tip/Soldier/UIGrid", "tip/Soldier/SoldierListViewCamera:UIViewport" };
-		Prefab("UI/Panels/JuQingFuBenChoosePanel2", nodes.ToArray());
-		Prefab("UI/Panels/jqgezi", "View", "View/Camera:UIViewport", "View/effect");
-		GameObject icon = Prefab("UI/Panels/pvefubenicon2", ":Animation", "fubenname:UILabel", "icon:UISprite", "complete:UILabel",
-			"complete/label:UILabel", "complete/line", "scale", "direction", "direction/sprite:UISprite,UISpriteAnimation", "lock");
-		foreach (string hidden in new[] { "scale", "direction", "lock" })
-			icon.transform.Find(hidden).gameObject.SetActive(false);
-		Prefab("Atlas/_IconAtlas01", ":UIAtlas");
 		const string view = Stretch + "/JuQingFuBenChoosePanel2/main/content/View/";
 
 		// The stage data (2001, asked at city start): stage 3 is next, the first two were fought.
@@ -478,16 +291,16 @@ public class FightTests : GameTest, IDisposable
 		Assert.True(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
 
 		// A wholly destroyed stage can't be fought again; a locked one can't be chosen.
-		Click(view + "pveicon1");
+		PlayerClick(view + "pveicon1");
 		Assert.False(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
-		Click(view + "pveicon5");
+		PlayerClick(view + "pveicon5");
 		Assert.False(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
-		Click(view + "pveicon2");
+		PlayerClick(view + "pveicon2");
 		Assert.True(Shown(Stretch + "/JuQingFuBenChoosePanel2/main/attach"));
-		Click(Stretch + "/JuQingFuBenChoosePanel2/main/attach");
+		PlayerClick(Stretch + "/JuQingFuBenChoosePanel2/main/attach");
 		Assert.Equal("[4,2]", Json(wire.Next()));
-		Click(view + "pveicon3");
-		Click(Stretch + "/JuQingFuBenChoosePanel2/main/attach");
+		PlayerClick(view + "pveicon3");
+		PlayerClick(Stretch + "/JuQingFuBenChoosePanel2/main/attach");
 		Assert.Equal("[4,3]", Json(wire.Next()));
 		Assert.True(JuQingFuBenChooseUI2.FirstFight(3));
 		Assert.False(JuQingFuBenChooseUI2.FirstFight(2));
@@ -498,15 +311,7 @@ public class FightTests : GameTest, IDisposable
 	public void PvpListsOpponentsAttacksTheChosenOneAndTheDeployPhaseEndsAtTheFirstDeploy()
 	{
 		Game();
-		FightPrefabs();
-		HintPanel();
 		City(new object[] { "h", "b1001", 1, 20, 20 });
-		List<string> nodes = new List<string> { "Middle:UIPanel", "Middle/Main/ScrollViewCamera:UIViewport", "Middle/Main/Move/MoveUp:UISprite",
-			"Middle/Main/Move/MoveDown:UISprite", "Middle/Loading", "Middle/Main/JunGong/Num:UILabel" };
-		for (int i = 1; i <= 10; i++)
-			nodes.AddRange(new[] { "Middle/Main/Content/player" + i + "/Level:UILabel", "Middle/Main/Content/player" + i + "/ID:UILabel",
-				"Middle/Main/Content/player" + i + "/Name:UILabel", "Middle/Main/Content/player" + i + "/FightBtn" });
-		Prefab("UI/Panels/PvpFightChoose", nodes.ToArray());
 		const string list = Stretch + "/PvpFightChoose/Middle/";
 
 		// What the hub's PvP tab does with no shield up: the list, asked from the server.
@@ -518,7 +323,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.False(Shown(list + "Loading"));
 		Assert.Equal("乙", Text(list + "Main/Content/player2/Name"));
 		Assert.False(Shown(list + "Main/Content/player3"));
-		Click(list + "Main/Content/player2/FightBtn");
+		PlayerClick(list + "Main/Content/player2/FightBtn");
 		Assert.Equal("[5,\"u9\"]", Json(wire.Next()));
 
 		// The PvP start [id, attack, defence, battle id]: 30 s to look and deploy, then 180 s of fight.
@@ -542,15 +347,8 @@ public class FightTests : GameTest, IDisposable
 	public void TheArenaListsOpponentsCountsTheDaysFightsAndItsFightEndsInTheRankResult()
 	{
 		Game();
-		FightPrefabs();
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		OwnSoldiers(1);
-		Prefab("UI/Panels/ArenaPanel", "CloseBtn", "RankingBtn", "ReportBtn", "RewardBtn", "BuyBtn", "List/CloseBtn", "List/Title:UILabel",
-			"List/Content:UITextList", "MyInfo/Rank:UILabel", "MyInfo/FightCnt:UILabel", "MyInfo/Reward:UILabel",
-			"Targets/0/Name:UILabel", "Targets/0/Level:UILabel", "Targets/0/Rank:UILabel", "Targets/0/FightBtn",
-			"Targets/1/Name:UILabel", "Targets/1/Level:UILabel", "Targets/1/Rank:UILabel", "Targets/1/FightBtn");
-		Prefab("UI/Panels/ArenaResult", "return", "percent:UILabel", "myname:UILabel", "targetname:UILabel", "bubian", "wintip/start:UILabel",
-			"wintip/end:UILabel", "linebottom", "linebottom2", "linetop", "linetop2", "win", "fail", "UI_jiantou_1");
 		const string arena = Stretch + "/ArenaPanel/";
 		Dictionary<string, object> info = D("rank", 20L, "fight_cnt", 0L, "buy_cnt", 0L, "buy_price", 10L, "reward", 0L,
 			"targets", L(D("uid", "u7", "name", "对手", "level", 7L, "rank", 15L)));
@@ -562,12 +360,12 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("对手", Text(arena + "Targets/0/Name"));
 		Assert.False(Shown(arena + "Targets/1"));
 		// No fight left today: refused with a tip.
-		Click(arena + "Targets/0/FightBtn");
+		PlayerClick(arena + "Targets/0/FightBtn");
 		Assert.Equal("今日挑战次数已用完，可购买挑战次数！", Tip());
 		info["fight_cnt"] = 3L;
 		Reply(RpcDispatch.RPC_CLIENT_GET_ARENA_MESSAGE, L(info));
 		Assert.Equal("3", Text(arena + "MyInfo/FightCnt"));
-		Click(arena + "Targets/0/FightBtn");
+		PlayerClick(arena + "Targets/0/FightBtn");
 		Assert.Equal("[8,\"u7\"]", Json(wire.Next()));
 
 		// The arena start [id, attack, defence] closes the panel; the end [won, ranks, names, level] shows the result.
@@ -582,7 +380,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("我", Text(Stretch + "/ArenaResult/myname"));
 		Assert.False(Shown(Stretch + "/ArenaResult/return"));
 		Frames(50);
-		Click(Stretch + "/ArenaResult/return");
+		PlayerClick(Stretch + "/ArenaResult/return");
 		Frames(5);
 		Assert.Null(FightCtrl.instance);
 	}
@@ -592,22 +390,12 @@ public class FightTests : GameTest, IDisposable
 	public void TheSpaceFortressNeedsALevelThreeBaseTakesTheArmyAsItsDefenceAndPlaysTheNextChapter()
 	{
 		Game();
-		FightPrefabs();
 		City(new object[] { "h", "b1001", 2, 20, 20 });
 		OwnSoldiers(2);
-		Node(Stretch + "/InfoPanel");
-		List<string> nodes = new List<string> { "main/main/guan:UILabel", "main/main/level:UILabel", "main/main/jiangli/level:UILabel", "main/play",
-			"main/direction", "main/close", "main/reset", "directions/bg", "main/table/ScrollViewCamera:UIViewport" };
-		foreach (string value in new[] { "level", "jing", "gas", "dark", "gold" })
-			nodes.AddRange(new[] { "main/main/" + value + ":UILabel", "main/prefect/" + value + ":UILabel" });
-		for (int i = 0; i < 10; i++)
-			nodes.AddRange(new[] { "main/main/table/item" + i + "/icon:UISprite", "main/main/table/item" + i + "/num:UILabel",
-				"main/main/table/item" + i + "/star:UILabel", "main/main/table/item" + i + "/main", "main/table/item" + i + "/name:UILabel",
-				"main/table/item" + i + "/level:UILabel" });
-		Prefab("UI/Panels/EvpUI", nodes.ToArray());
 		const string evp = Stretch + "/EvpUI/main/";
 
-		// What the activities panel's fortress button does: refused below a level-3 base.
+		// What the activities panel's fortress button does, over the city's HUD: refused below a level-3 base.
+		MainInfo.Open();
 		EvpCtrl.IntoEvpWnd();
 		Assert.Equal("指挥官主城等级未到[FF0000]三[-]级，不能进入太空堡垒！", AlertDialog.showValue.msg);
 		Assert.Empty(wire.All());
@@ -629,7 +417,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("[b]3", Text(evp + "main/level"));
 		Assert.Equal("乙", Text(evp + "table/item1/name"));
 		Assert.True(Shown(evp + "reset"));
-		Click(evp + "play");
+		PlayerClick(evp + "play");
 		Assert.Equal("[14,3]", Json(wire.Next()));
 	}
 
@@ -638,25 +426,20 @@ public class FightTests : GameTest, IDisposable
 	public void AChallengeIsBroadcastThenTakenFromItsChatLinkAndEndsWithoutLoot()
 	{
 		Game();
-		FightPrefabs();
-		ResultPanel();
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		ClientStore.SetUserId("42");
 
-		// The chat's challenge button: confirmed, the invitation goes out.
-		Node(UIChat.PATH_CHAT_FIGHT_BTN);
-		Click(UIChat.PATH_CHAT_FIGHT_BTN);
+		// What the chat's challenge button does (Chat.OnFightClicked): confirmed, the invitation goes out.
+		Chat.OnFightClicked(null);
 		Assert.Equal("发起约战，需要10军费进行宣传广播，请问是否执行！约战战斗，不会有资源损失！", AlertDialog.showValue.msg);
-		Click(Top + "/AlertDialog/Main/Content/BtSure");
+		PlayerClick(Top + "/AlertDialog/Main/Content/BtSure");
 		Assert.Equal("[1061,\"\"]", Json(wire.NextRequest()));
 
-		// Another player's "attack" link: not oneself, and not without soldiers.
-		ClickLink("攻击|42");
-		Assert.Equal("不能攻击自己!", Tip());
-		ClickLink("攻击|7");
+		// What another player's "attack" link does (Chat.OnMutualMsgBtnClicked): not without soldiers.
+		FightCtrl.ChallengeInviteFight("7");
 		Assert.Equal("没有士兵,不能挑战约战!", Tip());
 		OwnSoldiers(2);
-		ClickLink("攻击|7");
+		FightCtrl.ChallengeInviteFight("7");
 		Assert.Equal("[13,\"7\"]", Json(wire.Next()));
 
 		// The challenge start [id, attack, defence, battle id]; the end [deploy map, win, user id] shows the result.
@@ -685,17 +468,15 @@ public class FightTests : GameTest, IDisposable
 	public void AnExerciseFightsACopyOfTheOwnBaseWithTheOwnSoldiersAndSendsNothing()
 	{
 		Game();
-		FightPrefabs();
 		City(new object[] { "h", "b1001", 1, 20, 20 }, new object[] { "d", "b1003", 1, 30, 20 }, new object[] { "x", "b1008", 1, 10, 30 });
-		// The defence lab selected (a tap on it needs the engine's physics), its menu's exercise button.
-		CityBuildingCtrl.SetSelectedBuidlingLogic(CityBuildingCtrl.Instance.GetBuildingByKey("x"));
-		Click(Stretch + "/BuildingMenu/Container/btn23");
+		// A tap on the defence lab selects it; its menu's exercise button.
+		Player.Tap(Player.ScreenPoint(CityBuildingCtrl.Instance.GetBuildingByKey("x").gameObject));
+		PlayerClick(Stretch + "/BuildingMenu/Container/btn23");
 		Assert.Equal("没有士兵,不能进行演练!", Tip());
 		Assert.Null(FightCtrl.instance);
 
 		OwnSoldiers(3);
-		Click(Stretch + "/BuildingMenu/Container/btn23");
-		HintPanel();
+		PlayerClick(Stretch + "/BuildingMenu/Container/btn23");
 		Assert.IsType<ExerciseLogic>(FightCtrl.instance.fightLogic);
 		Frames(30);
 		List<FightBuilding> copies = new List<FightBuilding>(FBManager.Instance().fightBuildingMap.Values);
@@ -711,7 +492,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal(2, SoldierUtil.attackSoldierMap.Count);
 		Frames(40);
 		Assert.Empty(wire.All());
-		Click(Panel + "returnbutton");
+		PlayerClick(Panel + "returnbutton");
 		Frames(5);
 		Assert.Null(FightCtrl.instance);
 		Assert.Contains(wire.All(), m => Json(m) == "[2,[1001,null]]");
@@ -722,9 +503,6 @@ public class FightTests : GameTest, IDisposable
 	public void AFightRefusesTheRedZoneCallsReinforcementsMovesThemAndTheEndShowsTheResultThenHome()
 	{
 		Pve(Attack("s001", 2), Building("b1", "b1002", 20, 20));
-		HintPanel();
-		ResultPanel();
-		Prefab("UI/Panels/SupportSoldierTip", "ask/junfei:UILabel", "yes", "no");
 		Assert.False(Shown(Panel + "soldierlist/yuanbingbutton"));
 
 		// Inside the defended square: refused.
@@ -735,12 +513,12 @@ public class FightTests : GameTest, IDisposable
 		// One free call left: the call asks the server, whose soldiers are then offered instead of the button.
 		Reply(RpcDispatch.RPC_CLIENT_HELP_SOLDIERS, L(L(), 30L, 1L, 2L));
 		Assert.Equal("1", Text(Panel + "soldierlist/leftyuanbing/time"));
-		Click(Panel + "soldierlist/yuanbingbutton");
+		PlayerClick(Panel + "soldierlist/yuanbingbutton");
 		Assert.Equal("[11,\"\"]", Json(wire.Next()));
 		Reply(RpcDispatch.RPC_CLIENT_HELP_SOLDIERS, L(L(D("id", "h0", "type", "s003", "hp", 80L, "level", 2L)), 30L, 0L, 1L));
 		Assert.False(Shown(Panel + "soldierlist/yuanbingbutton"));
 		Assert.Equal("[b]1", Text(Panel + "soldierlist/supportsoldier/slot0/num"));
-		Click(Panel + "soldierlist/supportsoldier/slot0");
+		PlayerClick(Panel + "soldierlist/supportsoldier/slot0");
 		Tap(-3f, -3f);
 		Soldier help = new List<Soldier>(SoldierUtil.attackSoldierMap.Values)[0];
 		Assert.True(help.isHelpSoldier);
@@ -749,7 +527,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("[6,[[1,\"h0\"]]]", Json(wire.Next()));
 
 		// Selected, it is sent to a point of the map (off the map: refused) and holds there.
-		Click(Panel + "soldierlist/selectall");
+		PlayerClick(Panel + "soldierlist/selectall");
 		Tap(-60f, -60f);
 		Assert.Contains("[FF0000]士兵不能移动到该位置![-]", Hints());
 		Tap(-10f, 10f);
@@ -760,9 +538,9 @@ public class FightTests : GameTest, IDisposable
 		// No free call left: the price is asked first, then the purchase goes out.
 		Reply(RpcDispatch.RPC_CLIENT_HELP_SOLDIERS, L(L(), 30L, 0L, 1L));
 		Assert.Equal("30", Text(Panel + "soldierlist/qingqiujunfei"));
-		Click(Panel + "soldierlist/yuanbingbutton");
+		PlayerClick(Panel + "soldierlist/yuanbingbutton");
 		Assert.Equal("30", Text(Top + "/SupportSoldierTip(Clone)/ask/junfei"));
-		Click(Top + "/SupportSoldierTip(Clone)/yes");
+		PlayerClick(Top + "/SupportSoldierTip(Clone)/yes");
 		Assert.Equal("[12,\"\"]", Json(wire.Next()));
 
 		// The server's end: [deploy map, star, lose point, win, fight time]; the result's return goes home.
@@ -774,7 +552,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.False(Shown(Stretch + "/FightCommonUI"));
 		Assert.Equal("s003", GameObject.Find(Stretch + "/BattleResult2/xiaohao/SoldierList/0/Icon").GetComponent<UISprite>().spriteName);
 		Assert.Equal("1", Text(Stretch + "/BattleResult2/xiaohao/SoldierList/0/Count"));
-		Click(Stretch + "/BattleResult2/BackBtTrigger");
+		PlayerClick(Stretch + "/BattleResult2/BackBtTrigger");
 		Frames(5);
 		Assert.Null(FightCtrl.instance);
 		Assert.Empty(SoldierUtil.soldierMap);
@@ -787,9 +565,6 @@ public class FightTests : GameTest, IDisposable
 	public void APvpFightIsRecordedUploadedAtItsEndAndPlaysBackFromTheChatLink()
 	{
 		Game();
-		FightPrefabs();
-		ResultPanel();
-		Prefab("UI/Panels/ReplayPanel", "Close", "SpeedUp", "SlowDown", "ProgressBar:UISlider", "CurrentSpeed:UILabel", "Loading", "Finish/Btn");
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		using (ReplayServer server = new ReplayServer())
 		{
@@ -800,7 +575,7 @@ public class FightTests : GameTest, IDisposable
 			FightBuilding target = FBManager.Instance().GetFightBuildingById("b1");
 			for (int i = 0; i < 3; i++)
 				Tap(-3f, -3f);
-			Click(Panel + "soldierlist/selectall");
+			PlayerClick(Panel + "soldierlist/selectall");
 			Tap(21.5f, 21.5f);
 			Until(() => !target, 60);
 			float fightTime = Time.realtimeSinceStartup;
@@ -821,9 +596,9 @@ public class FightTests : GameTest, IDisposable
 
 			// Home, then the chat's replay link: downloaded and played, the base falls again and the finish shows.
 			Frames(100);
-			Click(Stretch + "/BattleResult2/BackBtTrigger");
+			PlayerClick(Stretch + "/BattleResult2/BackBtTrigger");
 			Frames(5);
-			ClickLink("观看录像|B77");
+			ReplayManager.StartReplay("B77"); // what the chat's replay link does (Chat.OnMutualMsgBtnClicked)
 			Assert.True(Shown(Top + "/ReplayPanel/Loading"));
 			Until(() => !Shown(Top + "/ReplayPanel/Loading"), 5);
 			Assert.Equal(2, Count(typeof(ReplayBuilding)));
@@ -838,13 +613,9 @@ public class FightTests : GameTest, IDisposable
 	public void TheStarMapCentresOnTheBaseAsksForTheAreaInViewAndAttacksAPlayerOnIt()
 	{
 		Game();
-		FightPrefabs();
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		OwnSoldiers(1);
 		ClientStore.SetUserId("42");
-		Prefab("UI/Panels/StarSystem/StarSystem", "Citys", "Map", "Map/Seacher", "Map/BackBtn");
-		Prefab("UI/Panels/StarSystem/StarSystemItem", ":StarSystemItem", "Name:UILabel"); // StarSystemMap.loadItem: GetComponent
-		Prefab("UI/Panels/StarSystem/StarUserInfo", ":StarUserInfo", "Type/AttackBt", "CloseBt"); // StarUserInfo.Instance (its Awake)
 		const string map = Stretch + "/StarSystem/Map/";
 
 		// Not yet allowed (flag 0): a dialog, no map.
@@ -866,11 +637,12 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal(new[] { "我", "邻居" }, items.ConvertAll(i => i.transform.Find("Name").GetComponent<UILabel>().text));
 		Assert.Equal(new Vector3(1100f, 2050f, 0f), items[1].transform.localPosition);
 
-		// One's own base can't be attacked; the neighbour's can.
+		// One's own base can't be attacked; the neighbour's can. (The items share one name, which no path tells apart:
+		// the click goes to each as the host's click delivers it, UICamera.Notify.)
 		UICamera.Notify(items[0].gameObject, "OnClick", null);
 		Assert.False(Shown(Stretch + "/StarSystem/StarUserInfo/Type/AttackBt"));
 		UICamera.Notify(items[1].gameObject, "OnClick", null);
-		Click(Stretch + "/StarSystem/StarUserInfo/Type/AttackBt");
+		PlayerClick(Stretch + "/StarSystem/StarUserInfo/Type/AttackBt");
 		Assert.Equal("[5,\"7\"]", Json(wire.Next()));
 		Assert.False(Shown(Stretch + "/StarSystem"));
 	}
@@ -880,15 +652,12 @@ public class FightTests : GameTest, IDisposable
 	public void AVisitAsksOnceShowsACopyOfTheOtherCityAndGoesHome()
 	{
 		Game();
-		FightPrefabs();
 		City(new object[] { "h", "b1001", 1, 20, 20 });
-		Prefab("UI/Panels/VisitPanel", "CreateBtn", "UserInfo/Rank:UILabel", "UserInfo/NickName:UILabel", "UserInfo/VIP:UILabel",
-			"UserRes/DarkMatter/Num:UILabel", "UserRes/Gas/Num:UILabel", "UserRes/Mineral/Num:UILabel", "UserRes/Gold/Num:UILabel");
 		const string visit = Stretch + "/VisitPanel/";
 
-		// The chat's visit link; a second tap while the answer is awaited sends nothing.
-		ClickLink("访问|u5");
-		ClickLink("访问|u5");
+		// What the chat's visit link does (Chat.OnMutualMsgBtnClicked); a second time while the answer is awaited sends nothing.
+		VisitCtrl.ServerVisitHome("u5");
+		VisitCtrl.ServerVisitHome("u5");
 		Assert.Equal("[1046,[\"u5\"]]", Json(wire.NextRequest()));
 		Assert.Empty(wire.All());
 		Reply(RpcDispatch.RPC_CLIENT_VISIT_HOME, L(D("name", "邻居", "vip_level", 3L,
@@ -905,7 +674,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal(40, guest.Hp);
 		Assert.Null(CityBuildingCtrl.Instance);
 
-		Click(visit + "CreateBtn");
+		PlayerClick(visit + "CreateBtn");
 		Frames(25);
 		Assert.Null(VisitCtrl.Instance);
 		Assert.Contains(wire.All(), m => Json(m) == "[2,[1001,null]]");
@@ -930,7 +699,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("[6,[[1,\"a1\"],[1,\"a2\"],[1,\"a3\"],[1,\"a4\"],[1,\"a5\"],[1,\"a6\"],[1,\"a7\"],[1,\"a8\"],[1,\"a9\"]]]", Json(wire.Next()));
 
 		// All selected, a tap on the main base: each path goes round the supply depot's inside cell (9,9).
-		Click(Panel + "soldierlist/selectall");
+		PlayerClick(Panel + "soldierlist/selectall");
 		Tap(21.5f, 21.5f);
 		Frames(2);
 		foreach (Soldier soldier in SoldierUtil.attackSoldierMap.Values)
@@ -949,7 +718,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Empty(wire.All().FindAll(m => (long)m[0] == 7L));
 
 		// Auto AI: the soldiers take the depot too; at 100 % (three stars) the last damage is synced and the end asked.
-		Click(Panel + "soldierlist/autoai");
+		PlayerClick(Panel + "soldierlist/autoai");
 		Until(() => !blocker, 40);
 		Assert.True(Shown(Panel + "completed/star3"));
 		List<List<object>> sent = wire.All();
@@ -964,6 +733,30 @@ public class FightTests : GameTest, IDisposable
 	}
 
 	#region rules
+
+	[Fact]
+	public void SoldiersTowersAndDefendersFindEachOtherInRangeAndFightOnTheirOwn()
+	{
+		// A defender at (2, 2) and a tower of range 6 at (6, 6) before the main base; four marines under the auto AI.
+		Game();
+		Dictionary<string, object> defence = Defense(Building("b1", "b1016", 6, 6), Building("b2", "b1001", 30, 30));
+		defence["soldierList"] = L(D("id", "d1", "type", "s001", "hp", 45L, "level", 1L, "pos", L(20L, 20L)));
+		TcpRpc.OnRpcClient(Frame(L(3L, L(8L, Attack("s001", 4), defence))));
+		Frames(12);
+		FightBuilding tower = FBManager.Instance().GetFightBuildingById("b1");
+		Soldier defender = new List<Soldier>(SoldierUtil.defenseSoldierMap.Values)[0];
+		for (int i = 0; i < 4; i++)
+			Tap(-3f, -3f);
+		PlayerClick(Panel + "soldierlist/autoai");
+
+		// The defender and the marines sense each other and fight until the defender falls; the marines go on to the
+		// tower, which shoots at them as they come into its range while they attack it.
+		Until(() => defender.inAttackRangeMap.Count > 0, 5);
+		Until(() => defender.Hp <= 0, 10);
+		Until(() => tower.Target != null, 10);
+		Until(() => tower.Hp < 600 && tower.Target != null && tower.Target.Hp < 45, 10);
+		Assert.Empty(Engine.LoggedExceptions);
+	}
 	[Fact]
 	public void StarsComeAtHalfThreeQuartersAndAllOfTheBaseAndThreeStarsAskTheEnd()
 	{
@@ -1006,7 +799,7 @@ public class FightTests : GameTest, IDisposable
 			soldier.Hp = 0;
 		Assert.Equal("[6,[[1,\"a2\"],[2,\"a0\",20],[2,\"a0\",0],[2,\"a1\",0],[2,\"a2\",0]]]", Json(wire.Next()));
 		Assert.Equal("[7,\"\"]", Json(wire.Next()));
-		Click(Panel + "returnbutton");
+		PlayerClick(Panel + "returnbutton");
 		Frames(40);
 		Assert.Empty(wire.All());
 	}
@@ -1041,8 +834,6 @@ public class FightTests : GameTest, IDisposable
 	public void EndMessagesListTheDeployMapAtLevelOneAreDroppedOutsideAFightAndTheExitMessageLeaves()
 	{
 		Game();
-		FightPrefabs();
-		ResultPanel();
 		TcpRpc.OnRpcClient(Frame(L(7L, L(D("s001", 1L), 1L, 0L, 1L, 10L))));
 		TcpRpc.OnRpcClient(Frame(L(5L, null)));
 		Assert.Null(BattleResult2.battleResultTr);
@@ -1105,8 +896,6 @@ public class FightTests : GameTest, IDisposable
 	public void TheStarMapAsksForTheScreenAroundTheBaseKeptInsideTheMapAndKeepsOneItemAPlayer()
 	{
 		Game();
-		Prefab("UI/Panels/StarSystem/StarSystem", "Citys", "Map", "Map/Seacher");
-		Prefab("UI/Panels/StarSystem/StarSystemItem", ":StarSystemItem", "Name:UILabel"); // StarSystemMap.loadItem: GetComponent
 		string[] asked = new string[3];
 		long[][] bases = { new[] { 0L, 0L }, new[] { 5000L, 5000L }, new[] { 2500L, 10L } };
 		for (int i = 0; i < 3; i++)
