@@ -68,21 +68,22 @@ public class FightTests : GameTest, IDisposable
 	}
 
 	/// <summary>
-	/// The player's city as the game brings it up (the ground of Static/, then Main.InitSceneMain's UserData and
-	/// CityBuildingCtrl), then the server's user data (1001) and one building (1003) per [uid, type, level, x, y].
+	/// The player's city as the game brings it up (the ground of Static/, then Main.InitSceneMain), the server's user
+	/// data (1001) and one building (1003) per [uid, type, level, x, y]; the city's other requests at its start
+	/// (missions, events, stages, help) go unanswered here.
 	/// </summary>
 	void City(params object[][] buildings)
 	{
 		Main.AddModule(typeof(StaticShowLoading), "StaticShowLoading");
 		Frames(3);
-		Main.AddModule(typeof(UserData), "UserData");
-		Main.AddModule(typeof(CityBuildingCtrl), "CityBuildingCtrl");
-		MassPointCtrl.ClearAndInit();
+		Main.InitSceneMain();
 		Assert.Equal("[1001,null]", Json(wire.NextRequest()));
 		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("name", "我", "gold", 100L, "cash", 1000L, "mine", 1000L, "dark", 0L, "exp", 0L,
 			"jungong", 0L, "building_amount", (long)buildings.Length)));
 		foreach (object[] b in buildings)
 			Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, L(b[0], D("bldtype", b[1], "bldlvl", (long)(int)b[2], "bldcoor", L((long)(int)b[3], (long)(int)b[4]))));
+		Frames(3);
+		wire.All();
 	}
 
 	/// <summary>The player's own soldiers, placed as the city's train info (1004) reports them.</summary>
@@ -250,7 +251,7 @@ public class FightTests : GameTest, IDisposable
 		OwnSoldiers(1);
 		const string hub = Stretch + "/FightChoosePanel/";
 
-		MainInfo.OnFightBtnClicked(null);
+		PlayerClick(UIMainInfo.PATH_MAIN_FIGHT_BTN);
 		Assert.True(Shown(hub + "main/left/mainwidget/ScrollView/fbtip2"));
 		Assert.Equal("btn7", GameObject.Find(hub + "main/right/FBBtn2/background").GetComponent<UISprite>().spriteName);
 
@@ -353,7 +354,10 @@ public class FightTests : GameTest, IDisposable
 		Dictionary<string, object> info = D("rank", 20L, "fight_cnt", 0L, "buy_cnt", 0L, "buy_price", 10L, "reward", 0L,
 			"targets", L(D("uid", "u7", "name", "对手", "level", 7L, "rank", 15L)));
 
-		MainInfo.OnFightSquareBtnClicked(null);
+		Frames(20);
+		PlayerClick(UIMainInfo.PATH_MAIN_CTRL_BTN); // the HUD's side buttons slide out
+		Frames(5);
+		PlayerClick(UIMainInfo.PATH_MAIN_FIGHT_SQUARE_BTN);
 		Assert.Equal("[1030,[]]", Json(wire.NextRequest()));
 		Reply(RpcDispatch.RPC_CLIENT_GET_ARENA_MESSAGE, L(info));
 		Assert.Equal("20", Text(arena + "MyInfo/Rank"));
@@ -394,8 +398,7 @@ public class FightTests : GameTest, IDisposable
 		OwnSoldiers(2);
 		const string evp = Stretch + "/EvpUI/main/";
 
-		// What the activities panel's fortress button does, over the city's HUD: refused below a level-3 base.
-		MainInfo.Open();
+		// What the activities panel's fortress button does: refused below a level-3 base.
 		EvpCtrl.IntoEvpWnd();
 		Assert.Equal("指挥官主城等级未到[FF0000]三[-]级，不能进入太空堡垒！", AlertDialog.showValue.msg);
 		Assert.Empty(wire.All());
@@ -619,14 +622,14 @@ public class FightTests : GameTest, IDisposable
 		const string map = Stretch + "/StarSystem/Map/";
 
 		// Not yet allowed (flag 0): a dialog, no map.
-		MainInfo.OnStarSystemClicked(null);
+		PlayerClick(UIMainInfo.PATH_MAIN_STARSYS_BTN);
 		Assert.Equal("[9,\"\"]", Json(wire.Next()));
 		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_INFO, L(0L, 0L, 0L));
 		Assert.Equal("等级不足", AlertDialog.showValue.msg);
 		Assert.False(Shown(Stretch + "/StarSystem"));
 
 		// The base at (100, 200): the map centres there and asks for the screen-sized area around it.
-		MainInfo.OnStarSystemClicked(null);
+		PlayerClick(UIMainInfo.PATH_MAIN_STARSYS_BTN);
 		wire.Next();
 		Reply(RpcDispatch.RPC_CLIENT_WB_UNIVERSE_INFO, L(1L, 100L, 200L));
 		Assert.False(Shown(Stretch + "/StarSystem/Citys"));
