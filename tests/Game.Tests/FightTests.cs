@@ -305,6 +305,17 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("[4,3]", Json(wire.Next()));
 		Assert.True(JuQingFuBenChooseUI2.FirstFight(3));
 		Assert.False(JuQingFuBenChooseUI2.FirstFight(2));
+
+		// Its start (D3): a first fight opens on the stage's story, the adjutant on the left; skipped, the fight's panel shows.
+		TcpRpc.OnRpcClient(Frame(L(3L, L(3L, Attack("s001", 1), Defense(Building("b1", "b1002", 20, 20))))));
+		Frames(15);
+		Assert.Equal("副官", Text(Stretch + "/FightDialog/nameleft"));
+		Assert.False(Shown(Stretch + "/FightDialog/nameright"));
+		Assert.False(Shown(Stretch + "/FightCommonUI"));
+		PlayerClick(Stretch + "/FightDialog/JumpBtn");
+		Frames(1);
+		Assert.False(Shown(Stretch + "/FightDialog"));
+		Assert.True(Shown(Stretch + "/FightCommonUI"));
 	}
 
 	// J21
