@@ -433,6 +433,19 @@ public class FightTests : GameTest, IDisposable
 		Assert.True(Shown(evp + "reset"));
 		PlayerClick(evp + "play");
 		Assert.Equal("[14,3]", Json(wire.Next()));
+
+		// Its start (D12 [stage, attack]): the wait panel; play brings the stage's waves from their deploy points onto
+		// the player's own army, and they fight on their own. The end (D13 [score, soldiers]): the win panel.
+		TcpRpc.OnRpcClient(Frame(L(12L, L(3L, Attack("s011", 7)))));
+		Frames(30);
+		Assert.Equal("3", Text(Stretch + "/EvpFightStart/level"));
+		PlayerClick(Stretch + "/EvpFightStart/play");
+		Frames(1);
+		Assert.True(Shown(Stretch + "/EvpFighting/completed/precent"));
+		Until(() => SoldierUtil.attackSoldierMap.Count > 0, 30);
+		Until(() => SoldierUtil.defenseSoldierMap.Count < 2, 30);
+		TcpRpc.OnRpcClient(Frame(L(13L, L(90L, 2L))));
+		Until(() => Shown(Stretch + "/EvpFightEndWin/nextbtn"), 5);
 	}
 
 	// J24
