@@ -96,6 +96,20 @@ public class FightTests : GameTest, IDisposable
 			"queue", D(), "soldier_zone", D(), "soldier_fight_info", soldiers)));
 	}
 
+	/// <summary>
+	/// A chat shortcut the server broadcasts (2036: 1 visit, 2 challenge, 3 replay), shown in the chat opened from the
+	/// HUD: the path of its "#&lt;RichtextBtn;op|param&gt;#" link, the line's last item.
+	/// </summary>
+	static string ChatLink(long flag, params object[] data)
+	{
+		if (!Shown(Stretch + "/Chat/Middle"))
+			PlayerClick(UIMainInfo.PATH_MAIN_CHAT_BTN);
+		Reply(RpcDispatch.RPC_CLIENT_CHAT_SHORTCUT, L(0L, D("uid", "8", "nickname", "bob", "type", flag, "time", "12:00", "data", L(data))));
+		Transform content = GameObject.Find(Stretch + "/Chat/Middle/ContentLists/WorldScrollParent/Content").transform;
+		Transform line = content.GetChild(content.childCount - 1);
+		return UtilUnity.GetFullPath(line.GetChild(line.childCount - 1));
+	}
+
 	static List<string> Hints()
 	{
 		List<string> texts = new List<string>();
@@ -456,17 +470,20 @@ public class FightTests : GameTest, IDisposable
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		ClientStore.SetUserId("42");
 
-		// What the chat's challenge button does (Chat.OnFightClicked): confirmed, the invitation goes out.
-		Chat.OnFightClicked(null);
+		// The chat's challenge button: confirmed, the invitation goes out.
+		PlayerClick(UIMainInfo.PATH_MAIN_CHAT_BTN);
+		PlayerClick(UIChat.PATH_CHAT_FIGHT_BTN);
 		Assert.Equal("发起约战，需要10军费进行宣传广播，请问是否执行！约战战斗，不会有资源损失！", AlertDialog.showValue.msg);
 		PlayerClick(Top + "/AlertDialog/Main/Content/BtSure");
 		Assert.Equal("[1061,\"\"]", Json(wire.NextRequest()));
 
-		// What another player's "attack" link does (Chat.OnMutualMsgBtnClicked): not without soldiers.
-		FightCtrl.ChallengeInviteFight("7");
+		// A challenge's "attack" link: not one's own, and not without soldiers.
+		PlayerClick(ChatLink(2, "42"));
+		Assert.Equal("不能攻击自己!", Tip());
+		PlayerClick(ChatLink(2, "7"));
 		Assert.Equal("没有士兵,不能挑战约战!", Tip());
 		OwnSoldiers(2);
-		FightCtrl.ChallengeInviteFight("7");
+		PlayerClick(ChatLink(2, "7"));
 		Assert.Equal("[13,\"7\"]", Json(wire.Next()));
 
 		// The challenge start [id, attack, defence, battle id]; the end [deploy map, win, user id] shows the result.
@@ -625,7 +642,7 @@ public class FightTests : GameTest, IDisposable
 			Frames(100);
 			PlayerClick(Stretch + "/BattleResult2/BackBtTrigger");
 			Frames(5);
-			ReplayManager.StartReplay("B77"); // what the chat's replay link does (Chat.OnMutualMsgBtnClicked)
+			PlayerClick(ChatLink(3, "B77", "甲 vs 乙"));
 			Assert.True(Shown(Top + "/ReplayPanel/Loading"));
 			Until(() => !Shown(Top + "/ReplayPanel/Loading"), 5);
 			Assert.Equal(2, Count(typeof(ReplayBuilding)));
@@ -682,9 +699,10 @@ public class FightTests : GameTest, IDisposable
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		const string visit = Stretch + "/VisitPanel/";
 
-		// What the chat's visit link does (Chat.OnMutualMsgBtnClicked); a second time while the answer is awaited sends nothing.
-		VisitCtrl.ServerVisitHome("u5");
-		VisitCtrl.ServerVisitHome("u5");
+		// The chat's visit link; a second click while the answer is awaited sends nothing.
+		string link = ChatLink(1, "u5");
+		PlayerClick(link);
+		PlayerClick(link);
 		Assert.Equal("[1046,[\"u5\"]]", Json(wire.NextRequest()));
 		Assert.Empty(wire.All());
 		Reply(RpcDispatch.RPC_CLIENT_VISIT_HOME, L(D("name", "邻居", "vip_level", 3L,
