@@ -37,6 +37,7 @@ public class FightTests : GameTest, IDisposable
 		EvpCtrl.ClearUserData();
 		LoginedServerInfo.replayURL = Config.defaultReplayURL;
 		typeof(FightGuide).GetField("fubenId", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		typeof(FightChooseUI).GetField("CurFBBtnindex", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 2);
 		foreach (string flag in new[] { "isRecording", "isPlayingBack" })
 			typeof(ReplayManager).GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(ReplayManager).GetField("isPlayBackEnded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
@@ -288,14 +289,16 @@ public class FightTests : GameTest, IDisposable
 	public void StoryStagesShowTheProgressLockTheStagesAheadAndAttackTheChosenStage()
 	{
 		Game();
+		City(new object[] { "h", "b1001", 1, 20, 20 });
+		OwnSoldiers(1);
 		const string view = Stretch + "/JuQingFuBenChoosePanel2/main/content/View/";
 
-		// The stage data (2001, asked at city start): stage 3 is next, the first two were fought.
+		// The stage data (2001, asked at city start): stage 3 is next, the first two were fought. The hub's story tab.
 		Reply(RpcDispatch.RPC_CLIENT_GET_PVEFUBEN, D("max", 60L, "cur", 3L, "destroyRate", D("1", 100L, "2", 60L, "3", 0L),
 			"resource", D("1", D("cash", 0L, "mine", 0L), "2", D("cash", 50L, "mine", 20L), "3", D("cash", 500L, "mine", 300L)),
 			"first", D("1", 0L, "2", 0L, "3", 1L)));
-		// What the hub's story tab does once the data is there.
-		JuQingFuBenChooseUI2.Instance().SetVisible(true);
+		PlayerClick(UIMainInfo.PATH_MAIN_FIGHT_BTN);
+		PlayerClick(Stretch + "/FightChoosePanel/main/right/startBtn");
 		Frames(40);
 		Assert.Equal("2/60", Text(Stretch + "/JuQingFuBenChoosePanel2/main/fubentip"));
 		Assert.Equal("[b]100%", Text(view + "pveicon1/complete/label"));
@@ -340,8 +343,11 @@ public class FightTests : GameTest, IDisposable
 		City(new object[] { "h", "b1001", 1, 20, 20 });
 		const string list = Stretch + "/PvpFightChoose/Middle/";
 
-		// What the hub's PvP tab does with no shield up: the list, asked from the server.
-		PvpFightChoose.Instance().SetDynamicVisible(true);
+		// The hub's PvP tab with no shield up: the list, asked from the server.
+		OwnSoldiers(2);
+		PlayerClick(UIMainInfo.PATH_MAIN_FIGHT_BTN);
+		PlayerClick(Stretch + "/FightChoosePanel/main/left/FBBtn5");
+		PlayerClick(Stretch + "/FightChoosePanel/main/right/startBtn");
 		Assert.Equal("[1025,null]", Json(wire.NextRequest()));
 		Assert.True(Shown(list + "Loading"));
 		Reply(RpcDispatch.RPC_CLIENT_GET_PVP_ALLLIST, L(D("u8", L(D("dark", 0L, "cash", 300L, "mine", 200L), 5L, 0L, "甲"),
