@@ -38,6 +38,8 @@ public class FightTests : GameTest, IDisposable
 		LoginedServerInfo.replayURL = Config.defaultReplayURL;
 		typeof(FightGuide).GetField("fubenId", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		typeof(FightChooseUI).GetField("CurFBBtnindex", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 2);
+		// The HUD's half-second click guard counts from the last test's clock.
+		typeof(MainInfo).GetField("lastCallTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		foreach (string flag in new[] { "isRecording", "isPlayingBack" })
 			typeof(ReplayManager).GetField(flag, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(ReplayManager).GetField("isPlayBackEnded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
