@@ -58,7 +58,10 @@ public class FightTests : GameTest, IDisposable
 	}
 
 	#region scene, input
-	/// <summary>The host's scene and Main's resident modules as its start adds them, less the network: the wire is the server's end.</summary>
+	/// <summary>
+	/// The host's scene and Main's resident modules as its start adds them (Main.InitResidentModule), less TestFight (a
+	/// debug key hook) and the network: the wire is the server's end.
+	/// </summary>
 	void Game()
 	{
 		LoadScene();
