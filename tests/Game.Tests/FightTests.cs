@@ -390,6 +390,18 @@ public class FightTests : GameTest, IDisposable
 		Dictionary<string, object> info = D("rank", 20L, "fight_cnt", 0L, "buy_cnt", 0L, "buy_price", 10L, "reward", 0L,
 			"targets", L(D("uid", "u7", "name", "对手", "level", 7L, "rank", 15L)));
 
+		// The city's arena building (it asked for the ranking at the city's start): the number one's name over it; a
+		// click on it asks for the top ten and shows them.
+		List<object> ranking = L(L(D("uid", "u1", "name", "冠军", "level", 30L, "rank", 1L), D("uid", "u7", "name", "对手", "level", 7L, "rank", 2L)));
+		Reply(RpcDispatch.RPC_CLIENT_GET_ARENA_RANKING, ranking);
+		Assert.Equal("冠军", Text("/3dUiRoot/3dUiPanel/arenabuilding/Name"));
+		PlayerClick("/3dUiRoot/3dUiPanel/arenabuilding");
+		Assert.Equal("[1031,[]]", Json(wire.NextRequest()));
+		Reply(RpcDispatch.RPC_CLIENT_GET_ARENA_RANKING, ranking);
+		Assert.False(Shown(Stretch + "/InfoPanel"));
+		PlayerClick(Stretch + "/ArenaFirstTen/CloseBtn");
+		Assert.True(Shown(Stretch + "/InfoPanel"));
+
 		Frames(20);
 		PlayerClick(UIMainInfo.PATH_MAIN_CTRL_BTN); // the HUD's side buttons slide out
 		Frames(5);
