@@ -112,7 +112,10 @@ namespace UnityEngine
 				else if (target == "tag")
 					go.tag = value;
 				else if (target == "layer")
-					go.layer = int.Parse(value, CultureInfo.InvariantCulture);
+				{
+					int layer;
+					go.layer = int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out layer) ? layer : LayerMask.NameToLayer(value);
+				}
 				else
 					throw new ArgumentException("no object member " + target);
 				return;
