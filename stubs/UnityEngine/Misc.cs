@@ -10,18 +10,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-		// TEMPORARY, while the tests move to the shipped views: goes with the last test that calls it.
-		public static void AddPlaceholder(string path, GameObject asset)
-		{
-			foreach (Transform t in asset.GetComponentsInChildren<Transform>())
-			{
-				Scene.objects.Remove(t.gameObject);
-				foreach (Component c in t.GetComponents<Component>())
-					if (c is MonoBehaviour) Scene.behaviours.Remove((MonoBehaviour)c);
-			}
-			loaded[path] = asset;
-		}
-
 		internal static void Reset()
 		{
 			loaded.Clear();
