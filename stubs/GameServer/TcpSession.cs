@@ -65,6 +65,11 @@ namespace GameServerStandIn
 			{
 				server.RemoveSession(this);
 				Close();
+				if (account != null)
+				{
+					lock (server.Sync)
+						account.LogoutTime = GameServer.Now();
+				}
 			}
 		}
 
@@ -227,8 +232,8 @@ namespace GameServerStandIn
 		const int SPEAKER_PRICE = 10;
 
 		// 2003 [channel, text] -> 2003 [code]; on success 2004 [channel, {uid, nickname, time, words}]
-		// to every logged-in client. The server keeps no alliances, so the alliance channel has
-		// nobody to reach.
+		// to every logged-in client, on the alliance channel to the alliance's members (an account
+		// outside an alliance is refused).
 		void Chat(JsonArray data)
 		{
 			int channel = Wire.Int(data[0]);
@@ -236,7 +241,7 @@ namespace GameServerStandIn
 			int code = CHAT_OK;
 			if (channel != CHAT_WORLD && channel != CHAT_ALLIANCE && channel != CHAT_SPEAKER)
 				code = CHAT_UNKNOWN_CHANNEL;
-			else if (channel == CHAT_ALLIANCE)
+			else if (channel == CHAT_ALLIANCE && account.Alliance == null)
 				code = CHAT_UNKNOWN;
 			else if (TextWidth(words) > CHAT_MAX_WIDTH)
 				code = CHAT_TOO_LONG;
@@ -249,7 +254,7 @@ namespace GameServerStandIn
 
 			if (channel == CHAT_SPEAKER)
 			{
-				account.Gold -= SPEAKER_PRICE;
+				account.SpendGold(SPEAKER_PRICE);
 				SendBaseDataChange();
 			}
 
@@ -261,7 +266,7 @@ namespace GameServerStandIn
 			JsonArray broadcast = new JsonArray(channel, info);
 			foreach (TcpSession session in server.Sessions)
 			{
-				if (session.account != null)
+				if (session.account != null && (channel != CHAT_ALLIANCE || session.account.Alliance == account.Alliance))
 					session.Reply(2004, broadcast.DeepClone());
 			}
 		}

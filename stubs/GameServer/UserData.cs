@@ -18,7 +18,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// 1001 [{...}]: the user, and how many 1003 buildings follow. The server keeps no
-		/// shields and no alliances.
+		/// shields.
 		/// </summary>
 		public static JsonNode Full(Account account)
 		{
@@ -29,8 +29,8 @@ namespace GameServerStandIn
 			o["exp"] = account.Exp;
 			o["jungong"] = account.Jungong;
 			o["protect_time"] = 0;
-			o["aid"] = -1;
-			o["alliance_title"] = 0;
+			o["aid"] = account.Alliance != null ? account.Alliance.Id : -1;
+			o["alliance_title"] = account.AllianceTitle;
 			o["building_amount"] = account.Buildings.Count;
 			return new JsonArray(o);
 		}
