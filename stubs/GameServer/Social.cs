@@ -90,6 +90,41 @@ namespace GameServerStandIn
 		internal readonly Dictionary<int, Alliance> Alliances = new Dictionary<int, Alliance>();
 		int nextAllianceId = 1;
 		int nextMailId = 1;
+		int prizeWeek = -1;
+
+		/// <summary>
+		/// A system mail (type 0) with its text and an attachment [cash, mine, gold, dark].
+		/// </summary>
+		internal Mail AddSystemMail(Account account, string content, int[] resource)
+		{
+			JsonObject details = new JsonObject();
+			details["content"] = content;
+			return AddMail(account, MailSystem, details, resource);
+		}
+
+		/// <summary>
+		/// At the first request of a new week (weeks start on Monday), the military ranking's first three
+		/// get the week's prize (MilitaryRankPrizeData) by mail.
+		/// </summary>
+		internal void AwardWeeklyPrizes()
+		{
+			int week = (Now() / 86400 + 3) / 7;
+			if (week == prizeWeek)
+				return;
+			if (prizeWeek >= 0)
+			{
+				List<Account> ranked = new List<Account>(AccountsByName.Values);
+				ranked.RemoveAll(a => a.Jungong <= 0);
+				ranked.Sort((a, b) => a.Jungong != b.Jungong ? b.Jungong.CompareTo(a.Jungong) : string.CompareOrdinal(a.UserId, b.UserId));
+				for (int place = 1; place <= ranked.Count && MilitaryRankPrizeData.GetValueByKey(place, "rewardMap") != null; place++)
+				{
+					object[] reward = (object[])MilitaryRankPrizeData.GetValueByKey(place, "rewardMap");
+					AddSystemMail(ranked[place - 1], string.Format("恭喜指挥官获得上周军功排行第{0}名的奖励!", place),
+						Array.ConvertAll(reward, Convert.ToInt32));
+				}
+			}
+			prizeWeek = week;
+		}
 
 		internal Alliance NewAlliance()
 		{
@@ -209,6 +244,7 @@ namespace GameServerStandIn
 		bool SocialRule(int msgId, JsonNode data)
 		{
 			JsonArray args = data as JsonArray;
+			server.AwardWeeklyPrizes();
 			switch (msgId)
 			{
 				case 2035: Shortcut(SHORTCUT_ALLIANCE); break;
