@@ -13,8 +13,6 @@ namespace GameServerStandIn
 		public int AllianceTitle;
 		public int LogoutTime;
 		public int GoldSpent;
-		// Money paid for gold: billing answers unpaid, so it stays 0 and the charge ranking is empty.
-		public int Paid;
 		public bool NicknameSet;
 		public readonly List<Mail> Mails = new List<Mail>();
 
@@ -39,6 +37,7 @@ namespace GameServerStandIn
 		public bool NeedApprove;
 		public int NeedJungong;
 		public string Title;
+		// Quarks from the members' won attacks (their merit), and from donations, which no client sends.
 		public int BattleQuarks;
 		public int DonateQuarks;
 		public readonly List<Account> Members = new List<Account>();
@@ -173,7 +172,8 @@ namespace GameServerStandIn
 		/// <summary>
 		/// The defender's battle report of a PvP attack on its base (called by the fights' part): defended
 		/// or not, the share of the base destroyed, the merit, the replay id, and what the defender lost
-		/// [cash, mine, gold, dark]. A lost defence puts the attacker on the defender's revenge list.
+		/// [cash, mine, gold, dark]. A lost defence puts the attacker on the defender's revenge list, and
+		/// the merit into the attacker's alliance's battle quarks.
 		/// </summary>
 		internal void AddBattleReport(Account defender, Account attacker, bool defended, int percent, int jungong, string replayId, int[] lost)
 		{
@@ -185,6 +185,8 @@ namespace GameServerStandIn
 			details["jungong"] = jungong;
 			details["replay"] = replayId;
 			AddMail(defender, MailBattle, details, lost);
+			if (!defended && attacker.Alliance != null)
+				attacker.Alliance.BattleQuarks += jungong;
 		}
 
 		internal List<Mail> LiveMails(Account account)
@@ -486,10 +488,14 @@ namespace GameServerStandIn
 			return null;
 		}
 
+		// A new member's requests to other alliances go (their officers get 2029 [aid, [uid]]).
 		void AddMember(Alliance alliance, Account member, int title)
 		{
 			foreach (Alliance other in server.Alliances.Values)
-				other.Requests.Remove(member);
+			{
+				if (other.Requests.Remove(member))
+					PushOfficers(other, null, 2029, AllianceAnswer(other, new JsonArray(Id(member))));
+			}
 			alliance.Members.Add(member);
 			member.Alliance = alliance;
 			member.AllianceTitle = title;
@@ -1036,17 +1042,11 @@ namespace GameServerStandIn
 				ranked.IndexOf(account) + 1, rows));
 		}
 
-		// 1051 [start, count] -> 1042 [[myAid, myAllianceName, myPaid, myRank, rows, start, total]]: the
-		// accounts that paid money.
+		// 1051 [start, count] -> 1042 [[]]: the accounts that paid money, and billing answers unpaid, so
+		// there are none.
 		JsonArray ChargeRanking(JsonArray data)
 		{
-			List<Account> ranked = Ranked(a => a.Paid, false);
-			if (ranked.Count == 0)
-				return NoRanking();
-			int start;
-			JsonArray rows = PlayerRows(Page(ranked, data, out start), a => a.Paid);
-			return new JsonArray(new JsonArray(AllianceId(account), AllianceName(account), account.Paid,
-				ranked.IndexOf(account) + 1, rows, start, ranked.Count));
+			return NoRanking();
 		}
 
 		// ---- the account ----
