@@ -918,7 +918,7 @@ namespace GameServerStandIn
 				return;
 			JsonObject details = new JsonObject();
 			details["question"] = question;
-			details["answer"] = string.Format("您的反馈(第{0}类)已收到, 感谢指挥官!", Wire.Int(data[1]));
+			details["answer"] = "您的反馈已收到, 感谢指挥官!";
 			server.AddMail(account, GameServer.MailGm, details, null);
 		}
 
