@@ -509,8 +509,8 @@ namespace GameServerStandIn
 			PushUserAlliance(member);
 		}
 
-		// 2022 [acceptJoin, needApprove, jungongLimit, title] -> 2022 [aid, 1]; the president and the vice
-		// president only (-1), an announcement up to 60 (-7).
+		// 2022 [acceptJoin, needApprove, jungongLimit, title] -> 2022 [aid, 1], and the other members get the
+		// alliance anew (2023); the president and the vice president only (-1), an announcement up to 60 (-7).
 		void ModifyAlliance(JsonArray data)
 		{
 			Alliance alliance = account.Alliance;
@@ -530,6 +530,11 @@ namespace GameServerStandIn
 			alliance.NeedJungong = Math.Max(0, Wire.Int(data[2]));
 			alliance.Title = title;
 			Reply(2022, AllianceAnswer(alliance, 1));
+			foreach (Account member in alliance.Members)
+			{
+				if (member != account)
+					server.Push(member, 2023, AllianceReply(alliance));
+			}
 		}
 
 		static bool Flag(JsonNode node)
