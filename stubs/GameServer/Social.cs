@@ -232,6 +232,9 @@ namespace GameServerStandIn
 		const int SHORTCUT_VISIT = 1;
 		const int SHORTCUT_FIGHT = 2;
 
+		// Whether this session's client has been told that its nickname was set (1008).
+		bool nicknameStateSent;
+
 		internal Account Player
 		{
 			get { return account; }
@@ -247,6 +250,9 @@ namespace GameServerStandIn
 		{
 			JsonArray args = data as JsonArray;
 			server.AwardWeeklyPrizes();
+			if (!nicknameStateSent && account.NicknameSet)
+				Reply(1008, NicknameState());
+			nicknameStateSent = true;
 			switch (msgId)
 			{
 				case 2035: Shortcut(SHORTCUT_ALLIANCE); break;
@@ -1056,6 +1062,16 @@ namespace GameServerStandIn
 
 		// ---- the account ----
 
+		// 1008 [{nickname, firstSetNickname}]: the name, and 1 once the free first change is used. A new
+		// session's client learns it at its first request of this part (the login asks for 1023).
+		JsonArray NicknameState()
+		{
+			JsonObject o = new JsonObject();
+			o["nickname"] = account.Nickname;
+			o["firstSetNickname"] = account.NicknameSet ? 1 : 0;
+			return new JsonArray(o);
+		}
+
 		bool NicknameTaken(string name)
 		{
 			foreach (Account other in server.AccountsByName.Values)
@@ -1088,10 +1104,7 @@ namespace GameServerStandIn
 				}
 				account.Nickname = name;
 				account.NicknameSet = true;
-				JsonObject o = new JsonObject();
-				o["nickname"] = name;
-				o["firstSetNickname"] = 1;
-				Reply(1008, new JsonArray(o));
+				Reply(1008, NicknameState());
 			}
 			Reply(1009, new JsonArray(code));
 		}
