@@ -12,7 +12,8 @@ public static class Player
 	/// <summary>Acts on one input line; returns what it did, or why it could not.</summary>
 	public static string Do(string line)
 	{
-		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string rest;
+		string[] w = Words(line, out rest);
 		if (w.Length == 0)
 			return string.Empty;
 		try
@@ -20,7 +21,7 @@ public static class Player
 			switch (w[0])
 			{
 				case "click": return Click(w[1]);
-				case "type": return Type(w[1], line.Substring(line.IndexOf(w[1]) + w[1].Length).Trim());
+				case "type": return Type(w[1], rest);
 				case "tap": return Gesture(w, "tap");
 				case "doubletap": return Gesture(w, "doubletap");
 				case "press": return Gesture(w, "press");
@@ -36,6 +37,34 @@ public static class Player
 		{
 		}
 		return "not understood: " + line;
+	}
+
+	/// <summary>
+	/// The line's words; a path with spaces is written in double quotes. rest is what follows the second word, as
+	/// written (the text a `type` line types).
+	/// </summary>
+	static string[] Words(string line, out string rest)
+	{
+		List<string> words = new List<string>();
+		int i = 0;
+		rest = string.Empty;
+		line = line.Trim();
+		while (i < line.Length)
+		{
+			if (line[i] == ' ')
+			{
+				i++;
+				continue;
+			}
+			int end = line[i] == '"' ? line.IndexOf('"', i + 1) : line.IndexOf(' ', i);
+			if (end < 0)
+				end = line.Length;
+			words.Add(line[i] == '"' ? line.Substring(i + 1, end - i - 1) : line.Substring(i, end - i));
+			i = Math.Min(line.Length, end + 1);
+			if (words.Count == 2)
+				rest = line.Substring(i).Trim();
+		}
+		return words.ToArray();
 	}
 
 	static float F(string s)
@@ -67,7 +96,7 @@ public static class Player
 		return "clicked " + path;
 	}
 
-	/// <summary>The text into the object's input field.</summary>
+	/// <summary>The text into the object's input field, or the choice of its popup list.</summary>
 	public static string Type(string path, string text)
 	{
 		string why;
@@ -75,9 +104,13 @@ public static class Player
 		if (go == null)
 			return why;
 		UIInput input = go.GetComponent<UIInput>();
-		if (input == null)
-			return "no input at " + path;
-		input.value = text;
+		UIPopupList list = go.GetComponent<UIPopupList>();
+		if (input != null)
+			input.value = text;
+		else if (list != null && list.items.Contains(text))
+			list.value = text;
+		else
+			return list != null ? "no choice " + text + " at " + path : "no input at " + path;
 		return "typed into " + path;
 	}
 
