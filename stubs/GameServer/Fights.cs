@@ -37,12 +37,6 @@ namespace GameServerStandIn
 		public int EvpResets;
 		public int EvpRepairs;
 
-		/// <summary>
-		/// The fights on this base, oldest first, for the defender's battle reports (the mail part
-		/// reads them): {uid, name, time, star, percent, cash, mine, dark, jungong, battleId} of the attacker.
-		/// </summary>
-		public readonly List<JsonObject> BattleReports = new List<JsonObject>();
-
 		// What the account has done in fights, for the missions: the stages won (how often each),
 		// attacks on other accounts, those that took resources, arena fights, enemy soldiers killed.
 		public readonly Dictionary<int, int> PveWins = new Dictionary<int, int>();
@@ -162,7 +156,6 @@ namespace GameServerStandIn
 		const int END_ARENA = 9;
 		const int END_CHALLENGE = 11;
 		const int END_EVP = 13;
-		const int CHAT_FIGHT_INVITE = 2;
 		const int CHAT_FIGHT_REPLAY = 3;
 
 		// The stand-in's own plain numbers where the game's tables have none: reinforcements (free
@@ -198,7 +191,6 @@ namespace GameServerStandIn
 				case 1052: Reply(1043, EvpInfo()); break;
 				case 1053: EvpRanking(); break;
 				case 1054: EvpReset(); break;
-				case 1061: ChatShortcut(CHAT_FIGHT_INVITE, new JsonArray(account.UserId)); break;
 				default: return false;
 			}
 			return true;
@@ -605,7 +597,7 @@ namespace GameServerStandIn
 			switch (f.Kind)
 			{
 				case END_PVE: EndPve(f, deployMap, spent, percent, win); break;
-				case END_PVP: EndPvp(f, deployMap, spent, percent, star, win); break;
+				case END_PVP: EndPvp(f, deployMap, spent, percent, win); break;
 				case END_ARENA: EndArena(f, win); break;
 				case END_CHALLENGE: Direct(END_CHALLENGE, new JsonArray(deployMap, win ? 1 : 0, percent)); break;
 				case END_EVP: EndEvp(f); break;
@@ -642,8 +634,9 @@ namespace GameServerStandIn
 		// S6 [deployMap, crystal, gas, dark matter, win, merit, share destroyed], as the result
 		// screen shows them (PVPFightLogic.EndFight). The loot moves from the defender to the
 		// attacker, a won attack gives the score destroyed as merit (jungong), the soldiers deployed
-		// are spent, the defender gets a battle report, and the replay's link goes to the world chat.
-		void EndPvp(Fight f, JsonObject deployMap, List<string> spent, int percent, int star, bool win)
+		// are spent, the defender gets a battle report (a mail, Social.cs), and the replay's link
+		// goes to the world chat.
+		void EndPvp(Fight f, JsonObject deployMap, List<string> spent, int percent, bool win)
 		{
 			Account defender = f.Defender;
 			int cash = Gain(Rules.Cash, Math.Min(Loot(f, f.Cash, "b1001", "b1004"), defender.Cash));
@@ -659,27 +652,16 @@ namespace GameServerStandIn
 			if (cash + mine + dark > 0)
 				account.Plunders++;
 			account.Lose(spent);
-			JsonObject report = new JsonObject();
-			report["uid"] = account.UserId;
-			report["name"] = account.Nickname;
-			report["time"] = GameServer.Now();
-			report["star"] = star;
-			report["percent"] = percent;
-			report["cash"] = cash;
-			report["mine"] = mine;
-			report["dark"] = dark;
-			report["jungong"] = merit;
-			report["battleId"] = f.BattleId;
-			defender.BattleReports.Add(report);
 			server.Write("tcp pvp " + account.Name + " on " + defender.Name + " " + percent + "% cash " + cash + " mine " + mine + " dark " + dark + " spent " + spent.Count);
 			Direct(END_PVP, new JsonArray(deployMap, cash, mine, dark, win ? 1 : 0, merit, percent));
 			SendBaseDataChange();
+			server.AddBattleReport(defender, account, !win, percent, merit, f.BattleId, new[] { cash, mine, 0, dark });
 			foreach (TcpSession session in server.Sessions)
 			{
 				if (session.account == defender)
 					session.Reply(2007, UserData.Change(defender));
 			}
-			ChatShortcut(CHAT_FIGHT_REPLAY, new JsonArray(f.BattleId, account.Nickname + " 进攻 " + defender.Nickname));
+			ReplayCard(f.BattleId, account.Nickname + " 进攻 " + defender.Nickname);
 		}
 
 		// S9 [1 win | 2 lost, my rank before, after, my name, the target's rank, name, level]. A won
@@ -1046,15 +1028,16 @@ namespace GameServerStandIn
 			Reply(1027, new JsonArray(visit));
 		}
 
-		// 2036 [world, {uid, nickname, type, time, data}] to every logged-in client.
-		void ChatShortcut(int type, JsonArray data)
+		// The replay's link, a card 2036 [world, {uid, nickname, type, time, data: [battleId, title]}],
+		// to every logged-in client.
+		void ReplayCard(string battleId, string title)
 		{
 			JsonObject info = new JsonObject();
 			info["uid"] = account.UserId;
 			info["nickname"] = account.Nickname;
-			info["type"] = type;
+			info["type"] = CHAT_FIGHT_REPLAY;
 			info["time"] = DateTime.Now.ToString("HH:mm");
-			info["data"] = data;
+			info["data"] = new JsonArray(battleId, title);
 			foreach (TcpSession session in server.Sessions)
 			{
 				if (session.account != null)
