@@ -118,7 +118,10 @@ namespace GameServerStandIn
 				JsonNode payload = call.Count > 1 ? call[1] : null;
 				server.Write("tcp c2s " + msgId + " " + Wire.Serialize(payload));
 				lock (server.Sync)
+				{
 					WebProxy(msgId, payload);
+					AfterRequest(msgId, payload);
+				}
 				return;
 			}
 			if (!FightDirect(id, data))
