@@ -926,8 +926,8 @@ namespace GameServerStandIn
 		}
 
 		// 1028 [goodId, 1]: the price in army fee (a resource's at the client's rates, with the
-		// table's sale) is taken and the goods (its LoginRewardData rows) join the account -> 1013
-		// [1], 2007 (and 1006 for a shield), 1014 for the good; too little army fee -> 1013 [0].
+		// table's sale) is taken and the goods (its LoginRewardData rows) join the account -> 2007
+		// (and 1006 for a shield), 1013 [1], 1014 for the good; too little army fee -> 1013 [0].
 		// A cooldown, a limit or a missing base level is refused with a tip.
 		void BuyGood(string goodId)
 		{
@@ -984,10 +984,10 @@ namespace GameServerStandIn
 			if (cooldown > 0)
 				account.GoodsCooldownEnd[goodId] = now + cooldown;
 			server.Write("tcp " + account.Name + " bought " + goodId + " for " + price + " army fee");
-			Reply(1013, new JsonArray(1));
 			SendEventDataChange();
 			if (CashShopInfo.GetGoodTypeKey(goodId) == 3)
 				Reply(1006, new JsonArray(account.ProtectEnd));
+			Reply(1013, new JsonArray(1));
 			Reply(1014, GoodsInfoDict(goodId));
 		}
 
