@@ -48,7 +48,10 @@ namespace GameServerStandIn
 
 	public partial class GameServer
 	{
-		readonly int eventsStart = Now();
+		/// <summary>
+		/// The activities run from the stand-in's start for 30 days.
+		/// </summary>
+		internal readonly int EventsStart = Now();
 
 		// Gift codes: each holds the newbie pack's rewards and is taken once, by whoever comes
 		// first. The log lists them when the activities are first asked for.
@@ -83,11 +86,7 @@ namespace GameServerStandIn
 			return id;
 		}
 
-		/// <summary>
-		/// The activities run from the stand-in's start for 30 days.
-		/// </summary>
-		internal int EventsStart { get { return eventsStart; } }
-		internal int EventsEnd { get { return eventsStart + 30 * Events.Day; } }
+		internal int EventsEnd { get { return EventsStart + 30 * Events.Day; } }
 
 		/// <summary>
 		/// The notices the stand-in holds: its activities and their dates.
@@ -846,7 +845,7 @@ namespace GameServerStandIn
 			Reply(1041, new JsonArray(vip));
 		}
 
-		// 2061 null -> 2051 [[key, amount]]: the first charge's army fee again, doubled.
+		// 2061 null -> 2051 [[key, amount]]: the first charge's army fee once more (none yet).
 		void FirstChargeRewards()
 		{
 			Reply(2051, new JsonArray(new JsonArray("doubleGold", account.Charged)));
