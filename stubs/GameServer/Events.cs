@@ -301,9 +301,9 @@ namespace GameServerStandIn
 		void ActivateMission()
 		{
 			account.ActiveMission = NextMission();
-			account.ActiveMissionFinished = account.ActiveMission != null && MissionDone(account.ActiveMission);
 			string type = account.ActiveMission != null ? MissionInfo.GetBuildingType(account.ActiveMission) : null;
 			account.ActiveMissionCollections = Events.Collections(account, type);
+			account.ActiveMissionFinished = account.ActiveMission != null && MissionDone(account.ActiveMission);
 		}
 
 		/// <summary>
