@@ -261,11 +261,7 @@ namespace GameServerStandIn
 			}
 		}
 
-		void Tip(string text)
-		{
-			Reply(2034, new JsonArray(text));
-		}
-
+		// A tip (2034) is Social.cs's Tip.
 		void Dialog(string text)
 		{
 			Reply(1048, new JsonArray(text));
@@ -308,9 +304,9 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The stand-in judges a mission by what it keeps: the buildings, their levels, the
-		/// collections, the nickname and the UI missions the client reports (2006). Mission 5000
-		/// (look at the missions) is done by seeing it: the client does not report it. Fights,
-		/// training, research and alliances are other parts' state; those missions stay open.
+		/// collections, the nickname, the alliance and the UI missions the client reports (2006).
+		/// Mission 5000 (look at the missions) is done by seeing it: the client does not report it.
+		/// Fights, training and research are judged by no rule here yet; those missions stay open.
 		/// </summary>
 		bool MissionDone(string id)
 		{
@@ -327,7 +323,9 @@ namespace GameServerStandIn
 				case BaseMissionGuide.MissionType.CollectMineral:
 					return Events.Collections(account, buildType) > account.ActiveMissionCollections;
 				case BaseMissionGuide.MissionType.ChangeName:
-					return account.Nickname != account.Name;
+					return account.NicknameSet;
+				case BaseMissionGuide.MissionType.JoinLeague:
+					return account.Alliance != null;
 			}
 			return false;
 		}
@@ -440,17 +438,14 @@ namespace GameServerStandIn
 			}
 			else if (refresh)
 			{
-				if (account.DailyRefreshes > 0 && account.Gold < Events.DailyExtraPrice)
+				if (account.DailyRefreshes > 0 && !account.SpendGold(Events.DailyExtraPrice))
 				{
 					Tip("军费不足！");
 				}
 				else
 				{
 					if (account.DailyRefreshes > 0)
-					{
-						account.Gold -= Events.DailyExtraPrice;
 						SendEventDataChange();
-					}
 					account.DailyRefreshes++;
 					NewDailyTasks();
 					server.Write("tcp daily tasks refreshed for " + account.Name + " (" + account.DailyRefreshes + " today)");
@@ -478,12 +473,11 @@ namespace GameServerStandIn
 				Tip("任务尚未完成！");
 				return;
 			}
-			if (account.Gold < price)
+			if (!account.SpendGold(price))
 			{
 				Tip("军费不足！");
 				return;
 			}
-			account.Gold -= price;
 			account.DailyTasks.Remove(id);
 			account.DailyTasksFinished.Remove(id);
 			account.DailyFinished++;
@@ -633,12 +627,11 @@ namespace GameServerStandIn
 					Dialog("没有可以补签的日子。");
 					return;
 				}
-				if (account.Gold < Events.MakeUpPrice)
+				if (!account.SpendGold(Events.MakeUpPrice))
 				{
 					Dialog("军费不足，无法补签！");
 					return;
 				}
-				account.Gold -= Events.MakeUpPrice;
 			}
 			else if (account.SignedDays.Contains(today))
 			{
@@ -969,13 +962,12 @@ namespace GameServerStandIn
 				Tip(refusal);
 				return;
 			}
-			if (account.Gold < price)
+			if (!account.SpendGold(price))
 			{
 				server.Write("tcp purchase of " + goodId + " refused for " + account.Name + ": " + account.Gold + " army fee, price " + price);
 				Reply(1013, new JsonArray(0));
 				return;
 			}
-			account.Gold -= price;
 			foreach (object rewardId in (object[])CashShopInfo.GetCellValue(goodId, "rewardIdList"))
 				Events.GiveReward(account, Convert.ToInt32(rewardId), now);
 			account.GoodsBought[goodId] = CountOf(account.GoodsBought, goodId) + 1;
