@@ -796,12 +796,11 @@ namespace GameServerStandIn
 				Reply(1015, new JsonArray(-1));
 				return;
 			}
-			if (account.Gold < price)
+			if (!account.SpendGold(price))
 			{
 				Reply(1015, new JsonArray(0));
 				return;
 			}
-			account.Gold -= price;
 			account.ArenaBought++;
 			Reply(1015, new JsonArray(1));
 			Reply(1018, new JsonArray(ArenaCounts()));
@@ -817,14 +816,11 @@ namespace GameServerStandIn
 			int freeLeft = Math.Max(0, HELP_FREE - account.HelpCalls);
 			int left = HELP_FREE + HELP_PAID - account.HelpCalls;
 			JsonArray soldiers = new JsonArray();
-			bool ok = fight != null && left > 0 && (paid ? freeLeft == 0 && account.Gold >= HELP_PRICE : freeLeft > 0);
+			bool ok = fight != null && left > 0 && (paid ? freeLeft == 0 && account.SpendGold(HELP_PRICE) : freeLeft > 0);
 			if (ok)
 			{
 				if (paid)
-				{
-					account.Gold -= HELP_PRICE;
 					SendBaseDataChange();
-				}
 				account.HelpCalls++;
 				for (int i = 0; i < HELP_AMOUNT; i++)
 				{
@@ -874,12 +870,11 @@ namespace GameServerStandIn
 		void EvpReset()
 		{
 			int price = (account.EvpResets + 1) * 200;
-			if (account.Gold < price)
+			if (!account.SpendGold(price))
 			{
 				Reply(2034, new JsonArray("指挥官的军费不足!"));
 				return;
 			}
-			account.Gold -= price;
 			account.EvpResets++;
 			account.EvpNow = 1;
 			account.EvpRepairs = 0;
@@ -931,12 +926,11 @@ namespace GameServerStandIn
 		void EvpRepair()
 		{
 			int price = (account.EvpRepairs + 1) * 100;
-			if (fight == null || fight.Kind != END_EVP || account.Gold < price)
+			if (fight == null || fight.Kind != END_EVP || !account.SpendGold(price))
 			{
 				Direct(14, new JsonArray("fail"));
 				return;
 			}
-			account.Gold -= price;
 			account.EvpRepairs++;
 			foreach (FightUnit b in fight.Buildings.Values)
 				b.Lost = 0;
