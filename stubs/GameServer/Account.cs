@@ -1,5 +1,5 @@
 // Stand-in for the game's server: what it keeps per account (password, user id, newbie-guide
-// state, resources, the city's buildings).
+// state, resources, the city's buildings, the soldiers and their training).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -18,9 +18,8 @@ namespace GameServerStandIn
 		public string Nickname;
 		public int LastServerId;
 
-		// The newbie guide. The tutorial's steps run on prefabs and scripted fights that are not
-		// here, so a new account starts with the guide done: the last step (4) and a finish time
-		// of the account's creation. 1026 overwrites it with whatever the client sets.
+		// The newbie guide: a new account starts where the game's guide starts (no step done, no
+		// finish time). 1026 overwrites it with whatever the client sets.
 		public int GuideStep;
 		public JsonObject GuideData;
 		public readonly Dictionary<string, string> GuideLog = new Dictionary<string, string>();
@@ -32,6 +31,10 @@ namespace GameServerStandIn
 		public int Dark;
 		public int Exp;
 		public int Jungong;
+		/// <summary>
+		/// The shield's end (server time), 0 for none.
+		/// </summary>
+		public int ProtectTime;
 
 		/// <summary>
 		/// The city's buildings, in the order they were made.
@@ -47,9 +50,8 @@ namespace GameServerStandIn
 			Nickname = name;
 			Exp = 0;
 			Jungong = 0;
-			GuideStep = 4;
+			GuideStep = 0;
 			GuideData = new JsonObject();
-			GuideData["finishTime"] = now;
 			Rules.SetUpNewAccount(this, now);
 		}
 
@@ -89,6 +91,10 @@ namespace GameServerStandIn
 		public int X;
 		public int Y;
 		public int CreatedTime;
+		// A research (fusion researcher): the soldier type, its start and its length; null when idle.
+		public string ResearchTarget;
+		public int ResearchStartTime;
+		public int ResearchDuration;
 		public int UpgradeStartTime;
 		public int UpgradeDuration;
 		public int LastCollectTime;

@@ -8,7 +8,8 @@ namespace GameServerStandIn
 {
 	partial class TcpSession
 	{
-		// 1001 null -> the user data (1001), then one 1003 [uid, building] per building.
+		// 1001 null -> the user data (1001), the shield (1006) while it lasts, one 1003 [uid,
+		// building] per building, then the soldiers and the training queues (1004).
 		void UpdateHome()
 		{
 			int now = GameServer.Now();
@@ -17,9 +18,13 @@ namespace GameServerStandIn
 				if (building.IsUpgrading && building.UpgradeEndTime <= now)
 					CompleteUpgrade(building);
 			}
+			SettleResearch(now);
 			Reply(1001, UserData.Full(account));
+			if (account.ProtectTime > now)
+				Reply(1006, new JsonArray(account.ProtectTime));
 			foreach (Building building in account.Buildings)
 				ReplyBuilding(building);
+			ReplySoldiers();
 		}
 
 		void ReplyBuilding(Building building)
@@ -50,6 +55,14 @@ namespace GameServerStandIn
 			}
 			if (Rules.Interval(building) > 0)
 				o["bld_last_collect_tm"] = building.LastCollectTime;
+			if (building.ResearchTarget != null)
+			{
+				JsonObject research = new JsonObject();
+				research["research_target"] = building.ResearchTarget;
+				research["research_start_tm"] = building.ResearchStartTime;
+				research["research_need_tm"] = building.ResearchDuration;
+				o["bld_tech_research_info"] = research;
+			}
 			string stored = Rules.StoredResource(building);
 			if (stored != null)
 			{

@@ -1,6 +1,6 @@
-// Stand-in for the game's server: its prices, times and production, the same plain rules as the
-// client's building table (src/BuildingData.cs: Cost, CostTime, Capacity, Interval, *Producity), and
-// the starting base of a new account.
+// Stand-in for the game's server: its prices, times and production, read from the game's own
+// tables (BuildingInfo over src/BuildingData.cs, UtilMath's gold prices), and the starting base of
+// a new account.
 using System;
 using System.Collections.Generic;
 
@@ -14,102 +14,116 @@ namespace GameServerStandIn
 		public const string Gold = "gold";
 		public const string Dark = "dark";
 
-		// The building types (b1015 does not exist) and their last level: b1014 16, the others 12.
-		static readonly Dictionary<string, int> maxLevel = new Dictionary<string, int>
+		static string Id(string type, int level)
 		{
-			{ "b1001", 12 }, { "b1002", 12 }, { "b1003", 12 }, { "b1004", 12 }, { "b1005", 12 },
-			{ "b1006", 12 }, { "b1007", 12 }, { "b1008", 12 }, { "b1009", 12 }, { "b1010", 12 },
-			{ "b1011", 12 }, { "b1012", 12 }, { "b1013", 12 }, { "b1014", 16 }, { "b1016", 12 },
-			{ "b1017", 12 }, { "b1018", 12 }, { "b1019", 12 }, { "b1020", 12 },
-		};
-
-		public static bool HasLevel(string type, int level)
-		{
-			int max;
-			return type != null && maxLevel.TryGetValue(type, out max) && level >= 1 && level <= max;
+			return UtilString.GetIdFromTypeLevel(type, level);
 		}
 
 		/// <summary>
-		/// What reaching the level costs, [cash, mine, gold, dark] as the table's Cost: the home
-		/// [400·L², 200·L², 0, 0], every other type [200·L², 100·L², 0, 0].
+		/// The level is in the building table (a row per level up to the type's MaxGrade).
+		/// </summary>
+		public static bool HasLevel(string type, int level)
+		{
+			return type != null && level >= 1 && BuildingInfo.GetCellValue(Id(type, level), "Cost") != null;
+		}
+
+		/// <summary>
+		/// What reaching the level costs, [cash, mine, gold, dark] as the table's Cost.
 		/// </summary>
 		public static int[] Cost(string type, int level)
 		{
 			if (!HasLevel(type, level))
 				return new int[4];
-			int unit = type == "b1001" ? 200 : 100;
-			return new int[] { 2 * unit * level * level, unit * level * level, 0, 0 };
+			List<int> cost = BuildingInfo.GetCost(Id(type, level));
+			int[] result = new int[4];
+			for (int i = 0; i < cost.Count && i < 4; i++)
+				result[i] = cost[i];
+			return result;
 		}
 
 		/// <summary>
-		/// The table's CostTime in seconds: the home 120·L², every other type 60·L².
+		/// The table's CostTime in seconds.
 		/// </summary>
 		public static int BuildTime(string type, int level)
 		{
-			if (!HasLevel(type, level))
-				return 0;
-			return (type == "b1001" ? 120 : 60) * level * level;
+			return HasLevel(type, level) ? BuildingInfo.GetCostTime(Id(type, level)) : 0;
 		}
 
 		/// <summary>
-		/// The table's Capacity: what a producer holds before collection (1000·L), the supply
-		/// depot's population (20·L), a storage's limit (5000·L, dark matter 1000·L).
+		/// The table's Capacity: what a producer holds before collection, the supply depot's
+		/// population, a storage's limit.
 		/// </summary>
 		public static int Capacity(string type, int level)
 		{
-			if (!HasLevel(type, level))
-				return 0;
-			switch (type)
-			{
-				case "b1001": case "b1002": case "b1006": return 1000 * level;
-				case "b1003": return 20 * level;
-				case "b1004": case "b1005": return 5000 * level;
-			}
-			return 0;
+			return HasLevel(type, level) ? BuildingInfo.GetCapacity(Id(type, level)) : 0;
+		}
+
+		static CapacityType Kind(string type, int level)
+		{
+			return HasLevel(type, level) ? BuildingInfo.GetCapacityType(Id(type, level)) : 0;
 		}
 
 		/// <summary>
-		/// The producers: the home makes crystal (cash), the gas collector gas (mine), 20·L every
-		/// 60 s.
+		/// The producers, by the table's CapacityType: crystal (cash) or gas (mine).
 		/// </summary>
 		public static string ProducedResource(Building building)
 		{
-			switch (building.Type)
+			switch (Kind(building.Type, Math.Max(1, building.Level)))
 			{
-				case "b1001": return Cash;
-				case "b1002": return Mine;
+				case CapacityType.Mineral: return Cash;
+				case CapacityType.Gas: return Mine;
 			}
 			return null;
 		}
 
 		public static int Interval(Building building)
 		{
-			return ProducedResource(building) != null ? 60 : 0;
+			return ProducedResource(building) != null ? BuildingInfo.GetInterval(Id(building.Type, Math.Max(1, building.Level))) : 0;
 		}
 
 		public static int Producity(Building building)
 		{
-			return ProducedResource(building) != null ? 20 * building.Level : 0;
+			string resource = ProducedResource(building);
+			if (resource == null || building.Level < 1)
+				return 0;
+			string id = Id(building.Type, building.Level);
+			return resource == Cash ? BuildingInfo.GetCashProducity(id) : BuildingInfo.GetMineProducity(id);
 		}
 
+		/// <summary>
+		/// The storages, by the table's CapacityType.
+		/// </summary>
 		public static string StoredResource(Building building)
 		{
-			switch (building.Type)
+			switch (Kind(building.Type, Math.Max(1, building.Level)))
 			{
-				case "b1004": return Cash;
-				case "b1005": return Mine;
-				case "b1006": return Dark;
+				case CapacityType.CashCapacity: return Cash;
+				case CapacityType.MineCapacity: return Mine;
+				case CapacityType.DarkCapacity: return Dark;
 			}
 			return null;
 		}
 
 		/// <summary>
-		/// The gold that finishes the given remaining seconds at once, as the client's
-		/// UtilMath.ConvertBuildTimeToGold: one per started minute.
+		/// The population the built supply depots allow.
+		/// </summary>
+		public static int MaxPopulation(Account account)
+		{
+			int population = 0;
+			foreach (Building building in account.Buildings)
+			{
+				if (building.Level >= 1 && Kind(building.Type, building.Level) == CapacityType.Population)
+					population += Capacity(building.Type, building.Level);
+			}
+			return population;
+		}
+
+		/// <summary>
+		/// The gold that finishes the given remaining seconds at once, as the client prices it.
 		/// </summary>
 		public static int TimeToGold(int seconds)
 		{
-			return seconds <= 0 ? 0 : (seconds + 59) / 60;
+			return UtilMath.ConvertBuildTimeToGold(seconds);
 		}
 
 		/// <summary>
@@ -185,14 +199,13 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The gold that makes up for missing crystal and gas, as the client's UserData offers it
-		/// (UtilMath.ConvertMineralToGold / ConvertGasToGold): one per started 1000 crystal and per
-		/// started 100 gas, plus the cost's own gold.
+		/// (UtilMath.ConvertMineralToGold / ConvertGasToGold), plus the cost's own gold.
 		/// </summary>
 		public static int GoldWithMakeUp(Account account, int[] cost)
 		{
 			int lessCash = Math.Max(0, cost[0] - account.Cash);
 			int lessMine = Math.Max(0, cost[1] - account.Mine);
-			return cost[2] + (lessCash + 999) / 1000 + (lessMine + 99) / 100;
+			return cost[2] + UtilMath.ConvertMineralToGold(lessCash) + UtilMath.ConvertGasToGold(lessMine);
 		}
 
 		/// <summary>
@@ -249,6 +262,7 @@ namespace GameServerStandIn
 			account.Cash = 1000;
 			account.Mine = 1000;
 			account.Gold = 100;
+			account.SetUpSoldiers();
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// 1001 [{...}]: the user, and how many 1003 buildings follow. The server keeps no
-		/// shields and no alliances.
+		/// alliances.
 		/// </summary>
 		public static JsonNode Full(Account account)
 		{
@@ -28,7 +28,7 @@ namespace GameServerStandIn
 				o[pair.Key] = pair.Value.DeepClone();
 			o["exp"] = account.Exp;
 			o["jungong"] = account.Jungong;
-			o["protect_time"] = 0;
+			o["protect_time"] = account.ProtectTime;
 			o["aid"] = -1;
 			o["alliance_title"] = 0;
 			o["building_amount"] = account.Buildings.Count;
