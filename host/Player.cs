@@ -130,6 +130,7 @@ public static class Player
 
 	static void Up(Vector2 at)
 	{
+		Input.LiftFinger();
 		Send("OnFingerUp", new FingerUpEvent { Finger = Finger(0, at), Position = at });
 	}
 

@@ -82,9 +82,12 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-#pragma warning disable 0649
 		TouchPhase m_phase;
-#pragma warning restore 0649
+
+		internal Touch(TouchPhase phase)
+		{
+			m_phase = phase;
+		}
 
 		public TouchPhase phase { get { return m_phase; } }
 	}
@@ -92,10 +95,13 @@ namespace UnityEngine
 	/// <summary>
 	/// Nothing is pressed and there are no touches unless the host or a test presses a key with
 	/// PressKey: the press is down during the next frame and released (Up) in the
-	/// frame after it.
+	/// frame after it. A finger lifted from the screen (LiftFinger) is a touch in its Ended phase
+	/// during the next frame.
 	/// </summary>
 	public static class Input
 	{
+		static bool queuedLift;
+		static bool lifted;
 		static readonly HashSet<string> queuedKeys = new HashSet<string>();
 		static readonly HashSet<string> keysDown = new HashSet<string>();
 		static readonly HashSet<string> keysUp = new HashSet<string>();
@@ -106,6 +112,12 @@ namespace UnityEngine
 			queuedKeys.Add(name.ToLowerInvariant());
 		}
 
+		/// <summary>A finger lifted from the screen, seen as an ended touch in the next frame.</summary>
+		public static void LiftFinger()
+		{
+			queuedLift = true;
+		}
+
 		internal static void BeginFrame()
 		{
 			keysUp.Clear();
@@ -113,10 +125,14 @@ namespace UnityEngine
 			keysDown.Clear();
 			keysDown.UnionWith(queuedKeys);
 			queuedKeys.Clear();
+			lifted = queuedLift;
+			queuedLift = false;
 		}
 
 		internal static void Reset()
 		{
+			queuedLift = false;
+			lifted = false;
 			queuedKeys.Clear();
 			keysDown.Clear();
 			keysUp.Clear();
@@ -142,11 +158,13 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static int touchCount { get { return 0; } }
+		public static int touchCount { get { return lifted ? 1 : 0; } }
 
 		public static Touch GetTouch(int index)
 		{
-			throw new ArgumentOutOfRangeException("index", "Index out of bounds: there are no touches.");
+			if (index != 0 || !lifted)
+				throw new ArgumentOutOfRangeException("index", "Index out of bounds: there are no touches.");
+			return new Touch(TouchPhase.Ended);
 		}
 	}
 

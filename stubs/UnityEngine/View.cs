@@ -3,7 +3,8 @@
 //   path: Type, Type             the object (made along the path) with those components; an empty path is the root
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
-//                                of the view ("." the root), for an array or list several, split by ","
+//                                of the view ("." the root), for an array or list several, split by ",";
+//                                a vector its numbers split by spaces ("27 36")
 //   path: active = false         a hidden start; likewise tag = NAME, layer = N
 //   # ...                        a comment
 using System;
@@ -126,8 +127,13 @@ namespace UnityEngine
 		{
 			if (type == typeof(string))
 				return value;
-			if (type == typeof(GameObject))
+			if (type == typeof(GameObject) || type == typeof(Object))
 				return Find(root, value, false);
+			if (type == typeof(Vector2) || type == typeof(Vector3))
+			{
+				float[] v = Array.ConvertAll(value.Split(' ', StringSplitOptions.RemoveEmptyEntries), n => float.Parse(n, CultureInfo.InvariantCulture));
+				return type == typeof(Vector2) ? (object)new Vector2(v[0], v[1]) : new Vector3(v[0], v[1], v[2]);
+			}
 			if (typeof(Component).IsAssignableFrom(type))
 				return Find(root, value, false).GetComponent(type);
 			if (type.IsEnum)
