@@ -256,31 +256,91 @@ public class StartTests : GameTest, IDisposable
 		Assert.True(ClientStore.GetRunTimes() > 0);
 	}
 
-	// J7
+	// J7: the tutorial on its shipped step views, the player tapping as the host does, the server's steps fed in.
 	[Fact]
-	public void NewbieGuideRunsTheStepTheServerGivesAndReportsEachFinishedStep()
+	public void NewbieGuidePlaysTheFirstFightAndTheCityStepsAndReportsEachFinishedStep()
 	{
 		LoadScene();
+		foreach (Type module in new[] { typeof(AssetManager), typeof(TimeManager), typeof(AudioManager), typeof(EffectManager),
+			typeof(Loading), typeof(StaticShowLoading) })
+			Main.AddModule(module, module.Name);
 		using (Wire wire = new Wire())
 		{
 			wire.Send(L(1, L("10001", Now(), 0, "tk")));
 			Assert.Equal(L(1027, ""), wire.NextRequest());
-			wire.Send(L(2, L(1012, L(L(0, new Dictionary<string, object>())), Now())));
+			wire.Send(L(2, L(1012, L(L(0, D())), Now())));
 			Assert.True(NewbieGuide.NewbieGuideCtrl.IsRunningGuide());
 			Assert.True(GameObject.Find(Stretch + "/NewbieGuide/Step_1"));
 
-			NewbieGuide.NewbieGuideCtrl.FinishStep(null);
-			Assert.Equal(L(1026, L(1, new Dictionary<string, object>())), wire.NextRequest());
-			wire.Send(L(2, L(1012, L(L(1, new Dictionary<string, object>())), Now())));
+			// The scripted fight starts by itself; a tap lands the first wave; the won fight finishes the step.
+			Shown(Stretch + "/NewbieGuide/Step_1/s1_1", 300);
+			Assert.True(NewbieFight.Instance.HaveStarted());
+			Player.Tap(new Vector2(400f, 300f));
+			Frames(15);
+			Assert.Equal(10, SoldierUtil.GetSoldiersBySide(Side.attackSide).Count);
+			Assert.Equal(L(1026, L(1, D())), Request(wire, 1026, 6000));
+			Assert.Empty(SoldierUtil.GetSoldiersBySide(Side.defenseSide));
+			wire.Send(L(2, L(1012, L(L(1, D())), Now())));
 			Frames(1);
 			Assert.Equal(2, NewbieGuide.NewbieGuideCtrl.GetCurGuideStep());
-			Assert.True(GameObject.Find(Stretch + "/NewbieGuide/Step_2"));
 			Assert.False(GameObject.Find(Stretch + "/NewbieGuide/Step_1"));
+			Assert.False(FightCtrl.InFightScene());
 
-			// A stale update for an earlier step changes nothing.
-			wire.Send(L(2, L(1012, L(L(0, new Dictionary<string, object>())), Now())));
+			// A stale update for an earlier step changes nothing; a tap after the story finishes step 2.
+			wire.Send(L(2, L(1012, L(L(0, D())), Now())));
 			Assert.Equal(2, NewbieGuide.NewbieGuideCtrl.GetCurGuideStep());
+			Shown(Stretch + "/NewbieGuide/Step_2/s2_1", 100);
+			Player.Tap(new Vector2(400f, 300f));
+			Assert.Equal(L(1026, L(2, D())), Request(wire, 1026, 10));
+
+			// Step 3 builds the city from the server's data; a tap finishes it.
+			wire.Send(L(2, L(1012, L(L(2, D())), Now())));
+			Assert.Equal(L(1001, null), Request(wire, 1001, 10));
+			wire.Send(L(2, L(1001, L(D("name", "pilot7", "gold", 100, "cash", 1000, "mine", 1000, "building_amount", 1)), Now())));
+			wire.Send(L(2, L(1003, L("1", D("bldtype", "b1001", "bldlvl", 1, "bldcoor", L(23, 23))), Now())));
+			Shown(Stretch + "/NewbieGuide/Step_3/s3_1", 100);
+			Assert.Equal(1, CityBuildingCtrl.GetCurrentBuildingAmount());
+			Player.Tap(new Vector2(400f, 300f));
+			Assert.Equal(L(1026, L(3, D())), Request(wire, 1026, 10));
+
+			// Step 4 frames the mission button on the HUD; its click stamps the finish, and the server's answer ends the guide.
+			wire.Send(L(2, L(1012, L(L(3, D())), Now())));
+			Shown(Stretch + "/InfoPanel/RenwuBtn", 100);
+			Click(Stretch + "/InfoPanel/RenwuBtn");
+			List<object> finish = Request(wire, 1026, 10);
+			Assert.Equal(4L, ((List<object>)finish[1])[0]);
+			long finishTime = (long)((Dictionary<string, object>)((List<object>)finish[1])[1])["finishTime"];
+			Assert.InRange(finishTime, Now() - 5, Now());
+			wire.Send(L(2, L(1012, L(L(4, D("finishTime", finishTime))), Now())));
+			Frames(1);
+			Assert.False(NewbieGuide.NewbieGuideCtrl.IsRunningGuide());
+			Assert.True(NewbieGuide.NewbieGuideCtrl.HaveInitedNewbieGuide());
+			Assert.False(GameObject.Find(Stretch + "/NewbieGuide"));
+			Assert.True(SevenDaysEvent.Instance);
 		}
+	}
+
+	/// <summary>Steps frames until the object at the path is shown.</summary>
+	static void Shown(string path, int frames)
+	{
+		for (int i = 0; i < frames && !(GameObject.Find(path) && GameObject.Find(path).activeInHierarchy); i++)
+			Frames(1);
+		Assert.True(GameObject.Find(path) && GameObject.Find(path).activeInHierarchy, path);
+	}
+
+	/// <summary>The next web-proxy request with the id the game sends within the frames; the others on the way are passed over.</summary>
+	static List<object> Request(Wire wire, int msgId, int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			foreach (List<object> message in wire.All())
+			{
+				List<object> call = (List<object>)message[1];
+				if (message[0] is long id && id == 2 && (long)call[0] == msgId)
+					return call;
+			}
+		}
+		throw new TimeoutException("no request " + msgId);
 	}
 
 	// J8 and issue 9 (a): the whole start chain through the game's own code against the server stand-in.
