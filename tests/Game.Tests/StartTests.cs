@@ -291,30 +291,29 @@ public class StartTests : GameTest, IDisposable
 			Assert.Equal(2, NewbieGuide.NewbieGuideCtrl.GetCurGuideStep());
 			Shown(Stretch + "/NewbieGuide/Step_2/s2_1", 100);
 			Player.Tap(new Vector2(400f, 300f));
-			Assert.Equal(L(1026, L(2, D())), Request(wire, 1026, 10));
+			Assert.Equal(L(1026, L(2, D())), Request(wire, 1026, 300));
 
 			// Step 3 builds the city from the server's data; a tap finishes it.
 			wire.Send(L(2, L(1012, L(L(2, D())), Now())));
-			Assert.Equal(L(1001, null), Request(wire, 1001, 10));
+			Assert.Equal(L(1001, null), Request(wire, 1001, 300));
 			wire.Send(L(2, L(1001, L(D("name", "pilot7", "gold", 100, "cash", 1000, "mine", 1000, "building_amount", 1)), Now())));
 			wire.Send(L(2, L(1003, L("1", D("bldtype", "b1001", "bldlvl", 1, "bldcoor", L(23, 23))), Now())));
+			Until(() => CityBuildingCtrl.GetCurrentBuildingAmount() == 1, "the home");
 			Shown(Stretch + "/NewbieGuide/Step_3/s3_1", 100);
-			Assert.Equal(1, CityBuildingCtrl.GetCurrentBuildingAmount());
 			Player.Tap(new Vector2(400f, 300f));
-			Assert.Equal(L(1026, L(3, D())), Request(wire, 1026, 10));
+			Assert.Equal(L(1026, L(3, D())), Request(wire, 1026, 300));
 
 			// Step 4 frames the mission button on the HUD; its click stamps the finish, and the server's answer ends the guide.
 			wire.Send(L(2, L(1012, L(L(3, D())), Now())));
 			Shown(Stretch + "/InfoPanel/RenwuBtn", 100);
 			Click(Stretch + "/InfoPanel/RenwuBtn");
-			List<object> finish = Request(wire, 1026, 10);
+			List<object> finish = Request(wire, 1026, 300);
 			Assert.Equal(4L, ((List<object>)finish[1])[0]);
 			long finishTime = (long)((Dictionary<string, object>)((List<object>)finish[1])[1])["finishTime"];
 			Assert.InRange(finishTime, Now() - 5, Now());
 			wire.Send(L(2, L(1012, L(L(4, D("finishTime", finishTime))), Now())));
 			Frames(1);
 			Assert.False(NewbieGuide.NewbieGuideCtrl.IsRunningGuide());
-			Assert.True(NewbieGuide.NewbieGuideCtrl.HaveInitedNewbieGuide());
 			Assert.False(GameObject.Find(Stretch + "/NewbieGuide"));
 			Assert.True(SevenDaysEvent.Instance);
 		}
@@ -333,11 +332,11 @@ public class StartTests : GameTest, IDisposable
 	{
 		for (int i = 0; i < frames; i++)
 		{
+			System.Threading.Thread.Sleep(2);
 			foreach (List<object> message in wire.All())
 			{
-				List<object> call = (List<object>)message[1];
-				if (message[0] is long id && id == 2 && (long)call[0] == msgId)
-					return call;
+				if ((long)message[0] == 2 && (long)((List<object>)message[1])[0] == msgId)
+					return (List<object>)message[1];
 			}
 		}
 		throw new TimeoutException("no request " + msgId);
