@@ -277,7 +277,7 @@ public class StartTests : GameTest, IDisposable
 			Assert.True(NewbieFight.Instance.HaveStarted());
 			Player.Tap(new Vector2(400f, 300f));
 			Frames(15);
-			Assert.Equal(10, SoldierUtil.GetSoldiersBySide(Side.attackSide).Count);
+			Assert.Equal(5, SoldierUtil.GetSoldiersBySide(Side.attackSide).Count);
 			Assert.Equal(L(1026, L(1, D())), Request(wire, 1026, 6000));
 			Assert.Empty(SoldierUtil.GetSoldiersBySide(Side.defenseSide));
 			wire.Send(L(2, L(1012, L(L(1, D())), Now())));
