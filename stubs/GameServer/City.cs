@@ -195,12 +195,17 @@ namespace GameServerStandIn
 		}
 
 		// 1003 [uid]: the client's report that the upgrade time is over. Answered with the
-		// finished building once the server's clock agrees.
+		// finished building once the server's clock agrees (at once if it is no longer upgrading).
 		void UpgradeDone(JsonArray data)
 		{
 			Building building = Find(data);
-			if (building == null || !building.IsUpgrading)
+			if (building == null)
 				return;
+			if (!building.IsUpgrading)
+			{
+				ReplyBuilding(building);
+				return;
+			}
 			int wait = building.UpgradeEndTime - GameServer.Now();
 			if (wait <= 0)
 			{
