@@ -17,8 +17,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// 1001 [{...}]: the user, and how many 1003 buildings follow. The server keeps no
-		/// alliances.
+		/// 1001 [{...}]: the user, and how many 1003 buildings follow.
 		/// </summary>
 		public static JsonNode Full(Account account)
 		{
@@ -29,8 +28,8 @@ namespace GameServerStandIn
 			o["exp"] = account.Exp;
 			o["jungong"] = account.Jungong;
 			o["protect_time"] = account.ProtectTime;
-			o["aid"] = -1;
-			o["alliance_title"] = 0;
+			o["aid"] = account.Alliance != null ? account.Alliance.Id : -1;
+			o["alliance_title"] = account.AllianceTitle;
 			o["building_amount"] = account.Buildings.Count;
 			return new JsonArray(o);
 		}

@@ -10,18 +10,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-		// TEMPORARY, while the tests move to the shipped views: goes with the last test that calls it.
-		public static void AddPlaceholder(string path, GameObject asset)
-		{
-			foreach (Transform t in asset.GetComponentsInChildren<Transform>())
-			{
-				Scene.objects.Remove(t.gameObject);
-				foreach (Component c in t.GetComponents<Component>())
-					if (c is MonoBehaviour) Scene.behaviours.Remove((MonoBehaviour)c);
-			}
-			loaded[path] = asset;
-		}
-
 		internal static void Reset()
 		{
 			loaded.Clear();
@@ -29,15 +17,20 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The asset the build ships for the path (Resources/PATH.prefab beside the program), built once, outside the
-		/// scene as a prefab is (see View); null where none ships, as in Unity.
+		/// scene as a prefab is (see View); a sound (Resources/PATH.ogg, a blank placeholder) gives an empty AudioClip;
+		/// null where none ships, as in Unity.
 		/// </summary>
 		public static Object Load(string path)
 		{
 			Object asset;
 			if (!loaded.TryGetValue(path, out asset))
 			{
-				string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
-				asset = System.IO.File.Exists(file) ? View.Build(path.Substring(path.LastIndexOf('/') + 1), System.IO.File.ReadAllLines(file)) : null;
+				string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path);
+				string name = path.Substring(path.LastIndexOf('/') + 1);
+				if (System.IO.File.Exists(file + ".prefab"))
+					asset = View.Build(name, System.IO.File.ReadAllLines(file + ".prefab"));
+				else if (System.IO.File.Exists(file + ".ogg"))
+					asset = new AudioClip { name = name };
 				loaded[path] = asset;
 			}
 			return asset;

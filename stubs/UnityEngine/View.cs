@@ -1,10 +1,11 @@
 // Stand-in for the Unity engine: reads a view that the build ships (src/Resources/PATH.prefab), the plain text form of
 // a prefab, and builds its tree outside the scene. One line per object below the root:
-//   path: Type, Type             the object (made along the path) with those components; an empty path is the root
+//   path: Type, Type             the object (made along the path) with those components (each once); an empty path is
+//                                the root
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
 //                                of the view ("." the root), for an array or list several, split by ",";
-//                                a vector its numbers split by spaces ("27 36")
+//                                a Vector3 as "x y z", a Vector2 as "x y"
 //   path: active = false         a hidden start; likewise tag = NAME, layer = N
 //   # ...                        a comment
 using System;
@@ -35,8 +36,12 @@ namespace UnityEngine
 				if (rest.Contains("="))
 					values.Add(new KeyValuePair<GameObject, string>(go, rest));
 				else if (rest.Length > 0)
-					foreach (string type in rest.Split(','))
-						go.AddComponent(TypeNamed(type.Trim()));
+					foreach (string typeName in rest.Split(','))
+					{
+						Type type = TypeNamed(typeName.Trim());
+						if (!go.m_components.Exists(c => c.GetType() == type))
+							go.AddComponent(type);
+					}
 			}
 			foreach (KeyValuePair<GameObject, string> v in values)
 				Set(root, v.Key, v.Value);
@@ -80,11 +85,16 @@ namespace UnityEngine
 			Type type;
 			if (types.TryGetValue(name, out type))
 				return type;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			// The scripts' and plug-ins' assemblies, loaded or not yet: those the program references, and theirs.
+			List<Assembly> all = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+			for (int i = 0; i < all.Count; i++)
 			{
-				type = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+				type = all[i].GetType(name) ?? all[i].GetType("UnityEngine." + name);
 				if (type != null)
 					return types[name] = type;
+				foreach (AssemblyName reference in all[i].GetReferencedAssemblies())
+					if (!all.Exists(a => a.GetName().Name == reference.Name))
+						all.Add(Assembly.Load(reference));
 			}
 			throw new ArgumentException("no component type " + name);
 		}
@@ -102,7 +112,10 @@ namespace UnityEngine
 				else if (target == "tag")
 					go.tag = value;
 				else if (target == "layer")
-					go.layer = int.Parse(value, CultureInfo.InvariantCulture);
+				{
+					int layer;
+					go.layer = int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out layer) ? layer : LayerMask.NameToLayer(value);
+				}
 				else
 					throw new ArgumentException("no object member " + target);
 				return;
@@ -129,15 +142,20 @@ namespace UnityEngine
 				return value;
 			if (type == typeof(GameObject) || type == typeof(Object))
 				return Find(root, value, false);
-			if (type == typeof(Vector2) || type == typeof(Vector3))
+			if (type == typeof(Vector2))
 			{
-				float[] v = Array.ConvertAll(value.Split(' ', StringSplitOptions.RemoveEmptyEntries), n => float.Parse(n, CultureInfo.InvariantCulture));
-				return type == typeof(Vector2) ? (object)new Vector2(v[0], v[1]) : new Vector3(v[0], v[1], v[2]);
+				string[] xy = value.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 				return Find(root, value, false).GetComponent(type);
 			if (type.IsEnum)
 				return Enum.Parse(type, value);
+			if (type == typeof(Vector3))
+			{
+				string[] xyz = value.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				return new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
+			}
 			Type element = type.IsArray ? type.GetElementType() : type.IsGenericType ? type.GetGenericArguments()[0] : null;
 			if (element != null)
 			{
