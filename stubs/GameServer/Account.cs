@@ -31,10 +31,6 @@ namespace GameServerStandIn
 		public int Dark;
 		public int Exp;
 		public int Jungong;
-		/// <summary>
-		/// The shield's end (server time), 0 for none.
-		/// </summary>
-		public int ProtectTime;
 
 		/// <summary>
 		/// The city's buildings, in the order they were made.

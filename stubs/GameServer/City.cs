@@ -20,8 +20,8 @@ namespace GameServerStandIn
 			}
 			SettleResearch(now);
 			Reply(1001, UserData.Full(account));
-			if (account.ProtectTime > now)
-				Reply(1006, new JsonArray(account.ProtectTime));
+			if (account.ProtectEnd > now)
+				Reply(1006, new JsonArray(account.ProtectEnd));
 			foreach (Building building in account.Buildings)
 				ReplyBuilding(building);
 			ReplySoldiers();

@@ -27,7 +27,7 @@ namespace GameServerStandIn
 				o[pair.Key] = pair.Value.DeepClone();
 			o["exp"] = account.Exp;
 			o["jungong"] = account.Jungong;
-			o["protect_time"] = account.ProtectTime;
+			o["protect_time"] = account.ProtectEnd;
 			o["aid"] = account.Alliance != null ? account.Alliance.Id : -1;
 			o["alliance_title"] = account.AllianceTitle;
 			o["building_amount"] = account.Buildings.Count;
