@@ -17,8 +17,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// 1001 [{...}]: the user, and how many 1003 buildings follow. The server keeps no
-		/// shields.
+		/// 1001 [{...}]: the user, and how many 1003 buildings follow.
 		/// </summary>
 		public static JsonNode Full(Account account)
 		{
@@ -28,7 +27,7 @@ namespace GameServerStandIn
 				o[pair.Key] = pair.Value.DeepClone();
 			o["exp"] = account.Exp;
 			o["jungong"] = account.Jungong;
-			o["protect_time"] = 0;
+			o["protect_time"] = account.ProtectEnd;
 			o["aid"] = account.Alliance != null ? account.Alliance.Id : -1;
 			o["alliance_title"] = account.AllianceTitle;
 			o["building_amount"] = account.Buildings.Count;

@@ -5,7 +5,7 @@
 //   path: Type.member = value    a value the editor would set: a field or property of that component (added if
 //                                missing); for an object or component type the value is the path of another object
 //                                of the view ("." the root), for an array or list several, split by ",";
-//                                a Vector3 as "x y z"
+//                                a Vector3 as "x y z", a Vector2 as "x y"
 //   path: active = false         a hidden start; likewise tag = NAME, layer = N
 //   # ...                        a comment
 using System;
@@ -140,8 +140,13 @@ namespace UnityEngine
 		{
 			if (type == typeof(string))
 				return value;
-			if (type == typeof(GameObject))
+			if (type == typeof(GameObject) || type == typeof(Object))
 				return Find(root, value, false);
+			if (type == typeof(Vector2))
+			{
+				string[] xy = value.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+			}
 			if (typeof(Component).IsAssignableFrom(type))
 				return Find(root, value, false).GetComponent(type);
 			if (type.IsEnum)
