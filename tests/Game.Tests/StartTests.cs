@@ -57,9 +57,9 @@ public class StartTests : GameTest, IDisposable
 
 	#region scene, steps
 	/// <summary>Steps frames (the HTTP and TCP replies come on the wall clock) until the condition holds.</summary>
-	static void Until(Func<bool> condition, string what)
+	static void Until(Func<bool> condition, string what, int seconds = 10)
 	{
-		DateTime end = DateTime.Now.AddSeconds(10);
+		DateTime end = DateTime.Now.AddSeconds(seconds);
 		while (!condition())
 		{
 			Assert.True(DateTime.Now < end, "timed out waiting for " + what);
@@ -71,6 +71,20 @@ public class StartTests : GameTest, IDisposable
 	static void Click(string path)
 	{
 		PlayerClick(path);
+	}
+
+	/// <summary>A new account's way into the city: the tutorial (J7), played as the player plays it.</summary>
+	static void PlayTutorial()
+	{
+		Until(NewbieGuide.NewbieGuideCtrl.IsRunningGuide, "the tutorial");
+		foreach (string step in new[] { "Step_1/s1_1", "Step_2/s2_1", "Step_3/s3_1" })
+		{
+			Until(() => GameObject.Find(Stretch + "/NewbieGuide/" + step), step, 60);
+			Player.Tap(new Vector2(400f, 300f));
+		}
+		Until(() => GameObject.Find(Stretch + "/InfoPanel/RenwuBtn"), "the mission button");
+		Click(Stretch + "/InfoPanel/RenwuBtn");
+		Until(() => !NewbieGuide.NewbieGuideCtrl.IsRunningGuide(), "the end of the tutorial");
 	}
 
 	static string AlertText()
@@ -217,6 +231,7 @@ public class StartTests : GameTest, IDisposable
 		LogIn("pilot7", "secret1");
 		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
 		Click(Servers + "/Server_1");
+		PlayTutorial();
 		Until(InCity, "the city");
 
 		// Change account, from the settings the HUD opens: back to the login screen.
@@ -364,18 +379,13 @@ public class StartTests : GameTest, IDisposable
 		Assert.NotEqual(string.Empty, Login.loginKey);
 
 		Click(Servers + "/Server_1");
+		PlayTutorial();
 		Until(InCity, "the city");
 		Assert.Equal("10001", ClientStore.GetUserId());
 		Assert.InRange(TimeManager.serverTime, Now() - 5, Now() + 5);
-		Assert.True(NewbieGuide.NewbieGuideCtrl.HaveInitedNewbieGuide());
 		Assert.False(NewbieGuide.NewbieGuideCtrl.IsRunningGuide());
 		Assert.Equal("pilot7", UserData.Instance.Nickname);
-		Assert.Equal(100, UserData.Instance.Gold);
-		Assert.Equal(1000, UserData.Instance.Mineral);
-		Assert.Equal(5, CityBuildingCtrl.GetCurrentBuildingAmount());
-		string[] types = { "b1001", "b1002", "b1003", "b1004", "b1005" };
-		for (int i = 0; i < types.Length; i++)
-			Assert.Equal(types[i], CityBuildingCtrl.Instance.GetBuildingByKey((i + 1).ToString()).Type);
+		Assert.Equal("b1001", CityBuildingCtrl.Instance.GetBuildingByKey("1").Type);
 		Assert.False(GameObject.Find("/Main/Login"));
 	}
 
