@@ -123,6 +123,7 @@ namespace GameServerStandIn
 			{
 				queue = new List<TrainEntry>();
 				account.TrainQueues[building.Uid] = queue;
+				account.TrainStartTimes[building.Uid] = GameServer.Now();
 			}
 			return queue;
 		}
@@ -330,8 +331,7 @@ namespace GameServerStandIn
 					list.Add(new JsonArray(entry.Type, entry.Amount));
 				JsonObject queue = new JsonObject();
 				queue["train_list"] = list;
-				int start;
-				queue["train_start_tm"] = account.TrainStartTimes.TryGetValue(building.Uid, out start) ? start : GameServer.Now();
+				queue["train_start_tm"] = account.TrainStartTimes[building.Uid];
 				queues[building.Uid] = queue;
 			}
 			JsonObject zones = new JsonObject();
