@@ -85,13 +85,15 @@ public static class Player
 		return why == null ? go : null;
 	}
 
-	/// <summary>An NGUI click on the object, as NGUI delivers it.</summary>
+	/// <summary>An NGUI click on the object, as NGUI delivers a touch on it: pressed, released, clicked.</summary>
 	public static string Click(string path)
 	{
 		string why;
 		GameObject go = Find(path, out why);
 		if (go == null)
 			return why;
+		UICamera.Notify(go, "OnPress", true);
+		UICamera.Notify(go, "OnPress", false);
 		UICamera.Notify(go, "OnClick", null);
 		return "clicked " + path;
 	}

@@ -23,6 +23,8 @@ public abstract class GameTest
 		// TimeManager's schedules are the game's static state: a callback left by one test must not run in the next.
 		foreach (string table in new[] { "frameSchedule", "timeSchedule" })
 			((IDictionary)typeof(TimeManager).GetField(table, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		// So are FingerManager's gesture handlers: one left by a destroyed object would take the next test's taps.
+		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>A server-to-client frame body: zlib of the UTF-8 JSON, as TcpRpc.OnRpcClient reads it.</summary>

@@ -38,6 +38,12 @@ public class StartTests : GameTest, IDisposable
 		Email.totalEmailCount = 0;
 		MainInfo.Clear();
 		Settings.Clear();
+		// The tutorial's fight (J5, J7, J8) leaves the fight's static state behind.
+		FightCtrl.instance = null;
+		NewbieFight.Instance = null;
+		SoldierUtil.Init();
+		FBManager.Clear();
+		FightCommonUI.Clear();
 		// The HUD's half-second click guard counts from the last test's clock.
 		typeof(MainInfo).GetField("lastCallTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 	}
@@ -85,6 +91,10 @@ public class StartTests : GameTest, IDisposable
 		Until(() => GameObject.Find(Stretch + "/InfoPanel/RenwuBtn"), "the mission button");
 		Click(Stretch + "/InfoPanel/RenwuBtn");
 		Until(() => !NewbieGuide.NewbieGuideCtrl.IsRunningGuide(), "the end of the tutorial");
+		// It ends on the mission panel that its last click opened; the player closes it.
+		Until(() => GameObject.Find(UITaskPanel.PATH_TASK_CLOSE_BTN), "the mission panel");
+		Click(UITaskPanel.PATH_TASK_CLOSE_BTN);
+		Until(() => GameObject.Find(UIMainInfo.PATH_MAIN_CTRL_BTN), "the HUD");
 	}
 
 	static string AlertText()
