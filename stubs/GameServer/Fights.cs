@@ -45,24 +45,35 @@ namespace GameServerStandIn
 		public int ArenaFought;
 		public int Kills;
 
-		// The soldiers the account has, in the defence list's shape {id, type, hp, level,
-		// pos:[x*10, y*10], state}: the training part keeps them and fills the list.
-		partial void FillArmy(List<JsonObject> army);
-
-		// The soldiers a fight cost, by id: the training part takes them away.
-		partial void LoseSoldiers(List<string> ids);
-
+		/// <summary>
+		/// The soldiers in the city (Training.cs), in the defence list's shape {id, type, hp, level,
+		/// pos:[x*10, y*10], state}: their hp is the table's for the type's level.
+		/// </summary>
 		public List<JsonObject> Army()
 		{
 			List<JsonObject> army = new List<JsonObject>();
-			FillArmy(army);
+			foreach (CitySoldier soldier in Soldiers.Values)
+			{
+				int level = Math.Max(1, SoldierLevel(soldier.Type));
+				JsonObject s = new JsonObject();
+				s["id"] = soldier.Id;
+				s["type"] = soldier.Type;
+				s["level"] = level;
+				s["hp"] = ArmyNatureInfo.GetHp(UtilString.GetIdFromTypeLevel(soldier.Type, level));
+				s["pos"] = new JsonArray(soldier.X, soldier.Y);
+				s["state"] = soldier.State;
+				army.Add(s);
+			}
 			return army;
 		}
 
+		/// <summary>
+		/// The soldiers a fight spent leave the city.
+		/// </summary>
 		public void Lose(List<string> ids)
 		{
-			if (ids.Count > 0)
-				LoseSoldiers(ids);
+			foreach (string id in ids)
+				Soldiers.Remove(id);
 		}
 
 		/// <summary>
@@ -259,13 +270,7 @@ namespace GameServerStandIn
 				AddUnit(f.Attackers, Wire.Str(s["id"]), Wire.Str(s["type"]), Num(s["level"]), Num(s["hp"]));
 			}
 			o["soldierList"] = soldiers;
-			int population = 0;
-			foreach (Building building in account.Buildings)
-			{
-				if (building.Type == "b1003" && building.Level > 0)
-					population += Rules.Capacity(building.Type, building.Level);
-			}
-			o["population"] = population;
+			o["population"] = Rules.MaxPopulation(account);
 			return o;
 		}
 
