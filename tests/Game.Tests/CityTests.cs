@@ -46,7 +46,6 @@ public class CityTests : GameTest, IDisposable
 		UIEventManager.ClearAll();
 		VipCtrl.vipLevel = 0;
 		Loading.stop = null;
-		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	#region the city, the server, the player

@@ -46,7 +46,6 @@ public class FightTests : GameTest, IDisposable
 		Main.ClearUserData();
 		UIEventManager.ClearAll();
 		AlertDialog.Clear();
-		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	public void Dispose()

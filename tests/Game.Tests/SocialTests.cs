@@ -37,7 +37,6 @@ public class SocialTests : GameTest, IDisposable
 		MassPointCtrl.Clear();
 		BuildingFarmer.DelAllFarmer();
 		Loading.stop = null;
-		typeof(FingerManager).GetField("eventTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Chat.Clear();
 		Chat.jieBingMsgTrTable.Clear();
 		Chat.recvTroopsTable.Clear();
