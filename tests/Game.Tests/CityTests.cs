@@ -145,13 +145,6 @@ public class CityTests : GameTest, IDisposable
 		Player.Drag(At(x1, z1), At(x2, z2));
 	}
 
-	/// <summary>A press and release on a UI object, as NGUI delivers it.</summary>
-	static void Press(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		UICamera.Notify(go, "OnPress", true);
-		UICamera.Notify(go, "OnPress", false);
-	}
 
 	static string Tip()
 	{
@@ -294,7 +287,7 @@ public class CityTests : GameTest, IDisposable
 		Menu("btn05");
 		// 18 of the 20 population of one supply depot are used: two 机枪兵 fit, the third does not.
 		for (int i = 0; i < 3; i++)
-			Press(panel + "SoldierList/AddSoldierItem0");
+			PlayerClick(panel + "SoldierList/AddSoldierItem0");
 		Assert.Equal("人口不足，需要更多的补给站！", Tip());
 		Assert.Equal(new List<List<object>> { L(1012, L("m", "s001", 1)), L(1012, L("m", "s001", 1)) }, Sent());
 		Assert.Equal("20/20", Text(panel + "Population/Num"));
@@ -302,7 +295,7 @@ public class CityTests : GameTest, IDisposable
 		Reply(1004, L(D("soldier_amount_map", D("s001", 18), "soldier_level_map", D("s001", 1), "soldier_zone", D(), "soldier_fight_info", D(),
 			"queue", D("m", D("train_list", L(L("s001", 2)), "train_start_tm", 1000000)))));
 		Assert.Equal(2, ((MilitaryBuilding)B("m")).GetTrainingSoldierAmount("s001"));
-		Press(panel + "TrainList/Item0");
+		PlayerClick(panel + "TrainList/Item0");
 		Assert.Equal(L(1013, L("m", "s001", 1)), Sent().Last());
 
 		// The open panel refreshes its countdown and price every 0.25 s.
@@ -436,9 +429,9 @@ public class CityTests : GameTest, IDisposable
 		Assert.Same(GameObject.Find(item).transform, guide.WaitingTransformToBeClicked);
 		Assert.Same(GameObject.Find(item).transform, GuideUtil.guide2D.parent);
 		for (int i = 0; i < 4; i++)
-			Press(item);
+			PlayerClick(item);
 		Assert.Same(guide, BaseMissionGuide.Instance);
-		Press(item);
+		PlayerClick(item);
 		Assert.Null(BaseMissionGuide.Instance);
 		Assert.Equal(Enumerable.Repeat(L(1012, L("m", "s001", 1)), 5), Sent().TakeLast(5));
 	}
@@ -549,15 +542,15 @@ public class CityTests : GameTest, IDisposable
 		Select("m");
 		Menu("btn05");
 		// 喷火兵 (s003, third in the barracks' list) costs 50 gas.
-		Press(items + "2");
+		PlayerClick(items + "2");
 		Assert.Equal("你的天然气不足！", Dialog());
 
 		List<object> queue = L(L("s002", 1), L("s004", 1), L("s005", 1), L("s006", 1));
 		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", levels, "soldier_zone", D(), "soldier_fight_info", D(),
 			"queue", D("m", D("train_list", queue, "train_start_tm", 1000000)))));
-		Press(items + "0");
+		PlayerClick(items + "0");
 		Assert.Equal(L(1012, L("m", "s001", 1)), Sent().Last());
-		Press(items + "2");
+		PlayerClick(items + "2");
 		Assert.Equal("生产训练队列已满，\n请指挥官先完成现有生产训练！", Dialog());
 		Assert.Empty(Sent());
 	}
