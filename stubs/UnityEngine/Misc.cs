@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	/// <summary>No assets ship with this build, so a load finds nothing, as Unity does for a missing path, unless a test put a placeholder there.</summary>
+	/// <summary>The assets the build ships under Resources/: the views and blank placeholders; a missing path finds nothing, as in Unity.</summary>
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
