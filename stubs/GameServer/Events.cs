@@ -28,6 +28,7 @@ namespace GameServerStandIn
 		public int DailyFinished;
 		public int DailyRefreshes;
 		public int DailyRefreshTime;
+		public string DailyLastGiven;
 
 		// Login reward draw (one a day), sign-in days of the month, seven-day rewards.
 		public int LotteryDay = -1;
@@ -390,19 +391,24 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// A task of the table that the day's list does not hold, at random.
+		/// The next task of the table, in its order round from the last given, that the day's list
+		/// does not hold.
 		/// </summary>
 		string NewDailyTask()
 		{
-			List<string> free = new List<string>();
+			List<string> all = new List<string>();
 			foreach (object key in ChallengeTaskData.GetData().Keys)
+				all.Add(key.ToString());
+			string id = null;
+			for (int i = 1; i <= all.Count && id == null; i++)
 			{
-				if (!account.DailyTasks.Contains(key.ToString()))
-					free.Add(key.ToString());
+				string next = all[(all.IndexOf(account.DailyLastGiven) + i) % all.Count];
+				if (!account.DailyTasks.Contains(next))
+					id = next;
 			}
-			if (free.Count == 0)
+			if (id == null)
 				return null;
-			string id = free[Random.Shared.Next(free.Count)];
+			account.DailyLastGiven = id;
 			account.DailyTasks.Add(id);
 			account.DailyTaskCollections[id] = Events.Collections(account, ChallengeTaskInfo.GetBuildingType(id));
 			if (DailyDone(id))
