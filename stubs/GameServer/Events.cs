@@ -38,6 +38,8 @@ namespace GameServerStandIn
 		public readonly HashSet<int> SignedDays = new HashSet<int>();
 		public readonly bool[] SevenDayPicked = new bool[7];
 		public bool SevenDayFinalPicked;
+		// The progress of each day's target as the client last heard it (2038/2039); null until it asks.
+		public int[] SevenDaySent;
 
 		// Money paid (the stand-in takes none), the first-charge reward, the shop and the shield.
 		public int Charged;
@@ -236,8 +238,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// After every request: the collections it made count for the missions, and a mission or
-		/// daily task that is now done is pushed to the client.
+		/// After every request: the collections it made count for the missions, a mission or daily
+		/// task that is now done is pushed to the client, and so is a seven-day target's new progress.
 		/// </summary>
 		void AfterRequest(int msgId, JsonNode data)
 		{
@@ -258,6 +260,14 @@ namespace GameServerStandIn
 				{
 					account.DailyTasksFinished.Add(id);
 					Reply(2032, new JsonArray(0, new JsonArray(new JsonArray(id, 1))));
+				}
+			}
+			for (int day = 1; account.SevenDaySent != null && day <= 7; day++)
+			{
+				if (account.SevenDaySent[day - 1] != SevenDayProgress(day))
+				{
+					account.SevenDaySent[day - 1] = SevenDayProgress(day);
+					Reply(2039, new JsonArray(day, SevenDayProgress(day)));
 				}
 			}
 		}
@@ -716,6 +726,11 @@ namespace GameServerStandIn
 			return SevenDayCurrent(day) >= (int)sevenDayTargets[day - 1][1];
 		}
 
+		int SevenDayProgress(int day)
+		{
+			return Math.Min((int)sevenDayTargets[day - 1][1], SevenDayCurrent(day));
+		}
+
 		// A day's reward: the first mission's of the day's chapter in MissionData order.
 		static int[] SevenDayReward(int day)
 		{
@@ -779,12 +794,14 @@ namespace GameServerStandIn
 		{
 			JsonArray rewards = new JsonArray();
 			JsonObject days = new JsonObject();
+			account.SevenDaySent = new int[7];
 			for (int day = 1; day <= 7; day++)
 			{
 				int[] reward = SevenDayReward(day);
 				rewards.Add(new JsonArray(reward[0], reward[1], reward[2]));
 				object[] target = sevenDayTargets[day - 1];
-				JsonArray task = new JsonArray(day, (string)target[0], (int)target[1], Math.Min((int)target[1], SevenDayCurrent(day)),
+				account.SevenDaySent[day - 1] = SevenDayProgress(day);
+				JsonArray task = new JsonArray(day, (string)target[0], (int)target[1], SevenDayProgress(day),
 					new JsonArray((string)target[2], new JsonArray((string)target[3])));
 				days[day.ToString()] = new JsonArray(task);
 			}
