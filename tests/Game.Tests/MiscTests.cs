@@ -662,6 +662,34 @@ public class MiscTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void BuildMissionGuideFramesTheCreateButtonThenTheShopsTabThenTheGood()
+	{
+		foreach (Type module in new[] { typeof(AssetManager), typeof(EffectManager), typeof(Loading), typeof(ResourceTopupEffect), typeof(StaticShowLoading) })
+			Main.AddModule(module, module.Name);
+		Frames(3);
+		using (Wire wire = new Wire())
+		{
+			// The city with its main base only.
+			Main.InitSceneMain();
+			Reply(1001, L(D("gold", 100L, "cash", 1000L, "mine", 1000L, "building_amount", 1L)));
+			Reply(1003, L("h", D("bldtype", "b1001", "bldlvl", 1L, "bldcoor", L(0L, 0L))));
+			Reply(RpcDispatch.RPC_CLIENT_GET_ACTIVE_MISSION, L(L("1001", 0L)));
+			TaskCtrl.Open();
+			// The panel rolls away in half a second and the HUD's create button is framed.
+			PlayerClick(UITaskPanel.PATH_TASK_DETAILS_PARENT + "/1001/GuideBtn");
+			Frames(20);
+			Assert.Same(At(Hud + "/CreateBtn").transform, GuideUtil.guide2D.parent);
+			// Each framed button takes the guide on: the shop's army tab, then the barracks.
+			PlayerClick(Hud + "/CreateBtn");
+			Assert.Same(At(Stretch + "/BuildingShopPanel/LeftPart/ArmyBtn").transform, GuideUtil.guide2D.parent);
+			PlayerClick(Stretch + "/BuildingShopPanel/LeftPart/ArmyBtn");
+			Frames(1);
+			Assert.Same(At(Stretch + "/BuildingShopPanel/MidPart/ContentLists/ScrollParent/s2001").transform, GuideUtil.guide2D.parent);
+			Assert.NotNull(BaseMissionGuide.Instance);
+		}
+	}
+
+	[Fact]
 	public void MissionStatesFollowTheServerNumbersUpdatesKeepTheirPlaceAndRedrawAndClaimsWaitASecond()
 	{
 		using (Wire wire = new Wire())
