@@ -107,12 +107,21 @@ public static class Player
 			return why;
 		UIInput input = go.GetComponent<UIInput>();
 		UIPopupList list = go.GetComponent<UIPopupList>();
+		UISlider slider = go.GetComponent<UISlider>();
+		float v;
 		if (input != null)
 			input.value = text;
 		else if (list != null && list.items.Contains(text))
 			list.value = text;
+		else if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out v))
+		{
+			// The thumb dragged to v and let go.
+			slider.value = v;
+			if (slider.onDragFinished != null)
+				slider.onDragFinished();
+		}
 		else
-			return list != null ? "no choice " + text + " at " + path : "no input at " + path;
+			return list != null || slider != null ? "no choice " + text + " at " + path : "no input at " + path;
 		return "typed into " + path;
 	}
 

@@ -539,11 +539,9 @@ public class MiscTests : GameTest, IDisposable
 		// This channel has no SDK user centre.
 		Assert.False(At(UISettings.PATH_SETTINGS_USER_CENTER_BTN).activeSelf);
 
-		// The player drags the sliders (NGUI sets the value and calls onDragFinished).
-		bg.value = 0.8f;
-		bg.onDragFinished();
-		effect.value = 0.1f;
-		effect.onDragFinished();
+		// The player drags the sliders' thumbs.
+		Assert.Equal("typed into " + UISettings.PATH_SETTINGS_BG_VOLUME_SLIDER, Player.Type(UISettings.PATH_SETTINGS_BG_VOLUME_SLIDER, "0.8"));
+		Player.Type(UISettings.PATH_SETTINGS_EFFECT_VOLUME_SLIDER, "0.1");
 		Assert.Equal(0.8f, AudioManager.bgVolume);
 		PlayerClick(UISettings.PATH_SETTINGS_CLOSE_BTN);
 		Frames(1);
