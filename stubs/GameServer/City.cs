@@ -84,8 +84,10 @@ namespace GameServerStandIn
 		void CompleteUpgrade(Building building)
 		{
 			building.Level += 1;
-			if (building.LastCollectTime < building.UpgradeEndTime)
-				building.LastCollectTime = building.UpgradeEndTime;
+			// Production starts again when the upgrade ends, or now when it is finished early.
+			int end = Math.Min(building.UpgradeEndTime, GameServer.Now());
+			if (building.LastCollectTime < end)
+				building.LastCollectTime = end;
 			building.UpgradeStartTime = 0;
 			building.UpgradeDuration = 0;
 		}
