@@ -350,8 +350,7 @@ public class AllianceDataStore : MonoBehaviour
             int id = Convert.ToInt32(info["uid"]);
             string nick = info["nick_name"].ToString();
 
-            // The index starts at 0, so the first member is removed if the id is not found.
-            int oriIndex = 0;
+            int oriIndex = -1;
             for (int i = 0; i < Alliance.Members.Count; ++i)
             {
                 if (Alliance.Members[i].Id == id)
@@ -360,7 +359,8 @@ public class AllianceDataStore : MonoBehaviour
                     break;
                 }
             }
-            Alliance.Members.RemoveAt(oriIndex);
+            if (oriIndex >= 0)
+                Alliance.Members.RemoveAt(oriIndex);
             AllianceCtrl.DeleteMember(id);
             AllianceCtrl.UpdateAllianceInfo(Alliance);
         }
@@ -393,7 +393,7 @@ public class AllianceDataStore : MonoBehaviour
                 return;
             }
 
-            int oriIndex = 0;
+            int oriIndex = -1;
             for (int i = 0; i < Alliance.Members.Count; ++i)
             {
                 if (Alliance.Members[i].Id == id)
@@ -402,7 +402,8 @@ public class AllianceDataStore : MonoBehaviour
                     break;
                 }
             }
-            Alliance.Members.RemoveAt(oriIndex);
+            if (oriIndex >= 0)
+                Alliance.Members.RemoveAt(oriIndex);
             AllianceCtrl.DeleteMember(id);
             AllianceCtrl.UpdateAllianceInfo(Alliance);
         }

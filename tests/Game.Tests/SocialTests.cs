@@ -609,6 +609,17 @@ public class SocialTests : GameTest, IDisposable
 		Reply(RpcDispatch.RPC_CLIENT_ALLIANCE_DAILY_SIGN, L(0L, -4L));
 		Assert.Equal(new List<string> { "eve" }, AllianceDataStore.CheckinInfo.Members);
 	}
+
+	/// <summary>The server tells every member of a kick or a leave, also those whose roster lacks that member.</summary>
+	[Fact]
+	public void KickOrLeaveOfAMemberNotInTheRosterLeavesTheRosterAsItIs()
+	{
+		User(D("aid", 5L));
+		Reply(RpcDispatch.RPC_CLIENT_ALLIANCE_VIEW, L(0L, Alliance(1, 0, "", L(8L, "bob", 0L, 3L, 2L, 300L))));
+		Reply(RpcDispatch.RPC_CLIENT_ALLIANCE_KICK, L(0L, D("uid", 9L, "nick_name", "eve")));
+		Reply(RpcDispatch.RPC_CLIENT_ALLIANCE_LEAVE, L(0L, D("uid", 10L, "nick_name", "dan")));
+		Assert.Equal("bob", Assert.Single(AllianceDataStore.Alliance.Members).Name);
+	}
 	#endregion
 
 	#region J36-J38 mail
