@@ -435,13 +435,14 @@ namespace GameServerStandIn
 
 		// ---- PvP, arena, challenge: a fight on another account's base ----
 
-		// 1025 -> 1010 [{uid: [{dark, cash, mine}, jungong, exp, name]}]: up to ten other accounts.
+		// 1025 -> 1010 [{uid: [{dark, cash, mine}, jungong, exp, name]}]: up to ten other accounts,
+		// none under a shield.
 		void PvpList()
 		{
 			JsonObject list = new JsonObject();
 			foreach (Account other in server.AccountsByName.Values)
 			{
-				if (other == account || list.Count >= 10)
+				if (other == account || list.Count >= 10 || other.ProtectEnd > GameServer.Now())
 					continue;
 				JsonObject res = new JsonObject();
 				res["dark"] = other.Dark;
@@ -453,7 +454,8 @@ namespace GameServerStandIn
 		}
 
 		// D5 / D8 / D13 uid -> S4 [uid, att, def, battleId] / S8 [uid, att, def] / S10 [uid, att, def, battleId].
-		// An arena fight needs a fight left today.
+		// An arena fight needs a fight left today. A PvP attack is refused on a base under a shield
+		// and cancels the attacker's own (1006 [0]), as the client warns.
 		void StartOnAccount(int kind, string uid)
 		{
 			Account defender = server.FindByUserId(uid);
@@ -461,6 +463,18 @@ namespace GameServerStandIn
 			{
 				server.Write("tcp no opponent " + uid);
 				return;
+			}
+			if (kind == END_PVP && defender.ProtectEnd > GameServer.Now())
+			{
+				server.Write("tcp " + defender.Name + " is under a shield");
+				Tip("对方处于能量盾保护中！");
+				return;
+			}
+			if (kind == END_PVP && account.ProtectEnd > 0)
+			{
+				account.ProtectEnd = 0;
+				server.Write("tcp shield of " + account.Name + " cancelled");
+				Reply(1006, new JsonArray(0));
 			}
 			if (kind == END_ARENA)
 			{
