@@ -135,10 +135,12 @@ namespace GameServerStandIn
 
 		// D1 [loginKey, versionCode, version] -> [1, [userId, serverTime, attackCountdown, tokenKey]].
 		// An unknown login key closes the connection.
+		const int PVP_FIGHT_TIME = 180;
 		void Login(JsonArray data)
 		{
 			string loginKey = Wire.Str(data[0]);
 			string tokenKey;
+			int attackCountdown = 0;
 			List<TcpSession> others = new List<TcpSession>();
 			lock (server.Sync)
 			{
@@ -158,12 +160,16 @@ namespace GameServerStandIn
 				{
 					if (session != this && session.account == account)
 						others.Add(session);
+					// A PvP attack on this base still running (the client's fight lasts PVP_FIGHT_TIME).
+					Fight f = session.fight;
+					if (f != null && f.Kind == END_PVP && f.Defender == account)
+						attackCountdown = Math.Max(attackCountdown, f.Start + PVP_FIGHT_TIME - GameServer.Now());
 				}
 			}
 			foreach (TcpSession other in others)
 				other.Close();
 			server.Write("tcp login " + account.Name + " uid " + account.UserId);
-			Send(new JsonArray(RPC_LOGIN, new JsonArray(account.UserId, GameServer.Now(), 0, tokenKey)));
+			Send(new JsonArray(RPC_LOGIN, new JsonArray(account.UserId, GameServer.Now(), attackCountdown, tokenKey)));
 		}
 
 		void WebProxy(int msgId, JsonNode data)
