@@ -12,16 +12,18 @@ namespace GameServerStandIn
 	{
 		public readonly int CreatedAt = GameServer.Now();
 
-		// Main missions: the rewards taken, the UI missions the client reported done, and the
-		// collections per building type (the collect missions count those made while they run).
+		// Main missions: the rewards taken, the UI missions the client reported done, the
+		// collections per building type and the soldiers trained per soldier type (the collect,
+		// train and fight missions count those made while they run).
 		public readonly HashSet<string> MissionsPicked = new HashSet<string>();
 		public readonly HashSet<string> MissionsReported = new HashSet<string>();
 		public readonly Dictionary<string, int> Collections = new Dictionary<string, int>();
+		public readonly Dictionary<string, int> Trained = new Dictionary<string, int>();
 		public string ActiveMission;
 		public int ActiveMissionCollections;
 		public bool ActiveMissionFinished;
 
-		// Daily tasks: the day's tasks with the collections counted when each was given.
+		// Daily tasks: the day's tasks with what each counts (Events.Count) when it was given.
 		public readonly List<string> DailyTasks = new List<string>();
 		public readonly Dictionary<string, int> DailyTaskCollections = new Dictionary<string, int>();
 		public readonly HashSet<string> DailyTasksFinished = new HashSet<string>();
@@ -163,6 +165,52 @@ namespace GameServerStandIn
 			return type != null && account.Collections.TryGetValue(type, out n) ? n : 0;
 		}
 
+		public static int Trained(Account account, string type)
+		{
+			int n;
+			return type != null && account.Trained.TryGetValue(type, out n) ? n : 0;
+		}
+
+		/// <summary>
+		/// What a mission or task row of the type counts so far: the collections at its building
+		/// type, the soldiers trained of its soldier type (Train) or at its building type (TrainSoldier,
+		/// TrainTruck, TrainAirforce), the wins of its stage, the enemy soldiers killed, the attacks
+		/// on other accounts, the arena fights and the attacks that took resources.
+		/// </summary>
+		public static int Count(Account account, BaseMissionGuide.MissionType type, string buildType, string soldierType, int stage)
+		{
+			int n = 0;
+			switch (type)
+			{
+				case BaseMissionGuide.MissionType.CollectGas:
+				case BaseMissionGuide.MissionType.CollectMineral:
+					return Collections(account, buildType);
+				case BaseMissionGuide.MissionType.Train:
+					return Trained(account, soldierType);
+				case BaseMissionGuide.MissionType.TrainSoldier:
+				case BaseMissionGuide.MissionType.TrainTruck:
+				case BaseMissionGuide.MissionType.TrainAirforce:
+					foreach (KeyValuePair<string, int> trained in account.Trained)
+					{
+						if (SoldierBuildInfo.GetBuildType(trained.Key) == buildType)
+							n += trained.Value;
+					}
+					return n;
+				case BaseMissionGuide.MissionType.FinishNFuben:
+					account.PveWins.TryGetValue(stage, out n);
+					return n;
+				case BaseMissionGuide.MissionType.Clear:
+					return account.Kills;
+				case BaseMissionGuide.MissionType.PvpNTimes:
+					return account.PvpAttacks;
+				case BaseMissionGuide.MissionType.ParticipateArenaN:
+					return account.ArenaFought;
+				case BaseMissionGuide.MissionType.RobResources:
+					return account.Plunders;
+			}
+			return 0;
+		}
+
 		/// <summary>
 		/// A reward row of LoginRewardData: resources, resources as a share of the storage, and
 		/// protection time (cdTime). Soldiers, arena and reinforcement times are kept by no part
@@ -238,8 +286,9 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// After every request: the collections it made count for the missions, a mission or daily
-		/// task that is now done is pushed to the client, and so is a seven-day target's new progress.
+		/// After every request and direct fight call: the collections it made count for the missions,
+		/// a mission or daily task that is now done is pushed to the client, and so is a seven-day
+		/// target's new progress.
 		/// </summary>
 		void AfterRequest(int msgId, JsonNode data)
 		{
@@ -303,21 +352,27 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Makes the next mission the active one; the collections it needs count from now.
+		/// Makes the next mission the active one; the collections, soldiers and fights it needs
+		/// count from now.
 		/// </summary>
 		void ActivateMission()
 		{
 			account.ActiveMission = NextMission();
-			string type = account.ActiveMission != null ? MissionInfo.GetBuildingType(account.ActiveMission) : null;
-			account.ActiveMissionCollections = Events.Collections(account, type);
+			account.ActiveMissionCollections = account.ActiveMission != null ? MissionCount(account.ActiveMission) : 0;
 			account.ActiveMissionFinished = account.ActiveMission != null && MissionDone(account.ActiveMission);
+		}
+
+		int MissionCount(string id)
+		{
+			return Events.Count(account, MissionInfo.GetMissionType(id), MissionInfo.GetBuildingType(id), MissionInfo.GetSoldierType(id), MissionInfo.GetFubenId(id));
 		}
 
 		/// <summary>
 		/// The stand-in judges a mission by what it keeps: the buildings, their levels, the
-		/// collections, the nickname, the alliance and the UI missions the client reports (2006).
-		/// Mission 5000 (look at the missions) is done by seeing it: the client does not report it.
-		/// Fights, training and research are judged by no rule here yet; those missions stay open.
+		/// nickname, the alliance, the UI missions the client reports (2006), the soldier levels
+		/// (research), and what Events.Count counts since the mission became active (the row's
+		/// soldierAmount of it, at least one). Mission 5000 (look at the missions) is done by seeing
+		/// it: the client does not report it.
 		/// </summary>
 		bool MissionDone(string id)
 		{
@@ -330,15 +385,14 @@ namespace GameServerStandIn
 					return Events.Built(account, buildType, MissionInfo.GetBuildRequireLevel(id)) > 0;
 				case BaseMissionGuide.MissionType.OpenUi:
 					return id == "5000" || account.MissionsReported.Contains(id);
-				case BaseMissionGuide.MissionType.CollectGas:
-				case BaseMissionGuide.MissionType.CollectMineral:
-					return Events.Collections(account, buildType) > account.ActiveMissionCollections;
 				case BaseMissionGuide.MissionType.ChangeName:
 					return account.NicknameSet;
 				case BaseMissionGuide.MissionType.JoinLeague:
 					return account.Alliance != null;
+				case BaseMissionGuide.MissionType.Research:
+					return account.SoldierLevel(MissionInfo.GetSoldierType(id)) >= Math.Max(1, MissionInfo.GetResearchRequireLevel(id));
 			}
-			return false;
+			return MissionCount(id) - account.ActiveMissionCollections >= Math.Max(1, MissionInfo.GetSoldierRequireAmount(id));
 		}
 
 		// 2005 null -> 2008 [[missionId, state]] (none when every mission is done).
@@ -386,18 +440,18 @@ namespace GameServerStandIn
 
 		// ---- daily tasks (ChallengeTaskData) ----
 
+		int DailyCount(string id)
+		{
+			return Events.Count(account, ChallengeTaskInfo.GetMissionType(id), ChallengeTaskInfo.GetBuildingType(id), ChallengeTaskInfo.GetSoldierType(id), ChallengeTaskInfo.GetFubenId(id));
+		}
+
+		// A task is done by the row's soldierAmount (at least one) of what it counts since it was
+		// given.
 		bool DailyDone(string id)
 		{
-			switch (ChallengeTaskInfo.GetMissionType(id))
-			{
-				case BaseMissionGuide.MissionType.CollectGas:
-				case BaseMissionGuide.MissionType.CollectMineral:
-					string type = ChallengeTaskInfo.GetBuildingType(id);
-					int since;
-					account.DailyTaskCollections.TryGetValue(id, out since);
-					return Events.Collections(account, type) > since;
-			}
-			return false;
+			int since;
+			account.DailyTaskCollections.TryGetValue(id, out since);
+			return DailyCount(id) - since >= Math.Max(1, ChallengeTaskInfo.GetSoldierRequireAmount(id));
 		}
 
 		/// <summary>
@@ -420,7 +474,7 @@ namespace GameServerStandIn
 				return null;
 			account.DailyLastGiven = id;
 			account.DailyTasks.Add(id);
-			account.DailyTaskCollections[id] = Events.Collections(account, ChallengeTaskInfo.GetBuildingType(id));
+			account.DailyTaskCollections[id] = DailyCount(id);
 			if (DailyDone(id))
 				account.DailyTasksFinished.Add(id);
 			return id;

@@ -131,6 +131,11 @@ namespace GameServerStandIn
 			}
 			if (!FightDirect(id, data))
 				server.Write("tcp no rule for direct rpc " + id);
+			else
+			{
+				lock (server.Sync)
+					AfterRequest(id, data);
+			}
 		}
 
 		// D1 [loginKey, versionCode, version] -> [1, [userId, serverTime, attackCountdown, tokenKey]].

@@ -167,6 +167,7 @@ namespace GameServerStandIn
 			soldier.Y = zone[1] * MassPointCtrl.SOLDIER_COORDINATE_SCALE + n / 10 % 10;
 			soldier.State = (int)SoldierCommandState.Null;
 			account.Soldiers[soldier.Id] = soldier;
+			account.Trained[type] = Events.Trained(account, type) + 1;
 		}
 
 		void SettleTraining(int now)
