@@ -415,8 +415,9 @@ namespace GameServerStandIn
 			account.MissionsReported.Add(id);
 		}
 
-		// 2007 [missionId] -> the reward joins the account (2007 base data), 2010 missionId, then
-		// 2009 [[next, state]]. An open or unknown mission is refused with a tip.
+		// 2007 [missionId] -> the reward joins the account (2007 base data; its soldiers at their
+		// building, 1004), 2010 missionId, then 2009 [[next, state]]. An open or unknown mission is
+		// refused with a tip.
 		void PickMission(JsonArray data)
 		{
 			string id = Wire.Str(data[0]);
@@ -432,6 +433,15 @@ namespace GameServerStandIn
 			account.Exp += MissionInfo.GetExp(id);
 			server.Write("tcp mission " + id + " reward taken by " + account.Name);
 			SendEventDataChange();
+			int soldiers = MissionInfo.GetRewardsSoldierAmount(id);
+			string soldierType = soldiers > 0 ? MissionInfo.GetRewardsSoldierType(id) : null;
+			Building building = soldiers > 0 ? account.Buildings.Find(b => b.Type == SoldierBuildInfo.GetBuildType(soldierType)) : null;
+			if (building != null)
+			{
+				for (int i = 0; i < soldiers; i++)
+					AddSoldier(building, soldierType, false);
+				ReplySoldiers();
+			}
 			Reply(2010, id);
 			ActivateMission();
 			if (account.ActiveMission != null)

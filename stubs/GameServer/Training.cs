@@ -152,9 +152,9 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// A soldier joins the city at its building's rally point (or the building) when it has
-		/// trained; the queue's clock then starts on the next one.
+		/// trained (the queue's clock then starts on the next one), or as a mission's reward.
 		/// </summary>
-		void AddSoldier(Building building, string type)
+		void AddSoldier(Building building, string type, bool trained = true)
 		{
 			CitySoldier soldier = new CitySoldier();
 			soldier.Id = "cs" + (account.NextSoldierId++);
@@ -167,7 +167,8 @@ namespace GameServerStandIn
 			soldier.Y = zone[1] * MassPointCtrl.SOLDIER_COORDINATE_SCALE + n / 10 % 10;
 			soldier.State = (int)SoldierCommandState.Null;
 			account.Soldiers[soldier.Id] = soldier;
-			account.Trained[type] = Events.Trained(account, type) + 1;
+			if (trained)
+				account.Trained[type] = Events.Trained(account, type) + 1;
 		}
 
 		void SettleTraining(int now)
