@@ -31,8 +31,9 @@ namespace GameServerStandIn
 		public bool ArenaRewardPicked;
 		public readonly List<JsonObject> ArenaReports = new List<JsonObject>();
 
-		// The space fortress: the chapter to play, the best chapter won, resets and repairs bought.
-		public int EvpNow = 1;
+		// The space fortress: the chapters held since the last reset (the client plays the next), the
+		// best chapter won, resets and repairs bought.
+		public int EvpNow;
 		public int EvpMax;
 		public int EvpResets;
 		public int EvpRepairs;
@@ -231,6 +232,8 @@ namespace GameServerStandIn
 					case 16: fight = null; break;
 					default: return false;
 				}
+				if (id == 4 || id == 5)
+					HelpCalls(new JsonArray());
 			}
 			return true;
 		}
@@ -845,6 +848,13 @@ namespace GameServerStandIn
 			{
 				server.Write("tcp no reinforcement call for " + account.Name);
 			}
+			HelpCalls(soldiers);
+		}
+
+		// 1037 also comes with no soldiers at the start of a PvE or PvP fight: the client never asks
+		// for the calls left, and shows the call button only from it.
+		void HelpCalls(JsonArray soldiers)
+		{
 			Reply(1037, new JsonArray(soldiers, HELP_PRICE, Math.Max(0, HELP_FREE - account.HelpCalls), HELP_FREE + HELP_PAID - account.HelpCalls));
 		}
 
@@ -881,7 +891,7 @@ namespace GameServerStandIn
 				return;
 			}
 			account.EvpResets++;
-			account.EvpNow = 1;
+			account.EvpNow = 0;
 			account.EvpRepairs = 0;
 			SendBaseDataChange();
 			Reply(1043, EvpInfo());
@@ -891,7 +901,7 @@ namespace GameServerStandIn
 		// {type: [level, count]}); the defence is the player's own base, as the client sends it.
 		void StartEvp(int chapter)
 		{
-			if (chapter < 1 || chapter > EvpBaseInfo.GetCount() || chapter > account.EvpNow)
+			if (chapter < 1 || chapter > EvpBaseInfo.GetCount() || chapter > account.EvpNow + 1)
 			{
 				server.Write("tcp evp chapter " + chapter + " is not open");
 				return;
@@ -957,7 +967,7 @@ namespace GameServerStandIn
 			if (win)
 			{
 				account.EvpMax = Math.Max(account.EvpMax, f.Id);
-				account.EvpNow = Math.Min(f.Id + 1, EvpBaseInfo.GetCount());
+				account.EvpNow = Math.Max(account.EvpNow, f.Id);
 				Rules.Add(account, Rules.Cash, EvpBaseInfo.GetMineral(f.Id));
 				Rules.Add(account, Rules.Mine, EvpBaseInfo.GetGas(f.Id));
 				Rules.Add(account, Rules.Gold, EvpBaseInfo.GetGold(f.Id));
