@@ -232,7 +232,7 @@ namespace GameServerStandIn
 					case 16: fight = null; break;
 					default: return false;
 				}
-				if (id == 4 || id == 5)
+				if (id == 4 || id == 5 || id == 6 && HelpUsedUp((JsonArray)data))
 					HelpCalls(new JsonArray());
 			}
 			return true;
@@ -851,11 +851,33 @@ namespace GameServerStandIn
 			HelpCalls(soldiers);
 		}
 
-		// 1037 also comes with no soldiers at the start of a PvE or PvP fight: the client never asks
-		// for the calls left, and shows the call button only from it.
+		// 1037 also comes with no soldiers at the start of a PvE or PvP fight, and once the last
+		// soldier of a call is deployed: the client never asks for the calls left, and shows the
+		// call button only from it.
 		void HelpCalls(JsonArray soldiers)
 		{
 			Reply(1037, new JsonArray(soldiers, HELP_PRICE, Math.Max(0, HELP_FREE - account.HelpCalls), HELP_FREE + HELP_PAID - account.HelpCalls));
+		}
+
+		// True when the synced events (D6) deploy a reinforcement and none is left to deploy.
+		bool HelpUsedUp(JsonArray events)
+		{
+			if (fight == null)
+				return false;
+			bool deployed = false;
+			foreach (JsonNode node in events)
+			{
+				JsonArray e = (JsonArray)node;
+				FightUnit unit;
+				if (Wire.Int(e[0]) == 1 && fight.Attackers.TryGetValue(Wire.Str(e[1]), out unit) && unit.Help)
+					deployed = true;
+			}
+			foreach (FightUnit unit in fight.Attackers.Values)
+			{
+				if (unit.Help && !unit.Deployed)
+					return false;
+			}
+			return deployed;
 		}
 
 		// ---- space fortress ----
