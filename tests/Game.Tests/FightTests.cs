@@ -484,6 +484,24 @@ public class FightTests : GameTest, IDisposable
 		Until(() => Shown(Stretch + "/EvpFightEndWin/nextbtn"), 5);
 	}
 
+	[Fact]
+	public void TheFortressAsksItsEndOnceHalfItsBaseIsDestroyed()
+	{
+		Game();
+		City(new object[] { "h", "b1001", 3, 20, 20 });
+		OwnSoldiers(1);
+		EvpCtrl.IntoEvpWnd();
+		Reply(RpcDispatch.RPC_CLIENT_GET_EVP_INFO, L(D("now_chapter", 0L, "max_chapter", 0L, "reset_cnt", 0L, "buy_fix_cnt", 0L)));
+		TcpRpc.OnRpcClient(Frame(L(12L, L(1L, Attack("s001", 5)))));
+		Frames(30);
+		PlayerClick(Stretch + "/EvpFightStart/play");
+		Frames(1);
+		wire.All();
+		foreach (FightBuilding building in new List<FightBuilding>(FBManager.Instance().fightBuildingMap.Values))
+			building.Hp = 0;
+		Assert.Contains(wire.All(), m => Json(m) == "[7,\"\"]");
+	}
+
 	// J24
 	[Fact]
 	public void AChallengeIsBroadcastThenTakenFromItsChatLinkAndEndsWithoutLoot()
