@@ -920,7 +920,8 @@ namespace GameServerStandIn
 		}
 
 		// D14 chapter -> S12 [chapter, attack]: the chapter's enemies (EvpBaseData soldierMap
-		// {type: [level, count]}); the defence is the player's own base, as the client sends it.
+		// {type: [level, count]}), their ids begun with "evp" (EvpCtrl.UpdateEvpDefenseData leaves
+		// those out of the defence); the defence is the player's own base, as the client sends it.
 		void StartEvp(int chapter)
 		{
 			if (chapter < 1 || chapter > EvpBaseInfo.GetCount() || chapter > account.EvpNow + 1)
@@ -937,7 +938,7 @@ namespace GameServerStandIn
 				int level = Convert.ToInt32(levelCount[0]);
 				for (int i = 0; i < Convert.ToInt32(levelCount[1]); i++)
 				{
-					string id = "e" + (soldiers.Count + 1);
+					string id = "evp" + (soldiers.Count + 1);
 					JsonObject s = new JsonObject();
 					s["id"] = id;
 					s["type"] = type;
