@@ -31,8 +31,9 @@ namespace GameServerStandIn
 		public bool ArenaRewardPicked;
 		public readonly List<JsonObject> ArenaReports = new List<JsonObject>();
 
-		// The space fortress: the chapter to play, the best chapter won, resets and repairs bought.
-		public int EvpNow = 1;
+		// The space fortress: the chapters held since the last reset (the client plays the next), the
+		// best chapter won, resets and repairs bought.
+		public int EvpNow;
 		public int EvpMax;
 		public int EvpResets;
 		public int EvpRepairs;
@@ -231,6 +232,8 @@ namespace GameServerStandIn
 					case 16: fight = null; break;
 					default: return false;
 				}
+				if (id == 4 || id == 5 || id == 6 && HelpUsedUp((JsonArray)data))
+					HelpCalls(new JsonArray());
 			}
 			return true;
 		}
@@ -859,7 +862,36 @@ namespace GameServerStandIn
 			{
 				server.Write("tcp no reinforcement call for " + account.Name);
 			}
+			HelpCalls(soldiers);
+		}
+
+		// 1037 also comes with no soldiers at the start of a PvE or PvP fight, and once the last
+		// soldier of a call is deployed: the client never asks for the calls left, and shows the
+		// call button only from it.
+		void HelpCalls(JsonArray soldiers)
+		{
 			Reply(1037, new JsonArray(soldiers, HELP_PRICE, Math.Max(0, HELP_FREE - account.HelpCalls), HELP_FREE + HELP_PAID - account.HelpCalls));
+		}
+
+		// True when the synced events (D6) deploy a reinforcement and none is left to deploy.
+		bool HelpUsedUp(JsonArray events)
+		{
+			if (fight == null)
+				return false;
+			bool deployed = false;
+			foreach (JsonNode node in events)
+			{
+				JsonArray e = (JsonArray)node;
+				FightUnit unit;
+				if (Wire.Int(e[0]) == 1 && fight.Attackers.TryGetValue(Wire.Str(e[1]), out unit) && unit.Help)
+					deployed = true;
+			}
+			foreach (FightUnit unit in fight.Attackers.Values)
+			{
+				if (unit.Help && !unit.Deployed)
+					return false;
+			}
+			return deployed;
 		}
 
 		// ---- space fortress ----
@@ -895,17 +927,18 @@ namespace GameServerStandIn
 				return;
 			}
 			account.EvpResets++;
-			account.EvpNow = 1;
+			account.EvpNow = 0;
 			account.EvpRepairs = 0;
 			SendBaseDataChange();
 			Reply(1043, EvpInfo());
 		}
 
 		// D14 chapter -> S12 [chapter, attack]: the chapter's enemies (EvpBaseData soldierMap
-		// {type: [level, count]}); the defence is the player's own base, as the client sends it.
+		// {type: [level, count]}), their ids begun with "evp" (EvpCtrl.UpdateEvpDefenseData leaves
+		// those out of the defence); the defence is the player's own base, as the client sends it.
 		void StartEvp(int chapter)
 		{
-			if (chapter < 1 || chapter > EvpBaseInfo.GetCount() || chapter > account.EvpNow)
+			if (chapter < 1 || chapter > EvpBaseInfo.GetCount() || chapter > account.EvpNow + 1)
 			{
 				server.Write("tcp evp chapter " + chapter + " is not open");
 				return;
@@ -919,7 +952,7 @@ namespace GameServerStandIn
 				int level = Convert.ToInt32(levelCount[0]);
 				for (int i = 0; i < Convert.ToInt32(levelCount[1]); i++)
 				{
-					string id = "e" + (soldiers.Count + 1);
+					string id = "evp" + (soldiers.Count + 1);
 					JsonObject s = new JsonObject();
 					s["id"] = id;
 					s["type"] = type;
@@ -971,7 +1004,7 @@ namespace GameServerStandIn
 			if (win)
 			{
 				account.EvpMax = Math.Max(account.EvpMax, f.Id);
-				account.EvpNow = Math.Min(f.Id + 1, EvpBaseInfo.GetCount());
+				account.EvpNow = Math.Max(account.EvpNow, f.Id);
 				Rules.Add(account, Rules.Cash, EvpBaseInfo.GetMineral(f.Id));
 				Rules.Add(account, Rules.Mine, EvpBaseInfo.GetGas(f.Id));
 				Rules.Add(account, Rules.Gold, EvpBaseInfo.GetGold(f.Id));
