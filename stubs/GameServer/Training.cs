@@ -29,7 +29,8 @@ namespace GameServerStandIn
 		/// The rally points (soldier_zone), by building uid: the cell.
 		/// </summary>
 		public readonly Dictionary<string, int[]> Zones = new Dictionary<string, int[]>();
-		public int NextSoldierId = 1;
+		// Soldier ids are counted over all accounts: a fight on another base holds both sides' soldiers.
+		public static int NextSoldierId = 1;
 
 		public int SoldierLevel(string type)
 		{
@@ -157,7 +158,7 @@ namespace GameServerStandIn
 		void AddSoldier(Building building, string type, bool trained = true)
 		{
 			CitySoldier soldier = new CitySoldier();
-			soldier.Id = "cs" + (account.NextSoldierId++);
+			soldier.Id = "cs" + (Account.NextSoldierId++);
 			soldier.Type = type;
 			int[] zone;
 			if (!account.Zones.TryGetValue(building.Uid, out zone))
