@@ -20,12 +20,12 @@ namespace GameServerStandIn
 		public readonly Dictionary<string, int> Collections = new Dictionary<string, int>();
 		public readonly Dictionary<string, int> Trained = new Dictionary<string, int>();
 		public string ActiveMission;
-		public int ActiveMissionCollections;
+		public int ActiveMissionCountAtStart;
 		public bool ActiveMissionFinished;
 
 		// Daily tasks: the day's tasks with what each counts (Events.Count) when it was given.
 		public readonly List<string> DailyTasks = new List<string>();
-		public readonly Dictionary<string, int> DailyTaskCollections = new Dictionary<string, int>();
+		public readonly Dictionary<string, int> DailyTaskCountsAtStart = new Dictionary<string, int>();
 		public readonly HashSet<string> DailyTasksFinished = new HashSet<string>();
 		public int DailyFinished;
 		public int DailyRefreshes;
@@ -358,7 +358,7 @@ namespace GameServerStandIn
 		void ActivateMission()
 		{
 			account.ActiveMission = NextMission();
-			account.ActiveMissionCollections = account.ActiveMission != null ? MissionCount(account.ActiveMission) : 0;
+			account.ActiveMissionCountAtStart = account.ActiveMission != null ? MissionCount(account.ActiveMission) : 0;
 			account.ActiveMissionFinished = account.ActiveMission != null && MissionDone(account.ActiveMission);
 		}
 
@@ -392,7 +392,7 @@ namespace GameServerStandIn
 				case BaseMissionGuide.MissionType.Research:
 					return account.SoldierLevel(MissionInfo.GetSoldierType(id)) >= Math.Max(1, MissionInfo.GetResearchRequireLevel(id));
 			}
-			return MissionCount(id) - account.ActiveMissionCollections >= Math.Max(1, MissionInfo.GetSoldierRequireAmount(id));
+			return MissionCount(id) - account.ActiveMissionCountAtStart >= Math.Max(1, MissionInfo.GetSoldierRequireAmount(id));
 		}
 
 		// 2005 null -> 2008 [[missionId, state]] (none when every mission is done).
@@ -460,7 +460,7 @@ namespace GameServerStandIn
 		bool DailyDone(string id)
 		{
 			int since;
-			account.DailyTaskCollections.TryGetValue(id, out since);
+			account.DailyTaskCountsAtStart.TryGetValue(id, out since);
 			return DailyCount(id) - since >= Math.Max(1, ChallengeTaskInfo.GetSoldierRequireAmount(id));
 		}
 
@@ -484,7 +484,7 @@ namespace GameServerStandIn
 				return null;
 			account.DailyLastGiven = id;
 			account.DailyTasks.Add(id);
-			account.DailyTaskCollections[id] = DailyCount(id);
+			account.DailyTaskCountsAtStart[id] = DailyCount(id);
 			if (DailyDone(id))
 				account.DailyTasksFinished.Add(id);
 			return id;
@@ -493,7 +493,7 @@ namespace GameServerStandIn
 		void NewDailyTasks()
 		{
 			account.DailyTasks.Clear();
-			account.DailyTaskCollections.Clear();
+			account.DailyTaskCountsAtStart.Clear();
 			account.DailyTasksFinished.Clear();
 			for (int i = 0; i < Events.DailyCount; i++)
 				NewDailyTask();
