@@ -65,6 +65,15 @@ namespace GameServerStandIn
 			return building;
 		}
 
+		/// <summary>
+		/// A base given in place of the new one: its buildings are numbered from 1 again.
+		/// </summary>
+		public void ClearBuildings()
+		{
+			Buildings.Clear();
+			nextBuildingId = 1;
+		}
+
 		public Building FindBuilding(string uid)
 		{
 			foreach (Building building in Buildings)

@@ -3,9 +3,11 @@
 // a request it has no rule for gets no answer.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -154,6 +156,46 @@ namespace GameServerStandIn
 				return null;
 			}
 			return account;
+		}
+
+		/// <summary>
+		/// The accounts the server holds when it starts, from a JSON file: [{"name", "password",
+		/// "crystal", "gas", "exp", "buildings": [{"type", "level", "x", "y"}]}]. Each is made as a
+		/// new account, then given what its play has earned: the tutorial done, the buildings in
+		/// place of the new base's (numbered from 1 in the file's order; a level the table lacks
+		/// is left out), experience, and crystal and gas up to what its storages hold. A key left
+		/// out keeps the new account's.
+		/// </summary>
+		public void LoadAccounts(string path)
+		{
+			lock (Sync)
+			{
+				foreach (JsonNode entry in JsonNode.Parse(File.ReadAllText(path)).AsArray())
+				{
+					Account account = CheckAccount(Wire.Str(entry["name"]), Wire.Str(entry["password"]));
+					if (account == null)
+						continue;
+					int now = Now();
+					account.GuideStep = NewbieGuide.NewbieGuideMacro.MAX_GUIDE_STEP;
+					account.GuideData = new JsonObject { [NewbieGuide.NewbieGuideMacro.KEY_FINISH_TIME] = now };
+					if (entry["buildings"] != null)
+					{
+						account.ClearBuildings();
+						foreach (JsonNode b in entry["buildings"].AsArray())
+						{
+							if (Rules.HasLevel(Wire.Str(b["type"]), Wire.Int(b["level"])))
+								account.AddBuilding(Wire.Str(b["type"]), Wire.Int(b["level"]), Wire.Int(b["x"]), Wire.Int(b["y"]), now);
+						}
+					}
+					if (entry["exp"] != null)
+						account.Exp = Wire.Int(entry["exp"]);
+					if (entry["crystal"] != null)
+						account.Cash = Math.Min(Wire.Int(entry["crystal"]), Rules.Limit(account, Rules.Cash));
+					if (entry["gas"] != null)
+						account.Mine = Math.Min(Wire.Int(entry["gas"]), Rules.Limit(account, Rules.Mine));
+					Write("account " + account.Name + " from " + path);
+				}
+			}
 		}
 
 		internal string IssueToken(Account account)

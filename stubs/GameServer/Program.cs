@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the console start of GameServer (HTTP and TCP on 127.0.0.1).
-// Usage: GameServer [httpPort tcpPort]   (default 18080 18081, the ports Config names)
+// Usage: GameServer [accounts.json] [httpPort tcpPort]   (the accounts it holds at the start, see
+// GameServer.LoadAccounts; the ports by default 18080 18081, the ports Config names)
 using System;
 using System.Threading;
 
@@ -9,10 +10,13 @@ namespace GameServerStandIn
 	{
 		public static int Main(string[] args)
 		{
-			int httpPort = args.Length > 0 ? int.Parse(args[0]) : GameServer.DefaultHttpPort;
-			int tcpPort = args.Length > 1 ? int.Parse(args[1]) : GameServer.DefaultTcpPort;
+			int first = args.Length > 0 && !int.TryParse(args[0], out _) ? 1 : 0;
+			int httpPort = args.Length > first ? int.Parse(args[first]) : GameServer.DefaultHttpPort;
+			int tcpPort = args.Length > first + 1 ? int.Parse(args[first + 1]) : GameServer.DefaultTcpPort;
 
 			GameServer server = new GameServer(httpPort, tcpPort);
+			if (first == 1)
+				server.LoadAccounts(args[0]);
 			server.Start();
 
 			ManualResetEventSlim stop = new ManualResetEventSlim();
