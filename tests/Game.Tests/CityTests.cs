@@ -42,6 +42,7 @@ public class CityTests : GameTest, IDisposable
 		CompletedImmediately.Clear();
 		MainInfo.Clear();
 		MassPointCtrl.Clear();
+		SoldierUtil.Init();
 		BuildingFarmer.DelAllFarmer();
 		UIEventManager.ClearAll();
 		VipCtrl.vipLevel = 0;
@@ -346,9 +347,18 @@ public class CityTests : GameTest, IDisposable
 		Menu("btn19");
 		Assert.Equal(new List<List<object>> { L(1017, L("m", 35, 5)) }, Sent());
 		Assert.False(MassPointCtrl.IsSettingMassPoint());
-		// The server's next 1004 carries the barracks' zone: the rally point the city keeps and shows.
-		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", D(), "queue", D(), "soldier_zone", D("m", L(36, 6)), "soldier_fight_info", D())));
+		// The server's next 1004 carries the barracks' zone, the rally point the city keeps and shows, and a soldier on it.
+		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", D(), "queue", D(), "soldier_zone", D("m", L(36, 6)),
+			"soldier_fight_info", D("x", D("type", "s001", "hp", 45L, "level", 1L, "coordinate", L(365L, 65L), "state", 1L)))));
 		Assert.Equal(new Int2(36, 6), MassPointCtrl.GetMassPoint("m"));
+		// A tap on free ground lets the barracks go; a double tap on the soldier (selectable 2 s after it shows) shows
+		// its selection ring, green, and its command state.
+		Tap(30f, 40f);
+		Frames(61);
+		Soldier soldier = SoldierUtil.SoldierParent.GetChild(0).GetComponent<Soldier>();
+		Player.DoubleTap(Player.ScreenPoint(soldier.gameObject));
+		Assert.Equal(Color.green, soldier.transform.Find("Selection").renderer.material.color);
+		Assert.True(soldier.commandStateIcon.gameObject.activeSelf);
 	}
 
 	// J17
