@@ -16,6 +16,7 @@ public class SCLocalNotification
 	
 	public static void Unregister(string id) 
 	{
+        AndroidPlugin.CallCancelNotice(id);
 	}
 	public static void Push(string title, string msg, DateTime time)
 	{

@@ -593,8 +593,10 @@ public class MiscTests : GameTest, IDisposable
 		Assert.InRange(seconds, tomorrow10 - 2, tomorrow10 + 1);
 		Assert.Contains("今天的星际活动您还没有参加", sent[1]);
 		Assert.Matches(@"CallSendNotice\((599|600), 指挥官，基地的护盾还有5分钟就要失效了！", sent[2]);
-		// Back in the game: nothing more; quitting schedules them again.
-		Assert.Empty(notices(Log(() => Engine.Pause(false))));
+		// Back in the game: they are cancelled and nothing more is sent; quitting schedules them again.
+		string resumed = Log(() => Engine.Pause(false));
+		Assert.Contains(".CallCancelNotice(100)", resumed);
+		Assert.Empty(notices(resumed));
 		Assert.Equal(3, notices(Log(() => { Application.Quit(); Engine.Step(); })).Count);
 	}
 
