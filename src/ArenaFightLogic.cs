@@ -60,10 +60,9 @@ public class ArenaFightLogic : FightLogic
         int targetlevel = (int)((long)ret[6]);
 
         bool won = residue == 1 ? true : false;
-        // The arguments do not line up with Open's parameter names: the rank after fills mylevel,
-        // the target's rank fills targetlevel, the target level fills rankIncr, and the rank
-        // before goes into destroyPercent and is shown with a % sign.
-        ArenaResult.Open(won, myrankafter, targetrankbefor, mynameafter, targetnameafter, targetlevel, myrankbefor);
+        // Open shows mylevel at wintip/end and targetlevel at wintip/start: the ranks after and
+        // before; destroyPercent is the share the fight's completed/precent showed.
+        ArenaResult.Open(won, myrankafter, myrankbefor, mynameafter, targetnameafter, myrankbefor - myrankafter, (int)(100f * (float)this.score / (float)this.totalScore));
         ArenaResult.onBtnClick = FightCtrl.StaticExitFight;
         FightCommonUI.Instance().SetVisible(false);
     }

@@ -429,6 +429,8 @@ public class FightTests : GameTest, IDisposable
 		Assert.True(Shown(Stretch + "/ArenaResult/win"));
 		Assert.False(Shown(Stretch + "/ArenaResult/bubian"));
 		Assert.Equal("我", Text(Stretch + "/ArenaResult/myname"));
+		// The rank from 20 to 15; nothing destroyed.
+		Assert.Equal("20 15 0%", Text(Stretch + "/ArenaResult/wintip/start") + " " + Text(Stretch + "/ArenaResult/wintip/end") + " " + Text(Stretch + "/ArenaResult/percent"));
 		Assert.False(Shown(Stretch + "/ArenaResult/return"));
 		Frames(50);
 		PlayerClick(Stretch + "/ArenaResult/return");
