@@ -243,7 +243,7 @@ public static class Player
 		return "pinched " + delta.ToString(CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The renderer's stand-in: each active object below the path (by default the UI roots) that shows a widget.</summary>
+	/// <summary>The renderer's stand-in: each active object below the path (by default the UI roots) that shows a widget or a mesh.</summary>
 	public static string Screen(string path)
 	{
 		StringBuilder text = new StringBuilder();
@@ -281,6 +281,9 @@ public static class Player
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null)
 			return " (" + sprite.spriteName + ")";
+		MeshRenderer mesh = go.GetComponent<MeshRenderer>();
+		if (mesh != null)
+			return " mesh " + mesh.material.color;
 		return null;
 	}
 }

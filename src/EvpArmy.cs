@@ -61,8 +61,8 @@ public class EvpArmy  : MonoBehaviour{
 			return false;
 		}
 		
-		//这里判断，受方不可选
-		if(soldier.side == Side.defenseSide)
+		//这里判断，攻方不可选：要塞里玩家是守方，来袭的波次是攻方
+		if(soldier.side == Side.attackSide)
 		{
 			return false;
 		}
@@ -116,6 +116,7 @@ public class EvpArmy  : MonoBehaviour{
 		UnselectAllSoldiers();
 		soldier.ShowSelection(true);
 		selectedSoldiers.Add(soldier);
+		EvpArmyMenu.Open();
         
         NewbieGuide.NewbieGuideCtrl.OnSelectSoldier();
 		FightGuide.OnSelectSoldier();
@@ -151,6 +152,8 @@ public class EvpArmy  : MonoBehaviour{
 		UnselectAllSoldiers();
 		
 		SelectSoldierInRect(fingerPos1, fingerPos2);
+		if(selectedSoldiers.Count > 0)
+			EvpArmyMenu.Open();
 
 		return true;
 	}
@@ -238,6 +241,7 @@ public class EvpArmy  : MonoBehaviour{
 		selectedSoldiers = soldiers;
 		
 		ShowAllSoldiersSelection(true);
+		EvpArmyMenu.Open();
 
 		return true;
 	}
@@ -422,6 +426,7 @@ public class EvpArmy  : MonoBehaviour{
 			soldier.ShowSelection(true);
 			selectedSoldiers.Add(soldier);
 		}
+		EvpArmyMenu.Open();
 	}
 
 }

@@ -481,6 +481,15 @@ public class FightTests : GameTest, IDisposable
 		Frames(1);
 		Assert.True(Shown(Stretch + "/EvpFighting/completed/precent"));
 		Until(() => SoldierUtil.attackSoldierMap.Count > 0, 30);
+		// The player defends here: select all takes its own soldiers (2 s after they show), and the fortress's menu
+		// commands them.
+		Frames(40);
+		PlayerClick(Stretch + "/EvpFighting/selectall");
+		Soldier own = new List<Soldier>(SoldierUtil.defenseSoldierMap.Values)[0];
+		Assert.True(own.transform.Find("Selection").gameObject.activeSelf);
+		Frames(10);
+		PlayerClick(UIEvpArmyMenu.PATH_ATTACK);
+		Assert.Equal(SoldierCommandState.Attack, own.commandState);
 		Until(() => SoldierUtil.defenseSoldierMap.Count < 2, 30);
 		TcpRpc.OnRpcClient(Frame(L(13L, L(90L, 2L))));
 		Until(() => Shown(Stretch + "/EvpFightEndWin/nextbtn"), 5);
