@@ -695,7 +695,13 @@ public class FightTests : GameTest, IDisposable
 			Frames(5);
 			PlayerClick(ChatLink(3, "B77", "甲 vs 乙"));
 			Assert.True(Shown(Top + "/ReplayPanel/Loading"));
-			Until(() => !Shown(Top + "/ReplayPanel/Loading"), 5);
+			// The download runs on its own thread, so the frames wait for it in real time too.
+			for (int i = 0; i < 200 && Shown(Top + "/ReplayPanel/Loading"); i++)
+			{
+				Engine.Step();
+				System.Threading.Thread.Sleep(10);
+			}
+			Assert.False(Shown(Top + "/ReplayPanel/Loading"));
 			Assert.Equal(2, Count(typeof(ReplayBuilding)));
 			Until(() => Count(typeof(ReplaySoldier)) == 3, 10);
 			Until(() => Count(typeof(ReplayBuilding)) == 1, clip.Length + 5);
