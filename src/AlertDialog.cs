@@ -117,7 +117,7 @@ public class AlertDialog
 		{
 			return;
 		}
-		// Always returns here, because rootAlertTr is never assigned in the shown code.
+		// Returns here while the dialog is hidden.
 		if (null != rootAlertTr && !rootAlertTr.gameObject.activeSelf)
 		{
 			return;
@@ -189,6 +189,7 @@ public class AlertDialog
 		{
 			alertTr.gameObject.SetActive(active);
 			alertTr.localScale = new Vector3(1f, 1f, 1f);
+			rootAlertTr = alertTr;
 			Msg = UIManager.GetUITransformForAnyRoot("/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/Msg").GetComponent<UILabel>();
 			Title = UIManager.GetUITransformForAnyRoot("/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/Title").GetComponent<UILabel>();
 			BtSureLabel = UIManager.GetUITransformForAnyRoot("/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure/Label").GetComponent<UILabel>();
@@ -285,6 +286,7 @@ public class AlertDialog
 	
 	public static void OnSureBtClick(UIEventSender evt)
 	{
+		ShowValue current = showValue;
 		if (null != showValue.callback)
 		{
 			// Sure passes true and cancel passes false, together with the args given to
@@ -292,7 +294,7 @@ public class AlertDialog
 			showValue.callback(true , showValue.args);
 		}
 		
-		if (isNeedClose)
+		if (isNeedClose && current == showValue)
 		{
 			Close();
 		}
@@ -300,12 +302,13 @@ public class AlertDialog
 	
 	public static void OnCancelBtClick(UIEventSender evt)
 	{
+		ShowValue current = showValue;
 		if (null != showValue.callback)
 		{
 			showValue.callback(false, showValue.args);
 		}
 
-		if (isNeedClose)
+		if (isNeedClose && current == showValue)
 		{
 			Close();
 		}

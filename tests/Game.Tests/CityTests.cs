@@ -504,6 +504,9 @@ public class CityTests : GameTest, IDisposable
 		PlayerClick(Sure);
 		Assert.Equal("您的军费不足！", Dialog());
 		Assert.Empty(Sent());
+		// The first dialog's closing leaves the second one up.
+		Frames(10);
+		Assert.Equal("您的军费不足！", Dialog());
 
 		VipCtrl.vipLevel = 1;
 		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 200));
