@@ -228,7 +228,7 @@ public class ArmyResearchItem : MonoBehaviour
         // and n means level n+1 was reached.
         if (this.CurrentLevel == 0)
         {
-            TinyTip.Instance().SetTip(ArmyNatureInfo.GetName(UtilString.GetIdFromTypeLevel(this.ArmyId, this.CurrentLevel)) +  "解锁成功!");
+            TinyTip.Instance().SetTip(ArmyNatureInfo.GetName(UtilString.GetIdFromTypeLevel(this.ArmyId, 1)) +  "解锁成功!");
         }
         else
         {
