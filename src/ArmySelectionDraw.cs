@@ -90,8 +90,8 @@ public class ArmySelectionDraw : MonoBehaviour
     }
 
     /// <summary>
-    /// The box stays up for 0.2 s and then hides. An earlier coroutine that finishes later can hide
-    /// a newer box before its time is up.
+    /// The box stays up for 0.2 s and then hides. Each call to Show stops the earlier coroutine, so
+    /// only the latest one hides the box.
     /// </summary>
     IEnumerator DealShow(Rect rc)
     {
@@ -108,6 +108,7 @@ public class ArmySelectionDraw : MonoBehaviour
             UtilLog.LogError("no army selection frame script");
             return;
         }
+        instance.StopAllCoroutines();
         instance.StartCoroutine(instance.DealShow(rc));
     }
 
