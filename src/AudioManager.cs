@@ -13,8 +13,8 @@ public class AudioManager : MonoBehaviour
     private static string singleBuildingAudioId = string.Empty;
 
     /// <summary>
-    /// Ids currently sounding through QueueOnce; an id is removed only when its scheduled delete
-    /// runs.
+    /// Ids currently sounding through QueueOnce; an id is removed when its scheduled delete runs,
+    /// or by Clear.
     /// </summary>
     private static List<string> queueAudioList = new List<string>();
 
@@ -68,6 +68,8 @@ public class AudioManager : MonoBehaviour
         }
     }
 
+    static List<string> foreverAudioIds = new List<string>();
+
     static string[] bgAudioIds = new string[]
     {
         "m143",//主场景背景音乐
@@ -77,6 +79,10 @@ public class AudioManager : MonoBehaviour
 
     static bool IsBgAudio(string audioId)
     {
+        if (foreverAudioIds.Contains(audioId))
+        {
+            return true;
+        }
         foreach (string str in bgAudioIds)
         {
             if (audioId == str)
@@ -300,6 +306,10 @@ public class AudioManager : MonoBehaviour
         child.loop = true;
         // Looping sources here use music volume, even when the id is not in bgAudioIds.
         child.volume = bgVolume;
+        if (!foreverAudioIds.Contains(audioId))
+        {
+            foreverAudioIds.Add(audioId);
+        }
         child.Play();
         return child;
     }
@@ -347,6 +357,7 @@ public class AudioManager : MonoBehaviour
             // frame.
             Destroy(child.gameObject);
         }
+        queueAudioList.Clear();
     }
 
     /// @实现接口， 必须先实例化， 再初始化
