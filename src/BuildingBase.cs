@@ -150,7 +150,10 @@ public class BuildingBase : MonoBehaviour
         {
             State = BuildingState.Researching;
             
-            ((NormalBuilding)this).BeginResearch();
+            if (origPhase != BuildingState.Researching)
+            {
+                ((NormalBuilding)this).BeginResearch();
+            }
             // Begin research action
         }
 
