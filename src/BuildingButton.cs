@@ -18,6 +18,8 @@ public class BuildingButton : MonoBehaviour
 	public Color DisableColor = new Color (0.4352941f,0.4352941f,0.4352941f,0.5019608f);
 	public Color ActiveColor = Color.white;
 	
+	private bool isButtonActive = true;
+	
 	void Start()
 	{
 		sprite = transform.Find("Main/Sprite").GetComponent<UISprite>();
@@ -46,6 +48,7 @@ public class BuildingButton : MonoBehaviour
 		
 		sprite.color = isActive ? ActiveColor : DisableColor;
 		box.enabled = isActive;
+		isButtonActive = isActive;
 	}
 	
 	public void PlayEffect(float delay, float speed)
@@ -97,7 +100,7 @@ public class BuildingButton : MonoBehaviour
 		BoxCollider[] boxs = gameObject.GetComponentsInChildren<BoxCollider>();
 		foreach(BoxCollider box in boxs)
 		{
-			box.enabled = true;
+			box.enabled = isButtonActive || box.gameObject != gameObject;
 		}
 	}
 	
