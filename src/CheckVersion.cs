@@ -58,6 +58,14 @@ public class CheckVersion: MonoBehaviour {
 		downloadWWW = new WWW(url);
 		yield return downloadWWW;
 
+		if (downloadWWW.error != null) {
+			downloadWWW.Dispose();
+			downloadWWW = null;
+			Loading.EndShow();
+			GiveError("下载更新包出错");
+			yield break ;
+		}
+
 		using(var fs = File.Open(savePath, FileMode.Create)) {
 			fs.Write(downloadWWW.bytes, 0, downloadWWW.bytes.Length);
 		}
