@@ -185,6 +185,11 @@ public class DailyTask : MonoBehaviour
 
 		if(isViewInited)
 		{
+			foreach(DailyTaskItem hidden in hiddenItems)
+			{
+				hidden.Revert();
+			}
+			hiddenItems.Clear();
 			ApplyData();
 			
 			isLoading = false;
@@ -214,7 +219,7 @@ public class DailyTask : MonoBehaviour
 	{
 		foreach(Transform tf in items)
 		{
-			if(tf.GetComponent<DailyTaskItem>().task.MissionId == item.MissionId)
+			if(tf.GetComponent<DailyTaskItem>().task != null && tf.GetComponent<DailyTaskItem>().task.MissionId == item.MissionId)
 			{
 				tf.GetComponent<DailyTaskItem>().ApplyData(item);
 				

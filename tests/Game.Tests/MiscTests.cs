@@ -206,6 +206,11 @@ public class MiscTests : GameTest, IDisposable
 			Assert.True(At(rows + "3/GuideBtn").activeSelf);
 			PlayerClick(rows + "2/PickBtn");
 			Assert.Equal(L(2032L, L("3001")), wire.NextRequest());
+			// The server's next task takes the picked row, with rows four and five still empty.
+			Reply(RpcDispatch.RPC_CLIENT_DAILY_MISSION_DELETE_MISSION, "3001");
+			Reply(RpcDispatch.RPC_CLIENT_DAILY_MISSION_UPDATE_MISSION, L(0L, L(L("3007", 0L))));
+			Frames(31);
+			Assert.Equal("掠夺资源", Text(rows + "2/Name"));
 
 			// The first refresh is free; once the server counts a refresh, each costs 8 army fee, asked first.
 			PlayerClick(daily + "/Head/UpdateBtn");
