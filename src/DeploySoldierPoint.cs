@@ -52,7 +52,7 @@ public class DeploySoldierPoint : MonoBehaviour {
 		yield return new WaitForSeconds(_firstDelay);
 		// The bound is inclusive, so times = 3 deploys four soldiers. The object then waits one
 		// more interval before it can be destroyed.
-		for(int i = 0; i <= times; i++){
+		for(int i = 0; i <= _times; i++){
 			if(!FightCtrl.instance) break;
 			FightCtrl.instance.fightLogic.DeploySoldier(_type, pos);
 			yield return new WaitForSeconds(_jiangeDelay);
