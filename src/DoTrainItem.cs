@@ -50,6 +50,7 @@ public class DoTrainItem : MonoBehaviour
         if (!BaseMissionGuide.ShouldClickResponse(transform))
             return;
 
+        bool wasDown = this.curIsDown;
         this.curIsDown = isDown;
 
         if (isDown)
@@ -64,7 +65,7 @@ public class DoTrainItem : MonoBehaviour
             this.pressUpTime = Time.realtimeSinceStartup;
             // A short press counts as a single tap; a long press has already added units through
             // Update.
-            if (this.pressUpTime - this.pressDownTime < TrainArmyCtrl.START_CONTINUOUS_CLICK_DELAY)
+            if (wasDown && this.pressUpTime - this.pressDownTime < TrainArmyCtrl.START_CONTINUOUS_CLICK_DELAY)
             {
                 this.DoAddSoldier();
             }

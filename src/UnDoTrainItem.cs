@@ -64,6 +64,7 @@ public class UnDoTrainItem : MonoBehaviour {
 	
 	void OnPress(bool isDown)
 	{
+		bool wasDown = curIsDown;
 		curIsDown = isDown;
 		if(isDown)
 		{
@@ -77,7 +78,7 @@ public class UnDoTrainItem : MonoBehaviour {
 		{
 			pressUpTime = Time.realtimeSinceStartup;
 			//短时间弹起
-			if((pressUpTime - pressDownTime) < TrainArmyCtrl.START_CONTINUOUS_CLICK_DELAY)
+			if(wasDown && (pressUpTime - pressDownTime) < TrainArmyCtrl.START_CONTINUOUS_CLICK_DELAY)
 			{
 				DoMinusSoldier();
 			}
