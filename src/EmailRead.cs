@@ -49,7 +49,7 @@ public class EmailRead : MonoBehaviour {
 		{
 			message.Remove("status");
 		}
-		message.Add("status",status++);
+		message.Add("status", status == 0 ? ++status : status);
 
 		int type  = Convert.ToInt32 (message ["type"]);
 

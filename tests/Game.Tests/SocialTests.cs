@@ -688,6 +688,10 @@ public class SocialTests : GameTest, IDisposable
 
 			PlayerClick(UIEmail.PATH_EMAIL_READ_BACK_BT);
 			Assert.True(Shown(UIEmail.PATH_CONTENT_NODE));
+			// Read once: opening it again asks nothing.
+			PlayerClick(MailRow(0));
+			PlayerClick(UIEmail.PATH_EMAIL_READ_BACK_BT);
+			Assert.Empty(wire.All());
 			PlayerClick(MailRow(0) + "/Icons/GetBtn");
 			Assert.Equal("[1022,[\"a\"]]", Next(wire));
 			Assert.False(At<BoxCollider>(MailRow(0) + "/Icons/GetBtn").enabled);
