@@ -63,8 +63,13 @@ public class ExpInfo
 	{
 		int level = GetLevelByExp (exp);
 		int nextLevel = (level < data.Count) ? (level + 1) : level;
-		// Experience 100 gives level 2 and a next level of 3, so 100/150 ≈ 0.67.
-		float levelUpProgress = exp / (1f * GetExpByLevel (nextLevel));
+		// Experience 100 gives level 2 and a next level of 3, so progress runs from level 2's threshold to level 3's.
+		int levelExp = GetExpByLevel (level);
+		int span = GetExpByLevel (nextLevel) - levelExp;
+		if (span <= 0) {
+			return 1f;
+		}
+		float levelUpProgress = (exp - levelExp) / (1f * span);
 		return levelUpProgress;
 	}
 }
