@@ -926,8 +926,8 @@ public class FightCommonUI : MonoBehaviour
 
     /// <summary>
     /// Unlike the main list, switching to a new reinforcement slot already raises soldierbtnclick.
-    /// The second check then raises it again for the same click when the count is positive. The
-    /// controller can therefore receive two events from one click.
+    /// The second check runs only for a click on the slot that is already selected, so the
+    /// controller receives at most one event per click.
     /// </summary>
     void supportsoldier_onclick_callback(GameObject obj)
     {
@@ -945,8 +945,7 @@ public class FightCommonUI : MonoBehaviour
                 onBtnClick(ButtonFlag.soldierbtnclick);
             }
         }
-
-        if (supportsoldierselect && obj.transform == supportselectedbtn)
+        else if (supportsoldierselect && obj.transform == supportselectedbtn)
         {
             string soldierId = supportselectedbtn.Find("icon").GetComponent<UISprite>().spriteName;
             string numStr = supportselectedbtn.Find("num").GetComponent<UILabel>().text.Substring(3);
