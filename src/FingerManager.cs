@@ -97,9 +97,13 @@ public class FingerManager : MonoBehaviour {
         }
         // Keys of a SortedDictionary come back in ascending order, so a smaller order number is
         // asked first and ORDER_NEWBIE_GUIDE (1) sees every event before ORDER_CAMERA (7000).
-        foreach (int order in list.Keys)
+        foreach (int order in list.Keys.ToList())
         {
-            GestureFunc func = list[order];
+            GestureFunc func;
+            if (!list.TryGetValue(order, out func))
+            {
+                continue;
+            }
             if (func == null)
             {
                 UtilLog.LogError("bad cb when call gesture:" + gt + "," + order);
