@@ -65,9 +65,9 @@ public class GridHelper : UIGrid
         Destroy(obj);
 
         //重新设置位置
-        for (int i = index; i < childCount; i++)
+        for (int i = index; i < childCount - 1; i++)
         {
-            Transform temp = transform.GetChild(i);
+            Transform temp = transform.GetChild(i + 1);
             Vector3 tempPosition = Vector3.zero;
             if (arrangement == Arrangement.Vertical)
             {
