@@ -27,7 +27,7 @@ public class GuardArea
 	/// <summary>
 	/// Covers a size-by-size footprint plus a ring one cell wide. For example, size 2 at (5,5)
 	/// spans x and y from 4 to 7, which is 16 cells. Cells outside the map are skipped. A cell
-	/// already in Area makes Add throw, so overlapping buildings cannot both be added.
+	/// already in Area is kept once, so overlapping buildings can both be added.
 	/// </summary>
 	public void AddBuildingGuard(Int2 coordinate, int size)
 	{
@@ -43,7 +43,7 @@ public class GuardArea
 
 				int gridKey = UtilMap.MakeGridKey(x, y);
 
-				Area.Add(gridKey, new Int2(x, y));
+				Area[gridKey] = new Int2(x, y);
 			}
 		}
 	}
