@@ -660,6 +660,11 @@ public class JuQingFuBenChooseUI2 : MonoBehaviour
 				foreach( BoxCollider curcollider in coliders ) {
 					curcollider.enabled = false;
 				}
+			} else {
+				BoxCollider[] coliders = tip_soldier_UIGuid.GetComponentsInChildren<BoxCollider>();
+				foreach( BoxCollider curcollider in coliders ) {
+					curcollider.enabled = true;
+				}
 			}
 			if(mFBDetailMsgs != null) {
 				foreach(FBDetailMsg curmsg in mFBDetailMsgs) {
