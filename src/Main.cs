@@ -212,9 +212,10 @@ public class Main : MonoBehaviour
 	{
 		foreach(string name in moduleNames)
 		{
-			// GetComponent looks up by type name on Main's own object, while AddModule puts
-			// modules on child objects, so names absent here are skipped.
-			MonoBehaviour module = (MonoBehaviour)mInstance.gameObject.GetComponent(name);
+			// AddModule puts modules on child objects, so the child with this name is looked up
+			// first and the component is then found by type name; names absent here are skipped.
+			Transform child = mInstance.transform.Find(name);
+			MonoBehaviour module = child == null ? null : (MonoBehaviour)child.GetComponent(name);
 			if(module == null)
 			{
 				continue;

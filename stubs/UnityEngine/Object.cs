@@ -415,6 +415,7 @@ namespace UnityEngine
 		public bool active { get { return m_gameObject.active; } }
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponentsOnSelf<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
