@@ -38,6 +38,7 @@ public class MainCamera : MonoBehaviour
     /// slide.
     /// </summary>
     Vector3 lastMove = Vector2.zero;
+    private int easeOutId = 0;
     #region Methods
     void Awake()
     {
@@ -186,6 +187,7 @@ public class MainCamera : MonoBehaviour
             yield break;
         }
         
+        int myId = easeOutId;
         float passTime = 0;
         Vector3 startPos = this.transform.localPosition;
         Vector3 delta = toPos - startPos;
@@ -194,6 +196,10 @@ public class MainCamera : MonoBehaviour
         // fast early and slow late: at half time the factor is sin(pi/4), about 0.707 of delta.
         while (passTime < time)
         {
+            if (myId != easeOutId)
+            {
+                yield break;
+            }
             float factor = passTime / time;
             factor = Mathf.Clamp01(factor);
             factor = Mathf.Sin(Mathf.PI * 0.5f * factor);
@@ -201,6 +207,11 @@ public class MainCamera : MonoBehaviour
             passTime += Time.deltaTime;
             this.transform.localPosition = startPos + delta * factor;
             yield return 1;
+        }
+        
+        if (myId != easeOutId)
+        {
+            yield break;
         }
         
         // This snaps to the exact target, because the loop can exit with factor below 1.
@@ -227,6 +238,7 @@ public class MainCamera : MonoBehaviour
         
         // Clearing this stops an earlier gesture's motion from coasting after this drag ends.
         lastMove = Vector2.zero;
+        easeOutId++;
         StopEaseOutMove();
         return true;
     }
@@ -302,6 +314,7 @@ public class MainCamera : MonoBehaviour
         }
 
         lastMove = Vector2.zero;
+        easeOutId++;
         StopEaseOutMove();
         return true;
     }
