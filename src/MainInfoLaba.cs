@@ -7,6 +7,7 @@ public class MainInfoLaba : MonoBehaviour
 	private UISprite				bg;
 	private UILabel					label;
 	private bool					inrunning = false;
+	private bool					infading = false;
 	private List<string>			labalist = new List<string>();
 	/// <summary>
 	/// Local x runs from the right edge to the left edge; the label scrolls from startpos until its
@@ -78,6 +79,7 @@ public class MainInfoLaba : MonoBehaviour
 		else
 		{
 			// The background and the label fade out together; only the label tween calls OnEnd.
+			infading = true;
 			TweenAlpha.Begin(bg.gameObject, 0.2f, 0f);
 			TweenAlpha tweenalpha = TweenAlpha.Begin(label.gameObject, 0.2f, 0f);
 			tweenalpha.eventReceiver = gameObject;
@@ -88,6 +90,7 @@ public class MainInfoLaba : MonoBehaviour
 	private void			OnEnd()
 	{
 		// A message added during the fade-out is shown with a fade-in rather than being lost.
+		infading = false;
 		if(labalist.Count > 0)
 		{
 			inrunning = true;
@@ -135,8 +138,8 @@ public class MainInfoLaba : MonoBehaviour
 	void Update ()
 	{
 		// Queued messages are appended to the running label, not waited for, and the scroll tween
-		// is restarted so it covers the longer text.
-		if(inrunning && labalist.Count > 0)
+		// is restarted so it covers the longer text; during the fade-out, OnEnd shows them instead.
+		if(inrunning && !infading && labalist.Count > 0)
 		{
 			float x = startpos.x - label.transform.localPosition.x - label.width;
 			string emptystr = string.Empty;
