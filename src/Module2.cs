@@ -171,6 +171,8 @@ public class SevenDaysUi : UnityEngine.MonoBehaviour {
             this.Loading.gameObject.SetActive(false);
             return;
         }
+        Tasks.gameObject.SetActive(true);
+        SenventhPanel.gameObject.SetActive(false);
         Day.text = FormatDay();
         ApplayItems();
         this.Loading.gameObject.SetActive(false);
