@@ -114,9 +114,8 @@ public class Net : MonoBehaviour {
 			}
 		}
 		
-		// Runs even after a read error; Clear has nulled the field by then, so the Poll call
-		// throws.
-		if (clientSocket.Poll(0, SelectMode.SelectWrite))
+		// Skipped after a read error, since Clear has nulled the field by then.
+		if (clientSocket != null && clientSocket.Poll(0, SelectMode.SelectWrite))
 		{
 			int writeLength = writeBuffer.Length;
 			if (writeLength > 0)
