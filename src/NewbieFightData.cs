@@ -558,12 +558,16 @@ public class NewbieFightData : UnityEngine.ScriptableObject {
     /// </summary>
     public static object GetValueByKey(object id, object key) {
         // Any exception becomes a null result. That includes KeyNotFoundException for a missing id
-        // or key, ArgumentNullException for a null id or key, and InvalidCastException when the
-        // value under id is not a Dictionary<object, object>.
+        // or key, ArgumentNullException for a null id or key, IndexOutOfRangeException for an
+        // index outside an array, and InvalidCastException for a value or key of another type.
         try {
-            // This cast succeeds only when the value stored under id is exactly a
-            // Dictionary<object, object>. Any other stored type goes to the catch block and yields
-            // null.
+            // An object array under id is indexed by key as an int. Otherwise this cast succeeds
+            // only when the value stored under id is exactly a Dictionary<object, object>. Any other
+            // stored type goes to the catch block and yields null.
+            object[] rows = data[id] as object[];
+            if (rows != null) {
+                return rows[(int)key];
+            }
             Dictionary<object, object> valueData = (Dictionary<object, object>)data[id];
             // The value comes back boxed, exactly as stored. Numbers keep the int or float type
             // they were written with, so the caller converts rather than unboxes.
