@@ -30,6 +30,7 @@ namespace NewbieGuide
 				if (soldiers.Count <= amount)
 				{
 					yield return 0;
+					continue;
 				}
 
 				// The scene Z is used as the ground Y.
