@@ -55,7 +55,7 @@ public class NormalBuilding : BuildingBase
 			ArmyResearchCtrl.Instance.BeginResearch(ResearchTarget);
 		}
 		
-		if (this == CityBuildingCtrl.Instance.SelectedBuilding && !ArmyResearchCtrl.Instance.IsWindowOpening)
+		if (this == CityBuildingCtrl.Instance.SelectedBuilding && (!ArmyResearchCtrl.Instance || !ArmyResearchCtrl.Instance.IsWindowOpening))
 		{		
 			BuildingMenu.Refresh();
 		}
@@ -70,7 +70,7 @@ public class NormalBuilding : BuildingBase
 			ArmyResearchCtrl.Instance.DoneResearch();
 		}
 		
-		if (this == CityBuildingCtrl.Instance.SelectedBuilding && !ArmyResearchCtrl.Instance.IsWindowOpening)
+		if (this == CityBuildingCtrl.Instance.SelectedBuilding && (!ArmyResearchCtrl.Instance || !ArmyResearchCtrl.Instance.IsWindowOpening))
 		{
 			BuildingMenu.Refresh();
 		}
