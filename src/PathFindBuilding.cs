@@ -96,9 +96,10 @@ public class PathFindBuilding
 			}
 			
 			List<Vector2> ret = new List<Vector2>();
-			// Sharing a row or column on the edge ring means a straight move along one side
+			// Sharing a boundary row or column means a straight move along one side
 			// reaches the end.
-			if (start.x == end.x || start.y == end.y)
+			if ((start.x == end.x && (start.x == this.leftDown.x || start.x == this.rightUp.x))
+				|| (start.y == end.y && (start.y == this.leftDown.y || start.y == this.rightUp.y)))
 			{
 			
 				//end处于两边投影的中间
