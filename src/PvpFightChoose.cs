@@ -195,6 +195,10 @@ public class PvpFightChoose : MonoBehaviour {
     /// </summary>
     public static void OnGetPvpAllList(object json)
     {
+        if (instance == null)
+        {
+            return;
+        }
         List<object> content = (List<object>)json;
         Dictionary<string, object> dic = (Dictionary<string, object>)content[0];
         GameObject Content = UIManager.GetUITransform("/UIRoot/Camera/Stretch/StretchPanel/PvpFightChoose/Middle/Main/Content").gameObject;
