@@ -31,9 +31,9 @@ public class ReplayBulletFlyStraight : MonoBehaviour {
 		direction = target.position - transform.position;
 		Vector3 player2Dir =target.position - transform.position;
 		float moveLength = this.speed * Time.deltaTime;
-		// Also counts as a hit when the target is closer than one fixed step, so a fast bullet
+		// Also counts as a hit when the target is within this frame's step, so a fast bullet
 		// cannot skip past.
-		if(player2Dir.magnitude <= hitRadius || player2Dir.magnitude < speed * Time.fixedDeltaTime)
+		if(player2Dir.magnitude <= hitRadius || player2Dir.magnitude <= moveLength)
 		{
 			Destroy(gameObject);
 			HitTargetCallBack(target);
