@@ -1131,7 +1131,13 @@ public class ReplayManager : MonoBehaviour
 
                 // NextFrame is the index of this soldier's next keyframe, so the move is
                 // interpolated towards the position recorded there. A frame whose NextFrame was
-                // never set keeps 0, which points back at the first frame.
+                // never set keeps 0, so it has no later keyframe to move towards.
+                if (nextFrameId <= currentFrame)
+                {
+                    playbackSoldiers[ss.Id].UpdateState(replayState);
+                    return;
+                }
+
                 Frame nextKeyFrame = sourceClip.Frames[nextFrameId];
                 // FramTime values are measured from the start of recording, so their difference is
                 // the real duration of the move. For example, frames at 3.2 and 4.0 give a 0.8
