@@ -385,6 +385,7 @@ public class ReplaySoldier : MonoBehaviour {
             string audioId = ArmyNatureInfo.GetString(soldierId, "DieAudio");
             if (string.IsNullOrEmpty(effectId) || string.IsNullOrEmpty(audioId))
             {
+                Destroy(gameObject);
                 return;
             }
 
