@@ -279,9 +279,10 @@ public class ResearchMissionGuide : BaseMissionGuide
     {
         WaitingTransformToBeClicked = null;
 
-        // Throws if soldierType has no item in ArmyResearchItems, since this indexer comes before
-        // the null check.
-        WaitingTransformToBeClicked = ArmyResearchCtrl.Instance.ArmyResearchItems[soldierType].ResearchButton;
+        // Stays null while soldierType has no item in ArmyResearchItems, so the lookup is retried
+        // like a missing button.
+        if (ArmyResearchCtrl.Instance.ArmyResearchItems.ContainsKey(soldierType))
+            WaitingTransformToBeClicked = ArmyResearchCtrl.Instance.ArmyResearchItems[soldierType].ResearchButton;
         if (!WaitingTransformToBeClicked)
         {
             if (IsForceGuide())
