@@ -12,7 +12,7 @@ public class RichTextItem : MonoBehaviour {
     /// <summary>
     /// Matches "#&lt;name;param&gt;#", where the name selects a prefab under UI/RichText/items.
     /// </summary>
-    private static string PREFAB_PATTERN = @"#\<(?<name>\w+);(?<param>.*)\>#";
+    private static string PREFAB_PATTERN = @"#\<(?<name>\w+);(?<param>.*?)\>#";
 	//#\<name;param\>#
     private static string COLOR_FORMAT_HEAD = @"\[[0-9A-Fa-f]{6}\]";
     private static string COLOR_FORMAT_TAIL = @"\[-\]";
@@ -120,8 +120,10 @@ public class RichTextItem : MonoBehaviour {
         Vector2 labelSize = GetLabelSize(labelTr, labelLogic);
 		
         // Each label is placed at the top-left of its line, and yPos moves down by one label
-        // height.
-        yPos -= (int)labelSize.y;
+        // height when the label starts a new line.
+        if (xPos == 0) {
+            yPos -= (int)labelSize.y;
+        }
         string subStr;
         string tmp = string.Empty;
         bool hasColorFormat = false;
@@ -250,8 +252,8 @@ public class RichTextItem : MonoBehaviour {
     public void SetText(string text, int width) {
 
         maxWidth = width;
-        // Singleline lets the parameter span newlines; the greedy ".*" also extends a match to the
-        // last ">#".
+        // Singleline lets the parameter span newlines; the lazy ".*?" ends a match at the
+        // first ">#".
         Match m = Regex.Match(text, PREFAB_PATTERN, RegexOptions.Singleline);
         int preIndex = 0;
         while (m.Success) {
