@@ -102,9 +102,11 @@ public class SevenDaysEvent : UnityEngine.MonoBehaviour {
             Rewards.Add(finalReward);
         }
         UpdateFinishStatus();
-        // Ui is used without a null check here, unlike in UpdateItem and UpdateRewardStatus.
-        Ui.UpdateRewardStatus();
-        Ui.ApplayRewards();
+        // Ui is only refreshed once the panel exists, as in UpdateItem and UpdateRewardStatus.
+        if (Ui != null) {
+            Ui.UpdateRewardStatus();
+            Ui.ApplayRewards();
+        }
     }
     private void UpdateItem(object json) {
         if (!IsEnable) {
@@ -215,7 +217,9 @@ public class SevenDaysEvent : UnityEngine.MonoBehaviour {
         Rewards.Add(finalReward);
         UpdateFinishStatus();
         LoginActivity.SetTotalNewCount();
-        Ui.ApplyData();
+        if (Ui != null) {
+            Ui.ApplyData();
+        }
     }
     /// <summary>
     /// Badge count equals the unfinished tasks of today, or 0 if today's reward is already claimed,
@@ -228,6 +232,10 @@ public class SevenDaysEvent : UnityEngine.MonoBehaviour {
         // is too short.
         if (RewardStatus == null || RewardStatus.Count < 7) {
             UnFinish = 0;
+            return;
+        }
+        // Before the day data arrives, the current badge count is kept as it is.
+        if (CurrentDay < 1) {
             return;
         }
         if (CurrentDay < 8) {
