@@ -260,12 +260,11 @@ public class Soldier : FightUnit {
     private void UpdateAttackSideOrder() {
         int now = FightCtrl.instance.Frame;
 
-        // Guard and Heal orders are never overridden here. lastGiveOrderTime is checked against
-        // now plus 0.5 s, so once any order has been given this test is true and the method
-        // returns early.
+        // Guard and Heal orders are never overridden here, nor is any order for 0.5 s after a
+        // player order was given.
         if (order.orderType == OrderType.Guard
             || order.orderType == OrderType.Heal
-            || lastGiveOrderTime != 0 && lastGiveOrderTime < Time.realtimeSinceStartup + 0.5f) {
+            || lastGiveOrderTime != 0 && Time.realtimeSinceStartup < lastGiveOrderTime + 0.5f) {
             return;
         }
   
@@ -449,11 +448,11 @@ public class Soldier : FightUnit {
     }
 
     /// <summary>
-    /// Unlike PlayGroundAttack, this has no check that animationCtrl is set.
+    /// Unlike PlayGroundAttack, effects and audio still play when animationCtrl is not set.
     /// </summary>
     public void PlayAirAttack() {
         animState = SoldierAnimationState.Atk2;
-        if (attack2AniName != null && attack2AniName.Length > 0) {
+        if (animationCtrl != null && attack2AniName != null && attack2AniName.Length > 0) {
             animationCtrl.CrossFade(attack2AniName);
         }
         if (Type == "s004") {
@@ -613,13 +612,11 @@ public class Soldier : FightUnit {
         BodyRadius = ArmyNatureInfo.GetSoldierSize(StrId) / 2.0f;  //stack值为士兵的直径
         AttackRadius = ArmyNatureInfo.GetAttackRadius(StrId);
         Defense = ArmyNatureInfo.GetInt(StrId, "defense");
-        // attackType is still the previous value here, since it is loaded two lines below; on a
-        // fresh unit it is the enum default.
+        attackType = (AttackType)ArmyNatureInfo.GetAttackType(StrId);
+        // Melee units reach from their body edge, so their attack radius includes the body radius.
         if (attackType == AttackType.attackNear) {
             AttackRadius += BodyRadius;
         }
-
-        attackType = (AttackType)ArmyNatureInfo.GetAttackType(StrId);
         int moveWayValue = ArmyNatureInfo.GetMoveWay(StrId);
         moveWay = (MoveWay)moveWayValue;
         attackInterval = ArmyNatureInfo.GetFloat(StrId, "attackInterval");      
