@@ -17,9 +17,9 @@ public class SoldierUtil
 
     public static bool IsSoldierId(int id)
     {
-        // Only ids strictly between 10000 and 20000 count as soldier ids, which excludes 10000
-        // itself, the first id NewSoldier assigns.
-        return id > 10000 && id < 20000;
+        // Only ids from 10000 up to, but not including, 20000 count as soldier ids; 10000 is
+        // the first id NewSoldier assigns.
+        return id >= 10000 && id < 20000;
     }
 
     public static Object LoadSoldierPrefab(string path)
