@@ -87,12 +87,15 @@ public class TimeManager : MonoBehaviour
         ArrayList delIds = new ArrayList();
 
         // The keys are copied so that callbacks may add or remove schedules during this pass. An
-        // entry removed by an earlier callback would make the index lookup below throw.
+        // entry removed by an earlier callback is skipped.
         int[] keys = new int[frameSchedule.Count];
         frameSchedule.Keys.CopyTo(keys, 0);
         foreach(int id in keys)
         {
-            info = frameSchedule[id];
+            if (!frameSchedule.TryGetValue(id, out info))
+            {
+                continue;
+            }
             if (info == null)
             {
                 delIds.Add(id);
@@ -175,7 +178,10 @@ public class TimeManager : MonoBehaviour
         timeSchedule.Keys.CopyTo(keys, 0);
         foreach (int id in keys)
         {
-            info = timeSchedule[id];
+            if (!timeSchedule.TryGetValue(id, out info))
+            {
+                continue;
+            }
             if (info == null)
             {
                 delIds.Add(id);
@@ -272,8 +278,8 @@ public class TimeManager : MonoBehaviour
         )
     {
         // With fixTime, a past start calls the callback synchronously now, before the entry
-        // exists, and then schedules from the current time. That immediate call counts against
-        // runCnt only implicitly: a runCnt of 1 still runs again once the entry is due.
+        // exists, and then schedules from the current time. That immediate call counts as one of
+        // the runCnt runs; when none remain, nothing is scheduled and 0 is returned.
         if ( startTime < Time.realtimeSinceStartup )
         {
             if (!fixTime)
@@ -285,6 +291,14 @@ public class TimeManager : MonoBehaviour
             {
                 callback(args);
                 startTime = Time.realtimeSinceStartup;
+                if (runCnt > 0)
+                {
+                    runCnt--;
+                    if (runCnt == 0)
+                    {
+                        return 0;
+                    }
+                }
             }
         }
 
@@ -329,8 +343,7 @@ public class TimeManager : MonoBehaviour
                                , ScheduleCallback callback
                                    , object args = null)
     {
-        // A negative or zero delay with fixTime set runs the callback immediately and again on the
-        // next Update.
+        // A negative delay with fixTime set runs the callback immediately, and only that once.
         return ScheduleTime(Time.realtimeSinceStartup + afterTime, 0, 1, callback, args, true);
     }
     //对应帧执行一次
