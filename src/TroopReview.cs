@@ -290,6 +290,11 @@ public class TroopReview
 			num2 = i - GetFightTroopNum();
 			num = ((armyMap.Count % 2 != 0) ? (2 * num2 + 1) : (2 * num2));
 			transform = troopItems[i];
+			if (num >= defendBuildings.Count)
+			{
+				transform.gameObject.SetActive(value: false);
+				continue;
+			}
 			transform.gameObject.SetActive(value: true);
 			troopItem = transform.gameObject.GetComponent<TroopItem>();
 			// An odd number of remaining buildings leaves the last row's second slot as a null
