@@ -61,6 +61,7 @@ public class UIEventManager
 		// zero here. Such an entry stays registered.
 		if (callCnt > 0) {
 			callCnt --;
+			callbackInfo[2] = callCnt;
 		}
 
 		// this event invoked too many times then unregister
