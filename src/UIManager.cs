@@ -137,8 +137,9 @@ public class UIManager : MonoBehaviour
     public static Transform InstantiateToParent(string prefabPath, string parentPath, string childName)
     {
         GameObject goPrefab = GetUIPrefab(prefabPath);
-        // Instantiate is called before the null check, so a missing prefab fails inside
-        // Instantiate rather than returning null.
+        // A missing prefab returns null before Instantiate is called.
+        if (!goPrefab)
+            return null;
         GameObject go = Object.Instantiate(goPrefab) as GameObject;
 
         if (!go)
@@ -172,6 +173,8 @@ public class UIManager : MonoBehaviour
     public static Transform InstantiateToAnyParent(string prefabPath, string parentPath, string childName)
     {
         GameObject goPrefab = GetUIPrefab(prefabPath);
+        if (!goPrefab)
+            return null;
         GameObject go = Object.Instantiate(goPrefab) as GameObject;
 
         if (!go)
