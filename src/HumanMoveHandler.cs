@@ -55,8 +55,8 @@ public class HumanMoveHandler : MoveHandler
     }
 
     /// <summary>
-    /// Push away scales with 1/distance and with the square of the radius ratio; zero distance
-    /// divides by zero.
+    /// Push away scales with 1/distance and with the square of the radius ratio; a neighbour at
+    /// exactly the same spot gives no push.
     /// </summary>
     private Vector2 SteerOneNeighbor(Soldier neighbor)      //让自己基于一个临近单位进行转弯远离
     {
@@ -66,6 +66,10 @@ public class HumanMoveHandler : MoveHandler
         float detPower = neighbor.BodyRadius * 1.0f / soldier.BodyRadius;
         Vector2 dirToSoldier = myPos - itemPos;
         float neighborDist = dirToSoldier.magnitude;
+        if (neighborDist <= 0f)
+        {
+            return Vector2.zero;
+        }
         Vector2 dirAway = dirToSoldier.normalized / neighborDist * detPower * detPower;
         return dirAway;
     }

@@ -45,6 +45,10 @@ public class VehicleMoveHandler : MoveHandler
         float factor = 1f * neighbor.BodyRadius / soldier.BodyRadius;
         Vector2 angelVec = mePos - neighborPos;
         float dist = angelVec.magnitude;
+        if (dist <= 0f)
+        {
+            return Vector2.zero;
+        }
         // Push falls off as 1/dist, and a neighbour at exactly the same spot gives a zero push.
         Vector2 steer = angelVec.normalized / dist * factor*factor;
         return steer;
