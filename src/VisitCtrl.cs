@@ -221,6 +221,10 @@ public class VisitCtrl : MonoBehaviour {
     /// Awake runs before Start, so myui exists by the time _StartVisit writes labels into it.
     /// </summary>
     void Awake() {
+        if (myui) {
+            UnityEngine.Object.Destroy(myui);
+            myui = null;
+        }
         myui = UIManager.InstantiateToParent(MAIN_UI_PATH, "/UIRoot/Camera/Stretch/StretchPanel", "VisitPanel").gameObject;
         UIEventManager.RegisterClickEvent(UtilUnity.GetFullPath(myui.transform.Find("CreateBtn")), HomeClickCallBack, null, -1);
     }
