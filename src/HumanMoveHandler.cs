@@ -227,8 +227,8 @@ public class HumanMoveHandler : MoveHandler
             awayObstacleDir += (soldier.GetV2Pos() - contactOb.GetV2Pos());
             contact = true;
         }
-        // When touching an obstacle and not already heading away from it, a strong push-off is
-        // added and neighbour avoidance is switched off.
+        // When touching an obstacle with the target on the side away from it, a strong push-off
+        // is added and neighbour avoidance is switched off.
         if (contact && Vector2.Dot(direction, awayObstacleDir) >= 0)
         {
             targetFactor = 10f;

@@ -225,8 +225,8 @@ public class VehicleMoveHandler : MoveHandler
             vToAvoidObstacle += soldier.GetV2Pos() - obstacleToAvoid.GetV2Pos();
             shouldAvoid = true;
         }
-        // When touching obstacles and not heading away from them, the pushed-away vector dominates
-        // and neighbour separation is switched off.
+        // When touching obstacles with the target on the side away from them, the pushed-away
+        // vector dominates and neighbour separation is switched off.
         if (shouldAvoid && Vector2.Dot(direction, vToAvoidObstacle) >= 0)
         {
             factor_target = 10f;
