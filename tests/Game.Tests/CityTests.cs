@@ -397,7 +397,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal("治疗量", Text(info + "Labels/Label4"));
 	}
 
-	// Issue 8: the guides BaseMissionGuide.StartGuide starts for a mission (the task panel's "指引我", through MissionCtrl).
+	// The guides BaseMissionGuide.StartGuide starts for a mission (the task panel's "指引我", through MissionCtrl).
 	[Fact]
 	public void UpgradeAndTrainMissionGuidesPointTheWayAndEndWhenTheUpgradeBeginsOrTheSoldiersAreQueued()
 	{

@@ -782,7 +782,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Contains(wire.All(), m => Json(m) == "[2,[1001,null]]");
 	}
 
-	// Issue 8 (J26 played through: deploy, command, sync, stars, end request)
+	// J26 played through: deploy, command, sync, stars, end request
 	[Fact]
 	public void SoldiersPathRoundABuildingToDestroyTheirTargetAndThreeStarsSendTheEnd()
 	{

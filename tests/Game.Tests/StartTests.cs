@@ -379,7 +379,7 @@ public class StartTests : GameTest, IDisposable
 		throw new TimeoutException("no request " + msgId);
 	}
 
-	// J8 and issue 9 (a): the whole start chain through the game's own code against the server stand-in.
+	// J8: the whole start chain through the game's own code against the server stand-in.
 	[Fact]
 	public void StartChainReachesTheCityWithEveryBuildingTheServerHolds()
 	{
