@@ -17,9 +17,9 @@ public class DonateTroops : MonoBehaviour {
 	
 	public void Init(){
 		jieBingProgressBar = transform.Find("JieBingProgressBar");
-		Transform acjive = transform.Find("DonateBtn");
+		Transform donateBtn = transform.Find("DonateBtn");
 		
-    	UIEventListener.Get(acjive.gameObject).onClick += OpenDonateTroopListWnd;
+    	UIEventListener.Get(donateBtn.gameObject).onClick += OpenDonateTroopListWnd;
 		
 		// The click parameter has the form "recvUid|maxPop", for example "1024|30" gives uid 1024
 		// and a capacity of 30.

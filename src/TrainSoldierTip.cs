@@ -76,9 +76,9 @@ public class TrainSoldierTip : MonoBehaviour {
         // are already gone.
         if (destroy)
         {
-            foreach (Transform tarns in TrainSoldierTipList)
+            foreach (Transform tipTr in TrainSoldierTipList)
             {
-                Destroy(tarns.gameObject);
+                Destroy(tipTr.gameObject);
             }
         }
         TrainSoldierTipList.Clear();

@@ -94,15 +94,15 @@ public class VehicleMoveHandler : MoveHandler
 
                 Vector2 nextFrameDist = neighbor.GetV2Pos() - framedPos;
 
-                Vector2 m13 = neighbor.GetV2Pos() - framedPos;
+                Vector2 toNeighbor = neighbor.GetV2Pos() - framedPos;
 
                 // Only stopped neighbours ahead of the movement are nudged aside, by two of their
                 // body radii, when they are closer than 70% of the combined radii.
-                if (Vector2.Dot(m13, speedVector) > 0)
+                if (Vector2.Dot(toNeighbor, speedVector) > 0)
                 {
                     if (nextFrameDist.magnitude < (neighbor.BodyRadius + soldier.BodyRadius) * 0.7f)
                     {
-                        neighbor.moveHandler.MoveShuffle(neighbor.GetV2Pos() + m13.normalized * neighbor.BodyRadius * 2f);
+                        neighbor.moveHandler.MoveShuffle(neighbor.GetV2Pos() + toNeighbor.normalized * neighbor.BodyRadius * 2f);
                         neighbor.DeleteShotEffect();
                     }
                 }
@@ -442,10 +442,10 @@ public class VehicleMoveHandler : MoveHandler
         ObstDetector histD = soldier.GetObstDetector();
 
         Vector2 detectorForward = soldier.detectorDirection.normalized * histD.length;
-        Vector2 mobbb = ob.GetV2Pos() - soldier.GetV2Pos();
+        Vector2 soldier2ob = ob.GetV2Pos() - soldier.GetV2Pos();
         // The obstacle-aligned part is removed from the detector vector, leaving the sideways part
         // used to steer past it.
-        Vector2 oF = mobbb.normalized * Vector2.Dot(detectorForward, mobbb.normalized);
+        Vector2 oF = soldier2ob.normalized * Vector2.Dot(detectorForward, soldier2ob.normalized);
 
         Vector2 forwardPosition = (detectorForward - oF);
         Vector2 mostFront = forwardPosition.normalized * mostFrontFactor;
