@@ -62,7 +62,7 @@ public class ArenaFightLogic : FightLogic
         bool won = residue == 1 ? true : false;
         // Open shows mylevel at wintip/end and targetlevel at wintip/start: the ranks after and
         // before; destroyPercent is the share the fight's completed/precent showed.
-        ArenaResult.Open(won, myrankafter, myrankbefor, mynameafter, targetnameafter, myrankbefor - myrankafter, (int)(100f * (float)this.score / (float)this.totalScore));
+        ArenaResult.Open(won, myrankafter, myrankbefor, mynameafter, targetnameafter, myrankbefor - myrankafter, (int)(100f * this.score / this.totalScore));
         ArenaResult.onBtnClick = FightCtrl.StaticExitFight;
         FightCommonUI.Instance().SetVisible(false);
     }

@@ -349,12 +349,12 @@ public class BuildingUtil
         int bldlvl = Convert.ToInt32(data["bldlvl"]);
         // Optional timers default to -1 when the key is absent, so -1 means "not present",
         // distinct from a real time of 0.
-        int bldCreateTime = !data.ContainsKey("bld_cr_tm") ? -1 : (int)Convert.ToInt32(data["bld_cr_tm"]);
-        int bldStartTime = !data.ContainsKey("bld_upgd_start_tm") ? -1 : (int)Convert.ToInt32(data["bld_upgd_start_tm"]);
-        int bldNeedTime = !data.ContainsKey("bld_upgd_need_tm") ? -1 : (int)Convert.ToInt32(data["bld_upgd_need_tm"]);
-        int bldlclt = !data.ContainsKey("bld_last_collect_tm") ? -1 : (int)Convert.ToInt32(data["bld_last_collect_tm"]);
-        int bldboostst = !data.ContainsKey("bld_boost_start_tm") ? -1 : (int)Convert.ToInt32(data["bld_boost_start_tm"]);
-        int bldboosttm = !data.ContainsKey("bld_boost_total_tm") ? -1 : (int)Convert.ToInt32(data["bld_boost_total_tm"]);
+        int bldCreateTime = !data.ContainsKey("bld_cr_tm") ? -1 : Convert.ToInt32(data["bld_cr_tm"]);
+        int bldStartTime = !data.ContainsKey("bld_upgd_start_tm") ? -1 : Convert.ToInt32(data["bld_upgd_start_tm"]);
+        int bldNeedTime = !data.ContainsKey("bld_upgd_need_tm") ? -1 : Convert.ToInt32(data["bld_upgd_need_tm"]);
+        int bldlclt = !data.ContainsKey("bld_last_collect_tm") ? -1 : Convert.ToInt32(data["bld_last_collect_tm"]);
+        int bldboostst = !data.ContainsKey("bld_boost_start_tm") ? -1 : Convert.ToInt32(data["bld_boost_start_tm"]);
+        int bldboosttm = !data.ContainsKey("bld_boost_total_tm") ? -1 : Convert.ToInt32(data["bld_boost_total_tm"]);
 
         string researchTarget = string.Empty;
         int researchStartTime = 0; int researchNeedTime = 0;

@@ -67,7 +67,7 @@ public class DonateTroops : MonoBehaviour {
 			selfTr.Find("DonateProgress").GetComponent<UILabel>().text = string.Format("{0:d}/{1:d}", donateSoldPop, maxRecvTroopPop);
 			// For example 12 donated out of 30 gives a slider value of 0.4; a capacity of 0 gives
 			// an infinite or NaN value.
-			selfTr.Find("JieBingProgressBar").GetComponent<UISlider>().sliderValue = donateSoldPop / (float)UtilMath.ToFloat(maxRecvTroopPop);
+			selfTr.Find("JieBingProgressBar").GetComponent<UISlider>().sliderValue = donateSoldPop / UtilMath.ToFloat(maxRecvTroopPop);
 		}
 	}
 	

@@ -10,16 +10,16 @@ public class NickNameInfo
 		string xing =(string)first["xing"];
 		string ming1 =(string)first["ming1"];
 		string ming2 =(string)first["ming2"];
-		int xingLength = (int)UtilMath.ToInt(xing);
-		int ming1Length = (int)UtilMath.ToInt(ming1);
-		int ming2Length = (int)UtilMath.ToInt(ming2);
+		int xingLength = UtilMath.ToInt(xing);
+		int ming1Length = UtilMath.ToInt(ming1);
+		int ming2Length = UtilMath.ToInt(ming2);
 		//姓
 		int xingIndex = Random.Range(1,xingLength+1);
 		Dictionary<object,object> xingData = (Dictionary<object,object>)data[xingIndex];
 		string xing1 =(string)xingData["xing"];
 		//名
 		bool isMing1 = Random.Range( 0, 100) >=50 ? true : false;
-		int mingIndex = (isMing1) ? (int)ming1Length : (int)ming2Length;
+		int mingIndex = (isMing1) ? ming1Length : ming2Length;
 		// Integer Random.Range excludes its maximum, so +1 keeps the last row: a count of 5 picks
 		// 1 to 5.
 		int mingRandom = Random.Range(1,mingIndex+1);

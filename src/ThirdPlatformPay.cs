@@ -282,7 +282,7 @@ public class ThirdPlatformPay : MonoBehaviour
             1
         };
 
-        TcpRpc.Call((int)RpcDispatch.RPC_SERVER_REQ_ORDER_CODE
+        TcpRpc.Call(RpcDispatch.RPC_SERVER_REQ_ORDER_CODE
             , data);
     }
 

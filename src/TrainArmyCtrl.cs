@@ -322,7 +322,7 @@ public class TrainArmyCtrl : MonoBehaviour
 
 		// Server population plus pending local changes, e.g. 40 + 6 shows 46/100 and a bar at
 		// 0.46. A max population of zero gives an infinite or NaN bar value.
-		int curPopulation = (int)costPopulation + UserData.Instance.GetCurPopulation();
+		int curPopulation = costPopulation + UserData.Instance.GetCurPopulation();
 		int maxPopulation = UserData.Instance.GetMaxPopulation();
 		numLabel.text = string.Format("{0}/{1}", curPopulation, maxPopulation);
 		progressBar.value = (1.0f * curPopulation / maxPopulation);

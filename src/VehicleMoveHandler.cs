@@ -200,12 +200,12 @@ public class VehicleMoveHandler : MoveHandler
             }
             else
             {
-                factor_target = (float)1.0f;
+                factor_target = 1.0f;
             }
         }
         else
         {
-            factor_target = (float)1.0f;
+            factor_target = 1.0f;
             
             factor_neighbors = 0.2f;
             
