@@ -8,7 +8,7 @@ public static class MainScene
 	/// <summary>Creates the scene's objects; Main's Start begins the game on the first frame.</summary>
 	public static Main Load()
 	{
-		foreach (string root in new[] { "UIRoot", "TopUIRoot", "NoticeUIRoot" })
+		foreach (string root in new[] { UIHierarchy.NAME_ROOT, UIHierarchy.NAME_TOP_ROOT, UIHierarchy.NAME_NOTICE_ROOT })
 		{
 			GameObject camera = Child(new GameObject(root), UIHierarchy.NAME_UICAMERA);
 			camera.AddComponent<Camera>();

@@ -247,7 +247,7 @@ public static class Player
 	public static string Screen(string path)
 	{
 		StringBuilder text = new StringBuilder();
-		foreach (string root in path != null ? new[] { path } : new[] { "/UIRoot", "/TopUIRoot", "/NoticeUIRoot" })
+		foreach (string root in path != null ? new[] { path } : new[] { UIHierarchy.PATH_ROOT, UIHierarchy.PATH_TOP_ROOT, UIHierarchy.PATH_NOTICE_ROOT })
 		{
 			GameObject go = GameObject.Find(root);
 			if (go != null && go.activeInHierarchy)
