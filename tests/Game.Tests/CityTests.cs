@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 public class CityTests : GameTest, IDisposable
 {
-	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
+	const string Stretch = UIHierarchy.PATH_STRETCH_PANEL;
 	Wire wire;
 
 	public CityTests()
@@ -67,9 +67,9 @@ public class CityTests : GameTest, IDisposable
 		// The city's other requests at its start (missions, events, stages, help) go unanswered here.
 		Sent();
 		user["building_amount"] = (long)buildings.Length;
-		Reply(1001, new List<object> { user });
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, new List<object> { user });
 		foreach (List<object> building in buildings)
-			Reply(1003, building);
+			Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, building);
 	}
 
 	/// <summary>A 1003 reply: [uid, {bldtype, bldlvl, bldcoor, extra keys...}].</summary>
@@ -101,10 +101,10 @@ public class CityTests : GameTest, IDisposable
 	{
 		Engine.Step();
 		System.Threading.Thread.Sleep(10);
-		return wire.All().Where(m => (long)m[0] == 2L).Select(m => (List<object>)m[1]).ToList();
+		return wire.All().Where(m => (long)m[0] == TcpRpc.RPC_TYPE_WEB_PROXY).Select(m => (List<object>)m[1]).ToList();
 	}
 
-	const string Sure = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog/Main/Content/BtSure";
+	const string Sure = UIAlertDialog.PATH_ALERT_SURE_BUTTON;
 
 	static string Dialog()
 	{
@@ -172,7 +172,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal(L(1004, L("b1003", placed.Coordinate.x, placed.Coordinate.y, 1)), Sent().Last());
 		Assert.False(placed);
 
-		Reply(1003, Bld("n1", "b1003", 0, placed.Coordinate.x, placed.Coordinate.y, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("n1", "b1003", 0, placed.Coordinate.x, placed.Coordinate.y, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
 		Assert.Equal(BuildingState.Upgrading, B("n1").State);
 		Assert.Equal(2, CityBuildingCtrl.GetCurrentBuildingAmount());
 	}
@@ -194,7 +194,7 @@ public class CityTests : GameTest, IDisposable
 		Tap(45f, 45f);
 		Assert.Equal(new List<List<object>> { L(1002, L("g", 30, 10)) }, Sent());
 
-		Reply(1002, L("g", 30, 10));
+		Reply(RpcDispatch.RPC_CLIENT_MOVE_BUILDING, L("g", 30, 10));
 		Assert.Same(B("g"), CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(32, 12)));
 		Assert.Null(CityBuildingCtrl.Instance.GetBuildingByCoor(new Int2(21, 21)));
 	}
@@ -210,25 +210,25 @@ public class CityTests : GameTest, IDisposable
 		Menu("btn01");
 		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Assert.Equal(L(1005, L("m", 0)), Sent().Last());
-		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
 		Assert.Equal(BuildingState.Upgrading, B("m").State);
 
 		Menu("btn03");
 		PlayerClick(Sure);
 		Assert.Equal(L(1006, L("m")), Sent().Last());
-		Reply(1003, Bld("m", "b1007", 1, 20, 20));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("m", "b1007", 1, 20, 20));
 		Assert.Equal(BuildingState.Normal, B("m").State);
 
 		// Past the one-second guard against a repeated upgrade tap.
 		Engine.Step(1.1f);
 		Menu("btn01");
 		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
-		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 3590));
 		Menu("btn04");
 		Assert.Equal("是否花费[00FF00]60[-]军费立即完成建造", Dialog());
 		PlayerClick(Sure);
 		Assert.Equal(L(1007, L("m")), Sent().Last());
-		Reply(1003, Bld("m", "b1007", 2, 20, 20));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("m", "b1007", 2, 20, 20));
 		Assert.Equal(2, B("m").Level);
 		Assert.Equal(BuildingState.Normal, B("m").State);
 	}
@@ -269,7 +269,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal(L(1008, L("g")), Sent().Last());
 		Assert.False(((ResourceBuilding)B("g")).CanCollect);
 
-		Reply(1003, Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 5000)));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("s", "b1005", 1, 40, 40, "bld_rc_map", D("mine", 5000)));
 		Select("g2");
 		Menu("btn06");
 		Assert.Equal("天然气仓库已满!", Tip());
@@ -293,7 +293,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal(new List<List<object>> { L(1012, L("m", "s001", 1)), L(1012, L("m", "s001", 1)) }, Sent());
 		Assert.Equal("20/20", Text(panel + "Population/Num"));
 
-		Reply(1004, L(D("soldier_amount_map", D("s001", 18), "soldier_level_map", D("s001", 1), "soldier_zone", D(), "soldier_fight_info", D(),
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_TRAIN_INFO, L(D("soldier_amount_map", D("s001", 18), "soldier_level_map", D("s001", 1), "soldier_zone", D(), "soldier_fight_info", D(),
 			"queue", D("m", D("train_list", L(L("s001", 2)), "train_start_tm", 1000000)))));
 		Assert.Equal(2, ((MilitaryBuilding)B("m")).GetTrainingSoldierAmount("s001"));
 		PlayerClick(panel + "TrainList/Item0");
@@ -322,7 +322,7 @@ public class CityTests : GameTest, IDisposable
 		PlayerClick(list + "s001/ActionButton/ResearchBtn");
 		Assert.Equal(new List<List<object>> { L(1009, L("r", "s001", 0)) }, Sent());
 
-		Reply(1003, Bld("r", "b1014", 1, 20, 20, "bld_tech_research_info", D("research_target", "s001", "research_start_tm", 1000000, "research_need_tm", 600)));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("r", "b1014", 1, 20, 20, "bld_tech_research_info", D("research_target", "s001", "research_start_tm", 1000000, "research_need_tm", 600)));
 		Assert.Equal(BuildingState.Researching, B("r").State);
 		PlayerClick(list + "s001/ActionButton/CancelBtn");
 		PlayerClick(Sure);
@@ -348,7 +348,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal(new List<List<object>> { L(1017, L("m", 35, 5)) }, Sent());
 		Assert.False(MassPointCtrl.IsSettingMassPoint());
 		// The server's next 1004 carries the barracks' zone, the rally point the city keeps and shows, and a soldier on it.
-		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", D(), "queue", D(), "soldier_zone", D("m", L(36, 6)),
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_TRAIN_INFO, L(D("soldier_amount_map", D(), "soldier_level_map", D(), "queue", D(), "soldier_zone", D("m", L(36, 6)),
 			"soldier_fight_info", D("x", D("type", "s001", "hp", 45L, "level", 1L, "coordinate", L(365L, 65L), "state", 1L)))));
 		Assert.Equal(new Int2(36, 6), MassPointCtrl.GetMassPoint("m"));
 		// A tap on free ground lets the barracks go; a double tap on the soldier (selectable 2 s after it shows) shows
@@ -422,7 +422,7 @@ public class CityTests : GameTest, IDisposable
 		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Assert.Equal(L(1005, L("h", 0)), Sent().Last());
 		Assert.Same(guide, BaseMissionGuide.Instance);
-		Reply(1003, Bld("h", "b1001", 1, 0, 0, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("h", "b1001", 1, 0, 0, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 600));
 		Assert.Null(BaseMissionGuide.Instance);
 		Assert.False(GuideUtil.guide2D.gameObject.activeSelf);
 
@@ -482,13 +482,13 @@ public class CityTests : GameTest, IDisposable
 		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		Assert.Equal("需要主基地2级!", Tip());
 
-		Reply(1003, Bld("h", "b1001", 2, 0, 0));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("h", "b1001", 2, 0, 0));
 		PlayerClick(Stretch + "/BuildingInfoPanel/UpgradeBtn");
 		// The one builder is busy with the tower: its finish-now offer opens and the upgrade waits.
 		Assert.Equal("机枪地堡 Lv.1", Text(Stretch + "/CompletedImmediately/Name"));
 		Assert.Equal(CompletedImmediately.FollowUp.Upgrade, CompletedImmediately.GetFollowup());
 		Assert.Empty(Sent());
-		Reply(1003, Bld("t", "b1009", 2, 30, 30));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("t", "b1009", 2, 30, 30));
 		Assert.Equal(new List<List<object>> { L(1005, L("m", 0)) }, Sent());
 		Assert.Null(CompletedImmediately.GetInstance());
 	}
@@ -509,7 +509,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal("您的军费不足！", Dialog());
 
 		VipCtrl.vipLevel = 1;
-		Reply(1003, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 200));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("m", "b1007", 1, 20, 20, "bld_upgd_start_tm", 1000000, "bld_upgd_need_tm", 200));
 		Menu("btn04");
 		Assert.Equal("[FF0000]使用vip特权加速！[-]", Dialog());
 		PlayerClick(Sure);
@@ -559,7 +559,7 @@ public class CityTests : GameTest, IDisposable
 		Assert.Equal("你的天然气不足！", Dialog());
 
 		List<object> queue = L(L("s002", 1), L("s004", 1), L("s005", 1), L("s006", 1));
-		Reply(1004, L(D("soldier_amount_map", D(), "soldier_level_map", levels, "soldier_zone", D(), "soldier_fight_info", D(),
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_TRAIN_INFO, L(D("soldier_amount_map", D(), "soldier_level_map", levels, "soldier_zone", D(), "soldier_fight_info", D(),
 			"queue", D("m", D("train_list", queue, "train_start_tm", 1000000)))));
 		PlayerClick(items + "0");
 		Assert.Equal(L(1012, L("m", "s001", 1)), Sent().Last());
@@ -580,8 +580,8 @@ public class CityTests : GameTest, IDisposable
 		Assert.Contains(L(1003, L("m")), sent);
 		Assert.Contains(L(1016, L("r")), sent);
 
-		Reply(1003, Bld("m", "b1007", 2, 20, 20));
-		Reply(1003, Bld("r", "b1014", 1, 30, 30));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("m", "b1007", 2, 20, 20));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("r", "b1014", 1, 30, 30));
 		Assert.Equal(BuildingState.Normal, B("m").State);
 		Assert.Equal(BuildingState.Normal, B("r").State);
 	}
@@ -590,7 +590,7 @@ public class CityTests : GameTest, IDisposable
 	public void UserDataRepliesSetOnlyTheKeysTheyCarry()
 	{
 		// Before the city's modules exist, 1001 still keeps the count of buildings to come.
-		Reply(1001, L(D("building_amount", 3, "gold", 9)));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("building_amount", 3, "gold", 9)));
 		Assert.Equal(3, UserData.GetTotalBuildingAmount());
 
 		City(User(10, 20, 30, "dark", 40, "name", "cmdr", "exp", 50, "jungong", 60, "aid", 7, "alliance_title", 64,
@@ -598,10 +598,10 @@ public class CityTests : GameTest, IDisposable
 		UserData user = UserData.Instance;
 		Assert.Equal(new object[] { "cmdr", 10, 20, 30, 40, 50, 60, 7, AllianceConsts.AllianceTitle.President, 2 },
 			new object[] { user.Nickname, user.Gold, user.GetMineral(), user.GetGas(), user.GetDarkMatter(), user.Exp, user.Jungong, user.LeagueId, user.Title, user.GetSoldierLevel("s001") });
-		Reply(2007, L(D("cash", 1200, "gold", 50)));
+		Reply(RpcDispatch.RPC_CLIENT_BASE_DATA_CHANGE, L(D("cash", 1200, "gold", 50)));
 		Assert.Equal(new object[] { 50, 1200, 30, "cmdr" }, new object[] { user.Gold, user.GetMineral(), user.GetGas(), user.Nickname });
-		Reply(1006, L(2000000));
-		Reply(2028, L(-1, 0));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_PROTECT_TIME, L(2000000));
+		Reply(RpcDispatch.RPC_CLIENT_USER_ALLIANCE_INFO, L(-1, 0));
 		Assert.Equal(new object[] { 2000000, -1, AllianceConsts.AllianceTitle.Member }, new object[] { user.Protecttime, user.LeagueId, user.Title });
 	}
 
@@ -620,10 +620,10 @@ public class CityTests : GameTest, IDisposable
 
 		ResourceBuilding store = (ResourceBuilding)B("c");
 		Assert.False(store.IsFull);
-		Reply(1003, Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 5000)));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("c", "b1004", 1, 30, 30, "bld_rc_map", D("cash", 5000)));
 		Assert.True(store.IsFull);
 		// A storage key the client does not know aborts the update before any field changes.
-		Reply(1003, Bld("c", "b1004", 2, 30, 30, "bld_rc_map", D("gold", 1)));
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, Bld("c", "b1004", 2, 30, 30, "bld_rc_map", D("gold", 1)));
 		Assert.Equal(1, store.Level);
 		Assert.Equal(5000, store.Resources[CapacityType.CashCapacity]);
 

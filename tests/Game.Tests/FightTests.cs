@@ -16,8 +16,8 @@ using Xunit.Abstractions;
 /// </summary>
 public class FightTests : GameTest, IDisposable
 {
-	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
-	const string Top = "/TopUIRoot/Camera/Stretch/StretchPanel";
+	const string Stretch = UIHierarchy.PATH_STRETCH_PANEL;
+	const string Top = UIHierarchy.PATH_TOP_STRETCH_PANEL;
 	const string Panel = Stretch + "/FightCommonUI/";
 	readonly ITestOutputHelper output;
 	Wire wire;
@@ -817,7 +817,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.True(Shown(Panel + "completed/star1"));
 		Assert.False(Shown(Panel + "completed/star2"));
 		Assert.Equal("退出战斗", Text(Panel + "returnbutton/text"));
-		Assert.Empty(wire.All().FindAll(m => (long)m[0] == 7L));
+		Assert.Empty(wire.All().FindAll(m => (long)m[0] == TcpRpc.RPC_TYPE_SERVER_END_FIGHT));
 
 		// Auto AI: the soldiers take the depot too; at 100 % (three stars) the last damage is synced and the end asked.
 		PlayerClick(Panel + "soldierlist/autoai");
@@ -827,7 +827,7 @@ public class FightTests : GameTest, IDisposable
 		Assert.Equal("[7,\"\"]", Json(sent[sent.Count - 1]));
 		int subHp = 0;
 		foreach (List<object> m in sent)
-			if ((long)m[0] == 6L)
+			if ((long)m[0] == TcpRpc.RPC_TYPE_SERVER_FIGHT_EVENT)
 				foreach (List<object> e in (List<object>)m[1])
 					subHp += e[1].Equals("b2") ? (int)(long)e[2] : 0;
 		Assert.Equal(500, subHp);

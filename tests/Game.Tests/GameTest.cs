@@ -40,7 +40,7 @@ public abstract class GameTest
 	/// <summary>A web-proxy reply `[2,[msgId,data,serverTime]]` through TcpRpc.OnRpcClient.</summary>
 	public static void Reply(int msgId, object data, long serverTime = 1000000)
 	{
-		TcpRpc.OnRpcClient(Frame(new List<object> { 2L, new List<object> { (long)msgId, data, serverTime } }));
+		TcpRpc.OnRpcClient(Frame(new List<object> { (long)TcpRpc.RPC_TYPE_WEB_PROXY, new List<object> { (long)msgId, data, serverTime } }));
 	}
 
 	/// <summary>A JSON list as MiniJSON gives it: whole numbers as long.</summary>

@@ -83,7 +83,7 @@ public class MiscTests : GameTest, IDisposable
 
 	const string Stretch = UIHierarchy.PATH_STRETCH_PANEL;
 	const string Hud = Stretch + "/InfoPanel";
-	const string Alert = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog";
+	const string Alert = UIAlertDialog.PATH_ALERTDIALOG_PANEL;
 
 	/// <summary>The HUD's view, put where MainInfo puts it (MainInfo.Open needs the whole city).</summary>
 	static void ShowHud()
@@ -573,7 +573,7 @@ public class MiscTests : GameTest, IDisposable
 		Strategy.Open();
 		Strategy.Open();
 		Assert.Equal(1, At(Stretch).transform.childCount);
-		Assert.Same(At<Camera>("/UIRoot/Camera"), At<UIViewport>(UIStrategy.PATH_STRATEGY_PANEL + "/ScrollCamera").sourceCamera);
+		Assert.Same(At<Camera>(UIHierarchy.PATH_UICAMERA), At<UIViewport>(UIStrategy.PATH_STRATEGY_PANEL + "/ScrollCamera").sourceCamera);
 		PlayerClick(UIStrategy.PATH_STRATEGY_CLOSE_BTN);
 		Frames(1);
 		Assert.Null(At(UIStrategy.PATH_STRATEGY_PANEL));
@@ -676,8 +676,8 @@ public class MiscTests : GameTest, IDisposable
 		{
 			// The city with its main base only.
 			Main.InitSceneMain();
-			Reply(1001, L(D("gold", 100L, "cash", 1000L, "mine", 1000L, "building_amount", 1L)));
-			Reply(1003, L("h", D("bldtype", "b1001", "bldlvl", 1L, "bldcoor", L(0L, 0L))));
+			Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(D("gold", 100L, "cash", 1000L, "mine", 1000L, "building_amount", 1L)));
+			Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, L("h", D("bldtype", "b1001", "bldlvl", 1L, "bldcoor", L(0L, 0L))));
 			Reply(RpcDispatch.RPC_CLIENT_GET_ACTIVE_MISSION, L(L("1001", 0L)));
 			TaskCtrl.Open();
 			// The panel rolls away in half a second and the HUD's create button is framed.

@@ -11,8 +11,8 @@ using Xunit;
 /// </summary>
 public class SocialTests : GameTest, IDisposable
 {
-	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
-	const string Dlg = "/TopUIRoot/Camera/Stretch/StretchPanel/AlertDialog";
+	const string Stretch = UIHierarchy.PATH_STRETCH_PANEL;
+	const string Dlg = UIAlertDialog.PATH_ALERTDIALOG_PANEL;
 	Wire wire;
 
 	public SocialTests()
@@ -136,7 +136,7 @@ public class SocialTests : GameTest, IDisposable
 		data["building_amount"] = (long)buildings.Length;
 		Reply(RpcDispatch.RPC_CLIENT_UPDATE_USERDATA, L(data));
 		for (int i = 0; i < buildings.Length; i++)
-			Reply(1003, L(buildings[i], D("bldtype", buildings[i], "bldlvl", 1L, "bldcoor", L(20 * i, 0))));
+			Reply(RpcDispatch.RPC_CLIENT_UPDATE_BUILDING, L(buildings[i], D("bldtype", buildings[i], "bldlvl", 1L, "bldcoor", L(20 * i, 0))));
 		Frames(1);
 		wire.All();
 		return wire;

@@ -13,9 +13,9 @@ using Xunit.Abstractions;
 /// </summary>
 public class StartTests : GameTest, IDisposable
 {
-	const string Stretch = "/UIRoot/Camera/Stretch/StretchPanel";
-	const string TopStretch = "/TopUIRoot/Camera/Stretch/StretchPanel";
-	const string Alert = TopStretch + "/AlertDialog";
+	const string Stretch = UIHierarchy.PATH_STRETCH_PANEL;
+	const string TopStretch = UIHierarchy.PATH_TOP_STRETCH_PANEL;
+	const string Alert = UIAlertDialog.PATH_ALERTDIALOG_PANEL;
 	readonly ITestOutputHelper output;
 	GameServerStandIn.GameServer server;
 
@@ -372,7 +372,7 @@ public class StartTests : GameTest, IDisposable
 			System.Threading.Thread.Sleep(2);
 			foreach (List<object> message in wire.All())
 			{
-				if ((long)message[0] == 2 && (long)((List<object>)message[1])[0] == msgId)
+				if ((long)message[0] == TcpRpc.RPC_TYPE_WEB_PROXY && (long)((List<object>)message[1])[0] == msgId)
 					return (List<object>)message[1];
 			}
 		}

@@ -48,7 +48,7 @@ public sealed class Wire : IDisposable
 	public List<object> NextRequest()
 	{
 		List<object> message = Next();
-		Xunit.Assert.Equal(2L, message[0]);
+		Xunit.Assert.Equal((long)TcpRpc.RPC_TYPE_WEB_PROXY, message[0]);
 		return (List<object>)message[1];
 	}
 
