@@ -17,9 +17,9 @@ public class DonateTroops : MonoBehaviour {
 	
 	public void Init(){
 		jieBingProgressBar = transform.Find("JieBingProgressBar");
-		Transform acjive = transform.Find("DonateBtn");
+		Transform donateBtn = transform.Find("DonateBtn");
 		
-    	UIEventListener.Get(acjive.gameObject).onClick += OpenDonateTroopListWnd;
+    	UIEventListener.Get(donateBtn.gameObject).onClick += OpenDonateTroopListWnd;
 		
 		// The click parameter has the form "recvUid|maxPop", for example "1024|30" gives uid 1024
 		// and a capacity of 30.
@@ -67,7 +67,7 @@ public class DonateTroops : MonoBehaviour {
 			selfTr.Find("DonateProgress").GetComponent<UILabel>().text = string.Format("{0:d}/{1:d}", donateSoldPop, maxRecvTroopPop);
 			// For example 12 donated out of 30 gives a slider value of 0.4; a capacity of 0 gives
 			// an infinite or NaN value.
-			selfTr.Find("JieBingProgressBar").GetComponent<UISlider>().sliderValue = donateSoldPop / (float)UtilMath.ToFloat(maxRecvTroopPop);
+			selfTr.Find("JieBingProgressBar").GetComponent<UISlider>().sliderValue = donateSoldPop / UtilMath.ToFloat(maxRecvTroopPop);
 		}
 	}
 	

@@ -45,6 +45,10 @@ public class VehicleMoveHandler : MoveHandler
         float factor = 1f * neighbor.BodyRadius / soldier.BodyRadius;
         Vector2 angelVec = mePos - neighborPos;
         float dist = angelVec.magnitude;
+        if (dist <= 0f)
+        {
+            return Vector2.zero;
+        }
         // Push falls off as 1/dist, and a neighbour at exactly the same spot gives a zero push.
         Vector2 steer = angelVec.normalized / dist * factor*factor;
         return steer;
@@ -90,15 +94,15 @@ public class VehicleMoveHandler : MoveHandler
 
                 Vector2 nextFrameDist = neighbor.GetV2Pos() - framedPos;
 
-                Vector2 m13 = neighbor.GetV2Pos() - framedPos;
+                Vector2 toNeighbor = neighbor.GetV2Pos() - framedPos;
 
                 // Only stopped neighbours ahead of the movement are nudged aside, by two of their
                 // body radii, when they are closer than 70% of the combined radii.
-                if (Vector2.Dot(m13, speedVector) > 0)
+                if (Vector2.Dot(toNeighbor, speedVector) > 0)
                 {
                     if (nextFrameDist.magnitude < (neighbor.BodyRadius + soldier.BodyRadius) * 0.7f)
                     {
-                        neighbor.moveHandler.MoveShuffle(neighbor.GetV2Pos() + m13.normalized * neighbor.BodyRadius * 2f);
+                        neighbor.moveHandler.MoveShuffle(neighbor.GetV2Pos() + toNeighbor.normalized * neighbor.BodyRadius * 2f);
                         neighbor.DeleteShotEffect();
                     }
                 }
@@ -196,12 +200,12 @@ public class VehicleMoveHandler : MoveHandler
             }
             else
             {
-                factor_target = (float)1.0f;
+                factor_target = 1.0f;
             }
         }
         else
         {
-            factor_target = (float)1.0f;
+            factor_target = 1.0f;
             
             factor_neighbors = 0.2f;
             
@@ -221,8 +225,8 @@ public class VehicleMoveHandler : MoveHandler
             vToAvoidObstacle += soldier.GetV2Pos() - obstacleToAvoid.GetV2Pos();
             shouldAvoid = true;
         }
-        // When touching obstacles and not heading away from them, the pushed-away vector dominates
-        // and neighbour separation is switched off.
+        // When touching obstacles with the target on the side away from them, the pushed-away
+        // vector dominates and neighbour separation is switched off.
         if (shouldAvoid && Vector2.Dot(direction, vToAvoidObstacle) >= 0)
         {
             factor_target = 10f;
@@ -438,10 +442,10 @@ public class VehicleMoveHandler : MoveHandler
         ObstDetector histD = soldier.GetObstDetector();
 
         Vector2 detectorForward = soldier.detectorDirection.normalized * histD.length;
-        Vector2 mobbb = ob.GetV2Pos() - soldier.GetV2Pos();
+        Vector2 soldier2ob = ob.GetV2Pos() - soldier.GetV2Pos();
         // The obstacle-aligned part is removed from the detector vector, leaving the sideways part
         // used to steer past it.
-        Vector2 oF = mobbb.normalized * Vector2.Dot(detectorForward, mobbb.normalized);
+        Vector2 oF = soldier2ob.normalized * Vector2.Dot(detectorForward, soldier2ob.normalized);
 
         Vector2 forwardPosition = (detectorForward - oF);
         Vector2 mostFront = forwardPosition.normalized * mostFrontFactor;
