@@ -63,7 +63,8 @@ public class ExpInfo
 	{
 		int level = GetLevelByExp (exp);
 		int nextLevel = (level < data.Count) ? (level + 1) : level;
-		// Experience 100 gives level 2 and a next level of 3, so progress runs from level 2's threshold to level 3's.
+		// Experience 100 gives level 2 and a next level of 3, so progress runs from level 2's
+		// threshold to level 3's: (100 - 50) / (150 - 50) = 0.5.
 		int levelExp = GetExpByLevel (level);
 		int span = GetExpByLevel (nextLevel) - levelExp;
 		if (span <= 0) {
