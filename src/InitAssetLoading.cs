@@ -17,11 +17,7 @@ public class InitAssetLoading : MonoBehaviour
 
     void Start()
     {
-		// Each BeginShow plus coroutine pair repeats the same steps.
 		Loading.BeginShow(Loading.LoadingType.LoginProgress);
-		StartCoroutine(LoadAssetBundle());
-		Loading.BeginShow(Loading.LoadingType.LoginProgress);
-        
 		StartCoroutine(LoadAssetBundle());
     }
 

@@ -681,11 +681,18 @@ public class Login : MonoBehaviour
 	public static void OnGetHost(IAsyncResult ar)
 	{
 		ArrayList serverInfo = (ArrayList)ar.AsyncState;
-		IPAddress[] addresses = Dns.EndGetHostAddresses(ar as IAsyncResult);
+		IPAddress[] addresses = new IPAddress[0];
+		try {
+			addresses = Dns.EndGetHostAddresses(ar as IAsyncResult);
+		} catch(System.Net.Sockets.SocketException) {
+		}
 		if(addresses.Length <= 0) {
 			string address = (string)serverInfo[0];
 			UtilLog.LogError("no dns addr of:" + address);
-			
+			// This runs off the main thread; CheckConnect shows the failure there, as a
+			// connect that timed out.
+			state = LoginState.WaitConnect;
+			startConnectTime = 0;
 			return;
 		}
 		

@@ -432,13 +432,15 @@ public class MassPointCtrl : UnityEngine.Object
                 BuildingBase spawnBuilding = GetRandomSpawnBuilding(soldierType);
                 Soldier soldier = null;
                 soldierTable.TryGetValue(soldierUniqId, out soldier);
-                // If no building of the needed type exists, soldier stays null here for an unknown
-                // id.
+                // If no building of the needed type exists, an unknown id is skipped (the first
+                // update after the next Clear places it), and the rest of the update goes on.
                 if(soldier == null && spawnBuilding != null)
                 {
                     soldier = SpawnSoldier(soldierUniqId, soldierType, spawnBuilding.transform.localPosition);
                     EventHook.OnOneSoldierTainFinished(soldierType);
                 }
+                if(soldier == null)
+                    continue;
                 MoveSoldier(soldier, soldierPos);
                 soldier.Hp = hp;
                 soldier.SetCommandState((SoldierCommandState)state);

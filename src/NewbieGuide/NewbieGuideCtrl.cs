@@ -92,9 +92,9 @@ namespace NewbieGuide
 				}
 				else
 				{
+					Clear();
 					// state
 					guideState = GuideState.Finished;
-					Clear();
 					// add seven days, keep on going
 					if(SevenDaysEvent.Instance == null)
 					{

@@ -359,6 +359,13 @@ public class CityTests : GameTest, IDisposable
 		Player.DoubleTap(Player.ScreenPoint(soldier.gameObject));
 		Assert.Equal(Color.green, soldier.transform.Find("Selection").renderer.material.color);
 		Assert.True(soldier.commandStateIcon.gameObject.activeSelf);
+
+		// A later 1004 with a new soldier whose factory (b1013) the city lacks skips it and still updates the others.
+		Reply(RpcDispatch.RPC_CLIENT_UPDATE_TRAIN_INFO, L(D("soldier_amount_map", D(), "soldier_level_map", D(), "queue", D(), "soldier_zone", D("m", L(36, 6)),
+			"soldier_fight_info", D("y", D("type", "s010", "hp", 60L, "level", 1L, "coordinate", L(365L, 65L), "state", 1L),
+				"x", D("type", "s001", "hp", 20L, "level", 1L, "coordinate", L(365L, 65L), "state", 1L)))));
+		Assert.Equal(20, soldier.Hp);
+		Assert.Equal(new[] { "x" }, MassPointCtrl.soldierTable.Keys);
 	}
 
 	// J17

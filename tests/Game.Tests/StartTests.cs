@@ -233,6 +233,19 @@ public class StartTests : GameTest, IDisposable
 		Assert.Equal(string.Empty, HttpRpc.clientInvokeURL);
 	}
 
+	// J4
+	[Fact]
+	public void AServerWhoseHostDoesNotResolveEndsInTheConnectTimeoutDialog()
+	{
+		Launch();
+		LogIn("pilot7", "secret1");
+		Until(() => GameObject.Find(Servers + "/Server_1"), "the server list");
+		// What a server button of the list hands on (ServerList.OnChooseServer), with a name that resolves to nothing.
+		Login.OnChooseServer(1, "nosuch.invalid", 18081);
+		Until(() => Login.state == Login.LoginState.LoginError, "the connect's end", 20);
+		Assert.Equal("连接超时！", AlertText());
+	}
+
 	// J5
 	[Fact]
 	public void NetworkErrorOffersReloginWhichSignsInAgainAndChangeAccountReturnsToLogin()
